@@ -1,0 +1,72 @@
+using System;
+using TortaVia.Cache;
+using TortaVia.NetTrmp.Common.Model;
+using System.Linq;
+using TortaVia.NetTrmp.TrainPlan.IDAL.Requirement;
+using TortaVia.NetTrmp.TrainPlan.Model.Requirement;
+using TortaVia.NetTrmp.Environment;
+
+namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
+{
+	/// <summary>
+	/// 人员技能要求项目
+	/// </summary>
+	public static class RequireJobProject
+	{
+		/// <summary>
+		/// The data-access instance is created once for the class and shared by all calls.
+		/// </summary>
+		private static readonly IRequireJobProject dal = DALFactory.DataAccess.CreatDalInstace<IRequireJobProject>();
+
+		#region 常规操作
+		public static bool Exists(string customerToken,Guid ID)
+		{
+			return dal.Exists(customerToken,ID);
+		}
+
+		public static bool Add(string customerToken,Model.Requirement.RequireJobProject model)
+		{
+			return dal.Add(customerToken,model);
+		}
+
+		public static bool Update(string customerToken,Model.Requirement.RequireJobProject model)
+		{
+			return dal.Update(customerToken,model);
+		}
+
+		public static bool Delete(string customerToken,Guid ID)
+		{
+			return dal.Delete(customerToken,ID);
+		}
+		
+		public static Model.Requirement.RequireJobProject GetModel(string customerToken,Guid ID)
+		{
+			// Filters on ID only and returns the first match, or null when there is none.
+			return Search<Model.Requirement.RequireJobProject>( customerToken ,ID: ID).FirstOrDefault();
+		}
+
+		public static Model.Requirement.RequireJobProject GetModelByCache(string customerToken,Guid ID)
+		{
+			// The key leaves out the customer token, so callers with different tokens share one
+			// entry per ID.
+			string cacheKey = "RequireJobProjectModel-" + ID;
+			var objModel = NetTrmpEnvironment.InProcessCache.Get(cacheKey) as Model.Requirement.RequireJobProject;
+			// Only non-null results are cached, so a missing ID is looked up again on every call.
+			if (objModel == null)
+			{
+				objModel = GetModel(customerToken,ID);
+				if (objModel != null)
+					NetTrmpEnvironment.InProcessCache.Insert(cacheKey, objModel);
+			}
+			return objModel;
+		}
+
+		public static T[] Search<T>(string customerToken,Guid? ID = null, string Name = null, bool IsSearchCreator = false, string Creator = null, bool IsSearchAddDate = false, DateTime? AddDate = null, int? DelSign = null, bool IsSearchYear = false, int? Year = null, PageInfo pageInfo = null)
+			where T : Model.Requirement.RequireJobProject, new()
+		{		
+			return dal.Search<T>(customerToken,ID,Name,IsSearchCreator,Creator,IsSearchAddDate,AddDate,DelSign,IsSearchYear,Year,pageInfo);
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,32 @@
+namespace TortaVia.MessageQueue
+{
+    /// <summary>
+    /// 推送器詳細设置
+    /// </summary>
+    public class PublishSetting<T> : IPublishSetting<T>
+    {
+        /// <summary>
+        /// 消息标志
+        /// </summary>
+        public string MessageTypeId { set; get; }
+
+        /// <summary>
+        /// rabbitMq交换器类型
+        /// </summary>
+        public ExchangeTypeEnum ExchangeType { get; set; }
+    }
+
+    /// <summary>
+    /// rabbitMq 策略
+    /// </summary>
+    public enum ExchangeTypeEnum
+    {
+        /// <summary>
+        /// Names are lowercase so each member's text matches the RabbitMQ exchange type strings;
+        /// renaming one would break that match.
+        /// </summary>
+        fanout,
+        direct,
+        topic,
+    }
+}
