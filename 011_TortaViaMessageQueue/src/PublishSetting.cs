@@ -21,12 +21,8 @@ namespace TortaVia.MessageQueue
     /// </summary>
     public enum ExchangeTypeEnum
     {
-        /// <summary>
-        /// Names are lowercase so each member's text matches the RabbitMQ exchange type strings;
-        /// renaming one would break that match.
-        /// </summary>
-        fanout,
-        direct,
-        topic,
+        Fanout,
+        Direct,
+        Topic,
     }
 }

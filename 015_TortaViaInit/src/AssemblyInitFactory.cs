@@ -81,7 +81,7 @@ namespace TortaVia.Init
 
             List<IAssemblyInit> haveInitList = new List<IAssemblyInit>();
 
-            var targetList = initList;
+            var targetList = initList.ToList();
 
             // Each round starts every module whose dependencies have all started. With A (no
             // dependencies), B needing A, and C needing B, the rounds are A, then B, then C.
@@ -99,7 +99,6 @@ namespace TortaVia.Init
                     canInit.OnApplicationInit();
                 }
                 haveInitList.AddRange(canInitList);
-                // targetList is the same list as initList, which TaskList wraps.
                 targetList.RemoveAll(t => canInitList.Any(c => c == t));
             }
             // Anything left here has a dependency that no module provides, or is part of a

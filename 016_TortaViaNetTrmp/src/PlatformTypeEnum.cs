@@ -7,5 +7,9 @@ namespace TortaVia.NetTrmp
     {
         Main = 0,
         WindowsService = 1,
+        InPlant = 2,
+        MiddlePort = 3,
+        APPServer = 4,
+        DkzyServer = 5,
     }
 }

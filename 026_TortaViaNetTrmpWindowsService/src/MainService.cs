@@ -6,7 +6,6 @@ using System.Linq;
 using System.ServiceProcess;
 using TortaVia.Cache;
 using TortaVia.Logger;
-using TortaVia.NetTrmp.Environment.NetTrmp;
 
 namespace TortaVia.NetTrmp.WindowsService
 {
@@ -61,22 +60,22 @@ namespace TortaVia.NetTrmp.WindowsService
                 AssemblyNameArray = files.Select(p => Path.GetFileNameWithoutExtension(p)).ToArray()
             };
             // Any exception from here fails the service start, since OnStart does not catch it.
-            Environment.NetTrmp.NetTrmpEnvironment.Start(setting);
+            NetTrmpEnvironment.Start(setting);
             #endregion
 
             #region //memcached检测
             // The round trip is only checked when an external cache is configured; a failed check
             // is only logged and the start still succeeds.
-            if (Environment.NetTrmp.NetTrmpEnvironment.OutProcessCache != null)
+            if (NetTrmpEnvironment.OutProcessCache != null)
             {
                 //如果能正常存取Session，则证明memcached可以正常运转
                 var key = "TortaVia.NetTrmp.WindowsService.TestKey";
-                Environment.NetTrmp.NetTrmpEnvironment.OutProcessCache.Insert(key, key);
+                NetTrmpEnvironment.OutProcessCache.Insert(key, key);
                 // The key is used as its own value, so any other result, including null, counts as
                 // a failure.
-                if (key != Environment.NetTrmp.NetTrmpEnvironment.OutProcessCache.Get(key) as string)
+                if (key != NetTrmpEnvironment.OutProcessCache.Get(key) as string)
                 {
-                    Environment.NetTrmp.NetTrmpEnvironment.Logger.Error("########### memcached 检查异常，请确认是否正常运行！！！ ###########");
+                    NetTrmpEnvironment.Logger.Error("########### memcached 检查异常，请确认是否正常运行！！！ ###########");
                 }
             }
             #endregion
@@ -91,7 +90,7 @@ namespace TortaVia.NetTrmp.WindowsService
 
         protected override void OnStop()
         {
-            TortaVia.NetTrmp.Environment.NetTrmp.NetTrmpEnvironment.End();
+            NetTrmpEnvironment.End();
         }
 
         protected override void Dispose(bool disposing)

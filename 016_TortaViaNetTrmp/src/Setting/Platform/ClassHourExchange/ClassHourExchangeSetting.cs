@@ -37,5 +37,10 @@ namespace TortaVia.NetTrmp.Setting.Platform.ClassHourExchange
         /// 是否开启教务保存时自动生成停课申请 -1为不开启 默认1开启
         /// </summary>
         public bool IsSaveWait => ConfigurationSection.GetValue<bool>("IsSaveWait");
+
+        /// <summary>
+        /// 学时兑换规则配置.
+        /// </summary>
+        public ClassHourRuleSetting ClassHourRuleSetting => new ClassHourRuleSetting(ConfigurationSection.GetSection("ClassHourRule"));
     }
 }

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Threading;
+using TortaVia.Cache;
+using TortaVia.Logger;
+using TortaVia.MessageQueue;
+using TortaVia.NetTrmp.Setting.Connection;
+using Xunit;
+
+namespace TortaVia.NetTrmp.WindowsService.Tests
+{
+    /// <summary>
+    /// Starts the platform once per test run the way the service's -test mode does.
+    /// </summary>
+    public class ServiceFixture
+    {
+        public ServiceFixture()
+        {
+            new MainService().Start();
+        }
+    }
+
+    [CollectionDefinition("service")]
+    public class ServiceCollection : ICollectionFixture<ServiceFixture> { }
+
+    [Collection("service")]
+    public class ServiceStartTests
+    {
+        [Fact]
+        public void StartBringsUpLoggerQueueCachesAndTimer()
+        {
+            Assert.IsType<Logger.Log4Net.Logger>(NetTrmpEnvironment.Logger);
+            Assert.NotNull(NetTrmpEnvironment.MessageQueue);
+            Assert.NotNull(NetTrmpEnvironment.TimerInstance);
+            NetTrmpEnvironment.InProcessCache.Insert("in", "value");
+            Assert.Equal("value", NetTrmpEnvironment.InProcessCache.Get("in"));
+            // the start's memcached round trip left its key, and logged no error
+            Assert.Equal("TortaVia.NetTrmp.WindowsService.TestKey", NetTrmpEnvironment.OutProcessCache.Get("TortaVia.NetTrmp.WindowsService.TestKey"));
+        }
+
+        [Fact]
+        public void MemcachedCacheStoresReplacesAndRemoves()
+        {
+            var cache = NetTrmpEnvironment.OutProcessCache;
+            cache.Insert("mc-key", new[] { 1, 2 }, TimeSpan.FromMinutes(1));
+            Assert.Equal(new[] { 1, 2 }, cache.Get("mc-key"));
+            cache.Insert("mc-key", "second", DateTime.Now.AddMinutes(1));
+            Assert.Equal("second", cache.Get("mc-key"));
+            cache.Remove("mc-key");
+            Assert.Null(cache.Get("mc-key"));
+        }
+
+        [Fact]
+        public void PlatformSettingsAreTieredOverTheDefault()
+        {
+            var tiered = NetTrmpEnvironment.Setting.Platform["tiered"];
+            Assert.Equal(2030, tiered.Global.YearSystemBuild);
+            Assert.True(tiered.Global.LoggerDebug); // from the default file
+            Assert.Equal(DateTime.Now.Year, NetTrmpEnvironment.Setting.Platform["absent"].Global.YearSystemBuild);
+        }
+
+        [Fact]
+        public void CustomerDatabaseSettingsFallBackFromPeriodToModuleToCustomer()
+        {
+            var customer = NetTrmpEnvironment.Setting.Connection.Database["moduled"];
+            Assert.Equal("NetTrmp_trainplan", customer.GetSettingByMoudle("TrainPlan").DATABASE);
+            Assert.Equal("NetTrmp_trainplan_2", customer.GetSettingByMoudleAndPeriod("TrainPlan", 2).DATABASE);
+            Assert.Equal("127.0.0.1", customer.GetSettingByMoudleAndPeriod("TrainPlan", 2).DS);
+            Assert.Equal("NetTrmp_moduled", customer.GetSettingByMoudle("Other").DATABASE);
+            Assert.Contains("User ID=sa", customer.GetConnectionString());
+            Assert.Throws<FileNotFoundException>(() => NetTrmpEnvironment.Setting.Connection.Database["nobody"]);
+        }
+
+        [Fact]
+        public void PublishedMessageReachesTheCustomer()
+        {
+            var typeId = "TortaVia.Tests.Message." + Guid.NewGuid().ToString("N");
+            var received = new ManualResetEventSlim();
+            string got = null, gotKey = null;
+            NetTrmpEnvironment.MessageQueue.SetCustomer(new CustomerSetting<string>
+            {
+                MessageTypeId = typeId,
+                TempCustomer = true,
+                ExchangeType = ExchangeTypeEnum.Topic,
+                RouteKey = "demo.*",
+                Action = (key, message) => { gotKey = key; got = message; received.Set(); return true; }
+            });
+            var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher(new PublishSetting<string> { MessageTypeId = typeId, ExchangeType = ExchangeTypeEnum.Topic });
+            publisher.MessagePublish("hello", "demo.created");
+            Assert.True(received.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal("hello", got);
+            Assert.Equal("demo.created", gotKey);
+        }
+
+        [Fact]
+        public void LogCleanerDeletesLogsOlderThanAMonth()
+        {
+            NetTrmpEnvironment.Logger.Info("keep");
+            var folder = Path.Combine(Logger.Utils.GetExceFloder(), "Logs", "Info");
+            var old = Path.Combine(folder, "Info.2000-01-01.log");
+            File.WriteAllText(old, "old");
+            File.SetLastWriteTime(old, DateTime.Now.AddMonths(-2));
+
+            new LoggerCleaner().Timer();
+
+            Assert.False(File.Exists(old));
+            Assert.NotEmpty(Directory.GetFiles(folder, "*.log"));
+        }
+    }
+}
