@@ -6,6 +6,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 need=()
 command -v mono >/dev/null || need+=(mono-devel)
+command -v mono-service >/dev/null || need+=(mono-4.0-service)
 command -v rabbitmq-server >/dev/null || need+=(rabbitmq-server)
 command -v memcached >/dev/null || need+=(memcached)
 [ -e /usr/lib/x86_64-linux-gnu/libsqlite3.so.0 ] || [ -e /usr/lib/aarch64-linux-gnu/libsqlite3.so.0 ] || need+=(libsqlite3-0)

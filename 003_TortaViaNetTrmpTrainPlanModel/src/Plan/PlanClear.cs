@@ -1,10 +1,8 @@
 using TortaVia.NetTrmp.Audit.Model.Attributes;
-using TortaVia.NetTrmp.CustomerForm.Entity;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using TortaVia.NetTrmp.Audit.Model;
-using TortaVia.NetTrmp.Common.Model;
 
 namespace TortaVia.NetTrmp.TrainPlan.Model.Plan
 {

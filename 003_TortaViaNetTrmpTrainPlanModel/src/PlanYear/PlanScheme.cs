@@ -91,6 +91,21 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.PlanYear
         public String UpdatePerson { get; set; }
         #endregion
 
+        #region IAuditBase 成员
+        /// <summary>
+        /// 视图地址：计划方案没有专用的查看页面
+        /// </summary>
+        public string View => "";
+        /// <summary>
+        /// 视图参数
+        /// </summary>
+        public object VueViewData => new { PlanSchemeId };
+        /// <summary>
+        /// 预警地址
+        /// </summary>
+        public string WarningUrl => "";
+        #endregion
+
         #region DataRow 和 DataTable 和 List 转换关键方法
 
         /// <summary>
