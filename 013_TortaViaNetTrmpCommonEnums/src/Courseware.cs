@@ -83,10 +83,8 @@ namespace TortaVia.NetTrmp.Common.Enums
                 case ResourceType.CompressedAudio:
                     name = "音频压缩包";
                     break;
-                // This caption is not the same text as the Description on CompressedFlash, so the
-                // two lookups give different names for value 9.
                 case ResourceType.CompressedFlash:
-                    name = "视频压缩包";
+                    name = "Flash课件压缩包";
                     break;
                 case ResourceType.CompressedHtml:
                     name = "压缩包课件";

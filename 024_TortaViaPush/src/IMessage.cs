@@ -1,0 +1,9 @@
+namespace TortaVia.Push
+{
+    /// <summary>
+    /// Content shared by every message kind (e-mail, text message, notification) a sender takes.
+    /// </summary>
+    public interface IMessage
+    {
+    }
+}

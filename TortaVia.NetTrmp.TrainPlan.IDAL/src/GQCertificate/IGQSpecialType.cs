@@ -1,0 +1,21 @@
+using TortaVia.NetTrmp.Common.Model;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text;
+using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
+
+namespace TortaVia.NetTrmp.TrainPlan.IDAL.GQCertificate
+{
+    /// <summary>
+    /// 数据访问接口:GQSpecialType
+    /// </summary>
+    public interface IGQSpecialType
+    {
+        bool Add(string customerToken,TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQSpecialType model);
+        bool Update(string customerToken,TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQSpecialType model);
+        bool Delete(string customerToken,Guid TypeId);
+        List<T> Search<T>(string customerToken, Guid? TypeId, string TypeName, int? DeleteSign, string Creator, DateTime? CreateTime, string UpdateUser, DateTime? UpdateTime, PageInfo pageInfo) where T : TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQSpecialType, new();
+    }
+}
