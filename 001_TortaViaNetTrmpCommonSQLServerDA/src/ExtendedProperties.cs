@@ -6,6 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
+using TortaVia.NetTrmp.Common.DBUtility;
 
 namespace TortaVia.NetTrmp.Common.SQLServerDAL
 {

@@ -5,6 +5,7 @@ using TortaVia.NetTrmp.Common.IDAL;
 using TortaVia.NetTrmp.Common.Model;
 using Microsoft.SqlServer.Server;
 using System.Data.SqlClient;
+using TortaVia.NetTrmp.Common.DBUtility;
 
 
 namespace TortaVia.NetTrmp.Common.SQLServerDAL

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using TortaVia.NetTrmp.Common.IDAL;
 using TortaVia.Utility.Data;
 using TortaVia.NetTrmp.Common.Model;
+using TortaVia.NetTrmp.Common.DBUtility;
 
 namespace TortaVia.NetTrmp.Common.SQLServerDAL	
 {

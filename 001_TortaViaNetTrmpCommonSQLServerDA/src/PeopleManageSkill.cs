@@ -4,6 +4,7 @@ using System.Text;
 using System.Data.SqlClient;
 using TortaVia.NetTrmp.Common.IDAL;
 using TortaVia.NetTrmp.Common.Model;
+using TortaVia.NetTrmp.Common.DBUtility;
 namespace TortaVia.NetTrmp.Common.SQLServerDAL
 {
 	/// <summary>

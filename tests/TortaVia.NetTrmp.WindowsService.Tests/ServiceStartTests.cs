@@ -65,7 +65,7 @@ namespace TortaVia.NetTrmp.WindowsService.Tests
             var customer = NetTrmpEnvironment.Setting.Connection.Database["moduled"];
             Assert.Equal("NetTrmp_trainplan", customer.GetSettingByMoudle("TrainPlan").DATABASE);
             Assert.Equal("NetTrmp_trainplan_2", customer.GetSettingByMoudleAndPeriod("TrainPlan", 2).DATABASE);
-            Assert.Equal("127.0.0.1", customer.GetSettingByMoudleAndPeriod("TrainPlan", 2).DS);
+            Assert.Equal("Data", customer.GetSettingByMoudleAndPeriod("TrainPlan", 2).DS);
             Assert.Equal("NetTrmp_moduled", customer.GetSettingByMoudle("Other").DATABASE);
             Assert.Contains("User ID=sa", customer.GetConnectionString());
             Assert.Throws<FileNotFoundException>(() => NetTrmpEnvironment.Setting.Connection.Database["nobody"]);

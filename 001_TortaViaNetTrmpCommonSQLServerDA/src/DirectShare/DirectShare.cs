@@ -202,7 +202,7 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
                 {
                     adapter.Fill(table);
                 }
-                DirectionalType type = (DirectionalType)(table.Rows.Count != 0 ? table.Rows[0]["Type"] : DirectionalType.Ip);
+                DirectionalType type = (DirectionalType)(table.Rows.Count != 0 ? table.Rows[0]["Type"] : DirectionalType.IP);
                 
                 #endregion
 
@@ -227,10 +227,10 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
 
                 switch (type)
                 {
-                    case DirectionalType.All://添加所有用户
+                    case DirectionalType.Public://添加所有用户
                         break;
-                    case DirectionalType.Area://添加指定机构
-                    case DirectionalType.Companyname://根据指定的机构权限来查找
+                    case DirectionalType.Company://添加指定机构
+                    case DirectionalType.CompanyCurrentUser://根据指定的机构权限来查找
                         command.CommandText = string.Format("select [Company] from [DirectShare_Com] where [ID]='{0}'", DirectID);
                         table = new DataTable();
                         using (SqlDataAdapter adapter = new SqlDataAdapter(command))
@@ -252,10 +252,10 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
                             return null;
                         }
                         break;
-                    case DirectionalType.Username://添加指定用户
+                    case DirectionalType.People://添加指定用户
                         strSql.AppendFormat(" AND [People].[Username] in ( select [Username] from [DirectShare_User] where [ID]='{0}') ",DirectID);
                         break;
-                    case DirectionalType.Role://添加指定角色
+                    case DirectionalType.RoleGroup://添加指定角色
                         strSql.AppendFormat(" AND [People].[Username] in (select Username FROM [tdcom_RoleUser] where [tdcom_RoleUser].[RoleID] in (select [RoleID] from [DirectShare_role] where [ID]='{0}'))", DirectID);
                         break;
                     default: //默认返回空数据

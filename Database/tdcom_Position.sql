@@ -1,0 +1,7 @@
+-- 岗位（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+IF OBJECT_ID(N'dbo.tdcom_Position', N'U') IS NULL
+CREATE TABLE [dbo].[tdcom_Position] (
+    [PositionId]    uniqueidentifier NOT NULL PRIMARY KEY,
+    [PositionName]  nvarchar(64) NULL
+)
+GO
