@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using TortaVia.Utility.Convert;
 using Newtonsoft.Json;
 using TortaVia.Utility.DataBase;
 using TortaVia.NetTrmp.CustomerForm.Model;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment.Result;
-using TortaVia.Utility.DBUpdate;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
 {

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Cost;
 using TortaVia.NetTrmp.TrainPlan.Model.Cost;
+using TortaVia.NetTrmp.Common.Model;
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
 {
 	/// <summary>

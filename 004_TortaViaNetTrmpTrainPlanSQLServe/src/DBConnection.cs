@@ -1,4 +1,3 @@
-using TortaVia.NetTrmp.Environment;
 using TortaVia.NetTrmp.Setting.Connection;
 using TortaVia.Utility.DataBase;
 using System;

@@ -1,5 +1,6 @@
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.Common.SQLServerDAL;
+using TortaVia.NetTrmp.Common.DBUtility;
 using TortaVia.NetTrmp.CustomerForm.IDAL;
 using TortaVia.NetTrmp.CustomerForm.Model;
 using System;

@@ -7,6 +7,7 @@ using TortaVia.NetTrmp.CustomerForm.IDAL;
 using System.Data;
 using System.Data.SqlClient;
 using TortaVia.NetTrmp.Common.SQLServerDAL;
+using TortaVia.NetTrmp.Common.DBUtility;
 
 namespace TortaVia.NetTrmp.CustomerForm.SQLServerDAL
 {

@@ -1,6 +1,5 @@
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.Utility.DataBase;
-using TortaVia.Utility.Extension;
 using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
 using System;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using System.Data.SqlClient;
 using TortaVia.Utility.DataBase;
-using TortaVia.Utility.DataConvert;
 using System.Collections.Generic;
 using TortaVia.NetTrmp.Common.DBUtility;
 using TortaVia.NetTrmp.Common.Model;

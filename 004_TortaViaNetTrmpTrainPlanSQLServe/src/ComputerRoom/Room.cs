@@ -1,4 +1,3 @@
-using TortaVia.NetTrmp.TrainPlan.Model.Assist;
 using TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom;
 using TortaVia.NetTrmp.TrainPlan.IDAL.ComputerRoom;
 using TortaVia.Utility.DataBase;

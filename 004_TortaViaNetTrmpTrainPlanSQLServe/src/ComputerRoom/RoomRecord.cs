@@ -2,7 +2,6 @@ using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL.ComputerRoom;
 using TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom;
 using TortaVia.Utility.DataBase;
-using TortaVia.Utility.Extension;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,8 +2,6 @@ using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL.ComputerRoom;
 using TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom;
 using TortaVia.Utility.DataBase;
-using TortaVia.Utility.DataHelpers;
-using TortaVia.Utility.DataHelpers.ThreadHelpers;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

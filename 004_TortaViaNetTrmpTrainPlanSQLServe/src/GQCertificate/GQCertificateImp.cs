@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using TortaVia.Utility.DataBase;
 using TortaVia.NetTrmp.TrainPlan.IDAL.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
+using TortaVia.NetTrmp.Common.Model;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
 {

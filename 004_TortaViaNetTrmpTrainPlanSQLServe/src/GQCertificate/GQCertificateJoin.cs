@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using TortaVia.NetTrmp.Common.SQLServerDAL;
-using TortaVia.Utility.Helpers;
 using TortaVia.Utility.DataBase;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL.GQCertificate;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using TortaVia.NetTrmp.Common.DataBase;
 using TortaVia.Utility.DataBase;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;

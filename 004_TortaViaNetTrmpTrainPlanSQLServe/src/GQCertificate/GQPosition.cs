@@ -2,7 +2,6 @@ using TortaVia.NetTrmp.TrainPlan.IDAL.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.Utility.DataBase;
-using TortaVia.Utility.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;

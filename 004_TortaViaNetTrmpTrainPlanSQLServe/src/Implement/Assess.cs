@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Implement;
+using TortaVia.NetTrmp.Common.Model;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
 {	
@@ -100,7 +101,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
             System.DateTime? CreateTime, 
             String UpdateUser, 
             System.DateTime? UpdateTime, 
-            Common.Model.PageInfo pageInfo ) where T:Model.Implement.Assess,new()
+            TortaVia.NetTrmp.Common.Model.PageInfo pageInfo ) where T:Model.Implement.Assess,new()
         {
             // Each non-null argument adds one AND condition with its own parameter. A null
             // argument means "no filter on this column".

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Implement;
+using TortaVia.NetTrmp.Common.Model;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
 {	
@@ -92,7 +93,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
             System.DateTime? CreateTime, 
             String UpdateUser, 
             System.DateTime? UpdateTime, 
-            Common.Model.PageInfo pageInfo ) where T:Model.Implement.AssessScore,new()
+            TortaVia.NetTrmp.Common.Model.PageInfo pageInfo ) where T:Model.Implement.AssessScore,new()
         {
             var sbSql = new StringBuilder();
             List<SqlParameter> paramList = new List<SqlParameter>();

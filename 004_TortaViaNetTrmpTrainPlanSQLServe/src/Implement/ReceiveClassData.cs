@@ -1,9 +1,7 @@
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment.Configuration;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Implement;
 using TortaVia.NetTrmp.TrainPlan.Model.Implement;
 using TortaVia.Utility.DataBase;
-using TortaVia.Utility.Generater;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -5,8 +5,6 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 
-using MySqlHelper;
-using TortaVia.NetTrmp.TrainPlan.IDAL.Integral;
 using TortaVia.NetTrmp.TrainPlan.Model.Integral;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.Utility.DataBase;

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System;
 using System.Data.Sql;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.MonthlyTraining
 {

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 
-using MySqlHelper;
 using TortaVia.NetTrmp.TrainPlan.IDAL.MonthlyTraining;
 using TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining;
 using TortaVia.NetTrmp.Common.Model;

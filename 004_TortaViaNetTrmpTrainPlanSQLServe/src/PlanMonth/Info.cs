@@ -1,5 +1,4 @@
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanMonth;
 using System;
 using System.Data;

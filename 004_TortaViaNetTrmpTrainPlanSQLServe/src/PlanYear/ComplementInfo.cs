@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TortaVia.Logger.Logging.Astns;
-using TortaVia.Logger.Logging.Factory;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;

@@ -2,12 +2,10 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
-using TortaVia.Utility.Common;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using TortaVia.NetTrmp.TrainPlan.Model.Common;
 using System.Text;
-using TortaVia.NetTrmp.Environment;
 using TortaVia.NetTrmp.Setting.Platform.CustomConfiguration;
 using Newtonsoft.Json;
 
@@ -1053,7 +1051,7 @@ and py_publish.DelSign=0 where 1=1 ");
                 {
 
                     DateTime start, end;
-                    TortaVia.NetTrmp.TrainPlan.Model.PlanYear.PlanYearTimes.GetTimes(item.YearInfo, time, out start, out end);
+                    TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear.PlanYearTimes.GetTimes(item.YearInfo, time, out start, out end);
                     var model = new TortaVia.NetTrmp.TrainPlan.Model.PlanYear.PlanYearTimes();
                     // Each period gets a new id, so time rows are never matched or reused across
                     // updates.
@@ -1064,9 +1062,9 @@ and py_publish.DelSign=0 where 1=1 ");
 
 
 
-                    sSqls.Add(TortaVia.NetTrmp.TrainPlan.Model.PlanYear.PlanYearTimes.insertsql);
+                    sSqls.Add(TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear.PlanYearTimes.insertsql);
 
-                    paras.Add(TortaVia.NetTrmp.TrainPlan.Model.PlanYear.PlanYearTimes.GetModelPara(model));
+                    paras.Add(TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear.PlanYearTimes.GetModelPara(model));
 
                 }
             }

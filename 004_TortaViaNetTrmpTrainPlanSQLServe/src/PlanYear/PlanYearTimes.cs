@@ -136,7 +136,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
 		/// delete and all the inserts run as one batch through the transactional helper, so the old
 		/// rows are meant to be removed only together with the new ones being written.
 		/// </summary>
-		public bool AddPlanyearTimes(string customerToken, PlanYearDetail planyear_detail_model)
+		public bool AddPlanyearTimes(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.PlanYear.PlanYearDetail planyear_detail_model)
 		{
 			List<string> sqllist = new List<string>();
 			List<SqlParameter[]> paraslist = new List<SqlParameter[]>();

@@ -6,7 +6,6 @@ using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Requirement;
 using TortaVia.NetTrmp.CustomerForm.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Requirement;
-using TortaVia.Utility.DataBase.SqlServer;
 using TortaVia.NetTrmp.Common.SQLServerDAL;
 using System.Collections.Generic;
 

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Text;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Requirement;
-using TortaVia.Utility.DataBase.SqlServer;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Requirement;
 using TortaVia.NetTrmp.CustomerForm.Model;
 using TortaVia.NetTrmp.Common.SQLServerDAL;

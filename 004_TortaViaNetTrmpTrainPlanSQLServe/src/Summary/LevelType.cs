@@ -5,7 +5,6 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
     using TortaVia.NetTrmp.TrainPlan.IDAL.Summary;
     using TortaVia.NetTrmp.TrainPlan.Model.Summary;
     using TortaVia.Utility.DataBase;
-    using TortaVia.Utility.ProcessExt.Extension;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
-using TortaVia.Utility.Components;
 using System.Linq;
 using System.Text;
 using System.Data;
-using TortaVia.Utility.ExceptionEx;
 using TortaVia.NetTrmp.TrainPlan.Model.Summary;
-using TortaVia.Utility.Mapping;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Summary;
 using System.Linq.Expressions; //Lambda表达式
 using TortaVia.NetTrmp.Common.Model;
 using System.Data.SqlClient;
-using TortaVia.NetTrmp.Common.Utility;
 using TortaVia.NetTrmp.TrainPlan.SQLServerDAL;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary

@@ -3,20 +3,15 @@ using System.Collections.Generic;
 using System.Text;
 using System.Linq;
 using System.Web.Security;
-using Common;
 using System.Data;
 using System.Data.SqlClient;
 using TortaVia.NetTrmp.Common;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan;
 using TortaVia.NetTrmp.TrainPlan.Model;
-using TortaVia.NetTrmp.TrainPlan.Model.QueryModel;
 using TortaVia.NetTrmp.TrainPlan.Model.Teacher;
-using TortaVia.NetTrmp.TrainPlan.Model.ViewModel;
 using System.Linq.Expressions;
 using Microsoft.SqlServer.Server;
-using TortaVia.NetTrmp.Environment;
-using TortaVia.NetTrmp.Environment.Model;
 using TortaVia.Utility;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Teacher

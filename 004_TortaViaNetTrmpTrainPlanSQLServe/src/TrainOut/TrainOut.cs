@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using TortaVia.NetTrmp.CustomerForm.Model;
-using TortaVia.NetTrmp.Environment;
 using TortaVia.Utility.DataBase;
 using TortaVia.NetTrmp.Common.SQLServerDAL;
 using TortaVia.NetTrmp.Common.Model;

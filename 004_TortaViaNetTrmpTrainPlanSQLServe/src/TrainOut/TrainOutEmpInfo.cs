@@ -7,9 +7,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
     using System.Data.SqlClient;
     using System.Linq;
     using System.Text;
-    using Common.Model;
+    using TortaVia.NetTrmp.Common.Model;
     using Model.TrainOut;
-    using Utility.DateExtend;
     using Utility.DataBase;
 
     /// <summary>

@@ -8,17 +8,12 @@ using System.Linq;
 using System.Text;
 using TortaVia.NetTrmp.Common;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Common.Model.Others;
 using TortaVia.NetTrmp.TrainPlan;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
-using TortaVia.NetTrmp.TrainPlan.IDAL.Handout;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOut;
-using TortaVia.NetTrmp.TrainPlan.Model.Handout;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using TortaVia.Utility;
 using TortaVia.Utility.Data;
-using TortaVia.Utility.Extensions;
-using TortaVia.Utility.Reflection;
 #endregion 命名空间
 
 

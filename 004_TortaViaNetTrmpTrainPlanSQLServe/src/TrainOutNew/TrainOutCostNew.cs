@@ -7,16 +7,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using TortaVia.NetTrmp.TrainPlan;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
-using TortaVia.NetTrmp.TrainPlan.Model.Handout;
-using TortaVia.NetTrmp.TrainPlan.IDAL.Handout;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOutNew;
-using TortaVia.NetTrmp.Model.Others;
-using TortaVia.Utility.Extensions;
-using TortaVia.Utility.Reflection;
 using TortaVia.NetTrmp.Common;
 using TortaVia.Utility;
-using TortaVia.NetTrmp.Common.Model.Others;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.Utility.Data;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.Data.SqlClient;
-using TortaVia.Utility.ConfigSet;
 using TortaVia.Utility.Data;
 using TortaVia.Utility.DataBase;
 using TortaVia.NetTrmp.Common.Model;

@@ -5,7 +5,7 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using TortaVia.Utility.DataBase;
-using TortaVia.Utility.Utility.Extensions;
+using TortaVia.NetTrmp.Common.Model;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YearResolve
 {
@@ -109,7 +109,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YearResolve
 		/// <summary>
 		/// 查询数据
 		/// </summary>
-		public List<T> Search<T>(string customerToken, Guid? PlanResolveId, Guid? PlanDetailId, string Creator, DateTime? AddTime, DateTime? UpdateTime, string UpdatePerson, int? DelSign, string ChanrgerId, Common.Model.PageInfo pageInfo) where T : Model.YearResolve.YearResolve, new()
+		public List<T> Search<T>(string customerToken, Guid? PlanResolveId, Guid? PlanDetailId, string Creator, DateTime? AddTime, DateTime? UpdateTime, string UpdatePerson, int? DelSign, string ChanrgerId, TortaVia.NetTrmp.Common.Model.PageInfo pageInfo) where T : Model.YearResolve.YearResolve, new()
 		{
 			StringBuilder strSql = new StringBuilder();
 			List<SqlParameter> sqlParams = new List<SqlParameter>();

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
+using TortaVia.NetTrmp.Common.Model;
 
 namespace TortaVia.NetTrmp.TrainPlan.DAL.YZCertificate
 {

@@ -1,0 +1,10 @@
+namespace TortaVia.NetTrmp.Notification.IDAL.Warning
+{
+    /// <summary>
+    /// 接口层：预警消息。No caller in this code base reads or writes messages through it yet,
+    /// so it has no members; the factory maps it to SQLServerDAL.Warning.MessageInfo.
+    /// </summary>
+    public interface IMessageInfo
+    {
+    }
+}
