@@ -9,6 +9,8 @@ command -v mono >/dev/null || need+=(mono-devel)
 command -v mono-service >/dev/null || need+=(mono-4.0-service)
 command -v rabbitmq-server >/dev/null || need+=(rabbitmq-server)
 command -v memcached >/dev/null || need+=(memcached)
+[ -e /usr/share/fonts/opentype/noto/NotoSansCJK-Regular.ttc ] || need+=(fonts-noto-cjk)
+[ -e /usr/share/color/icc/compatibleWithAdobeRGB1998.icc ] || need+=(icc-profiles-free)
 [ -e /usr/lib/x86_64-linux-gnu/libsqlite3.so.0 ] || [ -e /usr/lib/aarch64-linux-gnu/libsqlite3.so.0 ] || need+=(libsqlite3-0)
 if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq
