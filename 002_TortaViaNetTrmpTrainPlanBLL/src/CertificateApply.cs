@@ -7,6 +7,7 @@ using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.Audit.BLL;
+using TortaVia.NetTrmp.Audit.Model;
 using Newtonsoft.Json;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.TrainPlan.BLL;

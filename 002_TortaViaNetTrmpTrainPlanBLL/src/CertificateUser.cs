@@ -10,6 +10,7 @@ using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.Audit.BLL;
+using TortaVia.NetTrmp.Audit.Model;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL
 {

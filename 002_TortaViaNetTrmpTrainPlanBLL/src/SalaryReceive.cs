@@ -51,13 +51,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
             string CacheKey = "SalaryReceiveModel-" + Id;
             // The key "SalaryReceiveModel-<Id>" holds no customer token, so one cached model
             // serves all customers for that Id.
-            TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive model = BLL.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive;
+            TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive model = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive;
             if (model == null)
             {
                 model = GetModel(customerToken,Id);
                 // Null is never cached, so absent records are looked up again each time.
                 if (model != null)
-					TortaVia.Cache.ICacheExtend.Insert(BLL.NetTrmpEnvironment.InProcessCache,CacheKey, model);
+					TortaVia.Cache.ICacheExtend.Insert(TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache,CacheKey, model);
             }
             return model;
         }

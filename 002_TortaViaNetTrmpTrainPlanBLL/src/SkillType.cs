@@ -49,13 +49,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
             string CacheKey = "SkillTypeModel-" + ID;
             // Cache lookup is done by hand with the key "SkillTypeModel-<ID>", which holds no
             // customer token.
-            TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType model = BLL.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType;
+            TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType model = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType;
             if (model == null)
             {
                 model = GetModel(customerToken,ID);
                 // A null result is not cached, so a missing ID hits the database on every call.
                 if (model != null)
-					TortaVia.Cache.ICacheExtend.Insert(BLL.NetTrmpEnvironment.InProcessCache,CacheKey, model);
+					TortaVia.Cache.ICacheExtend.Insert(TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache,CacheKey, model);
             }
             return model;
         }

@@ -4,7 +4,6 @@ using TortaVia.NetTrmp.TrainPlan.Model.Enums;
 using TortaVia.NetTrmp.TrainPlan.Model.Profile;
 using TortaVia.NetTrmp.TrainPlan.Model.Summary;
 using TortaVia.Office.Excel;
-using TortaVia.NetTrmp.Common.Model.Logs;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.Utility.Process;

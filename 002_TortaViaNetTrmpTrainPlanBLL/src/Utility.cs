@@ -95,7 +95,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
             // group equals the module's tens group plus 2, e.g. module 35 (group 3) keeps orders
             // 50 to 59. The name is the text after the first underscore, or the whole Class value
             // when there is none, since IndexOf then gives -1. customerToken is not used.
-            return Common.BLL.Permission.Permissions.GetPermissionsByUser(isAdmin, username, 60)
+            return NetTrmp.Common.BLL.Permission.Permissions.GetPermissionsByUser(isAdmin, username, 60)
                 .Where(a => a.ClassOrder / 10 == ((int)moudle) / 10 + 2)
                 .Select(a => new Tuple<int, string, string>(a.ClassOrder, a.Class.Substring(a.Class.IndexOf("_") + 1), a.Description)).ToArray();
         }
@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
             // Same tens-group rule as GetUserPermission; permissions whose Description matches no
             // Remark are dropped, and the first match wins if Remarks repeat.
-            return Common.BLL.Permission.Permissions.GetPermissionsByUser(isAdmin, username, 60)
+            return NetTrmp.Common.BLL.Permission.Permissions.GetPermissionsByUser(isAdmin, username, 60)
                .Where(a => a.ClassOrder / 10 == (module) / 10 + 2)
                .Select(a => levelType.FirstOrDefault(b => b.Remark == a.Description)).Where(a => a != null).ToArray();
         }
@@ -238,14 +238,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
             int nIsSummary = 0;
             // nIsSummary is read as three states: 1 means summary steps are needed, -1 means the
             // lookup failed, and any other value needs no summary check.
-            gAuditTypeID = MTC_Association.GetAuditTypeIDAndIsSummary(customerToken, gLevelTypeID, iModuleCode, sCurCompanyID, out nIsSummary, sCompanyType);
+            gAuditTypeID = Summary.MTC_Association.GetAuditTypeIDAndIsSummary(customerToken, gLevelTypeID, iModuleCode, sCurCompanyID, out nIsSummary, sCompanyType);
 
             //需要进行汇总
             if (1 == nIsSummary)
             {
                 // Only loaded when summary is needed; otherwise orderedSummaryNodes stays null
                 // even on success.
-                orderedSummaryNodes = SummaryNode.GetNodesByCompany(customerToken, iModuleCode, sCurCompanyID);
+                orderedSummaryNodes = Summary.SummaryNode.GetNodesByCompany(customerToken, iModuleCode, sCurCompanyID);
                 // A null result, a null node array or an empty node array all count as not set up.
                 if (orderedSummaryNodes == null || orderedSummaryNodes.OrderedNodes == null || (orderedSummaryNodes.OrderedNodes != null && orderedSummaryNodes.OrderedNodes.Length == 0))
                 {

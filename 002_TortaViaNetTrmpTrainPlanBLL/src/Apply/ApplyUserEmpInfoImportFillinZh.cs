@@ -132,7 +132,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                         else
                         {
                             //根据编码号从人员表获取姓名
-                            TortaVia.NetTrmp.Common.Model.People userBase = Common.BLL.People.GetModelByCache(empUserName);
+                            TortaVia.NetTrmp.Common.Model.People userBase = NetTrmp.Common.BLL.People.GetModelByCache(empUserName);
                             // An unknown employee number skips the name, period list and
                             // jurisdiction checks, since they all need the person record.
                             if (userBase == null)
@@ -170,7 +170,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                                     // lookup.
                                     if (PeopleRange != userBase.Company)
                                     {
-                                        bool hasRange = Common.BLL.Company.ManagementAuthority(PeopleRange, userBase.Company);
+                                        bool hasRange = NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, userBase.Company);
                                         if (!hasRange)
                                         {
                                             ShowError(i - 2, string.Format("第" + i.ToString() + "行【{0}】未在当前人员的管辖范围，不可导入！", userBase.Name));
@@ -297,8 +297,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                             // Stored as "name(number)". The period check above and the lookup in
                             // SavaData both depend on this exact format.
                             model.Name = empName + "(" + empUserName + ")";
-                            model.CompanyID = Common.BLL.People.GetCompanyIDByUsername(empUserName);
-                            model.CompanyName = Common.BLL.Company.GetCompanyNameByID(model.CompanyID);
+                            model.CompanyID = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(empUserName);
+                            model.CompanyName = NetTrmp.Common.BLL.Company.GetCompanyNameByID(model.CompanyID);
                             model.Code = code;
                             model.Type = type;
                             model.AppraisalDate = applydate;

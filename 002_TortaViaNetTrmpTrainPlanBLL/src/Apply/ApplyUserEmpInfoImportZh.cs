@@ -127,7 +127,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                         else
                         {
                             //根据编码号从人员表获取姓名
-                            TortaVia.NetTrmp.Common.Model.People userBase = Common.BLL.People.GetModelByCache(empUserName);
+                            TortaVia.NetTrmp.Common.Model.People userBase = NetTrmp.Common.BLL.People.GetModelByCache(empUserName);
                             if (userBase == null)
                             {
                                 ShowError(i - 2, "第" + i.ToString() + "行【" + empUserName + "】的人员信息不存在！");
@@ -147,7 +147,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                                     // authority lookup.
                                     if (PeopleRange != userBase.Company)
                                     {
-                                        bool hasRange = Common.BLL.Company.ManagementAuthority(PeopleRange, userBase.Company);
+                                        bool hasRange = NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, userBase.Company);
                                         if (!hasRange)
                                         {
                                             ShowError(i - 2, string.Format("第" + i.ToString() + "行【{0}】未在当前人员的管辖范围，不可导入！", userBase.Name));
@@ -200,7 +200,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                         TortaVia.NetTrmp.TrainPlan.Model.CertificateUser old_pydetail = old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase));
                         // An employee already in the period list, matched by number ignoring case,
                         // is skipped, so importing the same sheet again adds nothing.
-                        string companyId = Common.BLL.People.GetCompanyIDByUsername(empUserName);
+                        string companyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(empUserName);
                         if (old_pydetail == null)
                         {
                             old_pydetail = new TortaVia.NetTrmp.TrainPlan.Model.CertificateUser();// 所有的数据初始化
@@ -257,9 +257,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
             {
                 c.ID,
                 c.CompanyId,
-                CompanyName = Common.BLL.Company.GetCompanyNameByID(c.CompanyId),
+                CompanyName = NetTrmp.Common.BLL.Company.GetCompanyNameByID(c.CompanyId),
                 c.Username,
-                Name = Common.BLL.People.GetPeopleNameByUsername(c.Username),
+                Name = NetTrmp.Common.BLL.People.GetPeopleNameByUsername(c.Username),
                 c.Job,
                 ApplyType = c.ApplyType
             });

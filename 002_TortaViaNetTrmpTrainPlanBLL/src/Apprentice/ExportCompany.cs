@@ -6,7 +6,6 @@ using TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apprentice;
 using TortaVia.NetTrmp.TrainPlan.DALFactory.Apprentice;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Apprentice;
 using TortaVia.Office;
-using TortaVia.Utility.Dapper;
 using Microsoft.Extensions.Configuration;
 using System;
 using System.Collections.Generic;

@@ -50,12 +50,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
         {
             string key = $"CostTypeModel-{customerToken}-{TypeID}";
 
-            var model = TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache.Get(key) as Model.Common.CostType;
+            var model = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(key) as Model.Common.CostType;
             if (model == null)
             {
                 model = GetModel(customerToken, TypeID);
                 if (model != null)
-                    TortaVia.Cache.ICacheExtend.Insert(TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache, key, model);
+                    TortaVia.Cache.ICacheExtend.Insert(TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache, key, model);
             }
 
             return model;
@@ -76,14 +76,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
         public static Model.Common.CostType[] GetUseCostType(string customerToken, MoudleId ProjType)
         {
             string key = $"costtypeproj-[{customerToken}]-{ProjType}";
-            var list = TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache.Get(key) as Model.Common.CostType[];
+            var list = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(key) as Model.Common.CostType[];
             if (list == null)
             {
                 // No method here removes this key or the model key, so after Add, Update, Delete
                 // or UpdateOrderNum the cached values stay as they were.
                 list = Search<Model.Common.CostType>(customerToken, ProjType: (int?)ProjType, del_sign: 0).OrderBy(a => a.OrderNum).ToArray();
 
-                ICacheExtend.Insert(TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache, key, list);
+                ICacheExtend.Insert(TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache, key, list);
             }
 
             return list;

@@ -41,14 +41,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             // The key leaves out the customer token, matching the key GetModelByCache builds; both
             // must stay the same for removal to work.
             string key = "OperationRecordModel-" + Id;
-            TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache.Remove(key);
+            TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Remove(key);
         }
         public static Model.Common.OperationRecord GetModelByCache(string customerToken, Guid Id, int? Year = null, int? ProjType = null, Guid? ProjId = null)
         {
             // The optional filters do not enter the key, so a model cached under one set of
             // filters is returned for any other set with the same Id.
             string key = "OperationRecordModel-" + Id;
-            return TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, (cacheKey) =>
+            return TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, (cacheKey) =>
             {
                 return GetModel(customerToken, Id, Year, ProjType, ProjId);
             });

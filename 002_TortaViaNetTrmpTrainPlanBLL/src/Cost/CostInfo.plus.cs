@@ -3,7 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Collections.Generic;
 using TortaVia.Cache;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Audit.Model;
@@ -609,7 +609,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             // This value is fetched but never read in this method.
             var s = TortaVia.NetTrmp.TrainPlan.BLL.Requirement.RequireSkillLevel.Search<TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireSkillLevel>(customerToken, model.ID).FirstOrDefault();
 
-            var publisher = NetTrmp.Environment.NetTrmpEnvironment.MessageQueue.CreatPublisher<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>()
+            var publisher = TortaVia.NetTrmp.NetTrmpEnvironment.MessageQueue.CreatPublisher<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>()
             {
                 ExchangeType = MessageQueue.ExchangeTypeEnum.Topic,
                 MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireSkillLevel.MessageTypeId

@@ -1,6 +1,6 @@
 using TortaVia.Cache;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Cost;
 using TortaVia.NetTrmp.TrainPlan.Model.Cost;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
@@ -73,7 +73,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             // The key holds only the Id, not the customer token, so two customers asking for the
             // same Id share one cached entry.
             string CacheKey = "CostReceiveModel-" + Id;
-            TortaVia.NetTrmp.TrainPlan.Model.Cost.CostReceive objModel = TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Cost.CostReceive;
+            TortaVia.NetTrmp.TrainPlan.Model.Cost.CostReceive objModel = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Cost.CostReceive;
             // A null from the cache covers both a miss and an entry of another type; either way
             // the record is read again.
             if (objModel == null)
@@ -81,7 +81,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 objModel = GetModel(customerToken, Id);
                 // Null results are not cached, so a missing Id is looked up again on every call.
                 if (objModel != null)
-                    TortaVia.NetTrmp.Environment.NetTrmpEnvironment.InProcessCache.Insert(CacheKey, objModel);
+                    TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Insert(CacheKey, objModel);
             }
             return objModel;
         }

@@ -1,5 +1,4 @@
 using System;
-using TortaVia.Init.BLL;
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;

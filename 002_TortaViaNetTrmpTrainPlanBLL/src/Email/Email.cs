@@ -1,4 +1,5 @@
 using TortaVia.NetTrmp.Common;
+using TortaVia.Logger;
 using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess;
 using Newtonsoft.Json;
 using System;
@@ -79,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Email
 
                 string body = "";
                 // People without an email address are skipped entirely.
-                string email = Common.BLL.People.GetModel(item.user)?.Email;
+                string email = NetTrmp.Common.BLL.People.GetModel(item.user)?.Email;
                 if (!string.IsNullOrEmpty(email))
                 {
                     body += "您好：<br>";
@@ -129,7 +130,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Email
                     if (niidaishenhe > 0 || (mlchu) > 0)
                     {
                         NetTrmpEnvironment.Logger.Info("准备728" + item.user);
-                        Common.BLL.Email.SendEmail.SendEmailResult(email, subject, body, true);
+                        NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(email, subject, body, true);
                         // Sent entries are taken out of the lookup copy so the closing log shows
                         // what was not mailed; approval entries were never in it.
                         data728.Remove(item);

@@ -208,7 +208,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                item.ObtainType = item.ObtainType == "0" ? "无" : item.ObtainType;
                // The staff IDCard value is passed through People.UserInfoDecode before display. An
                // empty value gives null, not an empty string.
-               item.RealIDCard = !string.IsNullOrEmpty(PeopleInfo["IDCard"]?.ToString()) ? Common.BLL.People.UserInfoDecode(PeopleInfo["IDCard"]?.ToString()) : null;
+               item.RealIDCard = !string.IsNullOrEmpty(PeopleInfo["IDCard"]?.ToString()) ? NetTrmp.Common.BLL.People.UserInfoDecode(PeopleInfo["IDCard"]?.ToString()) : null;
                item.Telephone = !string.IsNullOrEmpty(PeopleInfo["Telephone"]?.ToString()) ? PeopleInfo["Telephone"]?.ToString() : null;
                // A missing sex becomes an empty string, while a missing telephone stays null.
                item.Sex = !string.IsNullOrEmpty(PeopleInfo["sex"]?.ToString()) ? PeopleInfo["sex"]?.ToString() : "";

@@ -146,7 +146,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
         {
             // The token is resolved from the project's company, because the audit callback does
             // not carry a customer token.
-            var tokenCustomer = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            var tokenCustomer = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
 
             // Reads straight from the database, not the cache, so AuditState reflects the audit
             // that just finished. A null model throws on the publish line below.
@@ -288,7 +288,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
         /// </summary>
         public IAuditBase GetAuditModel(Guid proj_id,string projCompany)
         {
-            var tokenCustomer = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            var tokenCustomer = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             return GetModelByCache(tokenCustomer, proj_id);
         }
     }

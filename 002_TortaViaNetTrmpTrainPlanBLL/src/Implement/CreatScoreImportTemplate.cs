@@ -1,5 +1,4 @@
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.Common.BLL.Org;
 using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess;
 using TortaVia.NetTrmp.TrainPlan.Model.Implement;
 using System;

@@ -17,7 +17,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
 /// <summary>
   /// 实施方案
   /// </summary>
-  public class Info: TortaVia.NetTrmp.Audit.BLL.IAuditable
+  public class Info: TortaVia.NetTrmp.Audit.Model.IAuditable
   {
     #region 初始化数据库操作类
     /// <summary>
@@ -289,7 +289,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
     public void OnAuditCompleted(Guid impId, Guid type_id, string companyId)
     {
       // If no related customer is found the token is null, and it is still passed on.
-      string customerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+      string customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
       AuditDO(customerToken, impId);
     }
 
@@ -329,7 +329,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
     /// <returns></returns>
     public TortaVia.NetTrmp.Audit.Model.IAuditBase GetAuditModel(Guid ImpId, string companyId)
     {
-      string customerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+      string customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
       return GetModel(customerToken, ImpId);
     }
   }

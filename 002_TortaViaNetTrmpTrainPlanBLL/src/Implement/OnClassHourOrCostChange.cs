@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using TortaVia.Init;
 
-using TortaVia.Utility.LogOut;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
 {
     /// <summary>

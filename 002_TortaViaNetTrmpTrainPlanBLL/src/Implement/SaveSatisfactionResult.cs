@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using TortaVia.Init;
 
-using TortaVia.Utility.LogOut;
 using TortaVia.NetTrmp.Evaluation.Model.Satisfaction;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
 {

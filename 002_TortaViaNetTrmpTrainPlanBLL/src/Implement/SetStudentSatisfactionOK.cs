@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using TortaVia.Init;
 
-using TortaVia.Utility.LogOut;
 using TortaVia.NetTrmp.Evaluation.Model.Satisfaction;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
 {

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using StudentModel = TortaVia.NetTrmp.TrainPlan.Model.Implement.Student;
 using ExamScoreModel = TortaVia.NetTrmp.TrainPlan.Model.Implement.ExamScore;
 using ExamModel = TortaVia.NetTrmp.TrainPlan.Model.Implement.Exam;

@@ -210,7 +210,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                     quota.Company = com;
                     // The display name is looked up once per entry, so a list of n companies costs
                     // n lookups.
-                    quota.CompanyName = Common.BLL.Company.GetCompanyNameByID(com);
+                    quota.CompanyName = NetTrmp.Common.BLL.Company.GetCompanyNameByID(com);
                     quota.Creator = Creator;
                     quota.AddTime = DateTime.Now;
                     quota.DelSign = 0;

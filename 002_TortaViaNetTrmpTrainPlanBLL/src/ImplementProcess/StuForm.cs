@@ -133,7 +133,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         /// </summary>
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany) //审批完成回调
         {
-            var customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            var customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             var model = GetModel(customerToken, proj_id);
             Model.ImplementProcess.StuForm stuform = GetModel(customerToken, proj_id);
             if (stuform != null)
@@ -150,7 +150,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                     {
                         // Sex, job and ID card come from the people record keyed by the detail's
                         // Username, not from the detail itself.
-                        var people = Common.BLL.People.GetModel(detail.Username);
+                        var people = NetTrmp.Common.BLL.People.GetModel(detail.Username);
                         Model.ImplementProcess.TrainingStudent stu = new Model.ImplementProcess.TrainingStudent();
                         stu.TrainingStudentId = Guid.NewGuid();
                         stu.TrainingProgramId = stuApply.ProjID;
@@ -231,7 +231,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         /// </summary>
         public IAuditBase GetAuditModel(System.Guid proj_id, string projCompany)
         {
-            var customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            var customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
 
             return GetModelByCache(customerToken, proj_id);
         }

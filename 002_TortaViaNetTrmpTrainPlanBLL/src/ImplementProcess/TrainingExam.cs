@@ -5,7 +5,7 @@ using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.IDAL.ImplementProcess;
 using TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.Cache;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess

@@ -4,7 +4,7 @@ using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.Setting.Connection;
 using TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
@@ -422,14 +422,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
 
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return GetModel(customerToken, proj_id);
         }
 
 
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             var projModel = GetModel(customerToken, proj_id);
 
             var producer = NetTrmpEnvironment.MessageQueue.CreatPublisher(new TortaVia.MessageQueue.PublishSetting<Model.ImplementProcess.TrainingProgram>()
@@ -461,16 +461,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
             {
                 if (customerToken.Contains("miralix"))
                 {
-                    var TrainingName = Common.BLL.People.GetModel(student.StudentId);
+                    var TrainingName = NetTrmp.Common.BLL.People.GetModel(student.StudentId);
                     string strContent = string.Format("{0},您好，您参加的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "");
-                    Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                    NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
                 }
                 else
                 {
-                    var TrainingName = Common.BLL.People.GetModel(student.StudentId);
+                    var TrainingName = NetTrmp.Common.BLL.People.GetModel(student.StudentId);
                     string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + TrainingName.Username + "\"";
                     string strContent = string.Format("{0},您好，您参加的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
-                    Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                    NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
                 }
 
             }
@@ -491,9 +491,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 PeriodNum = t.Field<int>("PeriodNum"),
                 TrainName = t.Field<string>("TrainName"),
                 ApplyId = t.Field<string>("ApplyId"),
-                ApplyName = Common.BLL.People.GetPeopleNames(t.Field<string>("ApplyId"), '|'),
+                ApplyName = NetTrmp.Common.BLL.People.GetPeopleNames(t.Field<string>("ApplyId"), '|'),
                 ClassManagerId = t.Field<string>("ClassManagerId"),
-                ClassManagerName = Common.BLL.People.GetPeopleNames(t.Field<string>("ClassManagerId"), '|'),
+                ClassManagerName = NetTrmp.Common.BLL.People.GetPeopleNames(t.Field<string>("ClassManagerId"), '|'),
                 TrainingProgramId = t.Field<Guid>("TrainingProgramId"),
                 AuditState = t.Field<int>("AuditState"),
             }).ToList();
@@ -511,16 +511,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                         if (i == 0)
                         {
                             string strSubject = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = Common.BLL.People.GetModel(ddd.ApplyId);
+                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ApplyId);
                             string strContent = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "");
-                            Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
                         }
                         else
                         {
                             string strSubject = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = Common.BLL.People.GetModel(ddd.ClassManagerId);
+                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ClassManagerId);
                             string strContent = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "");
-                            Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
                         }
                     }
                     else
@@ -528,18 +528,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                         if (i == 0)
                         {
                             string strSubject = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = Common.BLL.People.GetModel(ddd.ApplyId);
+                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ApplyId);
                             string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + TrainingName.Username + "\"";
                             string strContent = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
-                            Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
                         }
                         else
                         {
                             string strSubject = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = Common.BLL.People.GetModel(ddd.ClassManagerId);
+                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ClassManagerId);
                             string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + TrainingName.Username + "\"";
                             string strContent = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
-                            Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
                         }
                     }
                 }

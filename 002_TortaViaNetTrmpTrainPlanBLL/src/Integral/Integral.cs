@@ -1,7 +1,7 @@
 using TortaVia.Cache;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.Integral;
 using System;
 using System.Collections.Generic;

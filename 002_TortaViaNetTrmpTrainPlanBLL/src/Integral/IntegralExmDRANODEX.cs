@@ -2,7 +2,7 @@ using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement;
 using TortaVia.NetTrmp.TrainPlan.Model.Integral;
-using TortaVia.NetTrmp.TrainPlan.Model.Integral.IntegralExmDRANODEX;
+using static TortaVia.NetTrmp.TrainPlan.Model.Integral.IntegralExmDRANODEX;
 using TortaVia.NetTrmp40.Api;
 using TortaVia.NetTrmp40.Api.Model;
 using Newtonsoft.Json;
@@ -93,7 +93,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     }
 
                     // Users with no People record get no points record.
-                    var people = Common.BLL.People.GetModelByCache(stu.Username);
+                    var people = NetTrmp.Common.BLL.People.GetModelByCache(stu.Username);
                     if (people != null)
                     {
                         // The exam's project and name are written into the student object before
@@ -164,7 +164,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                         banFen = Convert.ToDecimal(banFen);
                     }
 
-                    var people = Common.BLL.People.GetModelByCache(stu.User.Username);
+                    var people = NetTrmp.Common.BLL.People.GetModelByCache(stu.User.Username);
                     if (people != null)
                     {
                         // Exam ID and name are added before serializing so DataSources shows the

@@ -25,48 +25,48 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
       //更新
       if (routeKey == "update")
       {
-        var relation = Common.BLL.UserIdRelation.Search<UserIdRelation>(userID: rangeMessage.UserId).FirstOrDefault();
+        var relation = NetTrmp.Common.BLL.UserIdRelation.Search<UserIdRelation>(userID: rangeMessage.UserId).FirstOrDefault();
         if (relation != null)
         {
           var username = relation.Username;
-          var peopleRangedr = Common.BLL.Permission.PeopleRange.Search(username: username).AsEnumerable().FirstOrDefault();
+          var peopleRangedr = NetTrmp.Common.BLL.Permission.PeopleRange.Search(username: username).AsEnumerable().FirstOrDefault();
           if (peopleRangedr != null)
           {
-            var manageRange = Common.BLL.Company.Search<Common.Model.Company>(id: rangeMessage.ManageRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
-            var applyRange = Common.BLL.Company.Search<Common.Model.Company>(id: rangeMessage.ApplyRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
+            var manageRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ManageRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
+            var applyRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ApplyRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
             var peopleRange = PeopleRange.GetModel(peopleRangedr.Field<int>("ID"));
-            peopleRange.CompanyID = manageRange != null ? manageRange.ID : Common.BLL.People.GetModel(peopleRange.Username).Company;
-            peopleRange.ApplyRange = applyRange != null ? applyRange.ID : Common.BLL.People.GetModel(peopleRange.Username).Company;
+            peopleRange.CompanyID = manageRange != null ? manageRange.ID : NetTrmp.Common.BLL.People.GetModel(peopleRange.Username).Company;
+            peopleRange.ApplyRange = applyRange != null ? applyRange.ID : NetTrmp.Common.BLL.People.GetModel(peopleRange.Username).Company;
             peopleRange.Flag = 1;
-            result = Common.BLL.Permission.PeopleRange.Update(peopleRange);
+            result = NetTrmp.Common.BLL.Permission.PeopleRange.Update(peopleRange);
           }
           //不存在则新增
           else
           {
-            var manageRange = Common.BLL.Company.Search<Common.Model.Company>(id: rangeMessage.ManageRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
-            var applyRange = Common.BLL.Company.Search<Common.Model.Company>(id: rangeMessage.ApplyRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
-            var newPR = new Common.Model.Permission.PeopleRange();
-            newPR.CompanyID = manageRange != null ? manageRange.ID : Common.BLL.People.GetModel(newPR.Username).Company;
-            var IdArray = Common.BLL.Permission.PeopleRange.Search().AsEnumerable().Select(a => a.Field<int>("ID")).ToArray();
+            var manageRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ManageRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
+            var applyRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ApplyRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
+            var newPR = new NetTrmp.Common.Model.Permission.PeopleRange();
+            newPR.CompanyID = manageRange != null ? manageRange.ID : NetTrmp.Common.BLL.People.GetModel(newPR.Username).Company;
+            var IdArray = NetTrmp.Common.BLL.Permission.PeopleRange.Search().AsEnumerable().Select(a => a.Field<int>("ID")).ToArray();
             newPR.ID = IdArray.Max() + 1;
-            newPR.ApplyRange = applyRange != null ? applyRange.ID : Common.BLL.People.GetModel(newPR.Username).Company;
+            newPR.ApplyRange = applyRange != null ? applyRange.ID : NetTrmp.Common.BLL.People.GetModel(newPR.Username).Company;
             newPR.Flag = 1;
-            result = Common.BLL.Permission.PeopleRange.Add(newPR) > 0;
+            result = NetTrmp.Common.BLL.Permission.PeopleRange.Add(newPR) > 0;
           }
         }
       }
       //删除
       else if (routeKey == "delete")
       {
-        var relation = Common.BLL.UserIdRelation.Search<UserIdRelation>(userID: rangeMessage.UserId).FirstOrDefault();
+        var relation = NetTrmp.Common.BLL.UserIdRelation.Search<UserIdRelation>(userID: rangeMessage.UserId).FirstOrDefault();
         if (relation != null)
         {
           var username = relation.Username;
-          var peopleRangedr = Common.BLL.Permission.PeopleRange.Search(username: username).AsEnumerable().FirstOrDefault();
+          var peopleRangedr = NetTrmp.Common.BLL.Permission.PeopleRange.Search(username: username).AsEnumerable().FirstOrDefault();
           if (peopleRangedr != null)
           {
-            var manageRange = Common.BLL.Company.Search<Common.Model.Company>(id: rangeMessage.ManageRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
-            var applyRange = Common.BLL.Company.Search<Common.Model.Company>(id: rangeMessage.ApplyRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
+            var manageRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ManageRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
+            var applyRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ApplyRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
             var peopleRange = PeopleRange.GetModel(peopleRangedr.Field<int>("ID"));
             //回收站中所删除的这条数据还在作用范围内时,将使其变为当前管理员管理自己
             bool isInRang = false;
@@ -84,10 +84,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
                 isInRang = true; 
               }
             }
-            peopleRange.CompanyID = isInRang ? Common.BLL.People.GetModel(peopleRange.Username).Company : peopleRange.CompanyID;
-            peopleRange.ApplyRange = isInRang ? Common.BLL.People.GetModel(peopleRange.Username).Company : applyRange.ID;
+            peopleRange.CompanyID = isInRang ? NetTrmp.Common.BLL.People.GetModel(peopleRange.Username).Company : peopleRange.CompanyID;
+            peopleRange.ApplyRange = isInRang ? NetTrmp.Common.BLL.People.GetModel(peopleRange.Username).Company : applyRange.ID;
             peopleRange.Flag = 1;
-            result = Common.BLL.Permission.PeopleRange.Update(peopleRange);
+            result = NetTrmp.Common.BLL.Permission.PeopleRange.Update(peopleRange);
           }
         }
       }

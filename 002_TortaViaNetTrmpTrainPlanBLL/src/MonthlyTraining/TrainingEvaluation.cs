@@ -4,9 +4,10 @@ using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 using System;
 using System.Collections.Generic;
-using TortaVia.NetTrmp.Audit.Model.Constants;
+using static TortaVia.NetTrmp.Audit.Model.Constants;
 using TrainingEvaluationModel = TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingEvaluation;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining
 {

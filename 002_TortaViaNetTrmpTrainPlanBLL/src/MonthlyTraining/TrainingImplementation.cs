@@ -4,7 +4,7 @@ using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.MonthlyTraining;
 using TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining;

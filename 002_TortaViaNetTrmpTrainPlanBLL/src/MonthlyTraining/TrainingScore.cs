@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using TortaVia.Cache;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.MonthlyTraining;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining;
 using TortaVia.NetTrmp.Common.Model;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining

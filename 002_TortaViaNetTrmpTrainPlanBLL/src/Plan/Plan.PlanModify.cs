@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using DBUtility.SQLBuilder.Filter;
 using TortaVia.Init;
 using TortaVia.Cache;
 using TortaVia.Logger;
@@ -12,14 +11,12 @@ using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Common.Utility;
 using TortaVia.NetTrmp.TrainPlan.BLL.YearResolve;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model.Implement;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model.YearResolve;
-using TortaVia.Office.Office;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 {

@@ -12,7 +12,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
     /// <summary>
     /// 培训计划信息表
     /// </summary>
-    public class Plan : Audit.BLL.IAuditable
+    public class Plan : Audit.Model.IAuditable
     {
         private static readonly IPlan dal = DataAccess.CreatDalInstace<IPlan>();
         #region  BasicMethod
@@ -82,7 +82,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
         public TortaVia.NetTrmp.Audit.Model.IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
             // The customer token comes from the company; an unknown company gives a null token.
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return GetModel(customerToken, proj_id);
         }
 
@@ -96,7 +96,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
         {
             // The token chosen here sets the data source and the start of the routing key, so a
             // null token leaves the key starting with ".".
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             var model = GetModel(customerToken, proj_id);
 
             var publisher = NetTrmp.NetTrmpEnvironment.MessageQueue.CreatPublisher<TrainPlan.Model.Plan.Plan>(new MessageQueue.PublishSetting<TrainPlan.Model.Plan.Plan>

@@ -9,7 +9,7 @@ using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.SQLServerDAL;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;

@@ -13,7 +13,6 @@ using TortaVia.Utility;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using TortaVia.NetTrmp.Evaluation.Model;
 using TortaVia.NetTrmp.TrainPlan.BLL.PlanExportLogFun;
-using TortaVia.NetTrmp.BLL;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 {

@@ -36,7 +36,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             // Only the Id and Name of each active subsidiary are kept, as an anonymous type. The
             // row inserted at index 0 must use the same member names and types so it fits the same
             // list.
-            var companys = Common.BLL.Company.GetActiveSubCompanys(CompanyId).AsEnumerable()
+            var companys = NetTrmp.Common.BLL.Company.GetActiveSubCompanys(CompanyId).AsEnumerable()
                 .Select(t => new { Id = t.ID, t.Name }).ToList();
 
             List<QueryModel> queryPlanCountTerms =
@@ -74,7 +74,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 
             // The requesting organisation is inserted after the name filter, so it is always in
             // the result whatever the search text.
-            companys.Insert(0, new { Id = CompanyId, Name = Common.BLL.Company.GetCompanyNameByID(CompanyId) + "(本机构)" });
+            companys.Insert(0, new { Id = CompanyId, Name = NetTrmp.Common.BLL.Company.GetCompanyNameByID(CompanyId) + "(本机构)" });
 
             // Only the PlanDetailId of each programme is kept. Duplicates are kept on purpose,
             // because each one counts as one term.
@@ -694,7 +694,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     DataRow drow = base.TableValue.NewRow();
                     drow.SetField<int>("序号", no);
                     drow.SetField<string>("项目名称", Item.ClassName);
-                    drow.SetField<string>("申报单位", Common.BLL.Company.GetCompanyNameWithParent(Item.CompanyID));                    
+                    drow.SetField<string>("申报单位", NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(Item.CompanyID));                    
                     drow.SetField<string>("项目变更状态", Item.PlanModifyCount == 0 ? "未变更" : "已变更");
                     drow.SetField<string>("项目取消状态", Item.PlanCancelCount == 0 ? "未取消" : "已取消");
                     drow.SetField<int>("项目计划期数", Item.CountTerm);
@@ -995,7 +995,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                 PlanTableGroup planModel = new PlanTableGroup();
                 planModel.ClassName = item.ClassName;
                 planModel.CompanyID = item.CompanyID;
-                planModel.CompanyName = Common.BLL.Company.GetCompanyNameWithParent(item.CompanyID);
+                planModel.CompanyName = NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(item.CompanyID);
                 planModel.PlanCount = 0; //计划数量
                 planModel.CountTerm = item.CountTerm;
                 planModel.PlanModifyCount = item.ModifyState == 1 ? 1 : 0;
@@ -1323,7 +1323,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     planType, beginTime, endTime, userName, trainingCategorys,
                     professionalTypes, FormType, jobTransfers),planYearType);
 
-            var companys = Common.BLL.Company.GetActiveSubCompanys(CompanyId).AsEnumerable()
+            var companys = NetTrmp.Common.BLL.Company.GetActiveSubCompanys(CompanyId).AsEnumerable()
                 .Select(t => new { Id = t.ID, t.Name }).ToList();
 
             if (planTime != "全部" && !string.IsNullOrEmpty(planTime) && planTime!="0")
@@ -1339,7 +1339,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             {
                 companys = companys.Where(p => p.Name.Contains(searchText)).ToList();
             }
-            companys.Insert(0, new { Id = CompanyId, Name = Common.BLL.Company.GetCompanyNameByID(CompanyId) + "(本机构)" });
+            companys.Insert(0, new { Id = CompanyId, Name = NetTrmp.Common.BLL.Company.GetCompanyNameByID(CompanyId) + "(本机构)" });
 
             int allTerm = 0;
             int doneTerm = 0;
@@ -1608,20 +1608,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                 }
                 planDetails.PlanId = row.Field<Guid>("PlanId");
                 planDetails.AuditState = row.Field<int>("AuditState");
-                planDetails.CompanyName = Common.BLL.Company.GetCompanyNameWithParent(row.Field<string>("CompanyID"));
+                planDetails.CompanyName = NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(row.Field<string>("CompanyID"));
                 planDetails.CompanyID = row.Field<string>("CompanyID");
                 planDetails.PlanTime = row.Field<string>("PlanTime");
                 planDetails.HostUnitId = row.Field<string>("HostUnitId");
-                planDetails.HostUnitName = Common.BLL.Company.GetCompanyNameWithParent(row.Field<string>("HostUnitId"));
+                planDetails.HostUnitName = NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(row.Field<string>("HostUnitId"));
 
                 
                 planDetails.PlanType = row.Field<int>("PlanType");
                 planDetails.FormType = row.Field<string>("FormType");
                 planDetails.Creator = row.Field<string>("Creator");
-                planDetails.CreatorName = Common.BLL.People.GetPeopleNameByUsername(row.Field<string>("Creator"));
+                planDetails.CreatorName = NetTrmp.Common.BLL.People.GetPeopleNameByUsername(row.Field<string>("Creator"));
                 // These two fields are set in swapped order here, and ExportPlanDetails reads
                 // ChargerId for the person's name column.
-                planDetails.ChargerId = Common.BLL.People.GetPeopleNameByUsername(row.Field<string>("ChargerId"));
+                planDetails.ChargerId = NetTrmp.Common.BLL.People.GetPeopleNameByUsername(row.Field<string>("ChargerId"));
                 planDetails.ChargerName = row.Field<string>("ChargerId");
                 planDetails.PlanOperationResult = PlanClear.GetPlanDeleteMsg(customerToken, row.Field<Guid>("PlanDetailId"), null);
                 planDetails.PlanModifyResult = PlanClear.GetPlanEditMsg(customerToken, row.Field<Guid>("PlanDetailId"));

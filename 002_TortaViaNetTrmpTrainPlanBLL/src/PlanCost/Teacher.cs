@@ -7,7 +7,7 @@ using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Enums;
 using TortaVia.NetTrmp.TrainPlan.BLL.PlanCost.Message;
 using System.Linq;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.Cache;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost

@@ -2,7 +2,7 @@ using System.Data;
 using System;
 using TortaVia.Cache;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.PlanMonth;
 

@@ -3,7 +3,7 @@ using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanMonth;
 using System;
 using System.Collections.Generic;

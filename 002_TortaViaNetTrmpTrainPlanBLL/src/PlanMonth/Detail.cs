@@ -552,7 +552,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             if (!(PMIDs.Any())) return new Tuple<Guid, int, int>[] { };
             // This throws ArgumentException for a company id that Company.IsCompanyID rejects.
             // Callers must be ready for it whenever the list is not empty.
-            if (!Common.BLL.Company.IsCompanyID(Company)) throw new ArgumentException("单位不合法",nameof(Company));
+            if (!NetTrmp.Common.BLL.Company.IsCompanyID(Company)) throw new ArgumentException("单位不合法",nameof(Company));
 
             return dal.GetPublishInfo(customerToken, PMIDs,Company);
         }
@@ -601,12 +601,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                     {
                         // A creator not found in People gives an empty name rather than an
                         // exception.
-                        string creatermodel = Common.BLL.People.GetModel(amc.Creator) == null ? "" : Common.BLL.People.GetModel(amc.Creator).Name;
+                        string creatermodel = NetTrmp.Common.BLL.People.GetModel(amc.Creator) == null ? "" : NetTrmp.Common.BLL.People.GetModel(amc.Creator).Name;
 
                         result[i].AmcType = amc.AddModifyCancelType;
                         // UpdatePerson, when present, takes priority over the creator as the
                         // displayed name. Its lookup has no null fallback.
-                        result[i].AmcCreator = amc.UpdatePerson==null? creatermodel : Common.BLL.People.GetModel(amc.UpdatePerson).Name;
+                        result[i].AmcCreator = amc.UpdatePerson==null? creatermodel : NetTrmp.Common.BLL.People.GetModel(amc.UpdatePerson).Name;
                         // The time of the last update is shown, and the creation time only when
                         // the record was never updated.
                         result[i].AmcTime = amc.UpdateTime == null ? amc.AddTime : amc.UpdateTime;
@@ -626,9 +626,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                     }
                     else if (amc.AddModifyCancelType == "C")
                     {
-                        string creatermodel = Common.BLL.People.GetModel(amc.Creator) == null ? "" : Common.BLL.People.GetModel(amc.Creator).Name;
+                        string creatermodel = NetTrmp.Common.BLL.People.GetModel(amc.Creator) == null ? "" : NetTrmp.Common.BLL.People.GetModel(amc.Creator).Name;
                         result[i].AmcType = amc.AddModifyCancelType;
-                        result[i].AmcCreator = amc.UpdatePerson==null?creatermodel:Common.BLL.People.GetModel(amc.UpdatePerson).Name;
+                        result[i].AmcCreator = amc.UpdatePerson==null?creatermodel:NetTrmp.Common.BLL.People.GetModel(amc.UpdatePerson).Name;
                         result[i].AmcTime = amc.UpdateTime == null ? amc.AddTime : amc.UpdateTime;
                         result[i].AmcId = amc.AddModifyCancelId;
                     }
@@ -933,7 +933,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             var PM = Info.GetModel(customerToken, PMD.PlanMonthId);
             if (PM == null) { info_lists.Add("未发现该计划所在的月度计划"); return info_lists; }
             // MoudleCode is parsed with int.Parse, which throws if it is not numeric text.
-            string PMTrackName = $"{Common.BLL.Company.GetCompanyNameByID(PM.CompanyID)}{PM.YearInfo}年{PM.MonthInfo}月{Utility.FormatMoudleType_ToCompanyTypeName((Model.Enums.MoudleId)int.Parse(PM.MoudleCode))}{PM.LevelPlan}级";
+            string PMTrackName = $"{NetTrmp.Common.BLL.Company.GetCompanyNameByID(PM.CompanyID)}{PM.YearInfo}年{PM.MonthInfo}月{Utility.FormatMoudleType_ToCompanyTypeName((Model.Enums.MoudleId)int.Parse(PM.MoudleCode))}{PM.LevelPlan}级";
 
             // Tracing stops at the first stage that is not approved, so the list always ends with
             // the furthest point reached.
@@ -1121,7 +1121,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 get
                 {
-                    return Common.BLL.Company.GetCompanyNameByID(base.HostUnitID);
+                    return NetTrmp.Common.BLL.Company.GetCompanyNameByID(base.HostUnitID);
                 }
             }
 
@@ -1132,7 +1132,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 get
                 {
-                    return Common.BLL.Company.GetCompanyNameByID(base.ImpleUnitID);
+                    return NetTrmp.Common.BLL.Company.GetCompanyNameByID(base.ImpleUnitID);
                 }
             }
 
@@ -1143,7 +1143,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 get
                 {
-                    return Common.BLL.Company.GetCompanyNameByID(base.AssistUnitID);
+                    return NetTrmp.Common.BLL.Company.GetCompanyNameByID(base.AssistUnitID);
                 }
             }
 
@@ -1151,7 +1151,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 get
                 {
-                    return Common.BLL.People.GetPeopleNameByUsername(this.PlanChargerID);
+                    return NetTrmp.Common.BLL.People.GetPeopleNameByUsername(this.PlanChargerID);
                 }
             }
 
@@ -1160,7 +1160,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 get
                 {
-                    return Common.BLL.People.GetPeopleNameByUsername(this.ImpChargerID);
+                    return NetTrmp.Common.BLL.People.GetPeopleNameByUsername(this.ImpChargerID);
                 }
             }
         }

@@ -1,4 +1,3 @@
-using TortaVia.NetTrmp.Cache;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Enums;

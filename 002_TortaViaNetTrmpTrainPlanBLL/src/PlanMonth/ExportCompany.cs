@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using TortaVia.Utility.Utility;
 using TortaVia.Office.Excel;
 using DetailAllInfo = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.DetailAllInfo;
 using PlanCost = TortaVia.NetTrmp.TrainPlan.BLL.PlanCost;
@@ -391,7 +390,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 detailId[i] = tAllData[i].PlanMonthDetailId;
             }
-            var company = Common.BLL.Company.GetActiveSubCompanys(CompanyId).AsEnumerable().Select(t => new { Id = t.ID, t.Name })
+            var company = NetTrmp.Common.BLL.Company.GetActiveSubCompanys(CompanyId).AsEnumerable().Select(t => new { Id = t.ID, t.Name })
                 .ToList();
 
             List<CompanyModel> companyModels = new List<CompanyModel>();
@@ -402,7 +401,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 companyModel = new CompanyModel();
                 companyModel.Id = CompanyId;
-                companyModel.Name = Common.BLL.Company.GetModelByCache(CompanyId).Name;
+                companyModel.Name = NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
                 companyModels.Add(companyModel);
             }
             else //如果是上级管理员
@@ -414,7 +413,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                     if (i == 0)
                     {
                         companyModel.Id = CompanyId;
-                        companyModel.Name = Common.BLL.Company.GetModelByCache(CompanyId).Name;
+                        companyModel.Name = NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
                         companyModels.Add(companyModel);
                     }
                     companyModel = new CompanyModel();

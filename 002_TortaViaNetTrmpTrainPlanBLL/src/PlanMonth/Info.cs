@@ -6,14 +6,14 @@ using TortaVia.NetTrmp.TrainPlan.Model.PlanMonth;
 using System.Data;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.TrainPlan.Model.Summary;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.Cache;
 
 
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
 {
-    public class Info: TortaVia.NetTrmp.Audit.BLL.IAuditable
+    public class Info: TortaVia.NetTrmp.Audit.Model.IAuditable
     {
         private static readonly TortaVia.NetTrmp.TrainPlan.IDAL.PlanMonth.IInfo dal = TortaVia.NetTrmp.TrainPlan.DALFactory.DataAccess.CreatDalInstace<TortaVia.NetTrmp.TrainPlan.IDAL.PlanMonth.IInfo>();
 
@@ -113,7 +113,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             string AccountNumber = null, int? AuditState = null, int? SumPublishState = null, string PublishPerson = null,
             string Creator = null, DateTime? AddTime = null, bool IsSearchUpdateTime = false, DateTime? UpdateTime = null, bool IsSearchUpdatePerson = false,
             string UpdatePerson = null, int? DelSign = null
-            , Common.Model.PageInfo pageInfo = null) where T : Model.PlanMonth.Info, new()
+            , NetTrmp.Common.Model.PageInfo pageInfo = null) where T : Model.PlanMonth.Info, new()
         {
             return dal.Search<T>(customerToken, PlanMonthID, LevelFlowID, LevelPlanID, LevelPlan, MoudleCode, YearInfo, MonthInfo, CompanyID,
                 AccountNumber, AuditState, SumPublishState, PublishPerson, Creator, AddTime, IsSearchUpdateTime, UpdateTime, IsSearchUpdatePerson,
@@ -130,7 +130,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             string AccountNumber = null, int? AuditState = null, int? SumPublishState = null, string PublishPerson = null,
             string Creator = null, DateTime? AddTime = null, bool IsSearchUpdateTime = false, DateTime? UpdateTime = null, bool IsSearchUpdatePerson = false,
             string UpdatePerson = null, int? DelSign = null
-            , Common.Model.PageInfo pageInfo = null)
+            , NetTrmp.Common.Model.PageInfo pageInfo = null)
         {
             return dal.GetList(customerToken, PlanMonthID, LevelFlowID, LevelPlanID, LevelPlan, MoudleCode, YearInfo, MonthInfo, CompanyID,
                 AccountNumber, AuditState, SumPublishState, PublishPerson, Creator, AddTime, IsSearchUpdateTime, UpdateTime, IsSearchUpdatePerson,

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using TortaVia.NetTrmp.CustomerForm.BLL;
-using TortaVia.NetTrmp.CustomerForm.Model.Form;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanMonth;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Audit.BLL;

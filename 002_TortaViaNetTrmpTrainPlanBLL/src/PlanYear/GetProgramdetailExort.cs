@@ -1,6 +1,6 @@
 using TortaVia.Logger;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainPlan;
 using TortaVia.Office.Excel;
 using NPOI.SS.UserModel;
@@ -45,7 +45,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
                 ToBeTrained = n.Field<int>("ToBeTrained"),
                 Completed = n.Field<int>("Completed"),
                 Username = n.Field<string>("Username"),
-                CompanyName = Common.BLL.Company.GetFullName(n.Field<string>("Company")),
+                CompanyName = NetTrmp.Common.BLL.Company.GetFullName(n.Field<string>("Company")),
                 Realname = n.Field<string>("Name"),
             }).ToList();
 
@@ -78,8 +78,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
                         PlanId = n.Field<System.Guid>("PlanId"),
                         ClassName = n.Field<string>("ClassName"),
                         PlanTime = n.Field<string>("PlanTime"),
-                        HostUnitName = Common.BLL.Company.GetModel(n.Field<string>("HostUnitId")).Name,
-                        ChargerName = Common.BLL.People.GetModel(n.Field<string>("ChargerId")).Name,
+                        HostUnitName = NetTrmp.Common.BLL.Company.GetModel(n.Field<string>("HostUnitId")).Name,
+                        ChargerName = NetTrmp.Common.BLL.People.GetModel(n.Field<string>("ChargerId")).Name,
                     }).ToList();
 
                 // Only the plan count is filtered by month; the to-be-trained and completed counts

@@ -9,7 +9,7 @@ using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
-using TortaVia.NetTrmp.Audit.Model.Constants;
+using static TortaVia.NetTrmp.Audit.Model.Constants;
 
 using TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;
 using TortaVia.NetTrmp.TrainPlan.Model.Enums;
@@ -362,7 +362,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
         {
             // The customer token is resolved from the project's unit, because the audit callback
             // carries no token.
-            string sCustomerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string sCustomerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             CopyDataByID(sCustomerToken, proj_id);
         }
         /// <summary>
@@ -560,7 +560,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
         /// <returns></returns>
         public IAuditBase GetAuditModel(Guid proj_id, string projCompany)
         {
-            string sCustomerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string sCustomerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             return GetModelByCache(sCustomerToken, proj_id);
         }
 

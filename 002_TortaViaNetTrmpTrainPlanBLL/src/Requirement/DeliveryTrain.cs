@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 	/// <summary>
 	/// 交付列车
 	/// </summary>
-	public class DeliveryTrain : Audit.BLL.IAuditable
+	public class DeliveryTrain : Audit.Model.IAuditable
 	{
 		/// <summary>
 		/// One data-access instance is shared by all calls for the lifetime of the process.
@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         {
             // The company is mapped to a customer token first because every lookup is scoped by
             // tenant.
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             TortaVia.NetTrmp.TrainPlan.Model.Requirement.DeliveryTrain deliveryTrain = GetModel(customerToken, proj_id);
 
             // A fanout exchange delivers to every bound queue, so the routing key below is
@@ -137,7 +137,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         /// </summary>
         public TortaVia.NetTrmp.Audit.Model.IAuditBase GetAuditModel(Guid proj_id, string projCompany)
         {
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             return GetModelByCache(customerToken, proj_id);
         }
 

@@ -13,7 +13,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 	/// <summary>
 	/// 作业申请
 	/// </summary>
-	public class JobApplication : Audit.BLL.IAuditable
+	public class JobApplication : Audit.Model.IAuditable
 	{
 		/// <summary>
 		/// One data-access instance is shared by all calls for the lifetime of the process.
@@ -115,7 +115,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		/// </summary>
 		public void OnAuditCompleted(Guid proj_id, Guid type_id,string projCompany)
 		{
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             // A missing application makes apl null and the next line throws on apl.ID.
             TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobApplication apl = GetModel(customerToken, proj_id);
             // equip repeats the lookup just made and is not used afterwards.
@@ -135,7 +135,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		/// </summary>
 		public TortaVia.NetTrmp.Audit.Model.IAuditBase GetAuditModel(Guid proj_id, string projCompany)
 		{
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             return GetModelByCache(customerToken, proj_id);
         }
 

@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 	/// <summary>
 	/// 作业证件申领
 	/// </summary>
-	public class JobCertificate : Audit.BLL.IAuditable
+	public class JobCertificate : Audit.Model.IAuditable
 	{
 		/// <summary>
 		/// One data-access instance is shared by all calls for the lifetime of the process.
@@ -105,7 +105,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         /// </summary>
         public void OnAuditCompleted(Guid proj_id, Guid type_id,string projCompany)
 		{
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             // A missing certificate makes certificate null and the next line throws.
             TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate certificate = GetModel(customerToken, proj_id);
             // The result of this repeat search is discarded.
@@ -127,7 +127,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		/// </summary>
 		public TortaVia.NetTrmp.Audit.Model.IAuditBase GetAuditModel(Guid proj_id, string projCompany)
 		{
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             return JobCertificate.GetModelByCache(customerToken, proj_id);
 		}
 		#endregion IAuditable 成员

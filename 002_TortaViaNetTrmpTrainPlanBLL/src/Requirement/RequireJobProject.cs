@@ -4,7 +4,7 @@ using TortaVia.NetTrmp.Common.Model;
 using System.Linq;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Requirement;
 using TortaVia.NetTrmp.TrainPlan.Model.Requirement;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 {

@@ -76,7 +76,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 			// The cache key holds only the ID, not customerToken, so a record cached for one
 			// customer is returned to any caller asking for the same ID.
 			string CacheKey = "RequireSpecialPeopleModel-" + ID;
-			Model.Requirement.RequireSpecialPeople objModel = Environment.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Requirement.RequireSpecialPeople;
+			Model.Requirement.RequireSpecialPeople objModel = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Requirement.RequireSpecialPeople;
 			// A null result is never cached, so a missing ID queries the database on every call.
 			if (objModel == null)
 			{
@@ -85,7 +85,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 				{
 					// Nothing in this class removes the entry, so Update and Delete leave a cached
 					// copy in place until the cache itself drops it.
-					Cache.ICacheExtend.Insert(Environment.NetTrmpEnvironment.InProcessCache, CacheKey, objModel);
+					Cache.ICacheExtend.Insert(TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache, CacheKey, objModel);
 				}
 			}
 			return objModel;

@@ -76,7 +76,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 			// The key is built from the ID alone, so two customers holding the same ID would share
 			// one cached object.
 			string CacheKey = "RequireSpecialProjectModel-" + ID;
-			Model.Requirement.RequireSpecialProject objModel = Environment.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Requirement.RequireSpecialProject;
+			Model.Requirement.RequireSpecialProject objModel = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Requirement.RequireSpecialProject;
 			// Absence is not cached: a lookup for an ID that does not exist goes to the database
 			// every time.
 			if (objModel == null)
@@ -86,7 +86,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 				{
 					// Update and Delete here never clear this key, so GetModelByCache can keep
 					// returning the object as it was before a change.
-					Cache.ICacheExtend.Insert(Environment.NetTrmpEnvironment.InProcessCache, CacheKey, objModel);
+					Cache.ICacheExtend.Insert(TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache, CacheKey, objModel);
 				}
 			}
 			return objModel;

@@ -7,6 +7,7 @@ using TortaVia.NetTrmp.TrainPlan.BLL.Sms;
 using TortaVia.Push;
 using TortaVia.Logger;
 using TortaVia.NetTrmp.TrainPlan.BLL;
+using People = TortaVia.NetTrmp.Common.BLL.People;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
 {

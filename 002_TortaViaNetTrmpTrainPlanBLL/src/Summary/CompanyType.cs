@@ -13,7 +13,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
 	/// </summary>
 	public static class CompanyType
 	{
-		static readonly DAL.ICompanyType dal = DALFactory.DataAccess.CreatDalInstace<DAL.ICompanyType>();
+		static readonly IDAL.Summary.ICompanyType dal = DALFactory.DataAccess.CreatDalInstace<IDAL.Summary.ICompanyType>();
 
 		#region 增删改查
 

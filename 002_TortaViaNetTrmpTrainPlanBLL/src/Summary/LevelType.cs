@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
 	/// </summary>
 	public static class LevelType
 	{
-		static readonly DAL.ILevelType dal = DALFactory.DataAccess.CreatDalInstace<DAL.ILevelType>();
+		static readonly IDAL.Summary.ILevelType dal = DALFactory.DataAccess.CreatDalInstace<IDAL.Summary.ILevelType>();
 
 		#region 增删改查
 

@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
 	/// </summary>
 	public static class MTC_Association
 	{
-		static readonly DAL.IMTC_Association dal = DALFactory.DataAccess.CreatDalInstace<DAL.IMTC_Association>();
+		static readonly IDAL.Summary.IMTC_Association dal = DALFactory.DataAccess.CreatDalInstace<IDAL.Summary.IMTC_Association>();
 
 		#region 增删改查
 

@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
 	/// </summary>
 	public static class ModuleType
 	{
-		static readonly DAL.IModuleType dal = DALFactory.DataAccess.CreatDalInstace<DAL.IModuleType>();
+		static readonly IDAL.Summary.IModuleType dal = DALFactory.DataAccess.CreatDalInstace<IDAL.Summary.IModuleType>();
 
 		#region 增删改查
 

@@ -39,7 +39,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 return;
             }
             message.ProjectName = plan.TrainingProgramName;
-            var company = Common.BLL.Company.GetModel(model.CompanyId);
+            var company = NetTrmp.Common.BLL.Company.GetModel(model.CompanyId);
             var PlanDetail = TrainPlan.BLL.Plan.PlanDetail.GetModel(customerToken, model.PlanDetailId, null, null, null, 0);
 
             var yearPlan = YearResolve.YearResolveDetail.GetModel(customerToken, model.ResolveDetailId);
@@ -107,7 +107,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
 
             message.Organizer = yearPlan.ApplyId;
 
-            message.OrganizerName = Common.BLL.People.GetModel(yearPlan.ApplyId).Name;
+            message.OrganizerName = NetTrmp.Common.BLL.People.GetModel(yearPlan.ApplyId).Name;
             message.HoursAddTime = plan.BeginTime.Value;
             List<SyncMessageStudent> mstuList = new List<SyncMessageStudent>();
             // Only rows with DelSign 0 are sent, and pageInfo is null, so every matching student
@@ -172,7 +172,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             // A null plan throws here, because nothing checks for it before use.
             message.ProjectName = plan.TrainingProgramName;
             message.ProjectType = "Plan";
-            var company = Common.BLL.Company.GetModel(model.CompanyId);
+            var company = NetTrmp.Common.BLL.Company.GetModel(model.CompanyId);
             var PlanDetail = TrainPlan.BLL.Plan.PlanDetail.GetModel(customerToken, model.PlanDetailId, null, null, null, 0);
             var yearPlan = YearResolve.YearResolveDetail.GetModel(customerToken, model.ResolveDetailId);
             int? 展示绑定 = 100000;
@@ -196,7 +196,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             }
             message.LastTime = model.EndTime.Value;
             message.Organizer = yearPlan.ApplyId;
-            message.OrganizerName = Common.BLL.People.GetModel(yearPlan.ApplyId).Name;
+            message.OrganizerName = NetTrmp.Common.BLL.People.GetModel(yearPlan.ApplyId).Name;
             message.HoursAddTime = plan.BeginTime.Value;
             List<SyncMessageStudent> mstuList = new List<SyncMessageStudent>();
             var list = TrainImpStudent.Search<Model.TrainImplement.TrainImpStudent>(customerToken, null, model.ImpId, DelSign: 0, pageInfo: null);

@@ -221,7 +221,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
         /// </summary>
         public IAuditBase GetAuditModel(Guid proj_id, string projCompany)
         {
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             return GetModelByCache(customerToken,proj_id);
         }
 
@@ -231,7 +231,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
         /// </summary>
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            string customerToken = Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             // This reads without the cache so the newest AuditState is used. If no record is
             // found, implementinfo is null and the next member access throws.
             var implementinfo = GetModel(customerToken, proj_id);

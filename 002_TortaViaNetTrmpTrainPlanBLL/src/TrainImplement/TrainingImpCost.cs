@@ -7,7 +7,6 @@ using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainImplement;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;
 using TortaVia.Utility;
-using TortaVia.Extension;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Ex;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement

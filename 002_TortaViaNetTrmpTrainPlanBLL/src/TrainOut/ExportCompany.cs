@@ -5,7 +5,7 @@ using TortaVia.Office.Excel;
 using System.Data;
 using TortaVia.Utility;
 using System.Linq;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 {

@@ -1,5 +1,6 @@
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
+using People = TortaVia.NetTrmp.Common.BLL.People;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using System;
 using System.Data;

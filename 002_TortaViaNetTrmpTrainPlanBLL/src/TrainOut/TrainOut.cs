@@ -6,10 +6,10 @@ using TortaVia.Cache;
 using TortaVia.MessageQueue;
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
-using TortaVia.NetTrmp.Audit.Model.Constants;
+using static TortaVia.NetTrmp.Audit.Model.Constants;
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.Common.BLL.LogicBase;
 using TortaVia.NetTrmp.Common.Model;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOut;
 
@@ -347,7 +347,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
             // subscribers bind on a pattern over the customer-token and state parts of the key.
             var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.TrainOut.TrainOut>(new PublishSetting<Model.TrainOut.TrainOut>
             {
-                ExchangeType = ExchangeTypeEnum.topic,
+                ExchangeType = ExchangeTypeEnum.Topic,
                 MessageTypeId = Model.TrainOut.TrainOut.MessageTypeId
             });
             // The key is "<customerToken>.<StepResult name>"; the cast uses the enum member name,

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TortaVia.Cache;
-using TortaVia.NetTrmp.Common.BLL.LogicBase;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOut;
 using TortaVia.NetTrmp.Common.Model;

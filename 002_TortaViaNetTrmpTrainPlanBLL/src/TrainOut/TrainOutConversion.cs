@@ -5,10 +5,10 @@ using TortaVia.Cache;
 using TortaVia.MessageQueue;
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
-using TortaVia.NetTrmp.Audit.Model.Constants;
+using static TortaVia.NetTrmp.Audit.Model.Constants;
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.Common.BLL.LogicBase;
 using TortaVia.NetTrmp.Common.Model;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOut;
 
@@ -128,7 +128,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
             // state.
             var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.TrainOut.TrainOutConversion>(new PublishSetting<Model.TrainOut.TrainOutConversion>
             {
-                ExchangeType = ExchangeTypeEnum.fanout,
+                ExchangeType = ExchangeTypeEnum.Fanout,
                 MessageTypeId = Model.TrainOut.TrainOutConversion.MessageTypeId
             });
             // The key is still built as "<customerToken>.<StepResult name>", but with fanout it

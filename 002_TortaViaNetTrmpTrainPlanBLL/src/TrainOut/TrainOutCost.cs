@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TortaVia.NetTrmp.Common.BLL.LogicBase;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOut;
 using TortaVia.NetTrmp.Common.Model;

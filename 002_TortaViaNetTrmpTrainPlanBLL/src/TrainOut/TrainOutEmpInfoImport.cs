@@ -115,7 +115,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                 // casing is not added again. Rows repeated inside the same file are not compared
                 // with each other, so each copy is queued.
                 var dbmodel = this.old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase) && p.TrainOutId == TrainOutId);
-                var empComapanyId = Common.BLL.People.GetCompanyIDByUsername(empUserName);
+                var empComapanyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(empUserName);
                 if (dbmodel == null)
                 {
                     dbmodel = new TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo();
@@ -154,9 +154,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                 {
                     TrainOutEmpInfoId = c.TrainOutEmpInfoId,
                     CompanyId = c.CompanyId,
-                    CompanyName = Common.BLL.Company.GetCompanyNameByID(c.CompanyId),
+                    CompanyName = NetTrmp.Common.BLL.Company.GetCompanyNameByID(c.CompanyId),
                     Username = c.Username,
-                    empName = Common.BLL.People.GetPeopleNameByUsername(c.Username),
+                    empName = NetTrmp.Common.BLL.People.GetPeopleNameByUsername(c.Username),
                     JobTitle = c.JobTitle,
                     Phone = c.Phone,
                 });

@@ -3,7 +3,7 @@ using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOut;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
@@ -90,7 +90,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         /// <param name="certificateModelList">参培证书信息集合</param>
         /// <param name="sCurUsername">操作者工号</param>
         /// <returns></returns>
-        public static bool InsertDataMuliTran(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutResult resultModel, List<TrainOutCertificate> certificateModelList, List<TrainOutCost> costDetailModelList, string sCurUsername, out TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutResult resultModelPost)
+        public static bool InsertDataMuliTran(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutResult resultModel, List<Model.TrainOut.TrainOutCertificate> certificateModelList, List<Model.TrainOut.TrainOutCost> costDetailModelList, string sCurUsername, out TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutResult resultModelPost)
         {
             // Result, certificates and costs are handed to the data layer in one call;
             // resultModelPost receives the saved result as returned by it.
@@ -109,7 +109,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
             // An unknown company gives a null token, which is still passed to the lookup.
-            var CustomerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var CustomerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return TrainOutResult.GetModel(CustomerToken, proj_id);
         }
 

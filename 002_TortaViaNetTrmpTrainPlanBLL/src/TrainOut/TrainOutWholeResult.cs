@@ -2,7 +2,7 @@ using TortaVia.Cache;
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.IDAL.TrainOut;
@@ -86,13 +86,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         #region 审核回调实现
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
-            var CustomerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var CustomerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return TrainOutWholeResult.GetModel(CustomerToken, proj_id);
         }
 
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            var CustomerToken = Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var CustomerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             // The model is loaded but not used or changed, so audit completion has no effect here.
             TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutWholeResult model = TrainOutWholeResult.GetModel(CustomerToken, proj_id);
         }

@@ -66,7 +66,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
             // type 1 is exported.
             int auditType = searchOut ? -1 : 1;
 
-            var list = TrainOutNew.Search<Model.TrainOutNew.TrainOutNew>(CustomerToken, companyId: CompanyId, userType: UserType, beginTime: BeginTime, endTime: EndTime, delSign: 0, auditType: auditType);
+            var list = TrainOutNew.Search<Model.TrainOutNew.TrainOutNew>(CustomerToken, CompanyId: CompanyId, UserType: UserType, BeginTime: BeginTime, EndTime: EndTime, DelSign: 0, AuditState: auditType == -1 ? (int?)null : auditType);
 
 
 
@@ -87,7 +87,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
 
                 dr.SetField("序号", x);
                 dr.SetField("项目名称", item.ProjName);
-                dr.SetField("申请单位", Common.BLL.Company.GetCompanyNameByID(item.CompanyId));
+                dr.SetField("申请单位", NetTrmp.Common.BLL.Company.GetCompanyNameByID(item.CompanyId));
                 
                 dr.SetField("培训开始时间", item.BeginTime);
                 dr.SetField("培训结束时间", item.EndTime);   
@@ -98,7 +98,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
                 dr.SetField("外培审核状态", str);
                 // A training counts as finished only if a result record exists for it. This issues
                 // one lookup per row.
-                dr.SetField("结业状态", TrainOutResultNew.GetModel(CustomerToken, treeId: item.TrainOutId) == null?"未结业":"已结业");
+                dr.SetField("结业状态", TrainOutResultNew.GetModel(CustomerToken, TrainOutId: item.TrainOutId) == null?"未结业":"已结业");
 
                 TableValue.Rows.Add(dr);     
             }

@@ -1,7 +1,6 @@
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
-using TortaVia.NetTrmp.Evaluation.Model.Optimize;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew;
 using TortaVia.Office.Excel;
 using System.Data;

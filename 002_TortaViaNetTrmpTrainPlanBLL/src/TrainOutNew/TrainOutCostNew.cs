@@ -1,7 +1,7 @@
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -78,13 +78,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
         #region 工作流Audit
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return GetModel(customerToken, null, null, proj_id);
         }
 
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             var model = GetModel(customerToken, null, null, proj_id);
             var pub = NetTrmpEnvironment.MessageQueue.CreatPublisher(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutNew>()
             {

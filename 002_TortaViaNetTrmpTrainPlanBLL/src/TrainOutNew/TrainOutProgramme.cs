@@ -58,19 +58,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
             return dal.Search<T>(customerToken, ProgrammeId, PlanDetailId, Company, PlanTime, PeopleCount, Place, Content, CostBudgeting, AuditState, Creator, AddTime, UpdatePerson, UpdateTime, DelSign, ViewFormId, EditFormId, ExtendData, pageInfo);
         }
         public static DataTable GetPlanData(string customerToken, string CompanyType, Guid? LevelPlanId, int? YearInfo, int? PlanType, Guid? SrcId, string ClassName, string FormType, int? PlanAuditState, string ChargerId, string companyId, PageInfo pageInfo) => dal.GetPlanData(customerToken, CompanyType, LevelPlanId, YearInfo, PlanType, SrcId, ClassName, FormType, PlanAuditState, ChargerId, companyId, pageInfo);
-        public static bool SaveUserCostData(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutProgramme programme, List<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOuUserInfo> userInfo, List<TrainOutCostNew> trainOutCost) => dal.SaveUserCostData(customerToken, programme, userInfo, trainOutCost);
+        public static bool SaveUserCostData(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutProgramme programme, List<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOuUserInfo> userInfo, List<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutCostNew> trainOutCost) => dal.SaveUserCostData(customerToken, programme, userInfo, trainOutCost);
         #endregion  基本方法
 
         #region 工作流Audit
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return GetModel(customerToken, proj_id);
         }
 
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             var model = GetModel(customerToken, proj_id);
             var pub = NetTrmpEnvironment.MessageQueue.CreatPublisher(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutProgramme>()
             {

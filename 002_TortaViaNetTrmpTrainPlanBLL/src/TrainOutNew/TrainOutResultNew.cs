@@ -72,13 +72,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
         #region 工作流Audit
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return GetModel(customerToken, proj_id);
         }
 
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            var customerToken = Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var customerToken = NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             var model = GetModel(customerToken, proj_id);
             var pub = NetTrmpEnvironment.MessageQueue.CreatPublisher(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>()
             {
@@ -100,13 +100,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
             FinanceInfo financeInfo = new FinanceInfo();
             financeInfo.Username = model.Username;
             setting.FinanceInfo.Add(financeInfo);
-            string title = string.Format("{0},{1}{2}外出结业完成，请查看。", DateTime.Now, Common.BLL.Company.GetCompanyNameByID(model.CompanyId), Common.BLL.People.GetPeopleNames(model.Creator));
+            string title = string.Format("{0},{1}{2}外出结业完成，请查看。", DateTime.Now, NetTrmp.Common.BLL.Company.GetCompanyNameByID(model.CompanyId), NetTrmp.Common.BLL.People.GetPeopleNames(model.Creator));
             foreach (var item in setting.FinanceInfo)
             {
-                Common.Model.People people = Common.BLL.People.GetModel(item.Username);
+                NetTrmp.Common.Model.People people = NetTrmp.Common.BLL.People.GetModel(item.Username);
                 string loginUrl = "\"http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + people.Username + "\"";
-                string s6 = String.Format("您好，<br> {0}，{1}{2}外出结业完成，请查看。<br>点击以下链接查看详细信息,{3}，结业完成（请不要回复此邮件）", DateTime.Now, Common.BLL.Company.GetCompanyNameByID(model.CompanyId), Common.BLL.People.GetPeopleNames(model.Creator), "<a href=" + loginUrl + " target='_blank'>点击查看....</a><br>");
-                Common.BLL.Email.SendEmail.SendEmailResult(people.Email, title, s6);
+                string s6 = String.Format("您好，<br> {0}，{1}{2}外出结业完成，请查看。<br>点击以下链接查看详细信息,{3}，结业完成（请不要回复此邮件）", DateTime.Now, NetTrmp.Common.BLL.Company.GetCompanyNameByID(model.CompanyId), NetTrmp.Common.BLL.People.GetPeopleNames(model.Creator), "<a href=" + loginUrl + " target='_blank'>点击查看....</a><br>");
+                NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(people.Email, title, s6);
             }
         }
         #endregion
@@ -143,7 +143,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
 
                 res.ProjectName = outModel.ProjName;
                 res.ProjectType = "OutTrain";
-                Common.Model.Company company = Common.BLL.Company.GetModel(outModel.CompanyId);
+                NetTrmp.Common.Model.Company company = NetTrmp.Common.BLL.Company.GetModel(outModel.CompanyId);
                 int? linkId = 100000;
                 if (int.TryParse(company.LinkId, out int subCompany))
                 {
@@ -164,7 +164,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
                 }
                 res.LastTime = model.EndTime.Value;
                 res.Organizer = outModel.Username;
-                res.OrganizerName = Common.BLL.People.GetModel(outModel.Username).Name;
+                res.OrganizerName = NetTrmp.Common.BLL.People.GetModel(outModel.Username).Name;
                 List<SyncMessageStudent> students = new List<SyncMessageStudent>();
 
                 //进行添加修改培训班学员学时（game 与学员相关）

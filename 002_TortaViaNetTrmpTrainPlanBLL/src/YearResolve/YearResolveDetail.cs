@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using TortaVia.NetTrmp.TrainPlan.IDAL.YearResolve;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.Cache;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.YearResolve
 {

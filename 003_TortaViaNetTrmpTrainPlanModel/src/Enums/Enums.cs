@@ -412,6 +412,29 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Enums
         TrainInterviewYz = 60451105,
         TrainOutConvertDranodex = 60451106,
 
+        #region 层级模块（机关处室CS、二级单位EJ、直属单位ZS）
+        /// <summary>
+        /// Tier modules named by the BLL's Utility; values taken from the free 6029xx range.
+        /// </summary>
+        [Description("机关处室年度课程计划")]
+        CS_TrainMgr_TrainYearCoursePlan = 602931,
+        [Description("机关处室年度计划")]
+        CS_TrainMgr_TrainYearPlan = 602932,
+        CS_TrainMgr_QingBaoGYChuangXinYeZSourceManage = 602933,
+        [Description("二级单位年度课程计划")]
+        EJ_TrainMgr_TrainYearCoursePlan = 602941,
+        [Description("二级单位年度计划")]
+        EJ_TrainMgr_TrainYearPlan = 602942,
+        EJ_TrainMgr_QingBaoGYChuangXinYeZSourceManage = 602943,
+        [Description("直属单位年度课程计划")]
+        ZS_TrainMgr_TrainYearCoursePlan = 602951,
+        [Description("直属单位年度计划")]
+        ZS_TrainMgr_TrainYearPlan = 602952,
+        ZS_TrainMgr_QingBaoGYChuangXinYeZSourceManage = 602953,
+        [Description("教室管理")]
+        CommonMgr_TrainMgr_ClassRoom = 603321,
+        #endregion
+
         #region 总控权阈
 
         /// <summary>

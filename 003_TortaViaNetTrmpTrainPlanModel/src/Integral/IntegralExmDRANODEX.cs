@@ -537,7 +537,11 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Integral
             /// <summary>
             /// 自由选课-转化平台资源习题库
             /// </summary>
-            ResourceQuestionExam = 310102
+            ResourceQuestionExam = 310102,
+            /// <summary>
+            /// 理论考试
+            /// </summary>
+            TheoryExam = 310103
         }
 
         /// <summary>
@@ -636,7 +640,15 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Integral
             /// <summary>
             /// 已激活
             /// </summary>
-            Activated = 4
+            Activated = 4,
+            /// <summary>
+            /// 未开始
+            /// </summary>
+            NotStarted = 5,
+            /// <summary>
+            /// 已结束
+            /// </summary>
+            Finished = 6
         }
 
         /// <summary>
@@ -651,7 +663,11 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Integral
             /// <summary>
             /// 未考试
             /// </summary>
-            None = 0
+            None = 0,
+            /// <summary>
+            /// 考试已结束
+            /// </summary>
+            End = 2
         }
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TortaVia.NetTrmp.Common.IBLLGenerics;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;

@@ -117,7 +117,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 else
                 {
                     //人员必须存在于系统
-                    var peopleInfo = Common.BLL.People.GetModelByCache(userName);
+                    var peopleInfo = NetTrmp.Common.BLL.People.GetModelByCache(userName);
                     if (peopleInfo == null)
                     {
                         ShowError(index - 2, "第" + index + "行【员工账号】该系统中不存在");
@@ -129,7 +129,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     {
                         if (!string.IsNullOrEmpty(company))
                         {
-                            var comInfo = Common.BLL.Company.GetModelByCache(company);
+                            var comInfo = NetTrmp.Common.BLL.Company.GetModelByCache(company);
                             if (comInfo != null)
                             {
                                 companyId = comInfo.ID;
@@ -144,7 +144,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                         }
                         else
                         {
-                            var companInfo = Common.BLL.Company.GetModelByCache(PeopleRange);
+                            var companInfo = NetTrmp.Common.BLL.Company.GetModelByCache(PeopleRange);
                             if (companInfo != null)
                             {
                                 companyId = companInfo.ID;
@@ -160,7 +160,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     {
                         if (!string.IsNullOrEmpty(company))
                         {
-                            var companInfo = Common.BLL.Company.GetModelByCache(company);
+                            var companInfo = NetTrmp.Common.BLL.Company.GetModelByCache(company);
                             if (companInfo != null)
                             {
                                 companyId = companInfo.ID;
@@ -174,8 +174,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                         else
                         {
                             // With no company column, the person's own company is used.
-                            companyId = Common.BLL.People.GetCompanyIDByUsername(peopleInfo.Username);
-                            companyName = Common.BLL.People.GetCompanyNameByUsername(peopleInfo.Username, false);
+                            companyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(peopleInfo.Username);
+                            companyName = NetTrmp.Common.BLL.People.GetCompanyNameByUsername(peopleInfo.Username, false);
                         }
 
                         // The name match ignores case; the authority check runs only when the name
@@ -193,7 +193,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                             if (PeopleRange != peopleInfo.Company)
                             {
                                 //判断当前账号是否有管辖范围
-                                var result = Common.BLL.Company.ManagementAuthority(PeopleRange, peopleInfo.Company);
+                                var result = NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, peopleInfo.Company);
                                 if (!result)
                                 {
                                     ShowError(index - 2, string.Format("第" + index + "行【{0}】未在当前人员的管辖范围，不可导入！",

@@ -171,7 +171,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement.Ex
                 CourseName = planTable?.Field<string>("CourseName") ?? "",
                 PlanTime = planTable?.Field<string>("PlanTime") ?? "",
                 CountTerm = planTable == null ? 0 : planTable.Field<int>("CountTerm"),
-                CompanyName = Common.BLL.Company.GetCompanyNameWithParent
+                CompanyName = NetTrmp.Common.BLL.Company.GetCompanyNameWithParent
                     (planTable == null ? null : planTable.Field<string>("CompanyId")),
                 CountClassHour = planTable == null ? 0m : planTable.Field<decimal>("CountClassHour")
             };
@@ -306,13 +306,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement.Ex
             foreach (DataRow drow in table)
             {
                 string name = string.Empty;
-                Common.Model.People people = new Common.Model.People();
+                NetTrmp.Common.Model.People people = new NetTrmp.Common.Model.People();
                 //如果是内部老师
                 if (drow.Field<int>("TeacherType") == 0)
                 {
                     name = drow.Field<string>("TeacherName") + "(内部)";
-                    people = Common.BLL.People.GetModel(drow.Field<string>("TeacherId"));
-                    string company = Common.BLL.Company.GetModel(people.Company).Name;
+                    people = NetTrmp.Common.BLL.People.GetModel(drow.Field<string>("TeacherId"));
+                    string company = NetTrmp.Common.BLL.Company.GetModel(people.Company).Name;
                     TB.Rows.Add(++row, drow.Field<string>("CourseName"), name, people.Job,
                         company, drow.Field<decimal?>("CountClassHour") ?? 0);
                 }

@@ -1,4 +1,3 @@
-using TortaVia.Is;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;

@@ -1,5 +1,4 @@
 using TortaVia.NetTrmp.Common.Enums;
-using TortaVia.NetTrmp.Common.Utility;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
 using System.Data;
@@ -114,9 +113,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral.Export
             // records used to split scores and remarks by subcategory.
             var result = Integral.SearchStatistics(CustomerToken, SearchText, CompanyId, Year, Month, WorkType, PageInfo); 
             var integralInfo = Integral.Search<IntegralPeople>(CustomerToken
-                , scoreYear: Year
-                , scoreMonth: Month
-                , state: 0);
+                , Year: Year
+                , Month: Month
+                , State: 0);
             if (result != null && result.Rows.Count > 0)
             {
                 

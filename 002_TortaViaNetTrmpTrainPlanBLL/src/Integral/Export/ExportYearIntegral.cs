@@ -20,7 +20,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral.Export
         public string CustomerToken { get; set; }
         public string WorkType { get; set; }
         Office.Excel.NPOI.Helper NpoiHelper { get; set; }
-        public Common.Model.PageInfo PageInfo { get; set; }
+        public NetTrmp.Common.Model.PageInfo PageInfo { get; set; }
 
         protected override bool PrepareData()
         {

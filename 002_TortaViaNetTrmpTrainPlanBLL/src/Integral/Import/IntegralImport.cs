@@ -7,8 +7,6 @@ using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.BLL.Integral;
-using TortaVia.NetTrmp.TrainPlan.BLL.TraIntegral;
-using TortaVia.NetTrmp.TrainPlan.IDAL.TrainPlans.TrainPlans;
 using TortaVia.NetTrmp.TrainPlan.Model.Integral;
 using IntegralCategoryModel = TortaVia.NetTrmp.TrainPlan.Model.Integral.IntegralCategory;
 

@@ -1,5 +1,4 @@
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.TrainPlan.BLL.Import;
 using TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining;
 using System;
 using System.Collections.Generic;
@@ -48,7 +47,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
             // Starts at 1 for the header, so after the increment the first data row is 2, as in
             // the spreadsheet; rowMunber - 2 gives the 0-based data index.
             int rowMunber = 1;
-            List<Common.Model.Company> companyList = TortaVia.NetTrmp.Common.BLL.Company.Search<Common.Model.Company>();//企业信息
+            List<NetTrmp.Common.Model.Company> companyList = TortaVia.NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>();//企业信息
             foreach (DataRow row in DataInExcel.Rows)
             {
                 rowMunber += 1;

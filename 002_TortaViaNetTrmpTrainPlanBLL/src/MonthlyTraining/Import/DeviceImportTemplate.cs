@@ -1,4 +1,3 @@
-using TortaVia.NetTrmp.TrainPlan.BLL.Export;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
 {

@@ -74,7 +74,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
             // row 2. This matches the spreadsheet, where row 1 holds the headers.
             int rowNumber = 1;
 
-            List<Common.Model.Company> withOutApplications = TortaVia.NetTrmp.Common.BLL.Company.Search<Common.Model.Company>(null, null, null, null, null, null, null, null, null);
+            List<NetTrmp.Common.Model.Company> withOutApplications = TortaVia.NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(null, null, null, null, null, null, null, null, null);
             foreach (System.Data.DataRow dbRow in this.DataInExcel.Rows)
             {
                 // ShowError receives rowNumber - 2, which is the zero-based index of the row in
@@ -105,7 +105,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
                 {
                     // A failure in any check records an error but does not skip the row. The
                     // following checks still run, so one row can report several errors.
-                    var peopelModel = Common.BLL.People.GetModelByCache(studentId);
+                    var peopelModel = NetTrmp.Common.BLL.People.GetModelByCache(studentId);
                     if (peopelModel == null)
                     {
                         this.ShowError(rowNumber - 2, "第" + rowNumber + "行【" + studentId + "】的人员信息不存在！");
@@ -114,8 +114,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
                     {
                         // The company values come from the staff record, not from the spreadsheet.
                         // They stay empty when the ID is missing or unknown.
-                        companyId = Common.BLL.People.GetCompanyIDByUsername(peopelModel.Username);
-                        companyName = Common.BLL.People.GetCompanyNameByUsername(peopelModel.Username, false);
+                        companyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(peopelModel.Username);
+                        companyName = NetTrmp.Common.BLL.People.GetCompanyNameByUsername(peopelModel.Username, false);
                         // The name comparison is ordinal and ignores case. Names differing in
                         // other ways, such as inner spaces, are rejected.
                         if (!string.Equals(studentName, peopelModel.Name, StringComparison.OrdinalIgnoreCase))
@@ -164,7 +164,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
                 }
 
                 //组装人员数据
-                TrainingParticipants peopel = new TrainingParticipants();
+                TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants peopel = new TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants();
                 // A participant is added for every row, valid or not. Callers should use
                 // addPeopleList only when CheckData returns true.
                 peopel.ParticipantsId = Guid.NewGuid();
@@ -197,6 +197,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
             return true;
         }
 
-        public List<TrainingParticipants> addPeopleList = new List<TrainingParticipants>();
+        public List<TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants> addPeopleList = new List<TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants>();
     }
 }

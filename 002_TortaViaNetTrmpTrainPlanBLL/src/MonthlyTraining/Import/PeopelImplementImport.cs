@@ -99,7 +99,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
                 {
                     // Every check runs and reports independently. A single row can add several
                     // errors, and the loop always continues.
-                    var peopelModel = Common.BLL.People.GetModelByCache(studentId);
+                    var peopelModel = NetTrmp.Common.BLL.People.GetModelByCache(studentId);
                     if (peopelModel == null)
                     {
                         this.ShowError(rowNumber - 2, "第" + rowNumber + "行【" + studentId + "】的人员信息不存在！");
@@ -108,8 +108,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
                     {
                         // The unit is resolved from the staff record's username, so any unit given
                         // in the spreadsheet would not be used.
-                        companyId = Common.BLL.People.GetCompanyIDByUsername(peopelModel.Username);
-                        companyName = Common.BLL.People.GetCompanyNameByUsername(peopelModel.Username, false);
+                        companyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(peopelModel.Username);
+                        companyName = NetTrmp.Common.BLL.People.GetCompanyNameByUsername(peopelModel.Username, false);
                         // Ordinal comparison that ignores case. For example, "abc" matches "ABC",
                         // but any extra inner space does not.
                         if (!string.Equals(studentName, peopelModel.Name, StringComparison.OrdinalIgnoreCase))
@@ -180,7 +180,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
                 }
 
                 //组装人员数据
-                TrainingParticipants peopel = new TrainingParticipants();
+                TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants peopel = new TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants();
                 // A row is built even when it failed validation. Use addPeopleList only after
                 // CheckData returns true.
                 peopel.ParticipantsId = Guid.NewGuid();
@@ -214,6 +214,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import
             return true;
         }
 
-        public List<TrainingParticipants> addPeopleList = new List<TrainingParticipants>();
+        public List<TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants> addPeopleList = new List<TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining.TrainingParticipants>();
     }
 }

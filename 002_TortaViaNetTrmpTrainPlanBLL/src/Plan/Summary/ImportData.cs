@@ -4,7 +4,6 @@ using TortaVia.NetTrmp.CustomerForm.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Enums;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model.Summary;
-using TortaVia.Utility.Helper;
 using TortaVia.Utility.Process;
 using Newtonsoft.Json;
 using System;

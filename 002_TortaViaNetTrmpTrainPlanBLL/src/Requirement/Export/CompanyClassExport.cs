@@ -64,9 +64,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                 row.SetField("序号", index);                                            //序号
                 // The stored Company ID is turned into a display name once per row, so a long list
                 // means one name lookup for each row.
-                row.SetField("申报部门", Common.BLL.Company.GetCompanyNameByID(item.Company));              //部门
+                row.SetField("申报部门", NetTrmp.Common.BLL.Company.GetCompanyNameByID(item.Company));              //部门
                 row.SetField("培训内容", item.ProjectName);                             //培训内容
-                row.SetField("主管专业部门", Common.BLL.Company.GetCompanyNameByID(item.TargetCompany));    //主管专业部门
+                row.SetField("主管专业部门", NetTrmp.Common.BLL.Company.GetCompanyNameByID(item.TargetCompany));    //主管专业部门
                 row.SetField("培训对象", item.TrainObject);                          //培训对象              
                 row.SetField("培训人数", item.TrainNum);                              //培训人数
 

@@ -83,11 +83,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             // year are loaded first.
             if (AuditState == 2)
             {
-                lst = lst.Where(t => t.AuditState == (int)Common.Model.Enums.Requirement.Tar_Enum.NotSubmitted || t.AuditState == (int)Common.Model.Enums.Requirement.Tar_Enum.NoPass).ToList();
+                lst = lst.Where(t => t.AuditState == (int)NetTrmp.Common.Model.Enums.Requirement.Tar_Enum.NotSubmitted || t.AuditState == (int)NetTrmp.Common.Model.Enums.Requirement.Tar_Enum.NoPass).ToList();
             }
             else if (AuditState == 1)
             {
-                lst = lst.Where(t => t.AuditState == (int)Common.Model.Enums.Requirement.Tar_Enum.Pass).ToList();
+                lst = lst.Where(t => t.AuditState == (int)NetTrmp.Common.Model.Enums.Requirement.Tar_Enum.Pass).ToList();
             }
 
             var index = 0;
@@ -96,7 +96,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                 var row = tableValue1.NewRow();
                 index++;
                 row.SetField("序号", index);
-                row.SetField("部门", Common.BLL.Company.GetCompanyNameByID(item.Company));
+                row.SetField("部门", NetTrmp.Common.BLL.Company.GetCompanyNameByID(item.Company));
                 row.SetField("培训项目名称", item.ProjectName);
                 row.SetField("预计培训人数", item.TrainNum);
                 row.SetField("参加对象", item.Join);

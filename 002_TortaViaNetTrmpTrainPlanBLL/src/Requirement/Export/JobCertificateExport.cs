@@ -85,11 +85,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             // row for the year and company.
             if (AuditState == 2)
             {
-                lst = lst.Where(t => t.AuditState == (int)Common.Model.Enums.Requirement.Tar_Enum.NotSubmitted || t.AuditState == (int)Common.Model.Enums.Requirement.Tar_Enum.NoPass).ToList();
+                lst = lst.Where(t => t.AuditState == (int)NetTrmp.Common.Model.Enums.Requirement.Tar_Enum.NotSubmitted || t.AuditState == (int)NetTrmp.Common.Model.Enums.Requirement.Tar_Enum.NoPass).ToList();
             }
             else if (AuditState == 1)
             {
-                lst = lst.Where(t =>t.AuditState == (int)Common.Model.Enums.Requirement.Tar_Enum.Pass).ToList();
+                lst = lst.Where(t =>t.AuditState == (int)NetTrmp.Common.Model.Enums.Requirement.Tar_Enum.Pass).ToList();
 
             }
             
@@ -98,7 +98,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                 var row = tableValue1.NewRow();
                 index++;
                 row.SetField("序号", index);
-                row.SetField("部门", Common.BLL.Company.GetCompanyNameByID(item.Company));
+                row.SetField("部门", NetTrmp.Common.BLL.Company.GetCompanyNameByID(item.Company));
                 row.SetField("装置名称", item.DeviceName);
                 // The certification (取证) and re-certification (复证) counts are copied as stored,
                 // without being totalled.

@@ -1,5 +1,5 @@
 using TortaVia.NetTrmp.Common.Enums;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.Requirement;
 using TortaVia.Office.Excel;
 using TortaVia.Office.Excel.NPOI;

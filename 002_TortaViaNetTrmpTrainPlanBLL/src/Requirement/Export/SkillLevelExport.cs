@@ -6,7 +6,7 @@ using System.Linq;
 using System.Data;
 using TortaVia.Utility;
 using TortaVia.NetTrmp.Common.Enums;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.Office.Excel.NPOI;
 using TortaVia.Office.Excel;
 

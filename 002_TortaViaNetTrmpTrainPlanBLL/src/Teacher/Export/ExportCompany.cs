@@ -1,5 +1,5 @@
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.Office.Excel;
 using System;
 using System.Collections.Generic;

@@ -1,12 +1,11 @@
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.CustomerForm.BLL;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model.Train;
 using TortaVia.NetTrmp.TrainPlan.Model.Store;
 using TortaVia.NetTrmp.TrainPlan.Model.Staff;
-using TortaVia.Utility.CustomAttribute;
 using TortaVia.NetTrmp.TrainPlan.Model.Teacher;
 using TortaVia.NetTrmp.Evaluation.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Course;

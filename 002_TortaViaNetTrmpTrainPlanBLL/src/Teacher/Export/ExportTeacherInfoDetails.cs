@@ -1,12 +1,11 @@
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.CustomerForm.BLL;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model.Train;
 using TortaVia.NetTrmp.TrainPlan.Model.Store;
 using TortaVia.NetTrmp.TrainPlan.Model.Staff;
-using TortaVia.Utility.CustomAttribute;
 using TortaVia.NetTrmp.TrainPlan.Model.Teacher;
 using TortaVia.NetTrmp.Evaluation.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Course;
@@ -15,7 +14,6 @@ using TortaVia.Office.Excel;
 using System;
 using System.Data;
 using System.Linq;
-using TortaVia.Utility.Security;
 using static TortaVia.NetTrmp.TrainPlan.BLL.Common.CostType;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export

@@ -205,7 +205,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
                         dr.SetField("月份", trains.EndTime.Value.Month);
                     }
                     dr.SetField("申报单位ID", item.HostUnitID);
-                    dr.SetField("申报单位", Common.BLL.Company.GetCompanyNameWithParent(item.HostUnitID));
+                    dr.SetField("申报单位", NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(item.HostUnitID));
                     string relationNumber = "";
                     // The training category stays empty when the row has no PlanDetailId or the
                     // category value is not 0, 1 or 2.
@@ -214,7 +214,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
                         TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail planDetail = Plan.PlanDetail.GetModel(CustomerToken, item.PlanDetailId.Value, null, null, null, 0, null);
 
                         dr.SetField("主办单位ID", planDetail.HostUnitId);
-                        dr.SetField("主办单位", Common.BLL.Company.GetCompanyNameWithParent(planDetail.HostUnitId));
+                        dr.SetField("主办单位", NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(planDetail.HostUnitId));
                         string TrainingCategorys = planDetail.GetValueByXmlNodeName("TrainingCategorys");
                         switch (TrainingCategorys)
                         {
@@ -261,7 +261,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
                     {
                         if (teacher != null)
                         {
-                            dr.SetField("授课教师单位", Common.BLL.Company.GetCompanyNameWithParent(teacher.Company));
+                            dr.SetField("授课教师单位", NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(teacher.Company));
                         }
                         else
                         {

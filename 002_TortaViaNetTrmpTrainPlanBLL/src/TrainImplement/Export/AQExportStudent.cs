@@ -155,7 +155,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
                 dr.SetField<int>("序号", index);
                 dr.SetField<string>("员工号", students.StudentId);
                 dr.SetField<string>("姓名", students.StudentName);
-                dr.SetField<string>("单位", Common.BLL.Company.GetCompanyNameByID(students.CompanyId));
+                dr.SetField<string>("单位", NetTrmp.Common.BLL.Company.GetCompanyNameByID(students.CompanyId));
                 // The sign-in and remark columns stay blank so they can be filled in by hand on
                 // the printed sheet.
                 dr.SetField<string>("签到", "");

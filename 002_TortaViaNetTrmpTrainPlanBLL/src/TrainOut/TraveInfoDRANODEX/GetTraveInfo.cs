@@ -1,7 +1,8 @@
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.CustomerForm.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
+using TortaVia.Logger;
 using TortaVia.NetTrmp.Setting.Connection;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainOut;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew;
@@ -250,7 +251,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
                     string user = item.EMP_ID.TrimStart('0');
                     //处理规则人员数据
 
-                    People people = Common.BLL.People.GetModelByCache(user);
+                    People people = NetTrmp.Common.BLL.People.GetModelByCache(user);
                     // Trips for employees who are not known locally are silently dropped.
                     if (people == null)
                     {
@@ -259,7 +260,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
 
                     Company company = new Company();
 
-                company = Common.BLL.Company.GetModelByCache(people.Company);
+                company = NetTrmp.Common.BLL.Company.GetModelByCache(people.Company);
 
 
                     NetTrmpEnvironment.Logger.Error("company" + JsonConvert.SerializeObject(company));

@@ -1,8 +1,7 @@
 using TortaVia.Logger;
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.CustomerForm.BLL.FormAction;
 using TortaVia.NetTrmp.CustomerForm.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.Utility;
 using TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.YZCertificate;

@@ -1,6 +1,6 @@
 using TortaVia.NetTrmp.CustomerForm.BLL;
 using TortaVia.NetTrmp.CustomerForm.Model;
-using TortaVia.NetTrmp.Environment;
+using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.BLL.YearResolve;
 using TortaVia.NetTrmp.TrainPlan.Model.YearResolve;
 using TortaVia.NetTrmp.TrainPlan.Model.YZCertificate;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TortaVia.Init.BLL;
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;

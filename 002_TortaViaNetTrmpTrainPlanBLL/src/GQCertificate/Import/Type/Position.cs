@@ -84,7 +84,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
             // the zero-based index of the data row.
             int rowNum = 1;
             // 所属部门
-            var allCompany = Common.BLL.Company.Search<Common.Model.Company>();
+            var allCompany = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>();
             // Loaded once before the loop. The duplicate check further down compares each row
             // against these stored records.
             var allCertificate = GQCertificateInfo.GetListBySearch(CustomerToken);
@@ -209,7 +209,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                                 // The scope check runs only when the employee's company differs
                                 // from PeopleRange. A person in the importer's own company is
                                 // always in range.
-                                var isManagementAuthority = Common.BLL.Company.ManagementAuthority(PeopleRange, model.Company);
+                                var isManagementAuthority = NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, model.Company);
                                 if (!isManagementAuthority)
                                 {
                                     ShowError(rowNum - 2, string.Format("第" + rowNum + "行【{0}】未在当前人员的管辖范围，不可导入！", model.Name));

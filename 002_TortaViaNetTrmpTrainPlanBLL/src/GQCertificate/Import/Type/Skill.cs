@@ -73,7 +73,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
             // zero-based data index.
             int rowNum = 1;
             // 所属部门
-            var allCompany = Common.BLL.Company.Search<Common.Model.Company>();
+            var allCompany = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>();
             var allCertificate = GQCertificateInfo.GetListBySearch(CustomerToken);
             // Loaded once per import and filtered by the YearInfo property, not by each row's
             // year.
@@ -203,7 +203,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                             //判断导入的人员是否在管辖范围内
                             if (PeopleRange != model.Company)
                             {
-                                var isManagementAuthority = Common.BLL.Company.ManagementAuthority(PeopleRange, model.Company);
+                                var isManagementAuthority = NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, model.Company);
                                 if (!isManagementAuthority)
                                 {
                                     ShowError(rowNum - 2, string.Format("第" + rowNum + "行【{0}】未在当前人员的管辖范围，不可导入！", model.Name));

@@ -1,5 +1,4 @@
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.Office;
 using TortaVia.Office.Excel;
 using System;
 using System.Collections.Generic;

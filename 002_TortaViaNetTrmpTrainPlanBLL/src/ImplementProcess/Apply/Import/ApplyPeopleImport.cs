@@ -1,6 +1,4 @@
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.Office;
-using TortaVia.NetTrmp.Office.Info;
 using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess;

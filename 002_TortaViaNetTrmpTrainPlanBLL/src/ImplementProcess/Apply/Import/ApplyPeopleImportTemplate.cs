@@ -1,8 +1,6 @@
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.Office;
-using TortaVia.NetTrmp.Office.Info;
 using TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess;

@@ -1,7 +1,6 @@
 using TortaVia.NetTrmp.TrainPlan.Model.Common;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using TortaVia.Office.Excel;
-using TortaVia.Utility.Extend;
 using TortaVia.Utility.Process;
 using System;
 using System.Collections.Generic;

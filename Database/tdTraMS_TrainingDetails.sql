@@ -1,0 +1,38 @@
+-- 月月练兵申请明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingDetails）
+IF OBJECT_ID(N'dbo.tdTraMS_TrainingDetails', N'U') IS NULL
+CREATE TABLE [dbo].[tdTraMS_TrainingDetails] (
+    [TrainingId]           uniqueidentifier NOT NULL PRIMARY KEY,
+    [TrainingName]         nvarchar(200) NULL,
+    [MonthlyTrainingId]    uniqueidentifier NOT NULL,
+    [DeviceId]             uniqueidentifier NULL,
+    [DeviceName]           nvarchar(200) NULL,
+    [TrainingCompany]      varchar(100) NULL,
+    [TrainingCompanyName]  nvarchar(200) NULL,
+    [Company]              varchar(100) NULL,
+    [CompanyName]          nvarchar(200) NULL,
+    [TrainingTime]         datetime NULL,
+    [BeginTime]            datetime NULL,
+    [EndTime]              datetime NULL,
+    [OnSiteTracking]       int NULL,
+    [TrainingObject]       nvarchar(max) NULL,
+    [TrainingContent]      nvarchar(max) NULL,
+    [TrainingPurpose]      nvarchar(max) NULL,
+    [TrainingRequirements] nvarchar(max) NULL,
+    [Remark]               nvarchar(max) NULL,
+    [DevelopmentForm]      nvarchar(200) NULL,
+    [PrincipalId]          varchar(32) NULL,
+    [PrincipalName]        nvarchar(100) NULL,
+    [YearInfo]             int NOT NULL,
+    [MonthInfo]            int NOT NULL,
+    [ParticipantsNum]      int NULL,
+    [AuditState]           int NOT NULL,
+    [Creator]              varchar(32) NULL,
+    [AddTime]              datetime NOT NULL,
+    [UpdatePerson]         varchar(32) NULL,
+    [UpdateTime]           datetime NULL,
+    [DelSign]              int NOT NULL,
+    [ViewFormId]           uniqueidentifier NULL,
+    [EditFormId]           uniqueidentifier NULL,
+    [ExtendData]           nvarchar(max) NULL
+)
+GO

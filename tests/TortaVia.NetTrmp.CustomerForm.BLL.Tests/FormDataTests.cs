@@ -1,0 +1,93 @@
+using NPOI.XSSF.UserModel;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using TortaVia.NetTrmp.CustomerForm.Model;
+using Xunit;
+
+namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
+{
+    public class Trainee : CustomerFormBase
+    {
+        public string Name { get; set; }
+        public int Age { get; set; }
+    }
+
+    public class TraineeImport : FormImportBase
+    {
+        public List<Trainee> Rows;
+        public TraineeImport(string file) : base(FormDatabaseFixture.Target, "u1", "c1", null) { OpenFilePath = file; }
+        protected override bool CheckData()
+        {
+            Rows = GetData<Trainee>();
+            return Errors.Count == 0;
+        }
+    }
+
+    public class TraineeExport : ExportFormData<Trainee>
+    {
+        public TraineeExport(List<Trainee> data) : base(null, null, null, data) { }
+        protected override bool WriteExtendData()
+        {
+            TableValue.Columns.Add("备注");
+            TableValue.Rows[0]["备注"] = "已结业";
+            return true;
+        }
+    }
+
+    [Collection("form database")]
+    public class FormDataTests
+    {
+        private readonly FormDatabaseFixture db;
+        public FormDataTests(FormDatabaseFixture db) { this.db = db; }
+
+        private static string Sheet(params string[][] rows)
+        {
+            var book = new XSSFWorkbook();
+            var sheet = book.CreateSheet("学员");
+            for (int i = 0; i < rows.Length; i++)
+            {
+                var row = sheet.CreateRow(i);
+                for (int j = 0; j < rows[i].Length; j++) row.CreateCell(j).SetCellValue(rows[i][j]);
+            }
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            using (var stream = File.Create(file)) book.Write(stream);
+            return file;
+        }
+
+        /// <summary>Rows are read by the target's form: labels become option values, a row failing a rule is rejected with its sheet row number.</summary>
+        [Fact]
+        public void ImportReadsRowsByTheTargetsForm()
+        {
+            var import = new TraineeImport(Sheet(new[] { "姓名", "年龄", "性别" }, new[] { "张三", "30", "女" }, new[] { " ", "20", "男" }));
+
+            Assert.False(import.BeginWorkSynchronization());
+
+            var error = Assert.Single(import.Errors);
+            Assert.Equal((1, "第3行【姓名】不能为空"), (error.IntValue, error.ShowMessage));
+            var row = Assert.Single(import.Rows);
+            Assert.Equal(("张三", 30, "2", db.FormId, db.FormId), (row.Name, row.Age, row.GetValueByXmlNodeName("Sex"), row.EditFormId, row.ViewFormId));
+        }
+
+        /// <summary>One column per form field titled as the form, values shown by their labels, then the subclass's extra column.</summary>
+        [Fact]
+        public void ExportWritesOneRowPerItemInTheFormsColumns()
+        {
+            var item = CustomerFormBase.Parse<Trainee>("{\"Name\":\"李四\",\"Age\":41,\"Sex\":\"1\"}");
+            item.ViewFormId = db.FormId;
+            var export = new TraineeExport(new List<Trainee> { item }) { SaveFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx") };
+
+            Assert.True(export.BeginWorkSynchronization());
+
+            using (var stream = File.OpenRead(export.SaveFilePath))
+            {
+                var sheet = new XSSFWorkbook(stream).GetSheetAt(0);
+                string[] Row(int i) => sheet.GetRow(i).Cells.Select(c => c.ToString()).ToArray();
+                Assert.Equal(new[] { "姓名", "年龄", "性别", "备注" }, Row(0));
+                Assert.Equal(new[] { "李四", "41", "男", "已结业" }, Row(1));
+                Assert.Null(sheet.GetRow(2));
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using Mono.Data.Sqlite;
+using System;
+using System.IO;
+using TortaVia.NetTrmp.Setting.Connection;
+using TortaVia.Utility.DataBase;
+using Xunit;
+using FormModel = TortaVia.NetTrmp.CustomerForm.Model.FormInfo;
+using UseModel = TortaVia.NetTrmp.CustomerForm.Model.UseInfo;
+
+namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
+{
+    /// <summary>
+    /// Starts the platform on the service's settings with the main database in a fresh stand-in
+    /// database (Database/*.sql), holding one form and the rule that gives it to the target.
+    /// </summary>
+    public class FormDatabaseFixture
+    {
+        public const string Target = "Test.Trainee";
+        public readonly Guid FormId = Guid.NewGuid();
+
+        public FormDatabaseFixture()
+        {
+            SqliteFunction.RegisterFunction(typeof(IsInShareExIP));
+            string root = Path.Combine(Path.GetTempPath(), "TortaVia.CustomerForm.BLL.Tests." + Guid.NewGuid().ToString("N"));
+            Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings"), root);
+            File.WriteAllText(Path.Combine(root, "connection", "MainDatabase.json"),
+                "{ \"DS\": \"" + root.Replace("\\", "\\\\") + "\", \"UID\": \"c2E=\", \"PWD\": \"c2E=\", \"DATABASE\": \"NetTrmpMain\" }");
+            NetTrmpEnvironment.Start(new PlatformEnvironmentSetting { ConfigFloder = root });
+            DatabaseScripts.Run(NetTrmpEnvironment.Setting.Connection.MainDatabase.GetConnectionString());
+
+            new SQLServerDAL.FormInfo().Add(new FormModel { FormId = FormId, Name = "学员", State = 1, CreatTime = DateTime.Now, Content =
+                "{\"Title\":\"学员\",\"Rules\":[{\"type\":\"input\",\"field\":\"Name\",\"title\":\"姓名\",\"validate\":[{\"required\":true,\"message\":\"不能为空\"}]}," +
+                "{\"type\":\"inputNumber\",\"field\":\"Age\",\"title\":\"年龄\"}," +
+                "{\"type\":\"select\",\"field\":\"Sex\",\"title\":\"性别\",\"options\":[{\"label\":\"男\",\"value\":\"1\"},{\"label\":\"女\",\"value\":\"2\"}]}]}" });
+            new SQLServerDAL.UseInfo().Add(new UseModel { UseId = Guid.NewGuid(), DirectShareId = Guid.NewGuid(), Priority = 1, TargetName = Target,
+                EditFormId = FormId, ViewFormId = FormId, CreatTime = DateTime.Now });
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            foreach (string dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+        }
+
+        /// <summary>
+        /// Test double of the SQL Server function [dbo].IsInShareExIP (not in the SQLite stand-in):
+        /// every share is open to every user here.
+        /// </summary>
+        [SqliteFunction(Name = "IsInShareExIP", Arguments = 4, FuncType = FunctionType.Scalar)]
+        public class IsInShareExIP : SqliteFunction
+        {
+            public override object Invoke(object[] args) => 1;
+        }
+    }
+
+    [CollectionDefinition("form database")]
+    public class FormDatabaseCollection : ICollectionFixture<FormDatabaseFixture> { }
+}
