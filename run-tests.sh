@@ -23,4 +23,5 @@ if ! rabbitmqctl -q status >/dev/null 2>&1; then
 fi
 pgrep -x memcached >/dev/null || memcached -u root -l 127.0.0.1 -p 11211 -d
 dotnet build TortaVia.sln -nologo -v q
-dotnet test TortaVia.sln --no-build -nologo
+# one test project at a time: several start the same loopback stand-ins and queues
+dotnet test TortaVia.sln --no-build -nologo -m:1
