@@ -20,6 +20,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
     public class CertificateUser : IAuditable
     {
         private static readonly ICertificateUser dal = DataAccess.CreatDalInstace<ICertificateUser>();
+
+        /// <summary>
+        /// 申请类型（ApplyType 列）：0 取证，1 复证
+        /// </summary>
+        public enum ApplyTypeEnum
+        {
+            /// <summary>取证</summary>
+            new_apply = 0,
+            /// <summary>复证</summary>
+            again_apply = 1
+        }
         /// <summary>
         /// Pass-through to the data layer for the per-employee certificate records that take part
         /// in approval.

@@ -59,6 +59,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             return Execute(customerToken, "update [" + table + "] set [DelSign]=1" + sql, parameters.ToArray());
         }
 
+        /// <summary>物理删除满足已追加条件的行</summary>
+        public bool DeleteWhere(string customerToken)
+        {
+            return Execute(customerToken, "delete from [" + table + "]" + sql, parameters.ToArray());
+        }
+
         /// <summary>按主键判断是否存在（未删除）</summary>
         public bool Exists(string customerToken, Guid id)
         {
@@ -91,6 +97,16 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         public TableAccess Like(string column, string value)
         {
             return Where(column, value, SqlDbType.NVarChar, "like");
+        }
+
+        /// <summary>追加 ([c1] like @p or [c2] like @p ...) 条件，value 两边加 %；value 为空时不追加</summary>
+        public TableAccess LikeAny(string value, params string[] cols)
+        {
+            if (string.IsNullOrEmpty(value)) return this;
+            string name = "text" + parameters.Count;
+            sql.Append(" AND (" + string.Join(" or ", cols.Select(c => "[" + c + "] like @" + name)) + ") ");
+            parameters.Add(P(name, SqlDbType.NVarChar, "%" + value + "%"));
+            return this;
         }
 
         /// <summary>执行查询，按 pageInfo 分页排序</summary>

@@ -24,5 +24,9 @@ namespace TortaVia.MessageQueue
         Fanout,
         Direct,
         Topic,
+        /// <summary>按路由键完全匹配投递（RabbitMQ direct 交换器）</summary>
+        Routing,
+        /// <summary>RabbitMQ headers 交换器</summary>
+        Headers,
     }
 }

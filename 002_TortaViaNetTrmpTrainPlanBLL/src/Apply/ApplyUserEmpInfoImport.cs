@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Web;
+using TortaVia.Cache;
 using Aspose.Words;
 using Aspose.Words.MailMerging;
 using TortaVia.NetTrmp.CustomerForm.BLL;
 using TortaVia.NetTrmp.CustomerForm.Model;
 using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model;
-using TortaVia.NetTrmp.TrainPlan.Model.TrainIn;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using TortaVia.NetTrmp.Audit.BLL;
 using System.Security;
@@ -164,7 +164,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                             ShowError(row - 2, "【证书编号】列不能为空！");
                         }
                         //通过证书编号找到证书名,再通过证书名和用户工种判断是否配置复训计划
-                        var certificateList = Certificate.Info.Search<Model.Certificate.Info>(CustomerToken, certificateNo: certificateNo, employeeNumber: empUserName);
+                        var certificateList = Certificate.Info.Search<Model.Certificate.Info>(CustomerToken, CertificateNo: certificateNo, UserName: empUserName);
                         // A missing certificate is an error, but typeName then becomes null
                         // through the null-conditional below.
                         if (certificateList.Count() == 0)

@@ -10,15 +10,11 @@ using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Apply;
-using TortaVia.NetTrmp.TrainPlan.Model.CertificatePlan;
-using TortaVia.NetTrmp.TrainPlan.Model.DictColumn;
-using TortaVia.NetTrmp.TrainPlan.Model.Period;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
-using NPOI.HSSF.Util.HSSFColor;
 using NPOI.SS.UserModel;
 using OfficeOpenXml;
 using System;
@@ -275,7 +271,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                             {
                                 ShowError(i - 2, "【证书编号】列不能为空！");
                             }
-                            List<TortaVia.NetTrmp.TrainPlan.Model.Certificate.Info> zsList = TrainPlan.BLL.Certificate.Info.Search<TortaVia.NetTrmp.TrainPlan.Model.Certificate.Info>(CustomerToken, PageInfo: null, CertificateNo: certificateNo, UserName: empUserName);
+                            List<TortaVia.NetTrmp.TrainPlan.Model.Certificate.Info> zsList = TrainPlan.BLL.Certificate.Info.Search<TortaVia.NetTrmp.TrainPlan.Model.Certificate.Info>(CustomerToken, pageInfo: null, CertificateNo: certificateNo, UserName: empUserName);
                             if (zsList.Count() == 0)
                             {
                                 ShowError(i - 2, "未找到此该人员证书,请管理员添加!");

@@ -6,7 +6,6 @@ using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.GQCertificate.Apply;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.Apply;
-using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.Apply.ViewModel;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using System;
 using System.Collections.Generic;
@@ -78,7 +77,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
         /// </summary>
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
-            var customerToken = Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return GetModel(customerToken, proj_id);
         }
         /// <summary>
@@ -89,7 +88,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
         /// <param name="projCompany">审核模型的公司id</param>
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            var customerToken = Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             var model = GetModel(customerToken, proj_id);
 
             var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.GQCertificate.Apply.CertApply>(new TortaVia.MessageQueue.PublishSetting<Model.GQCertificate.Apply.CertApply> { ExchangeType = TortaVia.MessageQueue.ExchangeTypeEnum.Fanout, MessageTypeId = Model.TrainOut.TrainOut.MessageTypeId });

@@ -6,8 +6,6 @@ using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Apply;
 using TortaVia.NetTrmp.TrainPlan.Model.Certificate;
-using TortaVia.NetTrmp.TrainPlan.Model.DictColumn;
-using TortaVia.NetTrmp.TrainPlan.Model.ReformExam;
 using Newtonsoft.Json;
 using NPOI.SS.Formula.Functions;
 using System;

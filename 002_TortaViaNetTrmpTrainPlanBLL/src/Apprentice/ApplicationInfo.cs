@@ -20,6 +20,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
     /// </summary>
     public  class ApplicationInfo : IAuditable
     {
+        private static readonly IApplicationInfo dal = DataAccess.CreatDalInstace<IApplicationInfo>();
+
         /// <summary>
         /// 名称：新增
         /// 描述：
@@ -289,23 +291,23 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// </summary>
         public IAuditBase GetAuditModel(Guid proj_id, string companyId)
         {
-            var customerToken = Customer.GetRelatedCustomer(companyId)?.CustomerToken;
+            var customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetRelatedCustomer(companyId)?.CustomerToken;
             return GetModel(customerToken, proj_id);
         }
 
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
             // The token may be null here, the same as in GetAuditModel.
-            var customerToken = Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
+            var customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
 
             var curModel = GetModel(customerToken, proj_id);
             // curModel is null when the application is deleted or missing, and this line would
             // then throw before any message is published.
-            var curApprentice = Apprentice.Search<Model.Apprentice.Apprentice>(customerToken, appId: curModel.ApplicationID).FirstOrDefault();
+            var curApprentice = Apprentice.Search<Model.Apprentice.Apprentice>(customerToken, ApplicationID: curModel.ApplicationID).FirstOrDefault();
 
             if (curApprentice != null)
             {
-                var lookList = EmployeeInfo.Search<Model.Apprentice.EmployeeInfo>(customerToken, userName: curApprentice.UserName).FirstOrDefault();
+                var lookList = EmployeeInfo.Search<Model.Apprentice.EmployeeInfo>(customerToken, Username: curApprentice.UserName).FirstOrDefault();
                 if (lookList != null)
                 {
                     // These two values are set only on the loaded object; nothing here writes them

@@ -71,10 +71,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// <returns>true false</returns>
         public bool ReadExcelFile(string path)
         {
-            // 如果你使用的不是商业应用，则将其设置为 NonCommercial.
-            OfficeOpenXml.ExcelPackage.LicenseContext = LicenseContext.Commercial;
             //Excel文件路径
-            ExcelPackage package = new ExcelPackage(new FileInfo(path));
+            ExcelPackage package = new ExcelPackage(new System.IO.FileInfo(path));
             ExcelWorkbook workbook = package.Workbook;
             bool correct = false;//没有异常为true
             //遍历excell中所有的表格获取单个sheet 
@@ -217,7 +215,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                     var masterJLV = dr["师傅技能等级"].ToString().Trim();//师傅技能等级
                     var masterJob = dr["师傅职务/职称"].ToString().Trim();//师傅职务/职称
                     var masterPost = dr["师傅岗位"].ToString().Trim();//师傅岗位
-                    var masterType = dr["师傅类型"].ToString().Trim();//师傅类型
+                    var masterType = dt.Columns.Contains("师傅类型") ? dr["师傅类型"].ToString().Trim() : null;//师傅类型（只有 miralix 的模板有此列）
 
                     string apprenticeNumber = null;
                     if (CustomerToken == "nettrmp.app.customer.miralix")

@@ -125,7 +125,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             string customerToken = customer?.CustomerToken;
             var model = GetModel(customerToken, proj_id);
             var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.Apprentice.Appraise>(
-                publishSetting: new PublishSetting<Model.Apprentice.Appraise>() { ExchangeType = ExchangeTypeEnum.topic, MessageTypeId = Model.Apprentice.Appraise.MessageTypeId });
+                setting: new PublishSetting<Model.Apprentice.Appraise>() { ExchangeType = ExchangeTypeEnum.Topic, MessageTypeId = Model.Apprentice.Appraise.MessageTypeId });
             // The routing key is "{AppraiseID}.{StepResult name of AuditState}", so topic
             // subscribers can bind on one appraisal, one result, or both. A value not defined in
             // StepResult appears as its number.

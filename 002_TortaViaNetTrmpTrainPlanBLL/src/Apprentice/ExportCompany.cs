@@ -3,7 +3,6 @@ using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.TrainPlan.BLL;
 using TortaVia.NetTrmp.TrainPlan.Model.Apprentice;
 using TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apprentice;
-using TortaVia.NetTrmp.TrainPlan.DALFactory.Apprentice;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Apprentice;
 using TortaVia.Office;
 using Microsoft.Extensions.Configuration;

@@ -67,7 +67,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             var Number = 2;//每一行的项次
             // Exam types with code 603100, ordered by OrderNum, decide which score columns are
             // read.
-            examTypes = BLL.Common.CostType.Search<CostType>(_customerToken, typeCode: 603100, isDelete: 0).OrderBy(p => p.OrderNum).ToList();
+            examTypes = BLL.Common.CostType.Search<CostType>(_customerToken, ProjType: 603100, del_sign: 0).OrderBy(p => p.OrderNum).ToList();
             foreach (DataRow dr in this.DataInExcel.Rows)
             {
                 var username = dr.Field<string>("用户名").Trim();
@@ -100,7 +100,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                     this.Errors.Add(new ErrorInfo { IntValue = Number, ShowMessage = $"{username}的所属机构编码与库中数据不对应" });
                 }
 
-                var userScores = EmployeeScore.Search<TrainPlan.Model.Apprentice.EmployeeScore>(_customerToken, username: username);
+                var userScores = EmployeeScore.Search<TrainPlan.Model.Apprentice.EmployeeScore>(_customerToken, Username: username);
                 foreach (var examType in examTypes)
                 {
                     

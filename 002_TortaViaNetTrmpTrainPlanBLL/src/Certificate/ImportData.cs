@@ -5,6 +5,7 @@ using System.Linq;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.CustomerForm.BLL;
+using People = TortaVia.NetTrmp.Common.BLL.People;
 
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Certificate

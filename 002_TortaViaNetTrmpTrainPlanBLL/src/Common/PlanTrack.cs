@@ -36,7 +36,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             trackTitle = "\"" + planYearDetail.ClassName + "\"年度计划跟踪";
 
             //取出年度计划历史版本的计划详细
-            var planYearVersionDetails = BLL.PlanYear.PlanYearDetail.Search<PlanYearDetail>(customerToken, planYearDetailOriginId: planYearDetail.PlanYearDetailOriginId).OrderBy(m => m.SumPublishState).ToList();
+            var planYearVersionDetails = BLL.PlanYear.PlanYearDetail.Search<PlanYearDetail>(customerToken, PlanYearDetailOriginId: planYearDetail.PlanYearDetailOriginId).OrderBy(m => m.SumPublishState).ToList();
             //取出历史版本的年度计划，取出lambda表达式后面的对象，其他的从父表中取
             var planYears = planYearVersionDetails.Select(detail => BLL.PlanYear.PlanYear.GetModel(customerToken, detail.PlanYearId)).ToList();
             //取出对应的计划年度版本信息
@@ -56,7 +56,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             var publishPlanYearDetail = planYearVersionDetails.Find(detail => detail.SumPublishState >= 2);
             // The first publish record of the published detail supplies the publication time and
             // publisher.
-            var publishPlanYear = publishPlanYearDetail != null ? BLL.PlanYear.PlanYearPublish.Search<Model.PlanYear.PlanYearPublish>(customerToken, planYearDetailId: publishPlanYearDetail.PlanYearDetailId).FirstOrDefault() : null;
+            var publishPlanYear = publishPlanYearDetail != null ? BLL.PlanYear.PlanYearPublish.Search<Model.PlanYear.PlanYearPublish>(customerToken, PlanYearDetailId: publishPlanYearDetail.PlanYearDetailId).FirstOrDefault() : null;
 
 
             publishTrack = GetPublishTrackData(publishPlanYear != null, publishPlanYear?.AddTime, publishPlanYear?.Creator, customerToken, "year", companyId);//制定计划发布
@@ -154,7 +154,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             trackTitle = "\"" + planMonthDetail.ClassName + "\"月度计划跟踪";
 
             //取出月度计划历史版本的计划详细
-            var planMonthVersionDetails = BLL.PlanMonth.Detail.Search<Model.PlanMonth.Detail>(customerToken, planMonthDetailOriginId:planMonthDetail.PlanMonthDetailOriginId).Where(detail=>detail.PlanMonthId!=Guid.Empty).OrderBy(m => m.SumPublishState).ToList();
+            var planMonthVersionDetails = BLL.PlanMonth.Detail.Search<Model.PlanMonth.Detail>(customerToken, PlanMonthDetailOriginId:planMonthDetail.PlanMonthDetailOriginId).Where(detail=>detail.PlanMonthId!=Guid.Empty).OrderBy(m => m.SumPublishState).ToList();
             //取出历史版本的月度计划，取出lambda表达式后面的对象，其他的从父表中取
             var planMonths = new List<Model.PlanMonth.Info>();
             planMonthVersionDetails.ForEach(detail =>
@@ -183,7 +183,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             var publishPlanMonthDetail = planMonthVersionDetails.Find(detail => detail.SumPublishState >= 2);
             // The first publish record of the published month detail supplies the publication time
             // and publisher.
-            var publishPlanMonth = publishPlanMonthDetail != null ? BLL.PlanMonth.Publish.Search<Model.PlanMonth.Publish>(customerToken, planMonthDetailId: publishPlanMonthDetail.PlanMonthDetailId).FirstOrDefault() : null;
+            var publishPlanMonth = publishPlanMonthDetail != null ? BLL.PlanMonth.Publish.Search<Model.PlanMonth.Publish>(customerToken, PlanMonthDetailId: publishPlanMonthDetail.PlanMonthDetailId).FirstOrDefault() : null;
 
             publishTrack = GetPublishTrackData(publishPlanMonth != null, publishPlanMonth?.AddTime, publishPlanMonth?.Creator, customerToken, "month", companyId);
             clearTrack = GetPlanMonthClearTrack(customerToken, companyId, publishPlanMonth, publishPlanMonthDetail, moudleCode);
@@ -235,7 +235,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             };
             if (publishPlanMonthDetail != null)
             {
-                var info = BLL.Implement.Info.Search<Model.Implement.Info>(customerToken, planMonthDetailId: publishPlanMonthDetail.PlanMonthDetailId)
+                var info = BLL.Implement.Info.Search<Model.Implement.Info>(customerToken, PMID: publishPlanMonthDetail.PlanMonthDetailId)
                                .FirstOrDefault();
                 if (info != null)
                 {
@@ -273,7 +273,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             // Cancellation or change can only exist for a published plan.
             if (publishPlanMonth != null)
             {
-                var clear = BLL.PlanMonth.AMCInfo.Search<Model.PlanMonth.AMCInfo>(customerToken, planMonthDetailId: publishPlanMonth.PlanMonthDetailId, Type: 0).FirstOrDefault();
+                var clear = BLL.PlanMonth.AMCInfo.Search<Model.PlanMonth.AMCInfo>(customerToken, PlanMonthDetailId: publishPlanMonth.PlanMonthDetailId).FirstOrDefault();
                 if(clear != null)
                 {
                     var auditTypeId = TortaVia.NetTrmp.TrainPlan.BLL.Summary.MTC_Association.GetAuditTypeIDAndIsSummary(customerToken, publishPlanMonthDetail.LevelPlanId, moudleCode, companyId, out _, null);
@@ -306,7 +306,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             };
             if (publishPlan != null)
             {
-                var clear = BLL.PlanYear.PlanYearClear.Search<Model.PlanYear.PlanYearClear>(customerToken, planYearDetailId: publishPlan.PlanYearDetailId)
+                var clear = BLL.PlanYear.PlanYearClear.Search<Model.PlanYear.PlanYearClear>(customerToken, PlanYearDetailId: publishPlan.PlanYearDetailId)
             .FirstOrDefault();
                 if (clear != null)
                 {
@@ -410,7 +410,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
                     //是否已经汇总
                     var firstPlan = plans.Find(m => m.LevelFlowId == node.SummaryNodeId && m.SumPublishState != 0);
 
-                    var auditTypeId = SummaryLevel.GetAuditTypeID(customerToken, node.SummaryNodeId, levelTypeId);
+                    var auditTypeId = BLL.Summary.SummaryLevel.GetAuditTypeID(customerToken, node.SummaryNodeId, levelTypeId);
                     if (auditTypeId != Guid.Empty)//有设置审核，则查询配置的审核步骤和当前情况
                     {
                         track.SubTracks.AddRange(GetAuditTrackData(customerToken, auditTypeId, yearInfo, firstPlan?.PlanId, operationRecords, orderNumber2));
@@ -562,7 +562,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             if (projId.HasValue)
             {
                 // Only month plans whose yearPlanDetailId is the published year detail are linked.
-                planMonthDetails = BLL.PlanMonth.Detail.Search<Model.PlanMonth.Detail>(customerToken, null, null, true, yearPlanDetailId: projId, PlanType: 0).ToList();
+                planMonthDetails = BLL.PlanMonth.Detail.Search<Model.PlanMonth.Detail>(customerToken, null, null, true, PlanYearDetailId: projId).ToList();
             }
             var track = new PlanTrackModel
             {

@@ -3,6 +3,7 @@ using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.ComputerRoom;
@@ -170,7 +171,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// <param name="applicationModel"></param>
 		/// <param name="roomRecordModel"></param>
 		/// <returns></returns>
-		public static bool AddTran(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application applicationModel, RoomRecord roomRecordModel)
+		public static bool AddTran(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application applicationModel, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.RoomRecord roomRecordModel)
 		{
 			// Writes the application and its room record in a single data layer call, so the two
 			// are saved together. The cache is not cleared here.
@@ -183,7 +184,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// <param name="applicationModel"></param>
 		/// <param name="roomRecordModel"></param>
 		/// <returns></returns>
-		public static bool UpdateTran(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application applicationModel, RoomRecord roomRecordModel)
+		public static bool UpdateTran(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application applicationModel, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.RoomRecord roomRecordModel)
 		{
 			// Unlike Update, this path does not clear the cached application, so GetModelByCache
 			// can return the values from before the edit.
@@ -242,7 +243,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 			var _publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application>(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application>()
 			{
 				ExchangeType = TortaVia.MessageQueue.ExchangeTypeEnum.Fanout,
-				MessageTypeId = ApplicationInfo.MessageTypeId,
+				MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application.MessageTypeId,
 			});
 			// Casts the audit state to StepResult to get its name. A null AuditState or a missing
 			// model throws here.

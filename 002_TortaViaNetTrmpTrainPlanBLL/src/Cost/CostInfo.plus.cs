@@ -15,6 +15,7 @@ using TortaVia.NetTrmp.TrainPlan.Model.Cost;
 using TortaVia.NetTrmp.TrainPlan.Model.FileEvaluate;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 {
+    using FileEvaluate = TortaVia.NetTrmp.TrainPlan.Model.FileEvaluate.FileEvaluate;
 	/// <summary>
 	/// 费用信息类型信息
 	/// </summary>
@@ -257,9 +258,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 data.Name = model?.Name;
                 data.NameType = model?.WorkType;
                 data.UserName = x.Field<string>("Username");
-                // Field<Guid> on RecordId throws when the column is DBNull, so these tables must
-                // always supply a record id. This also makes the null check below always true.
-                data.RecordId = x.Field<Guid>("RecordId");
+                data.RecordId = x.Field<Guid?>("RecordId");
 
                 // Any TypeName other than training or traffic is booked as accommodation,
                 // including unknown types.
@@ -292,7 +291,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 data.Name = model?.Name;
                 data.NameType = model?.WorkType;
                 data.UserName = x.Field<string>("Username");
-                data.RecordId = x.Field<Guid>("RecordId");
+                data.RecordId = x.Field<Guid?>("RecordId");
                 // Unknown ProjType values add nothing to any fee column, but the row is still
                 // listed with its ConfirmCost.
                 if (x.Field<string>("ProjType") == "考务费")
@@ -329,7 +328,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 data.Name = model?.Name;
                 data.NameType = model?.WorkType;
                 data.UserName = x.Field<string>("Username");
-                data.RecordId = x.Field<Guid>("RecordId");
+                data.RecordId = x.Field<Guid?>("RecordId");
                 // Evaluation levels 1, 2 and 3 map to fixed rewards of 150, 100 and 50. Any other
                 // level adds 0, but the row is still listed.
                 switch (x.Field<int>("Evaluation"))
@@ -590,7 +589,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 data.ID = x.Id;
                 // RecordId here is set to the record's PayeeId, which equals the file Id, not the
                 // record's own Id as in GetCostInfo. It only marks that a live record exists.
-                data.RecordId = CollectionRecord.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CollectionRecord>(customerToken, payeeId: x.Id, deleteSign: 0).FirstOrDefault()?.PayeeId;
+                data.RecordId = CollectionRecord.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CollectionRecord>(customerToken, PayeeId: x.Id, DeleteSign: 0).FirstOrDefault()?.PayeeId;
                 all.Add(data);
             }
 

@@ -9,6 +9,8 @@ using TortaVia.NetTrmp.TrainPlan.Model.Cost;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;
 using TortaVia.Office.Excel;
 using TortaVia.Utility.Process;
+using People = TortaVia.NetTrmp.Common.BLL.People;
+using Company = TortaVia.NetTrmp.Common.BLL.Company;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 {

@@ -11,8 +11,8 @@ using TortaVia.NetTrmp.TrainPlan.Model.Cost;
 using TortaVia.NetTrmp.TrainPlan.IDAL;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.Logger;
-using TortaVia.NetTrmp.TrainPlan.BLL.Common.Enum;
 using TortaVia.Cache;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 {

@@ -1,4 +1,3 @@
-using TortaVia.NetTrmp.TrainPlan.Model.Teach;
 using System;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost

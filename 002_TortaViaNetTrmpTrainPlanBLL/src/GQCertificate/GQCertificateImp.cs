@@ -98,7 +98,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
         {
             // Tenant token resolved from the project's company. All later reads and writes in this
             // handler use it.
-            string customerToken = Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
 
             #region 操作证办理审批通过推送
             // proj_id is passed positionally, so it is matched against ImpId, not ProjectID.
@@ -125,7 +125,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
             // but copies nobody into the register.
             if (app.ApplyType == 1)//（1.取证/复证）
             {
-                List<GQModel.GQCertificateTakeReUser> lsReUsers = GQCertificateTakeReUser.Search<GQModel.GQCertificateTakeReUser>(customerToken, projectId: app.ProjectID, auditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
+                List<GQModel.GQCertificateTakeReUser> lsReUsers = GQCertificateTakeReUser.Search<GQModel.GQCertificateTakeReUser>(customerToken, ProjectID: app.ProjectID, AuditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
 
                 // Applicants are flagged as Audit before the register rows are written. If a later
                 // Add fails, these applicants are already flagged and a rerun that searches by
@@ -143,7 +143,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                 {
                     foreach (GQModel.GQCertificateTakeReUser item in lsReUsers)
                     {
-                        PeopleModel user = People.GetModel(item.Username);
+                        PeopleModel user = TortaVia.NetTrmp.Common.BLL.People.GetModel(item.Username);
                         // An empty Guid stays when both equipment ids are null. The position
                         // search then finds nothing, and OperationType and Project are left null.
                         Guid equipId = Guid.Empty;
@@ -173,7 +173,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                             UserName = item.Username,//人员账号
                             RealName = user.Name,//姓名
                             CompanyID = user.Company,//单位ID
-                            CompanyName = People.GetCompanyNameByUsername(item.Username),//单位名称
+                            CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(item.Username),//单位名称
                             Sources = (int)Constants.FromSources.AppliedToEnter,//来源
                             CertificateNo = item.CertificateNo,//证件编号
                             CertificeteName = item.CertificateNo,//证书名称/上机证
@@ -205,7 +205,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
             }
             else if (app.ApplyType == 2)//（2.专项）
             {
-                List<GQModel.GQCertificateSpecialUser> specialUsers = GQCertificateSpecialUser.Search<GQModel.GQCertificateSpecialUser>(customerToken, projectId: app.ProjectID, auditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
+                List<GQModel.GQCertificateSpecialUser> specialUsers = GQCertificateSpecialUser.Search<GQModel.GQCertificateSpecialUser>(customerToken, ProjectID: app.ProjectID, AuditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
                 foreach (GQModel.GQCertificateSpecialUser item in specialUsers)
                 {
                     item.AuditState = (int)Constants.StepResult.Audit;
@@ -218,14 +218,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                 {
                     foreach (GQModel.GQCertificateSpecialUser item in specialUsers)
                     {
-                        PeopleModel user = People.GetModel(item.Username);
+                        PeopleModel user = TortaVia.NetTrmp.Common.BLL.People.GetModel(item.Username);
                         GQModel.GQCertificateInfo ModelInfo = new GQModel.GQCertificateInfo()
                         {
                             ID = Guid.NewGuid(),
                             UserName = item.Username,//人员账号
                             RealName = user.Name,//姓名
                             CompanyID = user.Company,//单位ID
-                            CompanyName = People.GetCompanyNameByUsername(item.Username),//单位名称
+                            CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(item.Username),//单位名称
                             Sources = (int)Constants.FromSources.AppliedToEnter,//来源
                             CertificateNo = item.CertificateNo,//证件编号
                             CertificeteName = project.SpecialProjectName,//专项名字
@@ -252,7 +252,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
             }
             else if (app.ApplyType == 3)//（3.技能等级）
             {
-                List<GQModel.GQCertificateSkillLevelUser> skillLevels = GQCertificateSkillLevelUser.Search<GQModel.GQCertificateSkillLevelUser>(customerToken, projectId: app.ProjectID, auditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
+                List<GQModel.GQCertificateSkillLevelUser> skillLevels = GQCertificateSkillLevelUser.Search<GQModel.GQCertificateSkillLevelUser>(customerToken, ProjectID: app.ProjectID, AuditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
                 foreach (GQModel.GQCertificateSkillLevelUser item in skillLevels)
                 {
                     item.AuditState = (int)Constants.StepResult.Audit;
@@ -262,7 +262,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                 {
                     foreach (GQModel.GQCertificateSkillLevelUser item in skillLevels)
                     {
-                        PeopleModel user = People.GetModel(item.Username);
+                        PeopleModel user = TortaVia.NetTrmp.Common.BLL.People.GetModel(item.Username);
 
                         GQModel.GQCertificateInfo ModelInfo = new GQModel.GQCertificateInfo()
                         {
@@ -270,7 +270,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                             UserName = item.Username,//人员账号
                             RealName = user.Name,//姓名
                             CompanyID = user.Company,//单位ID
-                            CompanyName = People.GetCompanyNameByUsername(item.Username),//单位名称
+                            CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(item.Username),//单位名称
                             Sources = (int)Constants.FromSources.AppliedToEnter,//来源
                             CertificateNo = item.CertificateNo,//证件编号
                             CertificeteName = item.ApplyLevelName,//名字
@@ -298,7 +298,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
             }
             else if (app.ApplyType == 4)//（4.三维/五项考试）
             {
-                List<GQModel.GQCertificateThreeMajorUser> threeMajorUsers = GQCertificateThreeMajorUser.Search<GQModel.GQCertificateThreeMajorUser>(customerToken, projectId: app.ProjectID, auditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
+                List<GQModel.GQCertificateThreeMajorUser> threeMajorUsers = GQCertificateThreeMajorUser.Search<GQModel.GQCertificateThreeMajorUser>(customerToken, ProjectID: app.ProjectID, AuditState: Convert.ToInt32(Constants.StepResult.Pass), pageInfo: null);
                 foreach (GQModel.GQCertificateThreeMajorUser item in threeMajorUsers)
                 {
                     item.AuditState = (int)Constants.StepResult.Audit;
@@ -308,7 +308,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                 {
                     foreach (GQModel.GQCertificateThreeMajorUser item in threeMajorUsers)
                     {
-                        PeopleModel user = People.GetModel(item.Username);
+                        PeopleModel user = TortaVia.NetTrmp.Common.BLL.People.GetModel(item.Username);
                         Guid equipId = Guid.Empty;
                         if (item.ApplyEquipId != null)
                         {
@@ -331,7 +331,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                             UserName = item.Username,//人员账号
                             RealName = user.Name,//姓名
                             CompanyID = user.Company,//单位ID
-                            CompanyName = People.GetCompanyNameByUsername(item.Username),//单位名称
+                            CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(item.Username),//单位名称
                             Sources = (int)Constants.FromSources.AppliedToEnter,//来源
                             CertificateNo = item.CertificateNo,//证件编号
                             CertificeteName = item.CertificateNo,//证书名称/上机证
@@ -369,7 +369,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
         /// </summary>
         public IAuditBase GetAuditModel(Guid proj_id, string projCompany)
         {
-            string customerToken = Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             // Audit views read through the in-process cache, so they may show data stale since the
             // last change to this application.
             return GetModelByCache(customerToken, proj_id);

@@ -198,12 +198,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                // fields left null or empty.
                item.WorkType = !string.IsNullOrEmpty(row.Field<string>("WorkType"))
                    ? row.Field<string>("WorkType")
-                   : PeopleInfo["Job"]?.ToString();
+                   : PeopleInfo["WorkType"]?.ToString();
                // Falls back to the staff PositionLevel column when the row has no PositionRank.
                item.PositionRank = !string.IsNullOrEmpty(row.Field<string>("PositionRank")) ? row.Field<string>("PositionRank") : PeopleInfo["PositionLevel"]?.ToString();
-               // The Job fallback reads the staff WorkType column, and the WorkType fallback above
-               // reads the staff Job column. The two columns are crossed.
-               item.Job = !string.IsNullOrEmpty(row.Field<string>("Job")) ? row.Field<string>("Job") : PeopleInfo["WorkType"]?.ToString();
+               item.Job = !string.IsNullOrEmpty(row.Field<string>("Job")) ? row.Field<string>("Job") : PeopleInfo["Job"]?.ToString();
                // An ObtainType of "0" is shown as the text "无"; any other value is kept as stored.
                item.ObtainType = item.ObtainType == "0" ? "无" : item.ObtainType;
                // The staff IDCard value is passed through People.UserInfoDecode before display. An

@@ -195,7 +195,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
 
                 // Only enrollments not marked deleted are found, so if the earlier one was
                 // deleted, a new one is added instead of reusing it.
-                var list = Implement.StuApply.Search<StuApply>(tokenCustomer, ProjID: model1.ProjectId, DeleteSign: 0).ToList();
+                var list = ImplementProcess.StuApply.Search<StuApply>(tokenCustomer, ProjID: model1.ProjectId, DelSign: 0).ToList();
                 var guid = Guid.NewGuid();
                 if (list.Count > 0)
                 {
@@ -236,16 +236,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                 // ID already exists.
                 if (list.Count > 0)
                 {
-                    Implement.StuApply.Update(tokenCustomer, stuModel);
+                    ImplementProcess.StuApply.Update(tokenCustomer, stuModel);
                 }
                 else
                 {
-                    Implement.StuApply.Add(tokenCustomer, stuModel);
+                    ImplementProcess.StuApply.Add(tokenCustomer, stuModel);
                 }
             }
 
             // This step runs for every completed audit, sign-up or not.
-            var listImp = GQCertificateImp.Search<Model.GQCertificate.GQCertificateImp>(tokenCustomer, ProjectId: model1.ProjectId, DeleteSign: 0).ToList();
+            var listImp = GQCertificateImp.Search<Model.GQCertificate.GQCertificateImp>(tokenCustomer, ProjectID: model1.ProjectId, DeleteSign: 0).ToList();
             var impId = Guid.NewGuid();
             if (listImp.Count > 0)
             {

@@ -108,7 +108,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
         {
             // IsCompany is a plain bool that defaults to false, unlike the nullable filters. It is
             // therefore always sent to the data layer with a value.
-            return dal.Search<T>(customerToken, PostionId: PostionId, PositionName: PositionName, PostionType: PostionType, Validate: Validate, Creator: Creator, CreateTime: CreateTime, UpdateUser: UpdateUser, UpdateTime: UpdateTime, DeleteSign: DeleteSign, IsCompany: IsCompany, Company: Company, CompanyName: CompanyName, DeviceName: DeviceName, Type: Type, pageInfo: pageInfo);
+            return dal.Search<T>(customerToken, PositionId: PostionId, PositionName: PositionName, PositionType: PostionType, Validate: Validate, Creator: Creator, CreateTime: CreateTime, UpdateUser: UpdateUser, UpdateTime: UpdateTime, DeleteSign: DeleteSign, IsCompany: IsCompany, Company: Company, CompanyName: CompanyName, DeviceName: DeviceName, Type: Type, pageInfo: pageInfo);
         }
 
         

@@ -44,7 +44,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         {
             string TemplateName = "AQCostB.doc";
             //搜索出符合条件的数据
-            DataTable dt = dal.GetPlan(CustomerToken, null, Year, PlanTime, PlanType, PlanState, srchText, annualPlan);
+            DataTable dt = dal.GetPlan(CustomerToken, null, Year, PlanTime, PlanType, PlanState, srchText, annualPlan, null);
 
             // The table name "TB" and the column names must match the merge region and field names
             // in the template; a mismatch leaves fields unfilled.
@@ -152,7 +152,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                     else
                     {
                         // A teacher with no match gets a null job, and that null is cached too.
-                        string job = TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.Search<TortaVia.NetTrmp.TrainPlan.Model.Teacher.Inner>(customerToken, CourseId: key).FirstOrDefault()?.Job;
+                        string job = TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.Search<TortaVia.NetTrmp.TrainPlan.Model.Teacher.Inner>(customerToken, Username: key).FirstOrDefault()?.Job;
                         Job.Add(key, job);
                     }
                 }

@@ -10,6 +10,7 @@ using System.Linq;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;
+using Company = TortaVia.NetTrmp.Common.BLL.Company;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
 {
@@ -129,7 +130,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
             var customerToken = CustomerToken;
             // Passing planId as planDetailId means the counts and costs cover only the details
             // that search returns for that ID.
-            var planDetailList = TortaVia.NetTrmp.TrainPlan.BLL.Plan.PlanDetail.Search<PlanDetail>(customerToken, planDetailId: planId);
+            var planDetailList = TortaVia.NetTrmp.TrainPlan.BLL.Plan.PlanDetail.Search<PlanDetail>(customerToken, PlanDetailId: planId);
             var PlanDetailIds = planDetailList.Select(t=>t.PlanDetailId);
             ExportWord ImpCount = ExportCostWord.GetImpCount(CustomerToken, PlanDetailIds.ToArray());
             ExportWord ImpCost = ExportCostWord.GetImpCost(CustomerToken, PlanDetailIds.ToArray());

@@ -25,7 +25,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 MessageTypeId = Model.PlanCost.Message.ClassHourOrCostChange.MessageTypeId,
                 Action = UpdateHour,
                 CustomerQueueId = InitId,
-                ExchangeType = MessageQueue.ExchangeTypeEnum.RouteMessage,
+                ExchangeType = MessageQueue.ExchangeTypeEnum.Direct,
                 RouteKey = 602600.ToString()
             });
         }

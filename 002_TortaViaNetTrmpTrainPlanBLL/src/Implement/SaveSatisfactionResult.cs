@@ -27,7 +27,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 MessageTypeId = CalculateResultOkMessage.MessageTypeId,
                 Action = Calculate,
                 CustomerQueueId = InitId,
-                ExchangeType = MessageQueue.ExchangeTypeEnum.RouteMessage,
+                ExchangeType = MessageQueue.ExchangeTypeEnum.Direct,
                 RouteKey = 602600.ToString()
             });
         }
@@ -64,11 +64,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
             // Scores are grouped by satisfaction type and teacher. Each part contributes SumScore
             // / UserCount, so 90 / 3 and 40 / 2 give 50. A UserCount of 0 throws if the values are
             // integers or decimals.
-            List<AssessScore> list = arg.SumData.GroupBy(a => new
+            List<Model.Implement.AssessScore> list = arg.SumData.GroupBy(a => new
             {
                 a.SatifyTypeID,
                 a.TeacherId
-            }).Select(a => new AssessScore()
+            }).Select(a => new Model.Implement.AssessScore()
             {
                 ImpId = impId,
                 PeriodId = periodId,

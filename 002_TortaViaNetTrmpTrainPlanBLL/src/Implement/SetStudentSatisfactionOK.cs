@@ -24,7 +24,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 MessageTypeId = UserSaveResultOkMessage.MessageTypeId,
                 Action = Calculate,
                 CustomerQueueId = InitId,
-                ExchangeType = MessageQueue.ExchangeTypeEnum.RouteMessage,
+                ExchangeType = MessageQueue.ExchangeTypeEnum.Direct,
                 RouteKey = 602600.ToString()
             });
         }
@@ -46,7 +46,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 throw new Exception($"指定的转换无效！id1={arg.ProjID},id2={arg.Proj2ID}");
             }
 
-            var student = Student.Search< Model.Implement.Student>(customer, null, periodId, impId,
+            var student = Student.Search< Model.Implement.Student>(customer, null, impId, periodId,
                 arg.Username).FirstOrDefault();
             if (student == null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using TortaVia.Cache;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.IDAL.ImplementProcess;
 using TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess;

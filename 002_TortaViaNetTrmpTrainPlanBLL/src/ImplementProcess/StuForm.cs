@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using TortaVia.Cache;
 using TortaVia.MessageQueue;
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;

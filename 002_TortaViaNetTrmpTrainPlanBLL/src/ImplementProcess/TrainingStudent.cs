@@ -88,7 +88,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         public static void SaveTrainingStudnet(string customerToken, Guid applyID, Guid trainingProgramId)
         {
             //获取申请人员
-            var apps = StuApplyDetail.Search<Model.ImplementProcess.StuApplyDetail>(customerToken, ApplyDeclareId: applyID,status:0);
+            var apps = StuApplyDetail.Search<Model.ImplementProcess.StuApplyDetail>(customerToken, ApplyID: applyID, DelSign: 0);
             // Each approved application line becomes its own trainee row with a new id; nothing
             // here checks whether the person is already in the programme.
             foreach (var item in apps)

@@ -2,6 +2,7 @@ using TortaVia.NetTrmp.Common.Model;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using static TortaVia.Office.Excel.NPOI.Helper;
 
@@ -99,14 +100,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var skillPeoples = peoples.Where(c => c.WorkType.Contains("技能操作")).ToList();
 
 
-            var programs = TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.TrainingProgram.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram>(CustomerToken, orderType: 0, year: YearInfo);
+            var programs = TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.TrainingProgram.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram>(CustomerToken, YearInfo: YearInfo);
             // Only programs whose CourseName node equals 脱产 count as full-time; these decide which
             // implemented projects are treated as full-time below.
             var outPrograms = programs.Where(s => ((TortaVia.NetTrmp.CustomerForm.Model.CustomerFormBase)s).GetValueByXmlNodeName("CourseName") == "脱产").ToList();
 
-            var tempStudents = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImpStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent>(CustomerToken, orderType: 0);
-            var tempImpProjects = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(CustomerToken, orderType: 0, projectType: 1);
-            var tempOtherProjects = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(CustomerToken, orderType: 0, projectType: 1);
+            var tempStudents = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImpStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent>(CustomerToken);
+            var tempImpProjects = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(CustomerToken);
+            var tempOtherProjects = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(CustomerToken);
 
             // Implemented projects are split by whether their program is in the full-time list.
             var impProjects = tempImpProjects.Where(t => outPrograms.Exists(o => o.TrainingProgramId == t.TrainProgramId)).ToList();
@@ -196,8 +197,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             // nothing but short-project attendees while the day totals are being built.
             impOtherStudents.AddRange(impOtherStudents2);
 
-            var trainOutGraduaResults = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutResultNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>(CustomerToken, orderType: 0);
-            var trainDatasTable = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutNew>(CustomerToken, orderType: 0);
+            var trainOutGraduaResults = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutResultNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>(CustomerToken);
+            var trainDatasTable = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutNew>(CustomerToken);
             //脱岗
             trainDatasTable?.ForEach(res =>
             {

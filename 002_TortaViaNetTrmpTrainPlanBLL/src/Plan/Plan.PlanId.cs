@@ -98,7 +98,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
         public static List<T> Search<T>(string customerToken, Guid? PlanYearId = null, string MoudleCode = null, int? YearInfo = null, string CompanyID = null,
             string Creator = null, DateTime? AddTime = null, DateTime? UpdateTime = null, string UpdatePerson = null, int? DelSign = null, string LevelPlan = null, Guid? LevelPlanId = null, Guid? LevelFlowId = null, int? AuditState = null, PageInfo pageInfo = null) where T : TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanId, new()
         {
-            return dal.Search<T>(customerToken, PlanYearID: PlanYearId, MoudleCode: MoudleCode, YearInfo: YearInfo, CompanyID: CompanyID, Creator: Creator, AddTime: AddTime, UpdateTime: UpdateTime, UpdatePerson: UpdatePerson, DelSign: DelSign, LevelPlan: LevelPlan, LevelPlanId: LevelPlanId, LevelFlowId: LevelFlowId, AuditState: AuditState, pageInfo: pageInfo);
+            return dal.Search<T>(customerToken, PlanYearId: PlanYearId, MoudleCode: MoudleCode, YearInfo: YearInfo, CompanyID: CompanyID, Creator: Creator, AddTime: AddTime, UpdateTime: UpdateTime, UpdatePerson: UpdatePerson, DelSign: DelSign, LevelPlan: LevelPlan, LevelPlanId: LevelPlanId, LevelFlowId: LevelFlowId, AuditState: AuditState, pageInfo: pageInfo);
         }
         #endregion  BasicMethod
 
@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
         {
             sErrorMsg = string.Empty;
             // Only plans that are not deleted (DelSign 0) under this level and year are checked.
-            var planList = Plan.Search<TortaVia.NetTrmp.TrainPlan.Model.Plan.Plan>(customerToken, LevelPlan: companyType, LevelId: levelPlanId, YearInfo: yearInfo, DelSign: 0);
+            var planList = Plan.Search<TortaVia.NetTrmp.TrainPlan.Model.Plan.Plan>(customerToken, LevelPlan: companyType, LevelPlanId: levelPlanId, YearInfo: yearInfo, DelSign: 0);
             if (planList.Count > 0)
             {
                 StringBuilder companyName = new StringBuilder();
@@ -126,7 +126,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     // unit name.
                     if (plan.AuditState != 1)
                     {
-                        var planDetails = PlanDetail.Search<TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail>(customerToken, PlanId: plan.PlanId, AuditState: 0);
+                        var planDetails = PlanDetail.Search<TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail>(customerToken, PlanId: plan.PlanId);
 
                         if (planDetails.Count > 0)
                         {
@@ -134,10 +134,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                             // drops the last character to remove the trailing one.
                             companyName.AppendFormat("“{0}”、", planDetails[0].ClassName);
                         }
-                        if (!string.IsNullOrEmpty(sErrorMsg))
+                        if (companyName.Length > 0)
                         {
-                            // Substring(0, Length - 1) needs at least one appended name. It would
-                            // throw if companyName were empty here.
+                            // Substring(0, Length - 1) drops the trailing separator.
                             sErrorMsg = companyName.ToString().Substring(0, companyName.ToString().Length - 1) + "等单位已申报计划，但未审核通过！【详情请查看“各计划提交状态表”】\n提交失败，请核实！";
                             return false;
                         }
@@ -226,7 +225,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 
             // The PlanDetail rows for this plan come back as a DataTable and are mapped to models
             // below.
-            var planDeailtList = PlanDetail.GetPlanData(customerToken, null, null, null, null, false, planId: proj_id, businessType: null);
+            var planDeailtList = PlanDetail.GetPlanData(customerToken, null, null, null, null, false, planYearId: proj_id);
 
             // 这里的意思是通过顺序设置主键，该过程必须按照顺序，不然主键设置就不正确，所以要预先排序
             var planDetailTableList = ToTableList(planDeailtList, customerToken).OrderByDescending(a => a.OrderNum).Where(a => a.AuditState == 1).ToList();
@@ -237,7 +236,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                 // The order number is fetched again for each item, by business type and year, so
                 // each update affects the next value.
                 var orderNum = PlanDetail.GetPlanOrder(customerToken, item.BusinessType, item.YearInfo);
-                var model = PlanDetail.GetModel(customerToken, item.PlanDetailId, ProgramType: 0);
+                var model = PlanDetail.GetModel(customerToken, item.PlanDetailId);
                 if (model != null)
                 {
                     // Only the first entry for a type and year gets a full code built by

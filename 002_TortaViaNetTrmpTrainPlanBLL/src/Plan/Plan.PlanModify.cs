@@ -124,7 +124,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var planDetail = PlanDetail.Search<TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail>(customerToken, PlanDetailId: planModify.PlanDetailId, DelSign: 0).FirstOrDefault();
 
             // 修改计划原有的期次
-            var yearResolve = YearResolve.YearResolve.Search<TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolve>(customerToken, PlanDetailID: planModify.PlanDetailId, DelSign: 0).FirstOrDefault();
+            var yearResolve = YearResolve.YearResolve.Search<TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolve>(customerToken, PlanDetailId: planModify.PlanDetailId, DelSign: 0).FirstOrDefault();
             if (yearResolve != null)
             {
                 var yearResolveDetails = YearResolve.YearResolveDetail.Search<TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolveDetail>(customerToken, PlanResolveId: yearResolve.PlanResolveId, DelSign: 0);
@@ -170,8 +170,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                             }
                             // Program and info data linked to the removed period are deleted by
                             // ResolveDetailId.
-                            TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.TrainingProgram.DeleteProgramData(customerToken, ResolveDetailIds: orderedDetailPeriods.ResolveDetailId);
-                            TortaVia.NetTrmp.TrainPlan.BLL.Implement.Info.DeleteInfoData(customerToken, ResolveDetailIds: orderedDetailPeriods.ResolveDetailId);
+                            TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.TrainingProgram.DeleteProgramData(customerToken, ResolveDetailId: orderedDetailPeriods.ResolveDetailId);
+                            TortaVia.NetTrmp.TrainPlan.BLL.Implement.Info.DeleteInfoData(customerToken, ResolveDetailId: orderedDetailPeriods.ResolveDetailId);
                         }
                     }
                 }

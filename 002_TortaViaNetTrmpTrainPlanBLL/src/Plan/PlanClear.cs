@@ -10,7 +10,7 @@ using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.IDAL.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;
-using TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanWeb;
+using static TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanWeb;
 using TortaVia.NetTrmp.TrainPlan.Model.YearResolve;
 using System;
 using System.Collections.Generic;
@@ -19,6 +19,9 @@ using System.Linq;
 using PlanClearModel = TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanClear;
 using PlanModifyModel = TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanModify;
 using YearResolveModel = TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolve;
+using People = TortaVia.NetTrmp.Common.BLL.People;
+using Company = TortaVia.NetTrmp.Common.BLL.Company;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan;
 
@@ -196,7 +199,7 @@ public class PlanClear : IAuditable
 		IPublisher<PlanClearModel> publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<PlanClearModel>(new PublishSetting<PlanClearModel>
 		{
 			ExchangeType = ExchangeTypeEnum.Fanout,
-			MessageTypeId = CertificateApply.MessageTypeId
+			MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.CertificateApply.MessageTypeId
 		});
 		PlanClearModel clearModel = GetModel(customerToken, proj_id);
 		// The approval time is stamped on the cancellation record before the breakdown is touched.

@@ -80,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
         /// All of the plans, plan ids and plan details are handed to one data layer call. The name
         /// suggests one transaction, but that is up to the data layer.
         /// </summary>
-        public static bool ImportMuliDataTran(string customerToken, List<TortaVia.NetTrmp.TrainPlan.Model.Plan.Plan> plan, List<PlanId> planId, List<TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail> planDetail)
+        public static bool ImportMuliDataTran(string customerToken, List<TortaVia.NetTrmp.TrainPlan.Model.Plan.Plan> plan, List<TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanId> planId, List<TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail> planDetail)
         {
             return dal.ImportMuliDataTran(customerToken,plan, planId, planDetail);
         }

@@ -6,7 +6,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
     /// <summary>
     /// Plan detail with the extra audit, unit and result fields an export row needs.
     /// </summary>
-    public class PlanDetailExport : PlanDetail
+    public class PlanDetailExport : TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail
     {
         /// <summary>
         /// 审核状态

@@ -18,6 +18,7 @@ using TortaVia.NetTrmp.TrainPlan.BLL;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using PlanPublishModel = TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanPublish;
 using PlanPublishDal = TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan.PlanPublish;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 {
@@ -85,7 +86,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 			IPublisher<PlanPublishModel> publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher(new PublishSetting<PlanPublishModel>
 			{
 				ExchangeType = ExchangeTypeEnum.Topic,
-				MessageTypeId = GQCertificateApply.MessageTypeId
+				MessageTypeId = PlanPublishModel.MessageTypeId
 			});
 			// Routing key is the plan ID and the audit result name, so topic subscribers can
 			// filter on either part. Requires AuditState to have a value.

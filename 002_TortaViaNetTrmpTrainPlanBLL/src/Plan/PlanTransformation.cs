@@ -12,7 +12,9 @@ using TortaVia.NetTrmp.TrainPlan.BLL.TrainOut;
 using TortaVia.Utility;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
 using TortaVia.NetTrmp.Evaluation.Model;
-using TortaVia.NetTrmp.TrainPlan.BLL.PlanExportLogFun;
+using Company = TortaVia.NetTrmp.Common.BLL.Company;
+using CompanyModel = TortaVia.NetTrmp.Common.Model.Company;
+using TrainOutEmpInfo = TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 {
@@ -122,7 +124,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 				// name are used.
 				if (!string.IsNullOrWhiteSpace(HostUnitId))
 				{
-					List<Company> hostUnit = Company.Search<Company>(null, null, null, null, HostUnitId, null, 1);
+					List<CompanyModel> hostUnit = Company.Search<CompanyModel>(null, null, null, null, HostUnitId, null, 1);
 					if (hostUnit.Count > 0)
 					{
 						HostUnitId = hostUnit[0].ID;
@@ -130,7 +132,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 					}
 					else
 					{
-						Company hostUnit2 = Company.GetModel(HostUnitId);
+						CompanyModel hostUnit2 = Company.GetModel(HostUnitId);
 						if (hostUnit2 != null)
 						{
 							HostUnitId = hostUnit2.ID;
@@ -151,7 +153,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 				// the not-found message.
 				if (!string.IsNullOrWhiteSpace(UndertakeId))
 				{
-					List<Company> undertakeUnit = Company.Search<Company>(null, null, null, null, UndertakeId, null, 1);
+					List<CompanyModel> undertakeUnit = Company.Search<CompanyModel>(null, null, null, null, UndertakeId, null, 1);
 					if (undertakeUnit.Count > 0)
 					{
 						UndertakeId = undertakeUnit[0].ID;
@@ -159,7 +161,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 					}
 					else
 					{
-						Company undertakeUnit2 = Company.GetModel(UndertakeId);
+						CompanyModel undertakeUnit2 = Company.GetModel(UndertakeId);
 						if (undertakeUnit2 != null)
 						{
 							UndertakeId = undertakeUnit2.ID;

@@ -1401,7 +1401,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     
                     if (detail!=null)
                     {
-                        var yearResolveDetail = YearResolveDetail.Search(customerToken, null, detail.PlanResolveId, null, null, null, null, 0, null, null, null, null, null, null, null, null, null, null, null, null).ToList();
+                        var yearResolveDetail = YearResolveDetail.Search<TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolveDetail>(customerToken, null, detail.PlanResolveId, null, null, null, null, 0, null, null, null, null, null, null, null, null, null, null, null, null).ToList();
                         int count = 0;
                         bool isTrue = false;
                         foreach (var item3 in yearResolveDetail)

@@ -9,6 +9,7 @@ using TortaVia.NetTrmp40.Api.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Company = TortaVia.NetTrmp.Common.BLL.Company;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 {

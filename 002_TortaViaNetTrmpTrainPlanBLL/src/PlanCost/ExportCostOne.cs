@@ -191,7 +191,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
             ++row;
             #endregion
             #region 其它费用
-            foreach (RestsCost item in this.thisCostData.RestsCosts)
+            foreach (Model.PlanCost.RestsCost item in this.thisCostData.RestsCosts)
             {
                 // First throws when an item's CostTypeId is not among the cost types in use for
                 // payment vouchers.

@@ -220,20 +220,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
         {
             // The customer token is found from the project's company, because the audit callback
             // knows only the company and not the caller's token.
-            string customerToken = Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             return GetModel(customerToken, proj_id);
         }
 
         public void OnAuditCompleted(Guid proj_id, Guid type_id, string projCompany)
         {
-            string customerToken = Customer.GetUserCustomerTokenByCompany(projCompany);
+            string customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetUserCustomerTokenByCompany(projCompany);
             var modelAMC = GetModel(customerToken, proj_id);
             if (modelAMC != null)
             {
                 // modelPMD is used below without a null check, so the plan entry must still exist
                 // when review finishes or this throws.
                 var modelPMD = Detail.GetModel(customerToken, modelAMC.PlanMonthDetailId, null,null,null,null,null,null,null);
-                var listpmd = DetailAllInfo.Search<Model.PlanMonth.DetailAllInfo>(customerToken, true, null, false, null, true, "A", true, 1, YearInfo: modelPMD.YearInfo,LevelPlanId:modelPMD.LevelPlanId);
+                var listpmd = DetailAllInfo.Search<Model.PlanMonth.DetailAllInfo>(customerToken, true, null, false, null, true, "A", true, 1, YearInfo: modelPMD.YearInfo,LevelPlan_ID:modelPMD.LevelPlanId);
                 // The running number counts the other approved "A" entries with the same year and
                 // level plan, leaving out this entry so a repeated callback gives the same number.
                 // Two entries finishing review at the same time can both get the same count.
@@ -268,7 +268,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                             // For "M" the entry is read again with a filter on not-deleted
                             // records; if it was deleted meanwhile FirstOrDefault gives null and
                             // setting AuditState throws.
-                            var modelPMDTemp = Detail.Search<Model.PlanMonth.Detail>(customerToken,planMonthDetailId:modelPMD.PlanMonthDetailId,DelSign:(int)EnumDel.正常).FirstOrDefault();
+                            var modelPMDTemp = Detail.Search<Model.PlanMonth.Detail>(customerToken,PlanMonthDetailId:modelPMD.PlanMonthDetailId,DelSign:(int)EnumDel.正常).FirstOrDefault();
                             //施工预审状态，1-已通过；2-被退回；3-项目未通过无需修改；4- 项目资料不齐备；
                             modelPMDTemp.AuditState = (int)PlanMonth.EnumAuditState.评审通过;
                             Detail.Update(customerToken, modelPMDTemp);

@@ -673,15 +673,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
 
                 var details = DetailAllInfo.Search<Model.PlanMonth.DetailAllInfo>(
                     customerToken,
-                    HasCourse:false,
-                    USER_CODE:null,
-                    IsDispacher:false,
-                    ImpEnable:null,
-                    EnableMod:false,
-                    CAN_AUDITING:null,
-                    CountClassHour:null,
-                    IsSearchPlanYearDetailId: true,
-                    PlanYearDetailId: detail.PlanYearDetailId);
+                    IsSearchPYDID: true,
+                    PYDID: detail.PlanYearDetailId);
             }
             
             // Rules are checked in this order and only the first failure is reported in Reason.
@@ -789,9 +782,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             var 外聘申请列表 = PlanCost.ExTeacherUse.Search<Model.PlanCost.ExTeacherUse>(
                 customerToken,
                 Year: detail.YearInfo,
-                ModuleCode: (int)Model.Enums.MoudleId.月度计划,
-                MoudleItemID: detail.PlanMonthDetailId,
-                DelSign: 0);
+                ProjType: (int)Model.Enums.MoudleId.月度计划,
+                ProjId: detail.PlanMonthDetailId,
+                DeleteSign: 0);
                 
 
             // Every undeleted external-teacher application for this entry must have AuditState 1.
@@ -805,18 +798,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             //2.获取教师列表
             var teachers = PlanCost.Teacher.Search<Model.PlanCost.Teacher>(
                         customerToken,
-                        ModuleCode: (int)Model.Enums.MoudleId.月度计划,
+                        ProjType: (int)Model.Enums.MoudleId.月度计划,
                         Year: detail.YearInfo,
-                        MoudleItemID: detail.PlanMonthDetailId
+                        ProjId: detail.PlanMonthDetailId
                             );
 
             //3.获取课程列表
             var courses = PlanCost.Course.Search<Model.PlanCost.Course>(
                  customerToken,
                  Year: detail.YearInfo,
-                 ModuleCode: (int)Model.Enums.MoudleId.月度计划,
-                 MoudleItemID: detail.PlanMonthDetailId,
-                 DelSign: 0);
+                 ProjType: (int)Model.Enums.MoudleId.月度计划,
+                 ProjId: detail.PlanMonthDetailId,
+                 DeleteSign: 0);
 
             //3.计算课程
             if (!courses.Any())

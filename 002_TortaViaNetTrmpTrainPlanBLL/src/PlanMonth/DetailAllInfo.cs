@@ -2,7 +2,6 @@ using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Enums;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanMonth;
-using TortaVia.NetTrmp.TrainPlan.Model.ViewModel;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

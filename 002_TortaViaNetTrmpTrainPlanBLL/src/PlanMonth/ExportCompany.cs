@@ -482,7 +482,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                 {
                     // A plan counts as changed when its AMCType is "M". The rate uses the same
                     // base and rounding as the completion rate.
-                    export.ChangeRate = Math.Round((Convert.ToDouble((Convert.ToDouble(tCompanydata.Where(p => p.AMCType == "M").ToList().Count()) / tCompanydata.Count) * 100).ToString()), 2);
+                    export.ChangeRate = Math.Round((Convert.ToDouble(((Convert.ToDouble(tCompanydata.Where(p => p.AMCType == "M").ToList().Count()) / tCompanydata.Count) * 100).ToString())), 2);
                 }
                 else
                 {
@@ -492,7 +492,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                 if (tCompanydata.Count > 0)
                 {
                     // A plan counts as cancelled when its AMCType is "C".
-                    export.CancellationRate = Math.Round((Convert.ToDouble((Convert.ToDouble(tCompanydata.Where(p => p.AMCType == "C").ToList().Count()) / tCompanydata.Count) * 100).ToString()), 2);
+                    export.CancellationRate = Math.Round((Convert.ToDouble(((Convert.ToDouble(tCompanydata.Where(p => p.AMCType == "C").ToList().Count()) / tCompanydata.Count) * 100).ToString())), 2);
                 }
                 else
                 {

@@ -41,7 +41,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             #region 获取ClassName
             // Takes the first revision with recitifyState 0 that points back to the original item;
             // if none exists, reading EditFormId fails.
-            var planNewModel = Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(CustomerToken, planMonthDetailOriginId: model.PlanMonthDetailId, recitifyState: 0).FirstOrDefault();
+            var planNewModel = Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(CustomerToken, PlanMonthDetailOriginId: model.PlanMonthDetailId, RecitifyState: 0).FirstOrDefault();
             var planOriginModel = Detail.GetModel(CustomerToken, model.PlanMonthDetailId);
 
             string detailJson = FormInfo.GetModel(planNewModel.EditFormId).Content;

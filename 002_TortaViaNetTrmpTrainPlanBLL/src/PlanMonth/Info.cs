@@ -211,7 +211,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             // LevelFlowID can match the second rule.
             Guid gPrevSummaryID = new Guid();
             // int.Parse throws if MoudleCode is not numeric.
-            List<TortaVia.NetTrmp.TrainPlan.Model.Summary.SummaryNode> snL = TortaVia.NetTrmp.TrainPlan.BLL.Summary.SummaryNode.Search<TortaVia.NetTrmp.TrainPlan.Model.Summary.SummaryNode>(customerToken, LevelFlowID: modelPM.LevelFlowID, MoudleCode: int.Parse(modelPM.MoudleCode), DelSign: 0);
+            List<TortaVia.NetTrmp.TrainPlan.Model.Summary.SummaryNode> snL = TortaVia.NetTrmp.TrainPlan.BLL.Summary.SummaryNode.Search<TortaVia.NetTrmp.TrainPlan.Model.Summary.SummaryNode>(customerToken, NextSummaryNodeId: modelPM.LevelFlowID, MoudleCode: int.Parse(modelPM.MoudleCode), DelSign: 0);
             if (snL.Count > 0)
             {
                 gPrevSummaryID = snL.First().SummaryNodeId;
@@ -239,7 +239,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
         public static bool CheckPlanMonthCanAudit(string customerToken, Guid PMID, out string Reason)
         {
             Reason = string.Empty;
-            var PMDList = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(customerToken, PlanMonthID: PMID, IsPlanCanceled: false, DelSign: 0);
+            var PMDList = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(customerToken, PlanMonthId: PMID, DelSign: 0);
 
 
             if (PMDList.Length == 0)
@@ -293,7 +293,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                 return false;
             }
 
-            var detail = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.DetailAllInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.DetailAllInfo>(customerToken, PlanMonthDetailID: OldDetailID).FirstOrDefault();
+            var detail = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.DetailAllInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.DetailAllInfo>(customerToken, PMDID: OldDetailID).FirstOrDefault();
             if (detail == null || detail.DelSign == 1)
             {
                 Reason = "记录不存在";
@@ -566,8 +566,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                         // Details already in the target are identified by their SrcID. Only source
                         // details not yet copied are copied, so running this again does not
                         // duplicate them.
-                        var oldpmdlist = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(customerToken, PlanMonthID: modelPMNew.PlanMonthID, IsPlanCanceled: false, DelSign: 0).Select(a => a.SrcID);
-                        var pmdlist = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(customerToken, PlanMonthID: modelPM.PlanMonthID, IsPlanCanceled: false, DelSign: 0).Where(a => !oldpmdlist.Contains(a.PlanMonthDetailId));
+                        var oldpmdlist = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(customerToken, PlanMonthId: modelPMNew.PlanMonthID, DelSign: 0).Select(a => a.SrcID);
+                        var pmdlist = TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth.Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(customerToken, PlanMonthId: modelPM.PlanMonthID, DelSign: 0).Where(a => !oldpmdlist.Contains(a.PlanMonthDetailId));
 
 
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TortaVia.NetTrmp.Common.Model;
+using Company = TortaVia.NetTrmp.Common.BLL.Company;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;

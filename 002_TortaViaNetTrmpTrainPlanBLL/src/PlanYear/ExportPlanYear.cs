@@ -1,6 +1,5 @@
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.TrainPlan.Model.TrainPlan;
 using TortaVia.Office.Excel;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;

@@ -1,7 +1,6 @@
 using TortaVia.Logger;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp;
-using TortaVia.NetTrmp.TrainPlan.Model.TrainPlan;
 using TortaVia.Office.Excel;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TortaVia.NetTrmp.Common.Model;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;

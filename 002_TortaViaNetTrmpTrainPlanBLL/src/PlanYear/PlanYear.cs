@@ -209,10 +209,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
                 //上一概要的ID
                 Guid gPrevSummaryID = Guid.Empty;
 
-                // The first summary node whose LevelType2 equals this plan's flow is taken as the
+                // The first summary node whose next node is this plan's flow is taken as the
                 // previous summary; if none is found the id stays Guid.Empty. int.Parse throws
                 // when MoudleCode is not numeric.
-                List<NetTrmp.TrainPlan.Model.Summary.SummaryNode> listsn = TortaVia.NetTrmp.TrainPlan.BLL.Summary.SummaryNode.Search<NetTrmp.TrainPlan.Model.Summary.SummaryNode>(customerToken, LevelType2 : modelPY.LevelFlowId,  ModuleCode: int.Parse(modelPY.MoudleCode), DelSign: 0);//串标志-上图
+                List<NetTrmp.TrainPlan.Model.Summary.SummaryNode> listsn = TortaVia.NetTrmp.TrainPlan.BLL.Summary.SummaryNode.Search<NetTrmp.TrainPlan.Model.Summary.SummaryNode>(customerToken, NextSummaryNodeId : modelPY.LevelFlowId,  MoudleCode: int.Parse(modelPY.MoudleCode), DelSign: 0);//串标志-上图
                 if (listsn.Count > 0)
                     gPrevSummaryID = listsn.First().SummaryNodeId;
 

@@ -6,6 +6,7 @@ using System.Linq;
 using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.Model;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 using TortaVia.Cache;
 using TortaVia.NetTrmp.TrainPlan.Model.Common;
 using TortaVia.NetTrmp.Common.BLL;

@@ -1,6 +1,7 @@
 using TortaVia.NetTrmp.CustomerForm.BLL;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using System.Collections.Generic;
+using System.Data;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
 {

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 
 using TortaVia.NetTrmp.Common.Model;
-using IDAL = TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;
-using Model = TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using System.Data;
 using TortaVia.Cache;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
 {
+    using IDAL = TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;
+    using Model = TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
     /// <summary>
     /// 年度培训计划发布 BLL
     /// </summary>

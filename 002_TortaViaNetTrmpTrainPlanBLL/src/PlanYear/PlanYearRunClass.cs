@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 
 using TortaVia.NetTrmp.Common.Model;
-using IDAL = TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;
-using Model = TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
 {
+    using IDAL = TortaVia.NetTrmp.TrainPlan.IDAL.PlanYear;
+    using Model = TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
     /// <summary>
     /// 年度训练班次 BLL
     /// </summary>

@@ -119,7 +119,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
         /// Creates the session records for a year-plan detail; this is delegated entirely to the
         /// data layer.
         /// </summary>
-        public static bool AddPlanyearTimes(string customerToken, PlanYearDetail planyear_detail_model)
+        public static bool AddPlanyearTimes(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.PlanYear.PlanYearDetail planyear_detail_model)
         {
             return dal.AddPlanyearTimes(customerToken, planyear_detail_model);
         }

@@ -1,5 +1,4 @@
 using TortaVia.NetTrmp.Common.Model;
-using TortaVia.NetTrmp.TrainPlan.Model.TrainPlan;
 using TortaVia.Office.Excel;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;

@@ -3,6 +3,7 @@ using TortaVia.NetTrmp.Audit.BLL;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
 using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.Requirement;
 using System;

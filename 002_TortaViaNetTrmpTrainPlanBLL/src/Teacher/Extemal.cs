@@ -9,6 +9,8 @@ using TortaVia.NetTrmp.TrainPlan.Model.Teacher;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.Cache;
 using TortaVia.NetTrmp.Audit.BLL;
+using Customer = TortaVia.NetTrmp.Common.BLL.Customer;
+using CommonCustomer = TortaVia.NetTrmp.Common.Model.Customer;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 {
@@ -252,7 +254,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 
             var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.Teacher.Extemal>(new MessageQueue.PublishSetting<Model.Teacher.Extemal>
             {
-                ExchangeType = MessageQueue.ExchangeTypeEnum.EXCHANGE_TYPE_DIRECT,
+                ExchangeType = MessageQueue.ExchangeTypeEnum.Direct,
                 MessageTypeId = Model.Teacher.Extemal.MessageTypeId
             });
 

@@ -124,7 +124,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 			// The second OrderBy replaces the first ordering, so the list ends up sorted by
 			// OrderNum. Rows still pick the first level whose name and type match.
 			List<LevelTypeModel> levelTypeData = Teacher.LevelType.Search<LevelTypeModel>(this.CustomerToken, null, null, null, null, null, null, null, null, null, null, null, null).OrderBy(p => p.TypeId).OrderBy(p => p.OrderNum).ToList(); ;
-			List<InnerModel> InnerInfo = Inner.Search<InnerModel>(this.CustomerToken, null, null, null, null, null, null, null, null, null, null, null, null, null, null, this.Year, null, null, null, null, null, 0).ToList();
+			List<InnerModel> InnerInfo = Inner.Search<InnerModel>(this.CustomerToken, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, this.Year, null, null, null, null, null, 0).ToList();
 
 			var customerIdList = CustomerForm.BLL.UseInfo.Search<UseInfoModel>(null, null, null, this.TargetNameInfo).ToList();
 
@@ -177,7 +177,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 							levelTypeIdInfo = levelinfo[0].LevelTypeId;
 							// This is a per-row database query for the user's records in this
 							// year, unlike the preloaded InnerInfo list.
-							List<InnerModel> data1 = Inner.Search<InnerModel>(this.CustomerToken, null, null, username, null, null, null, null, null, null, null, null, null, null, null, this.Year, null, null, null, null, null, 0);
+							List<InnerModel> data1 = Inner.Search<InnerModel>(this.CustomerToken, null, null, username, null, null, null, null, null, null, null, null, null, null, null, null, this.Year, null, null, null, null, null, 0);
 
 							bool nonExistentMark = false;
 							if (data1.Count > 0 && typeIdInfo != Guid.Empty)

@@ -11,7 +11,6 @@ using TortaVia.NetTrmp.TrainPlan.IDAL.TrainImplement;
 using TortaVia.NetTrmp.TrainPlan.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Integral;
 using System.Collections.Generic;
-using TortaVia.NetTrmp.TrainPlan.IDAL.BusinessSpecialization;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;
 using System.Threading;
 using TortaVia.Push;
@@ -239,7 +238,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.TrainImplement.TrainImplement>(new PublishSetting<Model.TrainImplement.TrainImplement>
             {
                 ExchangeType = MessageQueue.ExchangeTypeEnum.Headers,
-                MessageTypeId = Model.Requirement.DeliveryTrain.MessageTypeId
+                MessageTypeId = Model.TrainImplement.TrainImplement.MessageTypeId
             });
             // Header format is "{ImpId}.{StepResult name}", with AuditState cast to
             // Constants.StepResult. A value outside the enum is formatted as its number instead of

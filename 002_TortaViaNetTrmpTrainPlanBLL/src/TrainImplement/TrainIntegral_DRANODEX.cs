@@ -35,30 +35,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
 
             var cmd = token;
             //获取课程
-            var courses = TrainImpCourse.Search<TrainImpCourse>(
-                token: cmd,
-                impId: impId,
-                minCountClassHour: null,
-                sourceRemuneration: null);
+            var courses = TrainImpCourse.Search<Model.TrainImplement.TrainImpCourse>(
+                cmd,
+                TrainImpId: impId);
             //获取学员学时
-            var students = TrainImpStudent.Search<TrainImpStudent>(
-                token: cmd,
-                impId: impId,
-                programId: null,
-                departMent: null,
-                degreeType: null,
-                postId: null,
-                isParticipationConfirm: null,
-                notNullCountClassHourCount: null,
-                startTotalClassHour: null,
-                maxTotalClassHour: null,
-                showFinished: null);
+            var students = TrainImpStudent.Search<Model.TrainImplement.TrainImpStudent>(
+                cmd,
+                TrainImpId: impId);
             //当年时间
             var timeNow = DateTime.Now;
             //待新增的积分
             var integralPeople = new List<IntegralPeople>();
             //判断是否初始化
-            var isTwo = Integral.Integral.SearchNew<IntegralPeople>(cmd, integralCount: 0, scoreYear: timeNow.Year);
+            var isTwo = Integral.Integral.SearchNew<IntegralPeople>(cmd, Year: timeNow.Year);
 
             foreach (var item in courses)
             {

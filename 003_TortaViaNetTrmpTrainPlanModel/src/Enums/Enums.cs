@@ -252,6 +252,20 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Enums
         [Description("年度培训计划执行情况")]
         Implement = 602600,
 
+        /// <summary>
+        /// 月度计划明细（计划费用的预算）；月度计划 是同一模块
+        /// </summary>
+        PlanMonthDetail = 602401,
+        月度计划 = PlanMonthDetail,
+        /// <summary>
+        /// 计划（费用预算所在的月度计划明细）
+        /// </summary>
+        TrainPlan = PlanMonthDetail,
+        /// <summary>
+        /// 实施信息（计划费用的决算）
+        /// </summary>
+        ImplementInfo = 602601,
+
         [Description("年总在职人数导入")]
         PlanAllin = 602921,
         #endregion
@@ -315,6 +329,10 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Enums
         /// them returns nothing.
         /// </summary>
         PlanCost = 603500,
+        /// <summary>
+        /// 付款凭证（计划费用导出所用的费用类型）
+        /// </summary>
+        PaymentVoucher = 603501,
         #endregion
 
         #region 取证
@@ -504,7 +522,27 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Enums
         /// <summary>
         /// 已发布
         /// </summary>
-        Published = 3
+        Published = 3,
+        /// <summary>
+        /// 填报（未提交）
+        /// </summary>
+        SumeNoPublish = 0,
+        /// <summary>
+        /// 提交（转发）
+        /// </summary>
+        SumePublished = 1,
+        /// <summary>
+        /// 汇总未提交（年度计划）
+        /// </summary>
+        SummaryNotSubmit = 0,
+        /// <summary>
+        /// 汇总已提交（年度计划）
+        /// </summary>
+        SummarySubmitted = 1,
+        /// <summary>
+        /// 汇总完成（年度计划）
+        /// </summary>
+        SummarySuccess = 2
     }
     /// <summary>
     /// 成本类型

@@ -2220,7 +2220,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("  and imp.DeleteSign=0 and student.DelSign=0 and  imp.AuditState=1");
             SqlParameter[] parameters = paraList.ToArray();
             DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DataTableFit.Decimal(dt, "CountClassHour");
         }
         /// <summary>
         /// 根据计划明细Id查询实施课程的总费用
@@ -2242,11 +2242,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             SqlParameter[] parameters = paraList.ToArray();
             object obj = DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb.ToString(), parameters, CommandType.Text, null);
             // SUM over no rows returns DBNull, whose text is empty, so the method returns 0. Any
-            // other result is unboxed as decimal.
+            // other result is converted to decimal.
             if (string.IsNullOrEmpty(obj.ToString()))
                 return 0;
             else
-                return (decimal)obj;
+                return Convert.ToDecimal(obj);
         }
         #endregion
         #region 返回项目成本预算
@@ -2273,7 +2273,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (string.IsNullOrEmpty(obj.ToString()))
                 return 0;
             else
-                return (decimal)obj;
+                return Convert.ToDecimal(obj);
         }
         /// <summary>
         /// 返回开课费用实施明细
@@ -2293,7 +2293,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("   group by   costType.TypeName ");
             SqlParameter[] parameters = paraList.ToArray();
             DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dataTable;
+            return DataTableFit.Decimal(dataTable, "Cost");
         }
         /// <summary>
         /// 实施费用分项统计
@@ -2312,7 +2312,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("   group by   costType.TypeName ");
             SqlParameter[] parameters = paraList.ToArray();
             DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dataTable;
+            return DataTableFit.Decimal(dataTable, "Cost");
         }
         /// <summary>
         /// 查询项目预算费用分项统计
@@ -2333,7 +2333,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("     group by costType.TypeName");
             SqlParameter[] parameters = paraList.ToArray();
             DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dataTable;
+            return DataTableFit.Decimal(dataTable, "Cost");
         }
         /// <summary>
         /// 查询开课课程实施明细

@@ -271,17 +271,16 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanCost
             string StrPeriod = " ";
             if (period.HasValue)
                 StrPeriod= " AND [Period]=@Period ";
-            // The two deletes run as one batch in the same transaction as the inserts, so a year's
-            // old rows and the new ones are never both visible. Teachers are deleted before
-            // courses. Rows are matched by year and plan type only, not by projId, so every plan
-            // of that type in the year is cleared. When period is null the period filter is left
-            // out and all periods of the year are removed.
-            sqlList.Add("DELETE FROM [tdTraMS_PlanCost_Teacher] WHERE [Year]=@Year AND [ProjType]=@ProjType "+ StrPeriod+ " ;"
-                + "DELETE FROM [tdTraMS_PlanCost_Course] WHERE [Year]=@Year AND [ProjType]=@ProjType "+ StrPeriod+ "" + " ;");
+            // The two deletes run as one batch in the same transaction as the inserts, so the
+            // plan's old rows and the new ones are never both visible. Teachers are deleted before
+            // courses. When period is null the period filter is left out and all periods of the
+            // plan are removed.
+            sqlList.Add("DELETE FROM [tdTraMS_PlanCost_Teacher] WHERE [Year]=@Year AND [ProjType]=@ProjType AND [ProjId]=@ProjId "+ StrPeriod+ " ;"
+                + "DELETE FROM [tdTraMS_PlanCost_Course] WHERE [Year]=@Year AND [ProjType]=@ProjType AND [ProjId]=@ProjId "+ StrPeriod+ "" + " ;");
             // @Period is always sent, even when period is null, because the statement text may or
             // may not refer to it. An unused parameter is harmless, and a null one is only
             // referenced when StrPeriod adds the filter.
-            paralist.Add(new[] { new SqlParameter("@Year", year), new SqlParameter("@ProjType", projType), new SqlParameter("@Period", period) 
+            paralist.Add(new[] { new SqlParameter("@Year", year), new SqlParameter("@ProjType", projType), new SqlParameter("@ProjId", projId), new SqlParameter("@Period", period) 
                 });
             // Teachers are inserted only when there is at least one course. Saving an empty or
             // null course list just clears the year, and any teachers passed in are dropped. When

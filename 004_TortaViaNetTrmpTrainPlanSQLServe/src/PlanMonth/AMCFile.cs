@@ -158,14 +158,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 
         /// <summary>
         /// Takes the same filters and paging as Search, but returns the raw DataTable instead of
-        /// mapped models. It reads from tdTraMS_PlanMonth_AMCFile.
+        /// mapped models.
         /// </summary>
         public DataTable GetList(string customerToken, Guid? AddModifyCancelFileId, Guid? AddModifyCancelId, string FileName, Guid? FilePath,PageInfo pageInfo)
         {
             StringBuilder strSql = new StringBuilder();
             List<SqlParameter> paraList=new List<SqlParameter>();
             strSql.Append("select [AddModifyCancelFileId],[AddModifyCancelId],[FileName],[FilePath] ");
-			strSql.Append("FROM tdTraMS_PlanMonth_AMCFile where 1=1 ");
+			strSql.Append("FROM [tdTraMS_PlanMonthAddModifyCancelFile] where 1=1 ");
 			if(AddModifyCancelFileId!=null)
 			{
 				strSql.Append(" AND [AddModifyCancelFileId] = @AddModifyCancelFileId ");

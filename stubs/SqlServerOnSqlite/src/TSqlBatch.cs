@@ -37,8 +37,9 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
             this.connection = connection;
             this.transaction = transaction;
             this.parameters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            // A name's trailing blanks are dropped, as SQL Server's parameter declaration does ("@Id " is @Id).
             foreach (var p in parameters)
-                this.parameters[p.Key.StartsWith("@") ? p.Key : "@" + p.Key] = Normalize(p.Value);
+                this.parameters[p.Key.Trim().StartsWith("@") ? p.Key.Trim() : "@" + p.Key.Trim()] = Normalize(p.Value);
             translator = new TSqlTranslator(schemaOf, IsStringVariable);
         }
 

@@ -1,7 +1,8 @@
 // Part of the SQL Server stand-in (see SqlServerOnSqliteFactory): rewrites one T-SQL statement into
 // SQLite's dialect - what SQLite lacks or spells otherwise (isnull, top, offset/fetch, convert's type
 // argument, date parts, (max), <db>.dbo. and dbo. prefixes, string concatenation with +, object_id,
-// text columns compared case-insensitively as under SQL Server's default collation).
+// text columns compared case-insensitively as under SQL Server's default collation, delete without from,
+// the xml column method value()).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +58,8 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                 else if ((k.Is("varchar") || k.Is("nvarchar") || k.Is("varbinary")) && i + 3 < t.Count && t[i + 1].IsSymbol("(") && t[i + 2].Is("max") && t[i + 3].IsSymbol(")")) t.RemoveRange(i + 1, 3);
                 else if (k.Is("with") && i + 2 < t.Count && t[i + 1].IsSymbol("(") && (t[i + 2].Is("nolock") || t[i + 2].Is("readpast") || t[i + 2].Is("rowlock") || t[i + 2].Is("updlock") || t[i + 2].Is("holdlock"))) { t.RemoveRange(i, Close(t, i + 1) - i + 1); i--; }
                 else if (k.Is("clustered") || k.Is("nonclustered")) { t.RemoveAt(i); i--; }
+                else if (k.Is("delete") && i + 2 < t.Count && (t[i + 1].Kind == TokenKind.Quoted || t[i + 1].Kind == TokenKind.Word) && !t[i + 1].Is("from") && !t[i + 2].Is("from") && !(i > 0 && t[i - 1].Is("on"))) t.Insert(i + 1, new Token(TokenKind.Word, "from"));
+                else if (k.Is("value") && call && i > 1 && t[i - 1].IsSymbol(".")) { XmlValue(t, i); i--; }
             }
             for (int i = 0; i < t.Count; i++)
             {
@@ -74,6 +77,23 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                 sb.Append(t[i].Text);
             }
             return sb.ToString();
+        }
+
+        /// <summary>x.value('xpath', 'type') on an xml column becomes xmlvalue(x, 'xpath') (see Functions/XmlValueFunction).</summary>
+        private static void XmlValue(List<Token> t, int i)
+        {
+            int start = i - 2;
+            while (start >= 2 && t[start - 1].IsSymbol(".") && (t[start - 2].Kind == TokenKind.Word || t[start - 2].Kind == TokenKind.Quoted)) start -= 2;
+            int close = Close(t, i + 1);
+            var operand = t.GetRange(start, i - 1 - start);
+            Token path = t[i + 2];
+            t.RemoveRange(start, close - start + 1);
+            var call = new List<Token> { new Token(TokenKind.Word, "xmlvalue"), new Token(TokenKind.Symbol, "(") };
+            call.AddRange(operand);
+            call.Add(new Token(TokenKind.Symbol, ","));
+            call.Add(path);
+            call.Add(new Token(TokenKind.Symbol, ")"));
+            t.InsertRange(start, call);
         }
 
         private static int Close(List<Token> t, int open)

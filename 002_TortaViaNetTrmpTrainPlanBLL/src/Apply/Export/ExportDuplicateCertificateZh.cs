@@ -7,7 +7,7 @@ using TortaVia.Office.Excel;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Export
 {
-    public class ExportDuplicateCertificateZh : Export
+    public class ExportDuplicateCertificateZh : TortaVia.Office.Excel.Export
     {
         public string CustomerToken { get; set; }
         public Guid ApplyID { get; set; }
@@ -40,7 +40,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Export
             var customerToken = CustomerToken;
             // Each record is fetched for this customer token and ApplyID; the list is materialised
             // once so each row reads its fields from the shown projection only.
-            var cfiList = CertificateFillin_Info.Search<CertificateFillin_Info>(customerToken, applyidFilter: ApplyID).AsEnumerable()
+            var cfiList = CertificateFillin_Info.Search<TortaVia.NetTrmp.TrainPlan.Model.Apply.CertificateFillin_Info>(customerToken, ApplyID: ApplyID).AsEnumerable()
                 .Select(t => new
                 {
                     t.Name,

@@ -291,7 +291,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
             }).ToList();
 
             //重复人员进行更新填报
-            var dataUpdate = CertificateUser.Search<CertificateUser>(CustomerToken, null, new int?(0), null, new DateTime?(), null, new DateTime?(), new Guid?(ApplyID), null, null, null, null, null, null, null, null, null, null, null);
+            var dataUpdate = CertificateUser.Search<TortaVia.NetTrmp.TrainPlan.Model.CertificateUser>(CustomerToken, null, new int?(0), null, new DateTime?(), null, new DateTime?(), new Guid?(ApplyID), null, null, null, null, null, null, null, null, null, null, null);
             foreach (var item in certificateFillinInfo)
             {
                 //判断是不是填报表是否已填报

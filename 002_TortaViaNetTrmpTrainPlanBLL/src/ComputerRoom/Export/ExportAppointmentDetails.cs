@@ -13,7 +13,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
     /// <summary>
     /// 导出教室占用情况明细报表
     /// </summary>
-    public class ExportAppointmentDetails : Export
+    public class ExportAppointmentDetails : TortaVia.Office.Excel.Export
     {
         /// <summary>
         /// Token

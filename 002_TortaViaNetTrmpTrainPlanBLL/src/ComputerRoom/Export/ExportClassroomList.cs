@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
     /// <summary>
     /// 导出周期内教室使用统计
     /// </summary>
-    public class ExportClassroomList : Export
+    public class ExportClassroomList : TortaVia.Office.Excel.Export
     {
         /// <summary>
         /// Token
@@ -154,7 +154,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
 
             // Only rooms with status 0 are listed, so every room in the result gets a row even if
             // it has no bookings.
-            List<TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Room> roomList = Room.Search<TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Room>(customerToken, roomIds: roomIds, roomTypeId: roomTypeIds, RoomStatus: 0);
+            List<TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Room> roomList = Room.Search<TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Room>(customerToken, RoomID: roomIds, RoomTypeID: roomTypeIds, DeleteSign: 0);
             // Here the name filter is a plain in-memory Contains, so the text is not wrapped in %,
             // and the match is case-sensitive.
             if (!string.IsNullOrWhiteSpace(srchText))
@@ -221,7 +221,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
 
             // Sorting and paging happen after all rooms are built. CurrentPageIndex is zero-based
             // here: with a page size of 20 and an index of 2, rows 41 to 60 are taken.
-            if (pageInfo.SortType1 == SortType.Desc)
+            if (pageInfo.SortType1 == SortType.DESC)
             {
                 // GetPropertyValue reads the property named by SortField1, so that field must name
                 // a ClassroomList property such as RoomName or TimeIntervalCount.

@@ -214,7 +214,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
             }
             else
             {
-                if (pageInfo.SortType1 == SortType.Descending)
+                if (pageInfo.SortType1 == SortType.DESC)
                 {
                     list = list.OrderByDescending(r => ClassExtend.GetPropertyValue(r, pageInfo.SortField1)).Skip(pageInfo.PageSize * pageInfo.CurrentPageIndex).Take(pageInfo.PageSize).ToList();
                 }

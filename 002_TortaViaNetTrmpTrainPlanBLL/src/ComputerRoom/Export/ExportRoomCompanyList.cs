@@ -248,7 +248,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
             }
             // The whole list is sorted on the SortField1 property and exported in full. pageInfo
             // supplies only the sort field and direction, not a page.
-            if (pageInfo.SortType1 == SortType.Descending)
+            if (pageInfo.SortType1 == SortType.DESC)
             {
                 list = list.OrderByDescending(r => ClassExtend.GetPropertyValue(r, pageInfo.SortField1)).ToList();
             }

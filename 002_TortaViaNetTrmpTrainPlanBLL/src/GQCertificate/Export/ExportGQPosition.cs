@@ -59,11 +59,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
             // filters come from the properties.
             List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQPosition> GQPositionList = TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.GQPosition.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQPosition>(
                CustomerToken,
-               searchText: SearchText,
-               state: 0,
-               company: Companys,
-               deviceName: DeviceNames,
-               type: this.Type,
+               PositionName: SearchText,
+               DeleteSign: 0,
+               Company: Companys,
+               DeviceName: DeviceNames,
+               Type: this.Type,
                pageInfo: PageInfo);
 
             // A null result gives a sheet with headers and no rows.

@@ -48,7 +48,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
             // Applicants are found by ProjID alone and limited by PageInfo.
             List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser> dataList = TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.GQCertificateSkillLevelUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser>(
                 CustomerToken,
-                projID: ProjID,
+                ProjID: ProjID,
                 pageInfo: PageInfo);
             if (dataList != null)
             {

@@ -65,10 +65,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                         // When no person is found for the ID number, the row keeps whatever the
                         // stored record already holds for department, name, ID card, gender and
                         // job.
-                        var user = People.GetModel(info.Username);
+                        var user = TortaVia.NetTrmp.Common.BLL.People.GetModel(info.Username);
                         if (user != null)
                         {
-                            info.CompanyName = Company.GetCompanyNameWithParent(user.Company);
+                            info.CompanyName = TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(user.Company);
                             info.Realname = user.Name;
                             info.IDCard = user.RealIDCard;
                             info.Gender = user.sex;

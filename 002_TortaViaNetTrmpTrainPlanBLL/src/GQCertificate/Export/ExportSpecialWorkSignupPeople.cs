@@ -56,12 +56,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                     //特种作业
                     foreach (var info in list)
                     {
-                        var user = People.GetModel(info.Username);
+                        var user = TortaVia.NetTrmp.Common.BLL.People.GetModel(info.Username);
                         // Without a profile the row keeps the stored values, so department or name
                         // may be blank.
                         if (user != null)
                         {
-                            info.CompanyName = Company.GetCompanyNameWithParent(user.Company);
+                            info.CompanyName = TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(user.Company);
                             info.Realname = user.Name;
                             info.IDCard = user.RealIDCard;
                             info.Gender = user.sex;

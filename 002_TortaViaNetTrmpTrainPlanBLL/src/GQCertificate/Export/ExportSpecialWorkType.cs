@@ -59,7 +59,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                 {
                     // Replaces the creator ID with the person's name, or null when no person is
                     // found, so the column may be empty.
-                    info.Creator = People.GetModel(info.Creator)?.Name;
+                    info.Creator = TortaVia.NetTrmp.Common.BLL.People.GetModel(info.Creator)?.Name;
                     string customerToken1 = this.CustomerToken;
                     Guid? specialWorkTypeId = info.ID;
 
@@ -122,7 +122,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
             }
             else
             {
-                var result = base.Helper.WriteData(base.TableValue, "A1", true, base.RawData);
+                base.Helper.WriteData(base.TableValue, "A1", true, base.RawData);
                 if (!string.IsNullOrWhiteSpace(base.TableValue.TableName))
                 {
                     base.Helper.ChangeSheetName(base.TableValue.TableName.Trim());

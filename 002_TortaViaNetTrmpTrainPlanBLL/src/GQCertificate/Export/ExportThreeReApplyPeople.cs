@@ -3,6 +3,7 @@ using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using System;
 using System.Linq;
+using System.Data;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
 {
@@ -44,7 +45,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
 
             // ProjID goes straight to the search with no StuApply lookup first, and PageInfo
             // restricts which records come back.
-            var list = GQCertificateThreeMajorUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser>(CustomerToken, projectId: ProjID, pageInfo: PageInfo);
+            var list = GQCertificateThreeMajorUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser>(CustomerToken, ProjID: ProjID, pageInfo: PageInfo);
             if (list != null)
             {
                 // Positions are fetched once and searched in memory for each of the three position

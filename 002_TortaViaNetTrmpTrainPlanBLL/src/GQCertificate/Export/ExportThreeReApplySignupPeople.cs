@@ -4,6 +4,7 @@ using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess;
 using System;
 using System.Linq;
+using System.Data;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
 {
@@ -43,10 +44,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
 
             // Only the first StuApply found for PojectId counts, and its ID is what filters the
             // certificate users.
-            var project = TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.StuApply.Search<StuApply>(CustomerToken, projectId: PojectId, onlyParent: 0).FirstOrDefault();
+            var project = TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.StuApply.Search<StuApply>(CustomerToken, ProjID: PojectId, DelSign: 0).FirstOrDefault();
             if (project != null)
             {
-                var list = GQCertificateThreeMajorUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser>(CustomerToken, projectId: project.ID, onlyParent: 0);
+                var list = GQCertificateThreeMajorUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser>(CustomerToken, ProjectID: project.ID, DeleteSign: 0);
                 if (list != null && list.Count() > 0)
                 {
                     // Positions are read once and reused for the in-memory lookup of every row's
@@ -59,7 +60,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                         var m = TortaVia.NetTrmp.Common.BLL.People.GetModel(stu.Username);
                         if (m != null)
                         {
-                            stu.CompanyName = Company.GetCompanyNameWithParent(m.Company);
+                            stu.CompanyName = TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(m.Company);
                             stu.Realname = m.Name;
                             stu.IDCard = m.RealIDCard;
                             stu.Gender = m.sex;

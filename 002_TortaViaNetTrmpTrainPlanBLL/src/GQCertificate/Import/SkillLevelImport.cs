@@ -43,7 +43,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
         /// Rows that pass matching and the authority check are collected here during CheckData and
         /// written only in SavaData.
         /// </summary>
-        List<GQCertificateSkillLevelUser> stuList = new List<GQCertificateSkillLevelUser>();
+        List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser> stuList = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser>();
 
 
         /// <summary>
@@ -70,8 +70,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 return false;
             }
             //检索明细
-            List<GQCertificateSkillLevelUser> data = GQCertificateSkillLevelUser.Search<GQCertificateSkillLevelUser>(customerToken: CustomerToken,
-                                                         applyID: ApplyId, deleteSign: 0);
+            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser> data = GQCertificateSkillLevelUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser>(customerToken: CustomerToken,
+                                                         ApplyId: ApplyId, DeleteSign: 0);
             // Matching needs at least one enrolled employee. With none, no row can match, so the
             // import ends here with a single message.
             if (data.Count > 0)
@@ -97,7 +97,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     #endregion 数据接收
 
                     //匹配判断
-                    GQCertificateSkillLevelUser model = data.Where(s => s.Username == Username).FirstOrDefault();
+                    TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser model = data.Where(s => s.Username == Username).FirstOrDefault();
                     if (model != null)
                     {
                         // The employee's company is read from the people cache, so the authority

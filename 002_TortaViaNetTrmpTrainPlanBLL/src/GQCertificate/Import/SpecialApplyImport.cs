@@ -42,7 +42,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
         /// <summary>
         /// Rows accepted during CheckData, kept for SavaData.
         /// </summary>
-        List<GQCertificateSpecialUser> stuList = new List<GQCertificateSpecialUser>();
+        List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser> stuList = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser>();
 
         /// <summary>
         /// These headers must match SpecialApplyTemplate exactly, since cells are read by name.
@@ -66,8 +66,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 return false;
             }
             //检索明细
-            List<GQCertificateSpecialUser> data = GQCertificateSpecialUser.Search<GQCertificateSpecialUser>(customerToken: CustomerToken,
-                                                         applyId: ApplyId, deleteSign: 0);
+            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser> data = GQCertificateSpecialUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser>(customerToken: CustomerToken,
+                                                         ApplyId: ApplyId, DeleteSign: 0);
             // With no enrolled staff nothing can match, so the import stops with one message.
             if (data.Count > 0)
             {
@@ -90,7 +90,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     #endregion 数据接收
 
                     //匹配判断
-                    GQCertificateSpecialUser model = data.Where(s => s.Username == Username).FirstOrDefault();
+                    TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser model = data.Where(s => s.Username == Username).FirstOrDefault();
                     if (model != null)
                     {
                         // The company used for the authority check comes from the cached people
@@ -208,7 +208,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                             }
                             string CardType = "";
                             // The project record is fetched again for every accepted row.
-                            GQCertificateProject model1 = GQCertificateProject.GetModel(CustomerToken, ApplyId);
+                            TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateProject model1 = GQCertificateProject.GetModel(CustomerToken, ApplyId);
                             // The card type is the last two characters of the project's special
                             // name. For example, a six-character name gives characters 5–6. Names
                             // shorter than two characters leave it empty.

@@ -30,10 +30,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
         /// <summary>
         /// New records built in CheckData. They are inserted only in SavaData.
         /// </summary>
-        public List<GQCertificateSpecialUser> addStudentList = new List<GQCertificateSpecialUser>();
+        public List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser> addStudentList = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser>();
         protected override string[] GetColomns()
         {
-            return new string[] { "工号", "姓名" };
+            return new string[] { "员工号", "姓名" };
 
         }
 
@@ -102,8 +102,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
 
                 // Gender, ID card and degree come from the people cache, not from the sheet. A
                 // fresh ID is generated for every row.
-                GQCertificateSpecialUser en =
-                    new GQCertificateSpecialUser()
+                TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser en =
+                    new TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser()
                     {
                         ID = Guid.NewGuid(),
                         ApplyId = ApplyID,

@@ -31,12 +31,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
         /// <summary>
         /// New operations, in sheet order.
         /// </summary>
-        List<CerticateSpecialWork> specialWorks = new List<CerticateSpecialWork>();
+        List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerticateSpecialWork> specialWorks = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerticateSpecialWork>();
 
         /// <summary>
         /// Sub-items, each linked to its operation through OperationID.
         /// </summary>
-        List<CerficateSpecialWorkType> specialTypes = new List<CerficateSpecialWorkType>();
+        List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType> specialTypes = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType>();
 
 
         protected override string[] GetColomns()
@@ -60,7 +60,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
 
             // Numbering continues after the operations already existing for this year. For
             // example, with 3 existing, the first new one gets OrderNum 4.
-            int index = CerticateSpecialWork.Search<CerticateSpecialWork>(customerToken: CustomerToken, specialYear: Year, deleteSign: 0).Count();
+            int index = CerticateSpecialWork.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerticateSpecialWork>(customerToken: CustomerToken, Year: Year, DeleteSign: 0).Count();
             string Name = "";
             // Tracks the operation currently being filled, so sub-items attach to the last new
             // name seen.
@@ -84,7 +84,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 // separate "A" operations.
                 if (OperateName != Name)
                 {
-                    CerticateSpecialWork newModel = new CerticateSpecialWork();
+                    TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerticateSpecialWork newModel = new TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerticateSpecialWork();
                     newModel.ID = Guid.NewGuid();
                     newModel.Name = OperateName;
                     newModel.Year = Year;
@@ -102,7 +102,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 // is present. A row with all three blank adds only the operation.
                 if (!(string.IsNullOrWhiteSpace(Category) && string.IsNullOrWhiteSpace(Catego)) || !string.IsNullOrWhiteSpace(Remark))
                 {
-                    CerficateSpecialWorkType specialWork1 = new CerficateSpecialWorkType();
+                    TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType specialWork1 = new TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType();
                     specialWork1.ID = Guid.NewGuid();
                     specialWork1.OperationID = ID;
                     specialWork1.Name = Category;

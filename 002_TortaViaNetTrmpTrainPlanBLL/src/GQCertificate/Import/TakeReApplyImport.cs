@@ -46,7 +46,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
             }
             // Loads the non-deleted applicants for ApplyId; a row can only update one of these,
             // never create a new one.
-            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser> apply = GQCertificateTakeReUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser>(CustomerToken, customerID: ApplyId, isDel: 0);
+            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser> apply = GQCertificateTakeReUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser>(CustomerToken, ApplyId: ApplyId, DeleteSign: 0);
             if (apply.Count > 0)
             {
                 for (int i = 0; i < DataInExcel.Rows.Count; i++)
@@ -85,7 +85,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     if (userTemp != null)
                     {
                         //当前人员的单位名称
-                        string company = People.GetModelByCache(userTemp.Username).Company;
+                        string company = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(userTemp.Username).Company;
                         //当前登录人是否可以管理此人员
                         bool ManagementAuthorCompany = true;
                         //当前登录人是否可以管理此人员
@@ -93,7 +93,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                         {
                             // The permission check is skipped when the importer's range equals the
                             // person's company; otherwise the company hierarchy decides.
-                            ManagementAuthorCompany = Company.ManagementAuthority(PeopleRange, company);
+                            ManagementAuthorCompany = TortaVia.NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, company);
                         }
                         //当前登录人可以管理当前人员
                         if (ManagementAuthorCompany)

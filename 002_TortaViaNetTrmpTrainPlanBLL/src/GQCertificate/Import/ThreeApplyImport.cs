@@ -44,7 +44,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 return false;
             }
             // Loads the non-deleted applicants for ApplyId; rows can only update these records.
-            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser> apply = GQCertificateThreeMajorUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser>(CustomerToken, customerID: ApplyId, isDel: 0);
+            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser> apply = GQCertificateThreeMajorUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateThreeMajorUser>(CustomerToken, ApplyId: ApplyId, DeleteSign: 0);
             if (apply.Count > 0)
             {
                 for (int i = 0; i < DataInExcel.Rows.Count; i++)
@@ -81,7 +81,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     if (userTemp != null)
                     {
                         //当前人员的单位名称
-                        string company = People.GetModelByCache(userTemp.Username).Company;
+                        string company = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(userTemp.Username).Company;
                         //当前登录人是否可以管理此人员
                         bool ManagementAuthorCompany = true;
                         //当前登录人是否可以管理此人员
@@ -89,7 +89,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                         {
                             // The permission check is skipped when the importer's range equals the
                             // person's company.
-                            ManagementAuthorCompany = Company.ManagementAuthority(PeopleRange, company);
+                            ManagementAuthorCompany = TortaVia.NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, company);
                         }
                         //当前登录人可以管理当前人员
                         if (ManagementAuthorCompany)

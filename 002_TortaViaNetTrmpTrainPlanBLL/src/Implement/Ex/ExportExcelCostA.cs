@@ -61,8 +61,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement.Ex
             PlanDetail planInfo = GetPlanInfo(CustomerToken, PlanId);
             var model_list = TortaVia.NetTrmp.TrainPlan.BLL.Plan.PlanDetail.Search<PlanDetail>(
                                         customerToken: CustomerToken,
-                                        delSign: 0,
-                                        planId: PlanId);
+                                        DelSign: 0,
+                                        PlanId: PlanId);
             IEnumerable<Guid> planDetailIdArray = model_list.Select(t => t.PlanDetailId);
             TortaVia.NetTrmp.TrainPlan.BLL.Plan.Query.ActualCount countData =
                 TortaVia.NetTrmp.TrainPlan.BLL.Plan.Query.GetPeopleCount(CustomerToken, planDetailIdArray.ToArray());
@@ -161,7 +161,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement.Ex
         {
             // Only the first row is used; with no row every field falls back to a default, for
             // example ClassCode becomes "- -" and the counts become 0.
-            DataRow planTable = dal.GetPlanInfo(CustomerToken, planId).AsEnumerable().FirstOrDefault();
+            DataRow planTable = dal.GetPlanInfo(CustomerToken, planId, null).AsEnumerable().FirstOrDefault();
             PlanDetail model = new PlanDetail
             {
                 ClassCode = planTable?.Field<string>("ClassCode") ?? "- -",

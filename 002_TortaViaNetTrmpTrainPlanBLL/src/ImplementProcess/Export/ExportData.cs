@@ -59,10 +59,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
                 // Throws if TrainingProgramId is missing or not a Guid string; every later lookup
                 // for the row depends on this id.
                 var trainingProgramId = new Guid(obj.GetPropertyValue("TrainingProgramId").ToString());
-                // Only implementations with auditState 1 and implementState 0 count toward
+                // Only implementations with AuditState 1 that are not deleted count toward
                 // completion, so one such record marks the programme as completed.
                 var pm = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(CustomerToken,
-                    trainingProgramId: new Guid?(trainingProgramId), auditState: 1, implementState: 0);
+                    TrainProgramId: new Guid?(trainingProgramId), AuditState: 1, DeleteSign: 0);
                 var count = pm.Count;
                 DataRow dr = base.TableValue.NewRow();
                 dr.SetField("序号", Xh);
@@ -104,8 +104,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
                 }
                 dr.SetField("培训形式", teachingForm);
                 dr.SetField("培训内容", obj.GetPropertyValue("Content")?.ToString());
-                // One trainee query per row, counting only records with status 0.
-                dr.SetField("培训人数", TrainingStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingStudent>(CustomerToken, trainingProgramId: new Guid?(trainingProgramId), status: 0).Count());
+                // One trainee query per row, counting only records not deleted (DelSign 0).
+                dr.SetField("培训人数", TrainingStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingStudent>(CustomerToken, TrainingProgramId: new Guid?(trainingProgramId), DelSign: 0).Count());
                 var endTime = Convert.ToDateTime(obj.GetPropertyValue("EndTime"));
                 var beginTime = Convert.ToDateTime(obj.GetPropertyValue("BeginTime"));
                 // Whole calendar days between the dates, with times ignored, so a course starting

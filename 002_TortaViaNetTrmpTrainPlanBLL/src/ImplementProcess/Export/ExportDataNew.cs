@@ -53,7 +53,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
             // one query per row.
             List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent> tStudent = TrainImplement.TrainImpStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent>(
                 CustomerToken,
-                currentState: 0
+                DelSign: 0
             );
             // 使用 HashSet 提高查找效率
             HashSet<Guid?> impIdHast = new HashSet<Guid?>(ProgramTable.AsEnumerable().Select(p => p.Field<Guid?>("ImpId")));
@@ -76,7 +76,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
             }
             // 获取实施计划的课程安排
             List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpCourse> sArrangement = TrainImplement.TrainImpCourse.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpCourse>(
-                CustomerToken,currentState: 0);
+                CustomerToken,DelSign: 0);
 
             // Rows are numbered in ProgramTable order starting at 1.
             foreach (DataRow obj in ProgramTable.AsEnumerable())

@@ -318,7 +318,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
             int totalItemCount = trainingAcc.Count;
             // totalItemCount is taken before paging, so it counts every filtered row, not just the
             // page. Sorting is by the property named in SortField1.
-            if (pageInfo.SortType1 == SortType.Descending)
+            if (pageInfo.SortType1 == SortType.DESC)
             {
                 // CurrentPageIndex starts at zero: with PageSize 20 and index 2, rows 41 to 60 of
                 // the sorted list are kept.

@@ -1,6 +1,5 @@
 using System.Data;
 using TortaVia.NetTrmp.Common.BLL;
-using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Result.ExportResult;
 using TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess;
 using System;
 using System.Collections.Generic;

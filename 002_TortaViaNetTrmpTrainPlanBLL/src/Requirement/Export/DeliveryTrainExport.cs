@@ -38,8 +38,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
 
         public override ExcelType ExcelType
         {
-            // This forces the 2007 (.xlsx) format, which the template being filled must match.
-            get { return ExcelType._2007; }
+            // USER opens the template being filled (a 2007 .xlsx file), whose title and header rows
+            // the data goes under.
+            get { return ExcelType.USER; }
         }
 
         protected override bool WriteData()
@@ -57,7 +58,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             var titleCellValue = Helper.GetData("A1");
             Helper.WriteData("A1", string.Format(titleCellValue, YearInfo));
             // Data starts at row 4, under the title and header rows kept in the template.
-            Helper.WriteData(tableValue, startCell: "A4");
+            Helper.WriteData(tableValue, "A4", true, false);
         }
 
         private DataTable GetData()
@@ -74,8 +75,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             var lst = DeliveryTrain.Search<Model.Requirement.DeliveryTrain>(
             customerToken: CustomerToken,
             YearInfo: YearInfo,
-            Name: "%" + SearchText + "%",
-            Company: CompanyId,
+            ProjectName: "%" + SearchText + "%",
+            CompanyId: CompanyId,
             DelSign: 0
             ).ToList();
             

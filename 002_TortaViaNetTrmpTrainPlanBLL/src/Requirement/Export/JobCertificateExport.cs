@@ -39,8 +39,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
 
         public override ExcelType ExcelType
         {
-            // The template is written as .xlsx (2007 format).
-            get { return ExcelType._2007; }
+            // USER opens the template (a 2007 .xlsx file) that is filled.
+            get { return ExcelType.USER; }
         }
 
         protected override bool WriteData()
@@ -59,7 +59,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             Helper.WriteData("A1", string.Format(titleCellValue, YearInfo));
             // This template has one more header row than the delegated training one, so data
             // starts at A5.
-            Helper.WriteData(tableValue, startCell: "A5");
+            Helper.WriteData(tableValue, "A5", true, false);
         }
 
         private DataTable GetData()
@@ -75,9 +75,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             List<Model.Requirement.JobCertificate> lst = JobCertificate.Search<Model.Requirement.JobCertificate>(
               customerToken: CustomerToken,
               YearInfo: YearInfo,
-              Name: "%" + SearchText + "%",
-              Company: CompanyId,
-              DelSign: 0
+              DeviceName: "%" + SearchText + "%",
+              CompanyId: CompanyId,
+              DelSIgn: 0
               ).ToList();
 
             var index = 0;

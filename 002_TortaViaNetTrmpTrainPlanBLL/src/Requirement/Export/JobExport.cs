@@ -35,9 +35,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             this.TableValue.Columns.Add("拟培训人数");
             // Applications are loaded once and ordered by AddDate; the JobPeople rows below are
             // matched to them by ID.
-            var parentList = JobApplication.Search<JobApplication>(this.CustomerToken, null, Company, null, false, null, false, null, false,
+            var parentList = JobApplication.Search<Model.Requirement.JobApplication>(this.CustomerToken, null, Company, null, false, null, false, null, false,
                  1, false, null, false, null, 0, false, null, true, this.year, null, null, null).OrderBy(a => a.AddDate);
-            var list = JobPeople.Search<JobPeople>(this.CustomerToken).OrderBy(a => a.AppID);
+            var list = JobPeople.Search<Model.Requirement.JobPeople>(this.CustomerToken).OrderBy(a => a.AppID);
             // With no applications for the year and company, the table keeps only its column
             // headers.
             if (parentList.Count() > 0)
@@ -69,7 +69,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
 
             // This list is queried separately from PrepareData and sorted by ProjectType, so
             // merging assumes the written rows share this order and count.
-            var JobPeopleList = JobPeople.Search<JobPeople>(this.CustomerToken, Company: Company).OrderBy(a => a.ProjectType).ToArray();
+            var JobPeopleList = JobPeople.Search<Model.Requirement.JobPeople>(this.CustomerToken, Company: Company).OrderBy(a => a.ProjectType).ToArray();
             int j = 0;
             foreach (var Data in JobPeopleList)
             {

@@ -12,11 +12,11 @@ using TortaVia.Office.Excel;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
 {
-    public class SkillLevelExport : ExportFormData<RequireSkillLevel>
+    public class SkillLevelExport : ExportFormData<Model.Requirement.RequireSkillLevel>
     {
-        private List<RequireSkillLevel> _periodid_real;
+        private List<Model.Requirement.RequireSkillLevel> _periodid_real;
         string CustomerToken;
-        public SkillLevelExport(string target, string username, string companyId, List<RequireSkillLevel> data, string customerToken) : base(target, username, companyId, data)
+        public SkillLevelExport(string target, string username, string companyId, List<Model.Requirement.RequireSkillLevel> data, string customerToken) : base(target, username, companyId, data)
         {
             _periodid_real = data;
             CustomerToken = customerToken;
@@ -38,7 +38,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             {
                 DataRow dr = this.TableValue.Rows[j];
                 var source = _periodid_real[j];
-                var list = RequireSkillPeople.Search<RequireSkillPeople>(CustomerToken, SkillLevelID: source.ID);
+                var list = RequireSkillPeople.Search<Model.Requirement.RequireSkillPeople>(CustomerToken, SkillID: source.ID);
                 foreach (var type in require)
                 {
                     int num = 0;

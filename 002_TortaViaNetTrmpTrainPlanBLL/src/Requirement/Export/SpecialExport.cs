@@ -31,12 +31,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
         protected override bool PrepareData()
         {
             var sk = this.CustomerToken;
-            // Only applications with IsProvince 1 are counted here; the unit list from GetCompany
-            // is not filtered the same way, so a unit column can show zero.
-            var modelSpecial = RequireSpecialApplication.Search<RequireSpecialApplication>( 
-                customtoken: sk, Company: Company, IsProvince: 1, DataState: 0, Year: year);
-            var modelSpecialPeple = RequireSpecialPeople.Search<RequireSpecialPeople>(
-                customtoken: CustomerToken, DataState: 0);
+            // Only approved applications (AuditState 1) are counted here, the same ones GetCompany
+            // takes its unit list from; a unit column can still show zero for a project.
+            var modelSpecial = RequireSpecialApplication.Search<Model.Requirement.RequireSpecialApplication>( 
+                customerToken: sk, Company: Company, AuditState: 1, DelSign: 0, Year: year);
+            var modelSpecialPeple = RequireSpecialPeople.Search<Model.Requirement.RequireSpecialPeople>(
+                customerToken: CustomerToken, DelSign: 0);
             // Unit columns are ordered by unit ID, not by name, and the same query in WriteData
             // must give the same order so columns line up.
             var orders = RequireSpecialApplication.GetCompany(CustomerToken, year, Company).AsEnumerable().Select(a => new { Company = a.Field<string>("Company"), CompanyName = TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameByID(a.Field<string>("Company")) }).OrderBy(a => a.Company);
@@ -55,8 +55,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             this.TableValue.Columns.Add("单价");
             this.TableValue.Columns.Add("总预算");
             this.TableValue.Columns.Add("备注");
-            var modeloperation = RequireSpecialOperation.Search<RequireSpecialOperation>(customtoken: CustomerToken, Year: year).OrderBy(a => a.OrderNum);
-            var modelProject= RequireSpecialProject.Search<RequireSpecialProject>(customtoken: CustomerToken, DataState: 0).OrderBy(a => a.OrderNum);
+            var modeloperation = RequireSpecialOperation.Search<Model.Requirement.RequireSpecialOperation>(customerToken: CustomerToken, Year: year).OrderBy(a => a.OrderNum);
+            var modelProject= RequireSpecialProject.Search<Model.Requirement.RequireSpecialProject>(customerToken: CustomerToken, DelSign: 0).OrderBy(a => a.OrderNum);
             if (modeloperation != null)
             {
                 var i = 0;
@@ -119,16 +119,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
         {
             if (!base.WriteData())
                 return false;
-            // This query leaves out IsProvince, so its set of applications can differ from
+            // This query leaves out the AuditState filter, so its set of applications can differ from
             // PrepareData's; the counts summed below are not written anywhere.
-            var modelSpecial = RequireSpecialApplication.Search<RequireSpecialApplication>(
-                customtoken: CustomerToken, Year: year, Company: Company, DataState: 0 );
-            var modelSpecialPeple = RequireSpecialPeople.Search<RequireSpecialPeople>(
-                customtoken: CustomerToken, DataState: 0);
+            var modelSpecial = RequireSpecialApplication.Search<Model.Requirement.RequireSpecialApplication>(
+                customerToken: CustomerToken, Year: year, Company: Company, DelSign: 0 );
+            var modelSpecialPeple = RequireSpecialPeople.Search<Model.Requirement.RequireSpecialPeople>(
+                customerToken: CustomerToken, DelSign: 0);
 
             var orders = RequireSpecialApplication.GetCompany(CustomerToken,year,Company).AsEnumerable().Select(a => new { Company = a.Field<string>("Company"), CompanyName = TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameByID(a.Field<string>("Company")) }).OrderBy(a=>a.Company);
-            var modeloperation = RequireSpecialOperation.Search<RequireSpecialOperation>(customtoken: CustomerToken, Year: year).OrderBy(a=>a.OrderNum);
-            var modelProject = RequireSpecialProject.Search<RequireSpecialProject>(customtoken: CustomerToken, DataState: 0).OrderBy(a => a.OrderNum);
+            var modeloperation = RequireSpecialOperation.Search<Model.Requirement.RequireSpecialOperation>(customerToken: CustomerToken, Year: year).OrderBy(a=>a.OrderNum);
+            var modelProject = RequireSpecialProject.Search<Model.Requirement.RequireSpecialProject>(customerToken: CustomerToken, DelSign: 0).OrderBy(a => a.OrderNum);
 
             if (modeloperation != null)
             {

@@ -33,7 +33,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
         /// </summary>
         public int year { get; set; }
 
-        public override ExcelType ExcelType => ExcelType.XLSX;
+        // USER opens the template whose A1 holds the title (XLSX would start a blank workbook).
+        public override ExcelType ExcelType => ExcelType.USER;
 
         protected override bool PrepareData()
         {
@@ -83,9 +84,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             {
                 data.Columns.Add(item);
             }
-            // The search text is passed through as the Column filter; state filtering on
+            // The search text is passed through as the SrchText filter; state filtering on
             // AuditState is done in memory afterwards.
-            var dt = RequireTextbookDevelopment.Search<RequireTextbookDevelopment>(CustomerToken, Company: companyID, DataState: 0, Year: year, Column: srchText);
+            var dt = RequireTextbookDevelopment.Search<Model.Requirement.RequireTextbookDevelopment>(CustomerToken, Company: companyID, DelSign: 0, YearInfo: year, SrchText: srchText);
             switch (planType)
             {
                 case 0://当年年度（审批通过，未启动，终审驳回）

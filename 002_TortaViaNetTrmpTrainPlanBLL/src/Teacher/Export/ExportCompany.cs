@@ -12,7 +12,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
     /// Exports teaching hours and fees per organisation: the chosen organisation first, then its
     /// active sub-organisations.
     /// </summary>
-    public class ExportCompany: Export
+    public class ExportCompany: TortaVia.Office.Excel.Export
     {
         public string CustomerToken { get; set; }
         public string CompanyId { get; set; }

@@ -4,11 +4,8 @@ using TortaVia.NetTrmp.CustomerForm.BLL;
 using TortaVia.NetTrmp;
 using TortaVia.NetTrmp.TrainPlan.Model.Plan;
 using TortaVia.NetTrmp.TrainPlan.Model.Train;
-using TortaVia.NetTrmp.TrainPlan.Model.Store;
-using TortaVia.NetTrmp.TrainPlan.Model.Staff;
 using TortaVia.NetTrmp.TrainPlan.Model.Teacher;
 using TortaVia.NetTrmp.Evaluation.Model;
-using TortaVia.NetTrmp.TrainPlan.Model.Course;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.Office.Excel;
 using System;
@@ -22,7 +19,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
     /// Exports per-course teaching detail rows with the host unit, the teacher and the teacher's
     /// hours and fee.
     /// </summary>
-    public class ExportTeacherInfoDetails : Export
+    public class ExportTeacherInfoDetails : TortaVia.Office.Excel.Export
     {
         public string CustomerToken { get; set; }
         /// <summary>

@@ -112,7 +112,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 				}
 			}
 
-			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
+			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
 					select new { TeacherId = t.Field<string>("TeacherId"), TeacherName = t.Field<string>("TeacherName"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost"), TeachNum = t.Field<int>("TeachNum") }).ToList();
 
 
@@ -122,7 +122,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				// Same query with the flag set to true; its rows are appended after the first set,
 				// so one teacher can show up twice, numbered separately.
-				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, true, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
+				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, true, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
                                                                               select new { TeacherId = t.Field<string>("TeacherId"), TeacherName = t.Field<string>("TeacherName"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost"), TeachNum = t.Field<int>("TeachNum") }).ToList();
 				list.AddRange(collection);
 			}

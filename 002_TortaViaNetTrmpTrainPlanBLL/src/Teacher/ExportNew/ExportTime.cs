@@ -107,7 +107,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 					time2 = new DateTime?(dateTime2);
 				}
 			}
-			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
+			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
 					select new { CreateTime = t.Field<string>("CreateTime"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 
 			// This check compares against null, not Guid.Empty, so an empty Guid still runs the
@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				// This second query passes null instead of ThreeMembers, so that filter is not
 				// applied to the rows added here.
-				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, true, null, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
+				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, true, null, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
                                                                  select new { CreateTime = t.Field<string>("CreateTime"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 				list.AddRange(collection);
 			}

@@ -58,7 +58,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
         /// </summary>
         public override Office.Excel.ExcelType ExcelType
         {
-            get { return Office.Excel.ExcelType.XLSX; }
+            get { return Office.Excel.ExcelType.USER; }
         }
         /// <summary>
         /// 导出模板

@@ -34,7 +34,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
 
             // Exams are sorted by start time, which sets the left-to-right order of the exam
             // columns. A null search result makes the foreach below throw.
-            List<Model.TrainImplement.TrainImpExam> examList = TrainImpExam.Search<Model.TrainImplement.TrainImpExam>(customerToken, ImpId: ImpId, DeleteSign: 0)
+            List<Model.TrainImplement.TrainImpExam> examList = TrainImpExam.Search<Model.TrainImplement.TrainImpExam>(customerToken, TrainImpId: ImpId, DelSign: 0)
                                                        ?.OrderBy(p => p.BeginTime)?.ToList();
             TableValue = new DataTable();
             TableValue.Columns.Add("序号");
@@ -58,8 +58,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
             customerToken = CustomerToken;
             // Paging is applied at this call, so SearchText below filters only the current page,
             // not all students.
-            List<Model.TrainImplement.TrainImpStudent> trainStudentLists = TrainImpStudent.Search<Model.TrainImplement.TrainImpStudent>(customerToken, ImpId: ImpId, DeleteSign: 0, pageInfo: PageInfo);
-            var trainScoreLists = TrainImpExamScore.Search<Model.TrainImplement.TrainImpExamScore>(customerToken, ImpId: ImpId, DeleteSign: 0);
+            List<Model.TrainImplement.TrainImpStudent> trainStudentLists = TrainImpStudent.Search<Model.TrainImplement.TrainImpStudent>(customerToken, TrainImpId: ImpId, DelSign: 0, pageInfo: PageInfo);
+            var trainScoreLists = TrainImpExamScore.Search<Model.TrainImplement.TrainImpExamScore>(customerToken, TrainImpId: ImpId, DelSign: 0);
 
             //学员搜索姓名和账号
             if (!string.IsNullOrWhiteSpace(SearchText))

@@ -31,7 +31,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
 
 
         //定义的 Course集合列表
-        private List<TrainImpCourse> courses = new List<TrainImpCourse>();
+        private List<Model.TrainImplement.TrainImpCourse> courses = new List<Model.TrainImplement.TrainImpCourse>();
 
         #region 获取列名
         /// <summary>
@@ -188,7 +188,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                         ShowError(1, "第" + (rowIndex + 2).ToString() + "行【授课教师（工号/身份证号）】列未找到该教师信息！");
                     }
                 }
-                var model = new TrainImpCourse();
+                var model = new Model.TrainImplement.TrainImpCourse();
                 // Work type is read only when the platform setting is on; otherwise every course
                 // counts as in-hours teaching (0), which awards 1 point later.
                 if (NetTrmpEnvironment.Setting.Platform[CustomerToken].CustomConfigurationSetting.BasicSettingsSetting.IsTeacherOutCost)
@@ -245,7 +245,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
         {
             bool b = true;
             // Stops at the first failed insert; rows already added before it stay saved.
-            foreach (TrainImpCourse importStudent in courses)
+            foreach (Model.TrainImplement.TrainImpCourse importStudent in courses)
             {
                 if (!TrainImpCourse.Add(CustomerToken, importStudent))
                 {

@@ -5,7 +5,6 @@ using TortaVia.NetTrmp;
 using TortaVia.Utility;
 using TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.YZCertificate;
-using TortaVia.NetTrmp.TrainPlan.Model.YZCertificate.Export;
 using TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate;
 using TortaVia.Office.Excel;
 using System;
@@ -54,7 +53,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate.Export
         {
             // searchText and ApplyType are stored but not passed here, so they never filter the
             // export.
-            var data = YZCertificateApply.Search<ApplyCertificate>(CustomerToken, YearInfo: this.YearInfo, companyId: CompanyID, applytype: CardType, deleteSign:0, examResult: ExamResult, beginSendDate: StartDate, endSendDate: EndDate, expireType: IsOverdue, resultCategory: Category);
+            var data = YZCertificateApply.Search<ApplyCertificate>(CustomerToken, Year: this.YearInfo, CompanyId: CompanyID, ApplyType: CardType, DeleteSign:0, ExamResult: ExamResult, InitialDate: StartDate, DueDate: EndDate, isOverdue: IsOverdue, Category: Category);
             base.TableValue = new DataTable();
             base.TableValue.Columns.Add("序号");
             base.TableValue.Columns.Add("所属年份");

@@ -85,7 +85,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate.Export
                 // in one pass.
                 if (!type.Any(a => a == item.ApplyType))
                 {
-                    this.Errors.Add(new Utility.Process.ErrorInfo() { ErrorCode = -1, IntValue = -2, ShowMessage = "第" + index + "行证书类型名称不正确！" });
+                    this.Errors.Add(new TortaVia.Utility.Process.ErrorInfo() { ErrorCode = -1, IntValue = -2, ShowMessage = "第" + index + "行证书类型名称不正确！" });
                 }
                 int ApplyType = 0;
                 switch (item.ApplyType)
@@ -118,7 +118,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate.Export
                 // errors for that row.
                 if(!(ApplyType != -1 && certTypeConfig.Any(a=>a.TypeName == item.ClassName)))
                 {
-                    this.Errors.Add(new Utility.Process.ErrorInfo() { ErrorCode = -1, IntValue = -2, ShowMessage = "第" + index + "行证书名称不正确！" });
+                    this.Errors.Add(new TortaVia.Utility.Process.ErrorInfo() { ErrorCode = -1, IntValue = -2, ShowMessage = "第" + index + "行证书名称不正确！" });
                 }
             }
             // Nothing is saved if any row had an error.

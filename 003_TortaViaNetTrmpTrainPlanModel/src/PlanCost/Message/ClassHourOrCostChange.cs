@@ -24,7 +24,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.PlanCost.Message
         /// <summary>
         /// 列表第1个元素为届别，第2个元素为课程上限，第三个元素为课时费
         /// </summary>
-        public List<(int, decimal, decimal)> CourseData { get; set; }
+        public List<(int PeriodNum, decimal hours, decimal tIBudget)> CourseData { get; set; }
 
         /// <summary>
         /// 费用

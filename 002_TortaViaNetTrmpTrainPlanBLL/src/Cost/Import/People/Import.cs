@@ -10,7 +10,6 @@ using TortaVia.NetTrmp.CustomerForm.BLL;
 using TortaVia.NetTrmp.TrainPlan.Model.Cost;
 using TortaVia.Utility.Process;
 using TortaVia.NetTrmp.TrainPlan.BLL.Common;
-using TortaVia.NetTrmp.TrainPlan.BLL.Common.Enum;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;
 
 

@@ -43,16 +43,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export.Graduation
             this.TableValue.Columns.Add("年份");
             var customerToken = CustomerToken;
 
-            List<GQCertificateSkillLevelUser> users = null;
+            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser> users = null;
             // OperateType 0 looks users up by the form itself, any other value by the audit form,
             // so FormId carries a different meaning depending on the mode.
             if (OperateType == 0)
             {
-                users = GQCertificateSkillLevelUser.Search<GQCertificateSkillLevelUser>(customerToken, formId: FormId, examStatu: 0);
+                users = GQCertificateSkillLevelUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser>(customerToken, ProjectID: FormId, DeleteSign: 0);
             }
             else
             {
-                users = GQCertificateSkillLevelUser.Search<GQCertificateSkillLevelUser>(customerToken, auditFormId: FormId, examStatu: 0);
+                users = GQCertificateSkillLevelUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSkillLevelUser>(customerToken, ApplyId: FormId, DeleteSign: 0);
             }
 
             if (users != null)

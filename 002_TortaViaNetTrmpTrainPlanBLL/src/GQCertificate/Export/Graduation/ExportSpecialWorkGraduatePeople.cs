@@ -43,15 +43,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export.Graduation
             this.TableValue.Columns.Add("学分性质");
             this.TableValue.Columns.Add("年份");
             var customerToken = CustomerToken;
-            List<GQCertificateSpecialUser> users = new List<GQCertificateSpecialUser>();
+            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser> users = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser>();
             if (OperateType == 0)
             {
-                users = GQCertificateSpecialUser.Search<GQCertificateSpecialUser>(customerToken, formId: FormId, examStatu: 0);
+                users = GQCertificateSpecialUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser>(customerToken, ProjectID: FormId, DeleteSign: 0);
             }
             else
             {
                 // Only this branch passes AuditState, so the download mode ignores it.
-                users = GQCertificateSpecialUser.Search<GQCertificateSpecialUser>(customerToken, auditFormId: FormId, examStatu: 0,auditState:AuditState);
+                users = GQCertificateSpecialUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser>(customerToken, ApplyId: FormId, DeleteSign: 0,AuditState:AuditState);
             }
 
             if (users != null)

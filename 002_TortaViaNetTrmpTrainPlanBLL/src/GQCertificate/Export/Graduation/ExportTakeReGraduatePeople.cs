@@ -43,14 +43,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export.Graduation
 
             // The empty list is replaced by the search result in both branches, so the null check
             // below still matters.
-            List<GQCertificateTakeReUser> users = new List<GQCertificateTakeReUser>();
+            List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser> users = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser>();
             if (OperateType == 0)
             {
-                users = GQCertificateTakeReUser.Search<GQCertificateTakeReUser>(customerToken, formId: FormId, examStatu: 0);
+                users = GQCertificateTakeReUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser>(customerToken, ProjectID: FormId, DeleteSign: 0);
             }
             else
             {
-                users = GQCertificateTakeReUser.Search<GQCertificateTakeReUser>(customerToken, auditFormId: FormId, examStatu: 0);
+                users = GQCertificateTakeReUser.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateTakeReUser>(customerToken, ApplyId: FormId, DeleteSign: 0);
             }
 
             if (users != null)

@@ -15,7 +15,6 @@ using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.Common;
 using TortaVia.NetTrmp.TrainPlan.Model.Train;
-using TortaVia.NetTrmp.TrainPlan.Model.Study;
 using TortaVia.NetTrmp.CustomerForm.BLL;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
@@ -87,7 +86,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
             var allCompany = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>();
             // Loaded once before the loop. The duplicate check further down compares each row
             // against these stored records.
-            var allCertificate = GQCertificateInfo.GetListBySearch(CustomerToken);
+            var allCertificate = GQCertificateInfo.GetListBySearch(CustomerToken, null, null, null, DateTime.MinValue, DateTime.MinValue);
             foreach (DataRow dr in DataInExcel.Rows)
             {
                 rowNum++;

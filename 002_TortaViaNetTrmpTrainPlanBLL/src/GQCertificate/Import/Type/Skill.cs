@@ -15,7 +15,6 @@ using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.Common;
 using TortaVia.NetTrmp.TrainPlan.Model.Train;
-using TortaVia.NetTrmp.TrainPlan.Model.Study;
 using TortaVia.NetTrmp.CustomerForm.BLL;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
@@ -74,7 +73,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
             int rowNum = 1;
             // 所属部门
             var allCompany = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>();
-            var allCertificate = GQCertificateInfo.GetListBySearch(CustomerToken);
+            var allCertificate = GQCertificateInfo.GetListBySearch(CustomerToken, null, null, null, DateTime.MinValue, DateTime.MinValue);
             // Loaded once per import and filtered by the YearInfo property, not by each row's
             // year.
             var allCertificateSpecial = CerticateSpecialWork.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerticateSpecialWork>(CustomerToken, null, null, null, YearInfo, 0);

@@ -37,7 +37,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
         /// <summary>
         /// 新插入的数据
         /// </summary>
-        public List<GQCertificateInfo> addCertificateList = new List<GQCertificateInfo>();
+        public List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo> addCertificateList = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo>();
 
         /// <summary>
         /// 读取Excel数据列定义
@@ -69,13 +69,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
             // Starts at 1 so the first data row is reported as row 2, matching the spreadsheet
             // where row 1 holds the headers; ShowError gets rowIndex - 2, the zero-based data row.
             int rowIndex = 1;
-            var companyList = Company.Search<Company>();//获取所有机构
+            var companyList = TortaVia.NetTrmp.Common.BLL.Company.Search<TortaVia.NetTrmp.Common.Model.Company>();//获取所有机构
             //校验证书数据
-            var gQCertificateInfos = GQCertificateInfo.GetListBySearch(CustomerToken);
+            var gQCertificateInfos = GQCertificateInfo.GetListBySearch(CustomerToken, null, null, null, DateTime.MinValue, DateTime.MinValue);
             //获取所有特殊作业资质项目
-            var SpecialWorkList = CerticateSpecialWork.Search<CerticateSpecialWork>(CustomerToken, null, null, null, YearInfo, 0, null, null, null, null, null);
+            var SpecialWorkList = CerticateSpecialWork.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerticateSpecialWork>(CustomerToken, null, null, null, YearInfo, 0, null, null, null, null, null);
             //获取资质作业项目类型
-            var SpecialWorkTypeList = CerficateSpecialWorkType.Search<CerficateSpecialWorkType>(CustomerToken, null, null, null, null, null, null, null);
+            var SpecialWorkTypeList = CerficateSpecialWorkType.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType>(CustomerToken, null, null, null, null, null, null, null);
             // Every row is validated and added to addCertificateList even when it has errors, so
             // all problems are reported in one pass; the list is only saved when Errors stays
             // empty.
@@ -135,7 +135,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 {
                     // An unknown account is reported, yet the organisation is still resolved below
                     // so the built record has a company.
-                    People people = People.GetModelByCache(userName);
+                    TortaVia.NetTrmp.Common.Model.People people = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(userName);
                     if (people == null)
                     {
                         ShowError(rowIndex - 2, "第" + rowIndex + "行【员工账号】该系统中不存在");
@@ -148,7 +148,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                         // back to PeopleRange as the ID with an empty company name.
                         if (!string.IsNullOrEmpty(peopleCompany))
                         {
-                            var company = Company.GetModelByCache(peopleCompany);
+                            var company = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(peopleCompany);
                             if (company != null)
                             {
                                 companyID = company.ID;
@@ -162,7 +162,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                         }
                         else
                         {
-                            var companys = Company.GetModelByCache(PeopleRange);
+                            var companys = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(PeopleRange);
                             if (companys != null)
                             {
                                 companyID = companys.ID;
@@ -182,7 +182,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                         // account.
                         if (!string.IsNullOrEmpty(peopleCompany))
                         {
-                            var company = Company.GetModelByCache(peopleCompany);
+                            var company = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(peopleCompany);
                             if (company != null)
                             {
                                 companyID = company.ID;
@@ -195,8 +195,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                         }
                         else
                         {
-                            companyID = People.GetCompanyIDByUsername(people.Username);
-                            companyName = People.GetCompanyNameByUsername(people.Username, false);
+                            companyID = TortaVia.NetTrmp.Common.BLL.People.GetCompanyIDByUsername(people.Username);
+                            companyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(people.Username, false);
                         }
                         // Names are compared ignoring case; the management-scope check only runs
                         // when the name matches, so a row with a wrong name gets one error, not
@@ -211,7 +211,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                             // others must fall under PeopleRange by Company.ManagementAuthority.
                             if (PeopleRange != people.Company)
                             {
-                                var isManagementAuthority = Company.ManagementAuthority(PeopleRange, people.Company);
+                                var isManagementAuthority = TortaVia.NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, people.Company);
                                 if (!isManagementAuthority)
                                 {
                                     ShowError(rowIndex - 2, string.Format("第" + rowIndex + "行【{0}】未在当前人员的管辖范围，不可导入！", people.Name));
@@ -287,7 +287,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
 
                 // Category 2 marks records from this import; the certificate number also fills the
                 // certificate name, and the three achievement fields stay 0.
-                GQCertificateInfo addCertificate = new GQCertificateInfo()
+                TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo addCertificate = new TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo()
                 {
                     ID = Guid.NewGuid(),
                     UserName = userName,
@@ -323,7 +323,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 };
                 // Round-trips the record through JSON so CustomerFormBase.Parse can fill
                 // ExtendData; only ExtendData is copied back onto the new record.
-                var certificate = CustomerFormBase.Parse<GQCertificateInfo>(JsonConvert.SerializeObject(addCertificate));
+                var certificate = CustomerFormBase.Parse<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo>(JsonConvert.SerializeObject(addCertificate));
                 addCertificate.ExtendData = certificate.ExtendData;
 
                 addCertificateList.Add(addCertificate);

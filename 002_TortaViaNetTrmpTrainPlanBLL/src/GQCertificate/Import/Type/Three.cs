@@ -37,7 +37,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
         /// <summary>
         /// 新插入的数据
         /// </summary>
-        public List<GQCertificateInfo> addCertificateList = new List<GQCertificateInfo>();
+        public List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo> addCertificateList = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo>();
 
         /// <summary>
         /// 读取Excel数据列定义
@@ -68,11 +68,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
             // Starts at 1 so the first data row is reported as sheet row 2 below the header;
             // ShowError receives rowIndex - 2.
             int rowIndex = 1;
-            var companyList = Company.Search<Company>();//获取所有机构
+            var companyList = TortaVia.NetTrmp.Common.BLL.Company.Search<TortaVia.NetTrmp.Common.Model.Company>();//获取所有机构
             //校验证书数据
-            var gQCertificateInfos = GQCertificateInfo.GetListBySearch(CustomerToken);
+            var gQCertificateInfos = GQCertificateInfo.GetListBySearch(CustomerToken, null, null, null, DateTime.MinValue, DateTime.MinValue);
             //获取岗位
-            var gQPositions = GQPosition.Search<GQPosition>(CustomerToken, null, null, null, null, null, null, null, null, 0, true, null, null, null, 1, null);
+            var gQPositions = GQPosition.Search<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQPosition>(CustomerToken, null, null, null, null, null, null, null, null, 0, true, null, null, null, 1, null);
             // Rows with errors are still built and queued; saving is gated on Errors being empty.
             foreach (DataRow row in DataInExcel.Rows)
             {
@@ -125,7 +125,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 }
                 else
                 {
-                    People people = People.GetModelByCache(userName);
+                    TortaVia.NetTrmp.Common.Model.People people = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(userName);
                     if (people == null)
                     {
                         ShowError(rowIndex - 2, "第" + rowIndex + "行【员工账号】该系统中不存在");
@@ -136,7 +136,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                     {
                         if (!string.IsNullOrEmpty(peopleCompany))
                         {
-                            var company = Company.GetModelByCache(peopleCompany);
+                            var company = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(peopleCompany);
                             if (company != null)
                             {
                                 companyID = company.ID;
@@ -150,7 +150,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                         }
                         else
                         {
-                            var companys = Company.GetModelByCache(PeopleRange);
+                            var companys = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(PeopleRange);
                             if (companys != null)
                             {
                                 companyID = companys.ID;
@@ -167,7 +167,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                     {
                         if (!string.IsNullOrEmpty(peopleCompany))
                         {
-                            var company = Company.GetModelByCache(peopleCompany);
+                            var company = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(peopleCompany);
                             if (company != null)
                             {
                                 companyID = company.ID;
@@ -180,8 +180,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                         }
                         else
                         {
-                            companyID = People.GetCompanyIDByUsername(people.Username);
-                            companyName = People.GetCompanyNameByUsername(people.Username, false);
+                            companyID = TortaVia.NetTrmp.Common.BLL.People.GetCompanyIDByUsername(people.Username);
+                            companyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(people.Username, false);
                         }
                         // Case-insensitive name match; the scope check is skipped when names
                         // differ so one row reports one name problem.
@@ -195,7 +195,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                             // manage per Company.ManagementAuthority.
                             if (PeopleRange != people.Company)
                             {
-                                var isManagementAuthority = Company.ManagementAuthority(PeopleRange, people.Company);
+                                var isManagementAuthority = TortaVia.NetTrmp.Common.BLL.Company.ManagementAuthority(PeopleRange, people.Company);
                                 if (!isManagementAuthority)
                                 {
                                     ShowError(rowIndex - 2, string.Format("第" + rowIndex + "行【{0}】未在当前人员的管辖范围，不可导入！", people.Name));
@@ -287,7 +287,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                     ShowError(rowIndex - 2, "第" + rowIndex + "行证书数据已存在，请检查！");
                 }
                 #endregion
-                GQCertificateInfo addCertificate = new GQCertificateInfo()
+                TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo addCertificate = new TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo()
                 {
                     ID = Guid.NewGuid(),
                     UserName = userName,

@@ -2,6 +2,7 @@ using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.Common;
 using TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
+using GQCertificateSpecialUser = TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateSpecialUser;
 using TortaVia.Office.Excel;
 using TortaVia.Utility.Process;
 using System;

@@ -1,0 +1,17 @@
+-- 费用领取人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CostReceive）
+IF OBJECT_ID(N'dbo.tdTraMS_CostReceive', N'U') IS NULL
+CREATE TABLE [dbo].[tdTraMS_CostReceive] (
+    [Id]         uniqueidentifier NOT NULL PRIMARY KEY,
+    [DeleteSign] int NOT NULL,
+    [Creator]    varchar(32) NULL,
+    [CreateTime] datetime NOT NULL,
+    [UpdateUser] varchar(32) NULL,
+    [UpdateTime] datetime NULL,
+    [Year]       int NULL,
+    [Cost]       decimal(18,2) NULL,
+    [Username]   varchar(32) NULL,
+    [RealName]   varchar(32) NULL,
+    [OrderNum]   int NULL,
+    [CostID]     uniqueidentifier NULL
+)
+GO

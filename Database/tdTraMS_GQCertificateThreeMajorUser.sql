@@ -1,0 +1,37 @@
+-- tdTraMS_GQCertificateThreeMajorUser（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateThreeMajorUser；列取自其 SQL 与参数，及模型读取的列）
+IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateThreeMajorUser', N'U') IS NULL
+CREATE TABLE [dbo].[tdTraMS_GQCertificateThreeMajorUser] (
+    [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,
+    [ProjectID]            uniqueidentifier NULL,
+    [ApplyId]              uniqueidentifier NULL,
+    [Username]             varchar(32) NULL,
+    [RealName]             nvarchar(32) NULL,
+    [Gender]               nvarchar(32) NULL,
+    [IDCard]               varchar(32) NULL,
+    [EquipId]              uniqueidentifier NULL,
+    [ApplyEquipId]         uniqueidentifier NULL,
+    [TakeType]             nvarchar(32) NULL,
+    [TakeExamDate]         datetime NULL,
+    [ReEquipId]            uniqueidentifier NULL,
+    [ReExamDate]           datetime NULL,
+    [Remark]               nvarchar(256) NULL,
+    [DeleteSign]           int NULL,
+    [Creator]              varchar(32) NULL,
+    [CreateTime]           datetime NULL,
+    [UpdateUser]           varchar(32) NULL,
+    [UpdateTime]           datetime NULL,
+    [ProjID]               uniqueidentifier NULL,
+    [ExamOne]              decimal(18,2) NULL,
+    [ExamTwo]              decimal(18,2) NULL,
+    [ExamThree]            decimal(18,2) NULL,
+    [CertificateNo]        varchar(32) NULL,
+    [Authority]            nvarchar(64) NULL,
+    [Credit]               decimal(18,2) NULL,
+    [CreditType]           nvarchar(32) NULL,
+    [YearInfo]             int NULL,
+    [ValidDate]            datetime NULL,
+    [CardGetDate]          datetime NULL,
+    [ExamStatu]            nvarchar(32) NULL,
+    [AuditState]           int NULL
+)
+GO

@@ -1,0 +1,12 @@
+-- tdTraMS_GQCertificateType（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateType；列取自其 SQL 与参数，及模型读取的列）
+IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateType', N'U') IS NULL
+CREATE TABLE [dbo].[tdTraMS_GQCertificateType] (
+    [TypeId]               uniqueidentifier NOT NULL PRIMARY KEY,
+    [TypeName]             nvarchar(64) NULL,
+    [Creator]              varchar(32) NULL,
+    [CreateTime]           datetime NULL,
+    [UpdateUser]           varchar(32) NULL,
+    [UpdateTime]           datetime NULL,
+    [DeleteSign]           int NULL
+)
+GO

@@ -1,0 +1,156 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
+using TortaVia.NetTrmp.Common.Model;
+using TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate;
+using TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export;
+using TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import;
+using M = TortaVia.NetTrmp.TrainPlan.Model.GQCertificate;
+using Xunit;
+
+namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
+{
+    [Collection("environment")]
+    public class GQCertificateTests
+    {
+        private const string C = EnvironmentFixture.Customer;
+
+        private static M.GQCertificateSkillLevelUser Skill(Guid apply, string user) => new M.GQCertificateSkillLevelUser
+        { ID = Guid.NewGuid(), ApplyId = apply, Username = user, RealName = user, Credit = 1.5m, CreateTime = DateTime.Now };
+
+        private static string Temp(string ext) => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ext);
+
+        private static IWorkbook Open(string path) { using (var s = File.OpenRead(path)) return WorkbookFactory.Create(s); }
+
+        [Fact]
+        public void SkillLevelApplicantIsMaintained()
+        {
+            var user = Skill(Guid.NewGuid(), "gq1");
+            Assert.True(GQCertificateSkillLevelUser.Add(C, user));
+            user.ApplyLevel = "3";
+            Assert.True(GQCertificateSkillLevelUser.Update(C, user));
+            var stored = GQCertificateSkillLevelUser.GetModel(C, user.ID);
+            Assert.Equal(("3", 1.5m), (stored.ApplyLevel, stored.Credit));
+            Assert.True(GQCertificateSkillLevelUser.Delete(C, user.ID));
+            Assert.Null(GQCertificateSkillLevelUser.GetModel(C, user.ID));
+        }
+
+        [Fact]
+        public void RetakeApplicantsAreSearchedByApplicationPageByPage()
+        {
+            var apply = Guid.NewGuid();
+            foreach (var name in new[] { "r1", "r2", "r3" })
+                Assert.True(GQCertificateTakeReUser.Add(C, new M.GQCertificateTakeReUser { ID = Guid.NewGuid(), ApplyId = apply, Username = name, TakeType = "0", CreateTime = DateTime.Now }));
+            var page = new PageInfo { IsPage = true, PageSize = 2, CurrentPageIndex = 1, SortField1 = "Username" };
+            Assert.Equal("r3", Assert.Single(GQCertificateTakeReUser.Search<M.GQCertificateTakeReUser>(C, ApplyId: apply, pageInfo: page)).Username);
+            Assert.Equal(3, page.RecordCount);
+        }
+
+        /// <summary>The company of customer "demo" (the audit callbacks find the customer by company); the row is
+        /// shared by the test classes: added as ImplementProcessTests adds it, else reused.</summary>
+        private static string DemoCompany()
+        {
+            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'IPC' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", C) });
+            return (string)NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", C) });
+        }
+
+        [Fact]
+        public void ApprovedSignUpProjectOpensItsEnrolmentAndImplementation()
+        {
+            string company = DemoCompany();
+            var project = new M.GQCertificateProject { ProjectId = Guid.NewGuid(), CompanyId = company, TrainName = "Welding", ClassHour = 2.5m, ApplyType = 3, IsSign = 1, AuditState = 1,
+                ApplyStartTime = DateTime.Today, ApplyDeadline = DateTime.Today.AddDays(9), ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), CreateTime = DateTime.Now };
+            Assert.True(GQCertificateProject.Add(C, project));
+
+            new GQCertificateProject().OnAuditCompleted(project.ProjectId, Guid.Empty, company);
+
+            var enrolment = Assert.Single(ImplementProcess.StuApply.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.StuApply>(C, ProjID: project.ProjectId));
+            Assert.Equal((4, 2, "Welding", company), (enrolment.ProjType, enrolment.CourseTime, enrolment.Name, enrolment.Company));
+            Assert.Equal(0, Assert.Single(GQCertificateImp.Search<M.GQCertificateImp>(C, ProjectID: project.ProjectId)).AuditState);
+        }
+
+        [Fact]
+        public void ApprovedSkillApplicationLinksItsApplicantsToTheProject()
+        {
+            string company = DemoCompany();
+            var apply = new M.GQCertificateApply { ApplyId = Guid.NewGuid(), ProjectId = Guid.NewGuid(), ApplyType = 3, AuditState = 1, CompanyId = company, CreateTime = DateTime.Now };
+            Assert.True(GQCertificateApply.Add(C, apply));
+            var user = Skill(apply.ApplyId, "gq2");
+            GQCertificateSkillLevelUser.Add(C, user);
+
+            new GQCertificateApply().OnAuditCompleted(apply.ApplyId, Guid.Empty, company);
+
+            Assert.Equal(apply.ProjectId, GQCertificateSkillLevelUser.GetModel(C, user.ID).ProjID);
+        }
+
+        [Fact]
+        public void PositionTemplateFilledInIsImportedOnlyWithoutRejectedRowsAndExported()
+        {
+            NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "GQP", Name = "GQ Plant", Parent = "0", State = 1 });
+            string template = Temp(".xlsx");
+            Assert.True(new GQPositionImportTemplate { CompanyId = "GQP", SaveFilePath = template }.BeginWorkSynchronization());
+            var book = Open(template);
+            var row = book.GetSheetAt(0).GetRow(1);
+            Assert.Equal(new[] { "GQP", "GQ Plant" }, new[] { 0, 1 }.Select(c => row.GetCell(c).StringCellValue));
+            row.CreateCell(2).SetCellValue("Unit 7");
+            row.CreateCell(3).SetCellValue("Operator");
+            var ghost = book.GetSheetAt(0).CreateRow(2);
+            new[] { "NOPE", "Ghost", "Unit 7", "Operator" }.Select((v, i) => { ghost.CreateCell(i).SetCellValue(v); return 0; }).ToList();
+            string mixed = Temp(".xlsx"), good = Temp(".xlsx");
+            using (var s = File.Create(mixed)) book.Write(s);
+            book.GetSheetAt(0).RemoveRow(ghost);
+            using (var s = File.Create(good)) book.Write(s);
+
+            var rejected = new GQPositionImport { CustomerToken = C, CurUsername = "admin", PeopleRange = "GQP", OpenFilePath = mixed };
+            Assert.False(rejected.BeginWorkSynchronization());
+            Assert.Contains(rejected.Errors, e => e.IntValue == 2 && e.ShowMessage.Contains("【Ghost】的部门信息不存在"));
+            Assert.Empty(GQPosition.Search<M.GQPosition>(C, DeviceName: "Unit 7"));
+
+            Assert.True(new GQPositionImport { CustomerToken = C, CurUsername = "admin", PeopleRange = "GQP", OpenFilePath = good }.BeginWorkSynchronization());
+            string export = Temp(".xlsx");
+            Assert.True(new ExportGQPosition { CustomerToken = C, Companys = "GQP", SaveFilePath = export }.BeginWorkSynchronization());
+            var line = Open(export).GetSheetAt(0).GetRow(1);
+            Assert.Equal(new[] { "GQP", "Unit 7", "Operator", "admin" }, new[] { 1, 3, 4, 5 }.Select(c => line.GetCell(c).StringCellValue));
+        }
+
+        private static string Sheet(params string[][] rows)
+        {
+            var book = new XSSFWorkbook();
+            var sheet = book.CreateSheet();
+            for (int r = 0; r < rows.Length; r++)
+            {
+                var row = sheet.CreateRow(r);
+                for (int c = 0; c < rows[r].Length; c++) row.CreateCell(c).SetCellValue(rows[r][c]);
+            }
+            string path = Temp(".xlsx");
+            using (var s = File.Create(path)) book.Write(s);
+            return path;
+        }
+
+        [Fact]
+        public void SpecialWorkStaffAreAddedFromTheTemplatesColumnsAndUnknownStaffRejected()
+        {
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "gqs1", Name = "Zhang", Company = "GQS", RegTime = DateTime.Now });
+            var apply = Guid.NewGuid();
+            var rejected = new SpecialWorkImport { ApplyID = apply, CustomerToken = C, CurUsername = "admin", PeopleRange = "GQS", OpenFilePath = Sheet(new[] { "员工号", "姓名" }, new[] { "gqs1", "Zhang" }, new[] { "gqx", "Nobody" }) };
+            Assert.False(rejected.BeginWorkSynchronization());
+            Assert.Contains(rejected.Errors, e => e.ShowMessage == "第3行【gqx】的人员信息不存在！");
+
+            Assert.True(new SpecialWorkImport { ApplyID = apply, CustomerToken = C, CurUsername = "admin", PeopleRange = "GQS", OpenFilePath = Sheet(new[] { "员工号", "姓名" }, new[] { "gqs1", "Zhang" }) }.BeginWorkSynchronization());
+            Assert.Equal("Zhang", Assert.Single(GQCertificateSpecialUser.Search<M.GQCertificateSpecialUser>(C, ApplyId: apply)).Realname);
+        }
+
+        [Fact]
+        public void CertificateListFillsBlankWorkTypeAndJobFromTheStaffRecordAndDropsUnknownStaff()
+        {
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "gqc1", Name = "Li", Company = "GQL", WorkType = "Contract", Job = "Welder", RegTime = DateTime.Now });
+            foreach (var user in new[] { "gqc1", "gqghost" })
+                Assert.True(GQCertificateInfo.Add(C, new M.GQCertificateInfo { ID = Guid.NewGuid(), UserName = user, CertificateNo = "GQL-1", CreateTime = DateTime.Now, ObtainType = "0" }));
+            var found = Assert.Single(GQCertificateInfo.GetListBySearch(C, null, null, null, DateTime.MinValue, DateTime.MinValue), i => i.CertificateNo == "GQL-1");
+            Assert.Equal(("gqc1", "Contract", "Welder", "无"), (found.UserName, found.WorkType, found.Job, found.ObtainType));
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using NPOI.XWPF.Extractor;
+using NPOI.XWPF.UserModel;
+using TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth;
+using Xunit;
+using M = TortaVia.NetTrmp.TrainPlan.Model.PlanMonth;
+using CostModel = TortaVia.NetTrmp.TrainPlan.Model.PlanCost;
+
+namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
+{
+    [Collection("environment")]
+    public class PlanMonthTests
+    {
+        private const string C = EnvironmentFixture.Customer;
+
+        /// <summary>A plan entry for May 2030 that passes every field rule of CheckDetailCanAudit.</summary>
+        private static M.Detail NewDetail(Guid plan, string name) => new M.Detail
+        {
+            PlanMonthDetailId = Guid.NewGuid(), PlanMonthId = plan, LevelPlanId = Guid.NewGuid(), LevelPlan = "L01", YearInfo = 2030, MonthInfo = 5,
+            ClassName = name, Content = "c", Purpose = "p", Place = "Hall A", Trainee = "t", CountTerm = 1, CountClassHour = 8, MinCountTrainee = 10, MaxCountTrainee = 20,
+            DateBegin = new DateTime(2030, 5, 3), DateEnd = new DateTime(2030, 5, 4), ImpAddDeadline = new DateTime(2030, 5, 10), PlanChargerTime = DateTime.Now,
+            TrainType = "a", TrainForm = "b", TeachForm = "c", EvaluationMode = "d", MajorType = "e", AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid()
+        };
+
+        private static M.AMCInfo NewAMC(Guid detail, string type, string reason) => new M.AMCInfo
+        { AddModifyCancelId = Guid.NewGuid(), PlanMonthDetailId = detail, AddModifyCancelType = type, Reason = reason, Company = "PM", AddTime = DateTime.Now };
+
+        [Fact]
+        public void MonthlyPlanAndItsEntriesAreMaintained()
+        {
+            var info = new M.Info { PlanMonthID = Guid.NewGuid(), LevelFlowID = Guid.NewGuid(), LevelPlanID = Guid.NewGuid(), MoudleCode = "1", YearInfo = 2030, MonthInfo = 5, CompanyID = "PM", AddTime = DateTime.Now };
+            Assert.True(Info.Add(C, info));
+            var detail = NewDetail(info.PlanMonthID, "Safety");
+            Assert.True(Detail.Add(C, detail));
+            detail.Place = "Hall B";
+            Assert.True(Detail.Update(C, detail));
+
+            Assert.Equal(2030, Info.GetModel(C, info.PlanMonthID).YearInfo);
+            Assert.Equal("Hall B", Detail.Search<M.Detail>(C, PlanMonthId: info.PlanMonthID, DelSign: 0).Single().Place);
+            Assert.Equal(1, Detail.GetPlanmonthSumNum(C, info.PlanMonthID));
+            Assert.True(Detail.AuditDO(C, detail.PlanMonthDetailId));
+            Assert.Equal(1, Detail.GetModel(C, detail.PlanMonthDetailId).AuditState);
+        }
+
+        [Fact]
+        public void AnEntryIsCheckedFieldByFieldAndReportsTheFirstFault()
+        {
+            var detail = NewDetail(Guid.NewGuid(), "Rules");
+            Assert.True(Detail.CheckDetailCanAudit(C, detail, out string reason));
+            Assert.Equal("", reason);
+            detail.DateBegin = new DateTime(2030, 6, 1);
+            detail.MajorType = null;
+            Assert.False(Detail.CheckDetailCanAudit(C, detail, out reason));
+            Assert.Equal("计划【Rules】开始时间不能在该月之外", reason);
+        }
+
+        [Fact]
+        public void AMonthlyPlanWithTheSameYearItemTwiceCannotBeAudited()
+        {
+            Guid plan = Guid.NewGuid(), yearItem = Guid.NewGuid();
+            Assert.False(Info.CheckPlanMonthCanAudit(C, plan, out string reason));
+            Assert.Equal("没有具体的计划", reason);
+            foreach (var name in new[] { "A", "B" })
+            {
+                var d = NewDetail(plan, name);
+                d.PlanYearDetailId = yearItem;
+                Detail.Add(C, d);
+            }
+            Assert.False(Info.CheckPlanMonthCanAudit(C, plan, out reason));
+            Assert.Equal("计划【A】有多个，请检查", reason);
+        }
+
+        [Fact]
+        public void CourseCheckNeedsACourseInEveryTerm()
+        {
+            var detail = NewDetail(Guid.NewGuid(), "Terms");
+            detail.CountTerm = 2;
+            Assert.False(Detail.CheckCourseCanAudit(C, detail, out string reason));
+            Assert.Equal("计划【Terms】至少应该有一个课程", reason);
+            PlanCost.Course.AddList(C, new List<CostModel.Course> { new CostModel.Course { CourseId = Guid.NewGuid(), Year = 2030, ProjType = (int)Model.Enums.MoudleId.月度计划, ProjId = detail.PlanMonthDetailId, Period = 1, Name = "c1", ClassHour = 2, Cost = 10, CreateTime = DateTime.Now } });
+            Assert.False(Detail.CheckCourseCanAudit(C, detail, out reason));
+            Assert.Equal("计划【Terms】第【2】期没有发现对应课程，请检查", reason);
+        }
+
+        [Fact]
+        public void CopiedEntryPointsBackToItsSourceAndTakesItsCosts()
+        {
+            var detail = NewDetail(Guid.NewGuid(), "Copy");
+            Detail.Add(C, detail);
+            PlanCost.RestsCost.AddList(C, new List<CostModel.RestsCost> { new CostModel.RestsCost { Id = Guid.NewGuid(), Year = 2030, ProjType = (int)Model.Enums.MoudleId.月度计划, ProjId = detail.PlanMonthDetailId, OneCost = 70, Number = 2, CreateTime = DateTime.Now } });
+            Guid newPlan = Guid.NewGuid();
+
+            Assert.True(Detail.CopyDetail(C, detail.PlanMonthDetailId, newPlan, out Guid copyId, 2));
+
+            var copy = Detail.GetModelBySrcID<M.Detail>(C, detail.PlanMonthDetailId);
+            Assert.Equal((copyId, newPlan, 2), (copy.PlanMonthDetailId, copy.PlanMonthId, copy.SumPublishState));
+            Assert.Equal(140m, new PlanCost.Helper.CostData(C, 2030, (int)Model.Enums.MoudleId.月度计划, copyId).SumAllCost);
+        }
+
+        [Fact]
+        public void ChangesArePassedForAuditOnlyWithAReasonAndCountedPerEntry()
+        {
+            var detail = NewDetail(Guid.NewGuid(), "Change");
+            Detail.Add(C, detail);
+            var noReason = NewAMC(detail.PlanMonthDetailId, "C", " ");
+            var cancel = NewAMC(detail.PlanMonthDetailId, "C", "weather");
+            Assert.True(AMCInfo.Add(C, noReason) && AMCInfo.Add(C, cancel));
+
+            Assert.False(AMCInfo.AMCCanSubmitAudit(C, noReason.AddModifyCancelId, out string reason, out _, out _));
+            Assert.Equal("原因不能为空", reason);
+            Assert.True(AMCInfo.AMCCanSubmitAudit(C, cancel.AddModifyCancelId, out reason, out _, out var entry));
+            Assert.Equal(detail.PlanMonthDetailId, entry.PlanMonthDetailId);
+            var ids = AMCInfo.GetAMCPlanIds(C, new List<Guid> { detail.PlanMonthDetailId, Guid.NewGuid() }, out var modified, out var cancelled);
+            Assert.Equal(2, ids.Count);
+            Assert.Empty(modified);
+            Assert.Equal(2, cancelled.Count);
+        }
+
+        [Fact]
+        public void AttachmentsOfAChangeAreKept()
+        {
+            Guid change = Guid.NewGuid();
+            var file = new M.AMCFile { AddModifyCancelFileId = Guid.NewGuid(), AddModifyCancelId = change, FileName = "approval.pdf", FilePath = Guid.NewGuid() };
+            Assert.True(AMCFile.Add(C, file));
+            Assert.True(AMCFile.Exists(C, file.AddModifyCancelFileId, change));
+            Assert.Equal("approval.pdf", AMCFile.GetList(C, AddModifyCancelId: change).Rows[0]["FileName"]);
+            Assert.True(AMCFile.Delete(C, file.AddModifyCancelFileId));
+            Assert.Empty(AMCFile.Search<M.AMCFile>(C, AddModifyCancelId: change));
+        }
+
+        [Fact]
+        public void PublishedEntriesAreFound()
+        {
+            Guid published = Guid.NewGuid();
+            Assert.True(Publish.Add(C, new M.Publish { PublishID = Guid.NewGuid(), PlanMonthDetailId = published, AddTime = DateTime.Now }));
+            Assert.Equal(new[] { published }, Publish.GetPublishedIds(C, new List<Guid> { published, Guid.NewGuid() }));
+        }
+
+        [Fact]
+        public void ChangeSheetListsTheChangedFieldsInWord()
+        {
+            var original = NewDetail(Guid.NewGuid(), "Safety");
+            var revised = NewDetail(original.PlanMonthId, "Safety");
+            revised.Place = "Hall B";
+            revised.PlanMonthDetailOriginId = original.PlanMonthDetailId;
+            Guid form = revised.EditFormId;
+            new CustomerForm.SQLServerDAL.FormInfo().Add(new CustomerForm.Model.FormInfo { FormId = form, Name = "月度计划", State = 1, CreatTime = DateTime.Now, Content =
+                "{\"Title\":\"月度计划\",\"Rules\":[{\"field\":\"Place\",\"title\":\"培训地点\"},{\"field\":\"ClassName\",\"title\":\"项目名称\"}]}" });
+            Detail.Add(C, original);
+            Detail.Add(C, revised);
+            var change = NewAMC(original.PlanMonthDetailId, "M", "weather");
+            AMCInfo.Add(C, change);
+
+            string file = ExportModifyWordTemplate.ExportModifyWord(C, change.AddModifyCancelId);
+
+            using (var stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file + ".docx")))
+            {
+                string text = new XWPFWordExtractor(new XWPFDocument(stream)).Text;
+                Assert.Contains("Safety", text);
+                Assert.Contains("调整", text);
+                Assert.Contains("weather", text);
+                Assert.Contains("培训地点调整为:Hall B", text);
+                Assert.DoesNotContain("项目名称调整为", text);
+            }
+        }
+    }
+}
