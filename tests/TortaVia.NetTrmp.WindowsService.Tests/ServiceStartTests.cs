@@ -36,6 +36,17 @@ namespace TortaVia.NetTrmp.WindowsService.Tests
             Assert.Equal("value", NetTrmpEnvironment.InProcessCache.Get("in"));
             // the start's memcached round trip left its key, and logged no error
             Assert.Equal("TortaVia.NetTrmp.WindowsService.TestKey", NetTrmpEnvironment.OutProcessCache.Get("TortaVia.NetTrmp.WindowsService.TestKey"));
+            // the scan found the business modules beside the exe and ran each of them
+            var info = Path.Combine(Logger.Utils.GetExceFloder(), "Logs", "Info");
+            var log = string.Concat(Array.ConvertAll(Directory.GetFiles(info, "*.log"), ReadShared));
+            Assert.Contains("TortaVia.NetTrmp.TrainPlan.BLL.AuditSetProjState OnApplicationInit", log);
+            Assert.Contains("TortaVia.NetTrmp.TrainPlan.BLL.Listener40.PeopleListener OnApplicationInit", log);
+        }
+
+        private static string ReadShared(string file)
+        {
+            using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(stream)) return reader.ReadToEnd();
         }
 
         [Fact]
