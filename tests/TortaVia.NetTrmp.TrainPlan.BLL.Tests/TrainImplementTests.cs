@@ -8,6 +8,9 @@ using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Ex;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import;
+using TortaVia.MessageQueue;
+using TortaVia.MessageQueue.RabbitMessageQueue;
+using TortaVia.NetTrmp40.BLL.MessageQueue;
 using Xunit;
 using Imp = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement;
 using M = TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;
@@ -162,6 +165,38 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 Assert.Equal("90", Row(1)[6].Split('.')[0]);
                 Assert.Null(sheet.GetRow(2));
             }
+        }
+
+        /// <summary>A finished audit sends the class, its students and inner (TeacherType 0) teachers to the 4.0 platform's queue.</summary>
+        [Fact]
+        public void AuditedImplementationIsPublishedToThePlatformQueue()
+        {
+            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'PLN' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new System.Data.SqlClient.SqlParameter("@t", C) });
+            string company = NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>(C).Single().CustomerCompanyId + ":TIM";
+            if (NetTrmp.Common.BLL.Company.GetModel(company) == null)
+                NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = company, Name = "实施公司", Parent = "0", State = 1, LinkId = "321" });
+            var imp = Implementation(8);
+            imp.CompanyId = company;
+            imp.ResolveDetailId = Guid.NewGuid();
+            Assert.True(YearResolve.YearResolveDetail.Add(C, new Model.YearResolve.YearResolveDetail { ResolveDetailId = imp.ResolveDetailId, PlanResolveId = Guid.NewGuid(), ApplyId = "ti01", AddTime = DateTime.Now, DelSign = 0, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() }));
+            Assert.True(ImplementProcess.TrainingProgram.Add(C, new Model.ImplementProcess.TrainingProgram { TrainingProgramId = imp.TrainProgramId, TrainingProgramName = "安全班", BeginTime = new DateTime(2030, 5, 1), AddTime = DateTime.Now }));
+            Assert.True(Imp.AddTran(C, imp, new[] { new M.TrainImpCourse { TrainCourseId = Guid.NewGuid(), TrainImpId = imp.ImpId, TeacherId = "tit1", TeacherType = 0, CountClassHour = 2, AddTime = DateTime.Now } }.ToList(),
+                null, new[] { new M.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = "ti01", CountClassHour = 6, AddTime = DateTime.Now } }.ToList(), null, null, null));
+
+            DataHoldler<SyncMessage> got = null;
+            var done = new ManualResetEventSlim();
+            new RabbitMessageQueue(NetTrmpEnvironment.Setting.Connection.NetTrmp40.MessageQueue, ex => { }).SetCustomer(new CustomerSetting<DataHoldler<SyncMessage>>
+            {
+                CustomerQueueId = "test-implement-" + Guid.NewGuid().ToString("N"), TempCustomer = true, RouteKey = "*", ExchangeType = ExchangeTypeEnum.Topic,
+                MessageTypeId = "TortaVia.NetTrmp.DataCenter.Model.Archives.SyncMessage",
+                Action = (key, msg) => { if (msg.Data.ProjectId == imp.ImpId) { got = msg; done.Set(); } return true; }
+            });
+            new SendImplementMessage40().OnApplicationInit();
+            new Imp().OnAuditCompleted(imp.ImpId, Guid.Empty, company);
+
+            Assert.True(done.Wait(10000));
+            Assert.Equal(("安全班", "PlanGS", (int?)321, "学员甲", new DateTime(2030, 5, 1)), (got.Data.ProjectName, got.Data.ProjectType, got.Data.ProjectCompany, got.Data.OrganizerName, got.Data.HoursAddTime));
+            Assert.Equal(new[] { ("ti01", (decimal?)6m), ("tit1", 2m) }, got.Data.Students.Select(x => (x.Username, x.Hours)));
         }
     }
 }
