@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using TortaVia.NetTrmp.TrainPlan.BLL.Common;
 using Xunit;
+using CM = TortaVia.NetTrmp.TrainPlan.Model.Common;
 using DetailModel = TortaVia.NetTrmp.TrainPlan.Model.Common.TrainTypeDetail;
 using TypeModel = TortaVia.NetTrmp.TrainPlan.Model.Common.TrainTypeInfo;
 
@@ -30,6 +31,70 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Null(TrainTypeDetail.GetModel(C, first.ID));
             Assert.True(TrainType.Delete(C, type.ID));
             Assert.False(TrainType.Exists(C, type.ID));
+        }
+            [Fact]
+        public void OperationRecordsOfAProjectAreKept()
+        {
+            Guid proj = Guid.NewGuid(), step = Guid.NewGuid();
+            var sent = new CM.OperationRecord { Id = Guid.NewGuid(), Year = 2052, ProjType = 3, ProjId = proj, StepId = step, State = 1, Msg = "sent", Creator = "op01", AddTime = DateTime.Now };
+            Assert.True(OperationRecord.Add(C, sent));
+            Assert.True(OperationRecord.Add(C, new CM.OperationRecord { Id = Guid.NewGuid(), Year = 2052, ProjType = 3, ProjId = proj, Proj2Id = Guid.NewGuid(), StepId = step, State = 2, Msg = "passed", Creator = "op02", AddTime = DateTime.Now }));
+            Assert.Equal(new[] { 1, 2 }, OperationRecord.Search<CM.OperationRecord>(C, ProjId: proj).Select(r => r.State).OrderBy(x => x));
+
+            sent.Msg = "resent";
+            Assert.True(OperationRecord.Update(C, sent));
+            Assert.Equal("resent", OperationRecord.GetModel(C, sent.Id, 2052, 3, proj).Msg);
+            Assert.True(OperationRecord.Delete(C, sent.Id));
+            Assert.Null(OperationRecord.GetModelByCache(C, sent.Id));
+        }
+
+        [Fact]
+        public void RectificationsAreMarkedReadExceptTheReadersOwn()
+        {
+            Guid proj = Guid.NewGuid();
+            CM.Rectification Opinion(string creator) => new CM.Rectification { RecitifiedId = Guid.NewGuid(), ProjType = 1, YearInfo = 2052, AuditNodeId = Guid.NewGuid(), ProjId = proj, Reason = "fix " + creator, Creator = creator, AddTime = DateTime.Now };
+            CM.Rectification mine = Opinion("rc01"), theirs = Opinion("rc02");
+            Assert.True(Rectification.Add(C, mine));
+            Assert.True(Rectification.Add(C, theirs));
+
+            Assert.True(Rectification.UpdateReadState(C, "rc01", new[] { mine.RecitifiedId.ToString(), theirs.RecitifiedId.ToString() }));
+            Assert.Equal(new[] { ("rc01", 0), ("rc02", 1) }, Rectification.Search<CM.Rectification>(C, ProjId: proj).Select(r => (r.Creator, r.IsRead)).OrderBy(x => x.Item1));
+
+            mine.Reason = "fixed";
+            Assert.True(Rectification.Update(C, mine));
+            Assert.Equal("fixed", Rectification.GetModel(C, mine.RecitifiedId, proj).Reason);
+            Assert.True(Rectification.Delete(C, mine.RecitifiedId));
+            Assert.Null(Rectification.GetModel(C, mine.RecitifiedId));
+        }
+
+        [Fact]
+        public void SkillLevelsAreMaintained()
+        {
+            var senior = new CM.SkillType { ID = 9101, Name = "Senior worker" };
+            Assert.True(SkillType.Add(C, senior));
+            Assert.True(SkillType.Add(C, new CM.SkillType { ID = 9102, Name = "Technician" }));
+            Assert.True(SkillType.Exists(C, 9102));
+            senior.Name = "Senior";
+            Assert.True(SkillType.Update(C, senior));
+            Assert.Equal("Senior", SkillType.Search<CM.SkillType>(C, Name: "Sen%", DelSign: 0).Single().Name);
+            Assert.True(SkillType.Delete(C, 9101));
+            Assert.Null(SkillType.GetModel(C, 9101));
+        }
+
+        [Fact]
+        public void TeachingFeesReceivedAreKeptPerCostItem()
+        {
+            Guid cost = Guid.NewGuid();
+            var fee = new TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive { Id = Guid.NewGuid(), Creator = "admin", CreateTime = DateTime.Now, Year = 2052, Cost = 120.5m, Username = "sr01", RealName = "Feng", OrderNum = 1, CostID = cost };
+            Assert.True(SalaryReceive.Add(C, fee));
+            Assert.True(SalaryReceive.Add(C, new TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive { Id = Guid.NewGuid(), Creator = "admin", CreateTime = DateTime.Now, Year = 2052, Cost = 80m, Username = "sr02", RealName = "Han", OrderNum = 2, CostID = cost }));
+            Assert.Equal(new[] { 120.5m, 80m }, SalaryReceive.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive>(C, IsSearchCostID: true, CostID: cost).OrderBy(f => f.OrderNum).Select(f => f.Cost.Value));
+
+            fee.Cost = 150m;
+            Assert.True(SalaryReceive.Update(C, fee));
+            Assert.Equal(150m, SalaryReceive.GetModel(C, fee.Id).Cost);
+            Assert.True(SalaryReceive.Delete(C, fee.Id));
+            Assert.False(SalaryReceive.Exists(C, fee.Id));
         }
     }
 }

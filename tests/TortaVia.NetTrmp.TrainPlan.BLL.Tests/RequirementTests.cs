@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -111,6 +112,109 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(150m, RequireSpecialProject.GetModel(C, welding.ID).Price);
             Assert.True(RequireSpecialProject.Delete(C, welding.ID));
             Assert.False(RequireSpecialProject.Exists(C, welding.ID));
+        }
+            [Fact]
+        public void JobApplicationsAndTheirEquipmentStaffAreKeptWithinTheCompany()
+        {
+            M.JobApplication Application(string company) => new M.JobApplication { ID = Guid.NewGuid(), Company = company, CompanyName = "Plant", ProjectType = "Operation", AuditState = 0, Creator = "ja01", AddDate = DateTime.Now, Year = 2053,
+                ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root/>" };
+            M.JobApplication sub = Application("JAC:1"), other = Application("JAX");
+            Assert.True(JobApplication.Add(C, sub));
+            Assert.True(JobApplication.Add(C, other));
+            Assert.Equal(sub.ID, JobApplication.Search<M.JobApplication>(C, Company: "JAC", IsSearchYear: true, Year: 2053).Single().ID);
+            foreach (var (equip, num) in new[] { ("Crane", 3), ("Boiler", 2) })
+                Assert.True(JobPeople.Add(C, new M.JobPeople { ID = Guid.NewGuid(), AppID = sub.ID, EquipName = equip, Num = num, Content = "licence", Company = "JAC:1", ProjectType = "Operation" }));
+            Assert.Equal(5, JobPeople.Search<M.JobPeople>(C, AppID: sub.ID, Company: "JAC").Sum(p => p.Num));
+
+            sub.AuditState = 1;
+            Assert.True(JobApplication.Update(C, sub));
+            Assert.Equal(1, JobApplication.GetModel(C, sub.ID).AuditState);
+            Assert.True(JobApplication.Delete(C, sub.ID));
+            Assert.False(JobApplication.Exists(C, sub.ID));
+        }
+
+        [Fact]
+        public void JobProjectsAreMaintained()
+        {
+            var crane = new M.RequireJobProject { ID = Guid.NewGuid(), Name = "Crane operation", Creator = "jp01", AddDate = DateTime.Now, Year = 2053 };
+            Assert.True(RequireJobProject.Add(C, crane));
+            Assert.True(RequireJobProject.Add(C, new M.RequireJobProject { ID = Guid.NewGuid(), Name = "Boiler operation", Creator = "jp01", AddDate = DateTime.Now, Year = 2053 }));
+            Assert.Equal(2, RequireJobProject.Search<M.RequireJobProject>(C, Name: "% operation", IsSearchYear: true, Year: 2053).Length);
+            crane.Name = "Tower crane operation";
+            Assert.True(RequireJobProject.Update(C, crane));
+            Assert.Equal("Tower crane operation", RequireJobProject.GetModel(C, crane.ID).Name);
+            Assert.True(RequireJobProject.Delete(C, crane.ID));
+            Assert.False(RequireJobProject.Exists(C, crane.ID));
+        }
+
+        private static M.RequireSkillLevel SkillLevel(string company, string workType, int auditState) => new M.RequireSkillLevel { ID = Guid.NewGuid(), Company = company, CompanyName = "Plant", WorkType = workType,
+            AuditState = auditState, Creator = "sl01", AddDate = DateTime.Now, Year = 2053, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root/>" };
+
+        [Fact]
+        public void SkillLevelRequestsAndTheirHeadcountsAreKept()
+        {
+            var welder = SkillLevel("SLC:1", "Welder", 0);
+            Assert.True(RequireSkillLevel.Add(C, welder));
+            Assert.True(RequireSkillLevel.Add(C, SkillLevel("SLC:2", "Fitter", 0)));
+            Assert.Equal(new[] { "Fitter", "Welder" }, RequireSkillLevel.Search<M.RequireSkillLevel>(C, Company: "SLC", Year: 2053).Select(r => r.WorkType).OrderBy(w => w));
+            foreach (var (type, order) in new[] { ("Senior worker", 1), ("Technician", 2) })
+                Assert.True(RequireSkillPeople.Add(C, new M.RequireSkillPeople { ID = Guid.NewGuid(), SkillID = welder.ID, Type = type, Num = 4, OrderNum = order }));
+            Assert.Equal(new[] { "Senior worker", "Technician" }, RequireSkillPeople.Search<M.RequireSkillPeople>(C, SkillID: welder.ID).OrderBy(p => p.OrderNum).Select(p => p.Type));
+            Assert.Contains("Technician", RequireSkillPeople.GetWorkType(C).AsEnumerable().Select(r => r.Field<string>("Type")));
+
+            welder.AuditState = 1;
+            Assert.True(RequireSkillLevel.Update(C, welder));
+            Assert.Equal(1, RequireSkillLevel.GetModel(C, welder.ID).AuditState);
+            Assert.True(RequireSkillLevel.Delete(C, welder.ID));
+            Assert.False(RequireSkillLevel.Exists(C, welder.ID));
+        }
+
+        [Fact]
+        public void CompanyClassRequestsAreKeptWithinTheCompany()
+        {
+            M.RequireCompanyClass Request(string company) => new M.RequireCompanyClass { ID = Guid.NewGuid(), ProjectName = "Forklift class", YearInfo = 2053, Company = company, TrainNum = 20, TrainObject = "Drivers",
+                AuditState = 0, Creator = "cc01", AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root/>", TargetCompany = "CCT" };
+            M.RequireCompanyClass mine = Request("CCC:1");
+            Assert.True(RequireCompanyClass.Add(C, mine));
+            Assert.True(RequireCompanyClass.Add(C, Request("CCX")));
+            Assert.Equal(mine.ID, RequireCompanyClass.Search<M.RequireCompanyClass>(C, YearInfo: 2053, Company: "CCC").Single().ID);
+            mine.TrainNum = 25;
+            Assert.True(RequireCompanyClass.Update(C, mine));
+            Assert.Equal(25, RequireCompanyClass.GetModel(C, mine.ID).TrainNum);
+            Assert.True(RequireCompanyClass.Delete(C, mine.ID));
+            Assert.False(RequireCompanyClass.Exists(C, mine.ID));
+        }
+
+        [Fact]
+        public void OutsideTrainingRequestsAreKeptWithinTheCompany()
+        {
+            M.DeliveryTrain Request(string company) => new M.DeliveryTrain { ID = Guid.NewGuid(), YearInfo = 2053, ProjectName = "Audit course", Company = company, TrainNum = 2, Join = "Yes", TrainType = "Outside",
+                Cost = 1200.5m, AuditState = 0, Creator = "dt01", AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            M.DeliveryTrain mine = Request("DTC:1");
+            Assert.True(DeliveryTrain.Add(C, mine));
+            Assert.True(DeliveryTrain.Add(C, Request("DTX")));
+            Assert.Equal(1200.5m, DeliveryTrain.Search<M.DeliveryTrain>(C, CompanyId: "DTC", YearInfo: 2053).Single().Cost);
+            mine.Cost = 900m;
+            Assert.True(DeliveryTrain.Update(C, mine));
+            Assert.Equal(900m, DeliveryTrain.GetModel(C, mine.ID).Cost);
+            Assert.True(DeliveryTrain.Delete(C, mine.ID));
+            Assert.Null(DeliveryTrain.GetModelByCache(C, mine.ID));
+        }
+
+        [Fact]
+        public void JobCertificateRequestsAreKeptWithinTheCompany()
+        {
+            M.JobCertificate Request(string company) => new M.JobCertificate { ID = Guid.NewGuid(), YearInfo = 2053, Company = company, DeviceName = "Boiler", GetCardNum = 3, ReCardNum = 1, AuditState = 0,
+                Creator = "jc01", AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            M.JobCertificate mine = Request("JCC:1");
+            Assert.True(JobCertificate.Add(C, mine));
+            Assert.True(JobCertificate.Add(C, Request("JCX")));
+            Assert.Equal(mine.ID, JobCertificate.Search<M.JobCertificate>(C, YearInfo: 2053, CompanyId: "JCC").Single().ID);
+            mine.GetCardNum = 5;
+            Assert.True(JobCertificate.Update(C, mine));
+            Assert.Equal(5, JobCertificate.GetModel(C, mine.ID, 2053, "JCC").GetCardNum);
+            Assert.True(JobCertificate.Delete(C, mine.ID));
+            Assert.Null(JobCertificate.GetModel(C, mine.ID));
         }
     }
 }
