@@ -152,5 +152,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var found = Assert.Single(GQCertificateInfo.GetListBySearch(C, null, null, null, DateTime.MinValue, DateTime.MinValue), i => i.CertificateNo == "GQL-1");
             Assert.Equal(("gqc1", "Contract", "Welder", "无"), (found.UserName, found.WorkType, found.Job, found.ObtainType));
         }
+            [Fact]
+        public void SkillCertificatesAreImportedOnlyWithAKnownSkillLevel()
+        {
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "gqk1", Name = "Qin", Company = "GQK", RegTime = DateTime.Now });
+            Assert.True(BLL.SkillType.Add(C, new TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType { ID = 9201, Name = "高级工" }));
+            Assert.True(BLL.SkillType.Add(C, new TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType { ID = 9202, Name = "技师" }));
+            string[] head = { "所属年度", "员工账号", "姓名", "所属机构", "取复证日期(获证时间)", "有效日期", "证书编号", "发证单位", "类型", "证书等级" };
+            string[] Row(string number, string level) => new[] { "2053", "gqk1", "Qin", "", "2053-03-01", "2056-03-01", number, "Labour bureau", "取证", level };
+
+            var rejected = new GQCertificate.Import.Type.Skill { CustomerToken = C, CurUsername = "admin", PeopleRange = "GQK", OpenFilePath = Sheet(head, Row("GQK-1", "高级工"), Row("GQK-2", "大师")) };
+            Assert.False(rejected.BeginWorkSynchronization());
+            Assert.Contains(rejected.Errors, e => e.ShowMessage == "第3行证书数据的证书等级内容不正确，请检查！");
+
+            Assert.True(new GQCertificate.Import.Type.Skill { CustomerToken = C, CurUsername = "admin", PeopleRange = "GQK", OpenFilePath = Sheet(head, Row("GQK-1", "高级工"), Row("GQK-2", "技师")) }.BeginWorkSynchronization());
+            Assert.Equal(new[] { "技师", "高级工" }, GQCertificateInfo.Search<M.GQCertificateInfo>(C, UserName: "gqk1").Select(i => i.Level).OrderBy(l => l));
+        }
     }
 }

@@ -3,6 +3,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using TortaVia.MessageQueue;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using TortaVia.NetTrmp.TrainPlan.BLL.Requirement;
@@ -215,6 +217,68 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(5, JobCertificate.GetModel(C, mine.ID, 2053, "JCC").GetCardNum);
             Assert.True(JobCertificate.Delete(C, mine.ID));
             Assert.Null(JobCertificate.GetModel(C, mine.ID));
+        }
+            private static string DemoCompany()
+        {
+            TortaVia.NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'RQP' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", C) });
+            return (string)TortaVia.NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", C) });
+        }
+
+        /// <summary>Runs <paramref name="complete"/> and returns the routing key and message of type <paramref name="typeId"/> that <paramref name="accept"/> picks.</summary>
+        private static (string key, T message) Published<T>(string typeId, ExchangeTypeEnum exchange, Func<T, bool> accept, Action complete)
+        {
+            (string, T) got = default;
+            var done = new ManualResetEventSlim();
+            NetTrmpEnvironment.MessageQueue.SetCustomer(new CustomerSetting<T>
+            {
+                CustomerQueueId = "test-require-" + Guid.NewGuid().ToString("N"), TempCustomer = true, RouteKey = "#", ExchangeType = exchange, MessageTypeId = typeId,
+                Action = (key, msg) => { if (accept(msg)) { got = (key, msg); done.Set(); } return true; }
+            });
+            complete();
+            Assert.True(done.Wait(10000));
+            return got;
+        }
+
+        [Fact]
+        public void ApprovedSkillLevelRequestIsPublishedByWorkType()
+        {
+            string company = DemoCompany();
+            var request = SkillLevel(company, "Welder", 1);
+            Assert.True(RequireSkillLevel.Add(C, request));
+            var (key, message) = Published<M.RequireSkillLevel>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new RequireSkillLevel().OnAuditCompleted(request.ID, Guid.Empty, company));
+            Assert.Equal(("Welder.Pass", company), (key, message.Company));
+        }
+
+        [Fact]
+        public void ApprovedCompanyClassRequestIsPublishedUnderItsOwnType()
+        {
+            string company = DemoCompany();
+            var request = new M.RequireCompanyClass { ID = Guid.NewGuid(), ProjectName = "Crane class", YearInfo = 2053, Company = company, TrainNum = 8, AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(RequireCompanyClass.Add(C, request));
+            var (key, message) = Published<M.RequireCompanyClass>(M.RequireCompanyClass.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new RequireCompanyClass().OnAuditCompleted(request.ID, Guid.Empty, company));
+            Assert.Equal((request.ID + ".Pass", "Crane class"), (key, message.ProjectName));
+        }
+
+        [Fact]
+        public void ApprovedJobCertificateRequestIsPublishedUnderItsOwnType()
+        {
+            string company = DemoCompany();
+            var request = new M.JobCertificate { ID = Guid.NewGuid(), YearInfo = 2053, Company = company, DeviceName = "Crane", GetCardNum = 2, AuditState = 3, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(JobCertificate.Add(C, request));
+            var (key, message) = Published<M.JobCertificate>(M.JobCertificate.MessageTypeId, ExchangeTypeEnum.Fanout, m => m.ID == request.ID, () => new JobCertificate().OnAuditCompleted(request.ID, Guid.Empty, company));
+            Assert.Equal((request.ID + ".veto", "Crane"), (key, message.DeviceName));
+        }
+
+        /// <summary>The cost approval looks up the skill-level request of the same id (tdTraMS_RequireSkillLevel) before it publishes.</summary>
+        [Fact]
+        public void ApprovedCostItemIsPublishedUnderItsOwnType()
+        {
+            string company = DemoCompany();
+            var fee = new TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo { ID = Guid.NewGuid(), ProjType = "考务费", Company = company, ApplyUsername = "rq01", Cost = 300m, AuditState = 1, RegistTime = DateTime.Today, Year = 2053 };
+            Assert.True(Cost.CostInfo.Add(C, fee));
+            var (key, message) = Published<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == fee.ID,
+                () => new Cost.CostInfo().OnAuditCompleted(fee.ID, Guid.Empty, company));
+            Assert.Equal((fee.ID + ".Pass", (decimal?)300m), (key, message.Cost));
         }
     }
 }
