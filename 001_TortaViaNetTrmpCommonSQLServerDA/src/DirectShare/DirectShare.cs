@@ -186,22 +186,11 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
         /// </summary>
         public DataTable GetDirectSharePeople(Guid DirectID, PageInfo pageInfo, string RootCompany, string PeopleName)
         {
-            using (SqlCommand command = new SqlCommand())
-            using (SqlConnection conn = new SqlConnection())
+            // 查询经 SqlHelper，与其余数据访问同用 DbProviderFactories 的提供程序
             {
-                conn.ConnectionString = DBUtility.SqlHelper.CONN_STRING;
-                conn.Open();
-                command.Connection = conn;
-                command.CommandType = System.Data.CommandType.Text;
-                command.CommandText = string.Format("select [Type] from [DirectShare] where [ID] = '{0}'", DirectID);
-
                 #region 查询定向分享的类型
 
-                DataTable table = new DataTable();
-                using (SqlDataAdapter adapter = new SqlDataAdapter(command))
-                {
-                    adapter.Fill(table);
-                }
+                DataTable table = SqlHelper.ExecuteDataTable(string.Format("select [Type] from [DirectShare] where [ID] = '{0}'", DirectID));
                 DirectionalType type = (DirectionalType)(table.Rows.Count != 0 ? table.Rows[0]["Type"] : DirectionalType.IP);
                 
                 #endregion
@@ -231,12 +220,7 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
                         break;
                     case DirectionalType.Company://添加指定机构
                     case DirectionalType.CompanyCurrentUser://根据指定的机构权限来查找
-                        command.CommandText = string.Format("select [Company] from [DirectShare_Com] where [ID]='{0}'", DirectID);
-                        table = new DataTable();
-                        using (SqlDataAdapter adapter = new SqlDataAdapter(command))
-                        {
-                            adapter.Fill(table);
-                        }
+                        table = SqlHelper.ExecuteDataTable(string.Format("select [Company] from [DirectShare_Com] where [ID]='{0}'", DirectID));
                         if (table.Rows.Count > 0)
                         {
                             strSql.Append(" AND (");
@@ -281,13 +265,7 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
                         sqlText = SqlHelper.AppendSortString(sqlText, pageInfo);
                     }
                 }
-                command.CommandText = sqlText;
-                table = new DataTable();
-                using (SqlDataAdapter adapter = new SqlDataAdapter(command))
-                {
-                    adapter.Fill(table);
-                }
-                return table;
+                return SqlHelper.ExecuteDataTable(sqlText);
                 #endregion
             }
         }

@@ -1,7 +1,8 @@
 // Part of the SQL Server stand-in (see SqlServerOnSqliteFactory): runs one T-SQL batch on SQLite.
 // SQLite runs single statements only, so the batch is split into statements here and T-SQL's own
 // procedural part is carried out here: declare / set / select @v = ..., if / else, begin / end,
-// while, return. Variables and the caller's parameters are bound as SQLite parameters.
+// while, return. Variables and the caller's parameters are bound as SQLite parameters. A batch that is
+// CREATE FUNCTION keeps the function (TSqlFunction); a call of it runs its body as a batch of its own.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -30,17 +31,27 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
         private readonly Dictionary<string, object> variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, string> variableTypes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private readonly TSqlTranslator translator;
+        private readonly Func<string, string> schemaOf;
+        private readonly IDictionary<string, string> functions;
         private bool returned;
 
-        public TSqlBatch(SqliteConnection connection, SqliteTransaction transaction, IEnumerable<KeyValuePair<string, object>> parameters, Func<string, string> schemaOf)
+        /// <summary>The batch whose statement runs now on this thread: a function called by it runs on its connection.</summary>
+        [ThreadStatic] private static TSqlBatch current;
+
+        /// <summary>An error of a function's body, raised by the calling statement once SQLite returns.</summary>
+        [ThreadStatic] private static Exception fault;
+
+        public TSqlBatch(SqliteConnection connection, SqliteTransaction transaction, IEnumerable<KeyValuePair<string, object>> parameters, Func<string, string> schemaOf, IDictionary<string, string> functions)
         {
             this.connection = connection;
             this.transaction = transaction;
+            this.schemaOf = schemaOf;
+            this.functions = functions;
             this.parameters = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
             // A name's trailing blanks are dropped, as SQL Server's parameter declaration does ("@Id " is @Id).
             foreach (var p in parameters)
                 this.parameters[p.Key.Trim().StartsWith("@") ? p.Key.Trim() : "@" + p.Key.Trim()] = Normalize(p.Value);
-            translator = new TSqlTranslator(schemaOf, IsStringVariable);
+            translator = new TSqlTranslator(schemaOf, IsStringVariable, functions.ContainsKey);
         }
 
         /// <summary>Result sets of the batch's queries.</summary>
@@ -49,11 +60,64 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
         /// <summary>Rows changed by insert/update/delete statements; -1 when there were none.</summary>
         public int RowsAffected { get; private set; } = -1;
 
+        /// <summary>The value of a function body's RETURN.</summary>
+        private object returnValue = DBNull.Value;
+
         public void Run(string sql)
         {
-            List<List<Token>> statements = Split(TSqlLexer.Tokenize(sql).Where(x => x.Kind != TokenKind.Space).ToList());
-            int p = 0;
-            while (p < statements.Count && !returned) Execute(Parse(statements, ref p));
+            List<Token> tokens = TSqlLexer.Tokenize(sql).Where(x => x.Kind != TokenKind.Space).ToList();
+            if (TSqlFunction.IsDefinition(tokens)) TSqlFunction.Store(connection, transaction, tokens, sql, functions);
+            else Run(tokens);
+        }
+
+        private void Run(List<Token> tokens)
+        {
+            List<List<Token>> statements = Split(tokens);
+            TSqlBatch outer = current;
+            current = this;
+            try
+            {
+                int p = 0;
+                while (p < statements.Count && !returned) Execute(Parse(statements, ref p));
+            }
+            finally
+            {
+                current = outer;
+            }
+        }
+
+        /// <summary>tsql_function('name', args...): runs the function's body with its parameters set to the arguments.</summary>
+        internal static object Call(object[] args)
+        {
+            try
+            {
+                TSqlBatch caller = current ?? throw new TSqlException("A function is called outside a batch");
+                string name = Convert.ToString(args[0], CultureInfo.InvariantCulture);
+                if (!caller.functions.TryGetValue(name, out string definition)) throw new TSqlException("Cannot find either column \"dbo\" or the user-defined function \"dbo." + name + "\".");
+                TSqlFunction function = TSqlFunction.Parse(definition);
+                if (args.Length - 1 != function.Parameters.Count) throw new TSqlException("An insufficient number of arguments were supplied for the procedure or function dbo." + name + ".");
+                var body = new TSqlBatch(caller.connection, caller.transaction, new KeyValuePair<string, object>[0], caller.schemaOf, caller.functions);
+                for (int i = 0; i < function.Parameters.Count; i++)
+                {
+                    body.variables[function.Parameters[i].Key] = args[i + 1];
+                    body.variableTypes[function.Parameters[i].Key] = function.Parameters[i].Value;
+                }
+                body.Run(function.Body);
+                return Normalize(body.returnValue);
+            }
+            catch (Exception e)
+            {
+                fault = fault ?? e;
+                return DBNull.Value;
+            }
+        }
+
+        /// <summary>Raises the error of a function that the last SQLite call ran.</summary>
+        private static void RaiseFault()
+        {
+            Exception e = fault;
+            fault = null;
+            if (e != null) throw e;
         }
 
         private static List<List<Token>> Split(List<Token> tokens)
@@ -186,7 +250,11 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
             {
                 AssignSelect(st);
             }
-            else if (first.Is("return")) returned = true;
+            else if (first.Is("return"))
+            {
+                if (st.Count > 1) returnValue = Scalar(Select(st.Skip(1)));
+                returned = true;
+            }
             else if (first.Is("print") || first.Is("commit") || first.Is("rollback") || (first.Is("begin") && st.Count > 1)) { }
             else if (first.Is("exec") || first.Is("execute")) throw new TSqlException("Stored procedures are not supported: " + string.Join(" ", st));
             else if (first.Is("select") || first.Is("with"))
@@ -202,6 +270,7 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                 using (SqliteCommand cmd = Command(st))
                 {
                     int n = cmd.ExecuteNonQuery();
+                    RaiseFault();
                     if (first.Is("insert") || first.Is("update") || first.Is("delete")) RowsAffected = Math.Max(RowsAffected, 0) + n;
                 }
             }
@@ -334,6 +403,7 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                 }
                 rows.Add(values);
             }
+            RaiseFault();
             for (int i = 0; i < n; i++)
             {
                 string name = reader.GetName(i);

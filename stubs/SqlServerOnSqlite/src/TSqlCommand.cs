@@ -46,7 +46,7 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
             if (connection.State != ConnectionState.Open) throw new InvalidOperationException("The connection is not open.");
             var batch = new TSqlBatch(connection.Inner, (DbTransaction as TSqlTransaction)?.Inner,
                 holder.Parameters.Cast<DbParameter>().Select(p => new KeyValuePair<string, object>(p.ParameterName, p.Value)),
-                connection.SchemaOf);
+                connection.SchemaOf, connection.Functions);
             batch.Run(CommandText);
             return batch;
         }

@@ -1,7 +1,8 @@
 // Part of the SQL Server stand-in (see SqlServerOnSqliteFactory): a connection to one SQLite file,
 // chosen by the SQL Server connection string; the other database files of the same folder are
-// attached under their names, so <db>.dbo.<table> reaches them.
+// attached under their names, so <db>.dbo.<table> reaches them; the file's T-SQL functions are read at Open.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.IO;
@@ -26,6 +27,9 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
         private string name = string.Empty;
 
         private string[] attached = new string[0];
+
+        /// <summary>The database's functions made by CREATE FUNCTION: name to definition (see TSqlFunction).</summary>
+        internal Dictionary<string, string> Functions { get; private set; } = new Dictionary<string, string>();
 
         public override string ConnectionString
         {
@@ -82,6 +86,7 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                     cmd.ExecuteNonQuery();
                 }
             }
+            Functions = TSqlFunction.Load(Inner);
         }
 
         /// <summary>Schema for a &lt;db&gt;.dbo. prefix: an attached file, or null for this database.</summary>

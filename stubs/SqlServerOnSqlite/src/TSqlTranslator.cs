@@ -2,7 +2,7 @@
 // SQLite's dialect - what SQLite lacks or spells otherwise (isnull, top, offset/fetch, convert's type
 // argument, date parts, (max), <db>.dbo. and dbo. prefixes, string concatenation with +, object_id,
 // text columns compared case-insensitively as under SQL Server's default collation, delete without from,
-// the xml column method value()).
+// the xml column method value(), top inside the branches of a union, calls of the database's own functions).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,18 +25,21 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
 
         private static readonly HashSet<string> StringFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            "replace", "substring", "substr", "ltrim", "rtrim", "trim", "upper", "lower", "left", "right", "str", "char", "nchar", "newid", "getdate",
+            "replace", "substring", "substr", "ltrim", "rtrim", "trim", "upper", "lower", "left", "right", "str", "char", "nchar", "newid", "getdate", "concat_ws",
         };
 
         private readonly Func<string, string> schemaOf;
         private readonly Func<string, bool> isStringVariable;
+        private readonly Func<string, bool> isFunction;
 
         /// <param name="schemaOf">database name of a &lt;db&gt;.dbo. prefix to the attached schema name, or null to drop the prefix</param>
         /// <param name="isStringVariable">whether a @variable holds text</param>
-        public TSqlTranslator(Func<string, string> schemaOf, Func<string, bool> isStringVariable)
+        /// <param name="isFunction">whether a name is a function made by CREATE FUNCTION</param>
+        public TSqlTranslator(Func<string, string> schemaOf, Func<string, bool> isStringVariable, Func<string, bool> isFunction)
         {
             this.schemaOf = schemaOf;
             this.isStringVariable = isStringVariable;
+            this.isFunction = isFunction;
         }
 
         public string Translate(List<Token> source)
@@ -47,7 +50,14 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
             {
                 Token k = t[i];
                 bool call = i + 1 < t.Count && t[i + 1].IsSymbol("(");
-                if (k.Is("isnull") && call) k.Text = "ifnull";
+                if (call && (k.Kind == TokenKind.Word || k.Kind == TokenKind.Quoted) && isFunction(k.Name))
+                {
+                    // name(args) becomes tsql_function('name', args) (see Functions/UserFunction)
+                    t[i] = new Token(TokenKind.Word, "tsql_function");
+                    t.Insert(i + 2, new Token(TokenKind.String, "'" + k.Name.Replace("'", "''") + "'"));
+                    if (!t[i + 3].IsSymbol(")")) t.Insert(i + 3, new Token(TokenKind.Symbol, ","));
+                }
+                else if (k.Is("isnull") && call) k.Text = "ifnull";
                 else if (k.Is("scope_identity") && call) k.Text = "last_insert_rowid";
                 else if (k.Kind == TokenKind.Variable && k.Text.Equals("@@identity", StringComparison.OrdinalIgnoreCase)) k = t[i] = new Token(TokenKind.Word, "last_insert_rowid()");
                 else if (k.Kind == TokenKind.Variable && k.Text.Equals("@@rowcount", StringComparison.OrdinalIgnoreCase)) k = t[i] = new Token(TokenKind.Word, "changes()");
@@ -209,6 +219,13 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
             }
             t.Insert(j, new Token(TokenKind.Word, "limit"));
             t.InsertRange(j + 1, count);
+            // A branch of a union takes no limit in SQLite: it becomes select * from (branch).
+            int select = t[i - 1].Is("select") ? i - 1 : i - 2;
+            bool branch = (j + count.Count + 1 < t.Count && (t[j + count.Count + 1].Is("union") || t[j + count.Count + 1].Is("except") || t[j + count.Count + 1].Is("intersect")))
+                || (select > 0 && (t[select - 1].Is("union") || t[select - 1].Is("except") || t[select - 1].Is("intersect") || (t[select - 1].Is("all") && select > 1 && t[select - 2].Is("union"))));
+            if (!branch) return;
+            t.Insert(j + count.Count + 1, new Token(TokenKind.Symbol, ")"));
+            t.InsertRange(select, new[] { new Token(TokenKind.Word, "select"), new Token(TokenKind.Symbol, "*"), new Token(TokenKind.Word, "from"), new Token(TokenKind.Symbol, "(") });
         }
 
         /// <summary>offset n rows fetch next m rows only becomes limit m offset n.</summary>
