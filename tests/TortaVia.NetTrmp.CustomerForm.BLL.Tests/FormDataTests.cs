@@ -1,8 +1,10 @@
 using NPOI.XSSF.UserModel;
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using TortaVia.NetTrmp.Common.Enums;
 using TortaVia.NetTrmp.CustomerForm.Model;
 using Xunit;
 
@@ -27,7 +29,7 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
 
     public class TraineeExport : ExportFormData<Trainee>
     {
-        public TraineeExport(List<Trainee> data) : base(null, null, null, data) { }
+        public TraineeExport(List<Trainee> data, string target = null, string username = null, string companyId = null) : base(target, username, companyId, data) { }
         protected override bool WriteExtendData()
         {
             TableValue.Columns.Add("备注");
@@ -68,6 +70,36 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
             Assert.Equal((1, "第3行【姓名】不能为空"), (error.IntValue, error.ShowMessage));
             var row = Assert.Single(import.Rows);
             Assert.Equal(("张三", 30, "2", db.FormId, db.FormId), (row.Name, row.Age, row.GetValueByXmlNodeName("Sex"), row.EditFormId, row.ViewFormId));
+        }
+
+        /// <summary>The rule of the highest priority whose share holds the user: user u2's own share (priority 5) before company c1's; none for others.</summary>
+        [Fact]
+        public void GetModelForTargetTakesTheRuleOfTheUsersShare()
+        {
+            Guid share = Guid.NewGuid(), rule = Guid.NewGuid();
+            new Common.SQLServerDAL.DirectShare.DirectShare().Add(new Common.Model.DirectShare.DirectShare { ID = share, Type = (int)DirectionalType.People });
+            Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into DirectShare_User (ID, Username) values (@ID, 'u2')", new[] { new SqlParameter("@ID", share) });
+            new SQLServerDAL.UseInfo().Add(new Model.UseInfo { UseId = rule, DirectShareId = share, Priority = 5, TargetName = FormDatabaseFixture.Target,
+                EditFormId = db.FormId, ViewFormId = db.FormId, CreatTime = DateTime.Now });
+
+            Assert.Equal(rule, UseInfo.GetModelForTarget(FormDatabaseFixture.Target, "u2", "c1").UseId);
+            Assert.Equal(db.UseId, UseInfo.GetModelForTarget(FormDatabaseFixture.Target, "u1", "c1").UseId);
+            Assert.Null(UseInfo.GetModelForTarget(FormDatabaseFixture.Target, "u3", "c9"));
+        }
+
+        /// <summary>With a target the export takes the view form of the user's rule; a user outside every share gets no export.</summary>
+        [Fact]
+        public void ExportForATargetUsesTheFormOfTheUsersRule()
+        {
+            var data = new List<Trainee> { CustomerFormBase.Parse<Trainee>("{\"Name\":\"王五\",\"Age\":25,\"Sex\":\"2\"}") };
+            var export = new TraineeExport(data, FormDatabaseFixture.Target, "u1", "c1") { SaveFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx") };
+            Assert.True(export.BeginWorkSynchronization());
+            using (var stream = File.OpenRead(export.SaveFilePath))
+                Assert.Equal(new[] { "王五", "25", "女", "已结业" }, new XSSFWorkbook(stream).GetSheetAt(0).GetRow(1).Cells.Select(c => c.ToString()));
+
+            var outside = new TraineeExport(data, FormDatabaseFixture.Target, "u3", "c9") { SaveFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx") };
+            Assert.False(outside.BeginWorkSynchronization());
+            Assert.Equal("未找到【Test.Trainee】可用的自定义表单！", Assert.Single(outside.Errors).ShowMessage);
         }
 
         /// <summary>One column per form field titled as the form, values shown by their labels, then the subclass's extra column.</summary>

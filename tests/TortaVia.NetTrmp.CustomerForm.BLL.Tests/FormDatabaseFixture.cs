@@ -1,5 +1,5 @@
-using Mono.Data.Sqlite;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using TortaVia.NetTrmp.Setting.Connection;
 using TortaVia.Utility.DataBase;
@@ -11,16 +11,16 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
 {
     /// <summary>
     /// Starts the platform on the service's settings with the main database in a fresh stand-in
-    /// database (Database/*.sql), holding one form and the rule that gives it to the target.
+    /// database (Database/*.sql), holding one form and the rule that gives it to the target for company c1
+    /// (a company share, read by the shipped function IsInShareExIP).
     /// </summary>
     public class FormDatabaseFixture
     {
         public const string Target = "Test.Trainee";
-        public readonly Guid FormId = Guid.NewGuid();
+        public readonly Guid FormId = Guid.NewGuid(), UseId = Guid.NewGuid();
 
         public FormDatabaseFixture()
         {
-            SqliteFunction.RegisterFunction(typeof(IsInShareExIP));
             string root = Path.Combine(Path.GetTempPath(), "TortaVia.CustomerForm.BLL.Tests." + Guid.NewGuid().ToString("N"));
             Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings"), root);
             File.WriteAllText(Path.Combine(root, "connection", "MainDatabase.json"),
@@ -32,7 +32,10 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
                 "{\"Title\":\"学员\",\"Rules\":[{\"type\":\"input\",\"field\":\"Name\",\"title\":\"姓名\",\"validate\":[{\"required\":true,\"message\":\"不能为空\"}]}," +
                 "{\"type\":\"inputNumber\",\"field\":\"Age\",\"title\":\"年龄\"}," +
                 "{\"type\":\"select\",\"field\":\"Sex\",\"title\":\"性别\",\"options\":[{\"label\":\"男\",\"value\":\"1\"},{\"label\":\"女\",\"value\":\"2\"}]}]}" });
-            new SQLServerDAL.UseInfo().Add(new UseModel { UseId = Guid.NewGuid(), DirectShareId = Guid.NewGuid(), Priority = 1, TargetName = Target,
+            var share = Guid.NewGuid();
+            new Common.SQLServerDAL.DirectShare.DirectShare().Add(new Common.Model.DirectShare.DirectShare { ID = share, Type = (int)Common.Enums.DirectionalType.Company });
+            new Common.SQLServerDAL.DirectShare.DirectShare_com().Add(share, new List<string> { "c1" });
+            new SQLServerDAL.UseInfo().Add(new UseModel { UseId = UseId, DirectShareId = share, Priority = 1, TargetName = Target,
                 EditFormId = FormId, ViewFormId = FormId, CreatTime = DateTime.Now });
         }
 
@@ -41,16 +44,6 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
             Directory.CreateDirectory(to);
             foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
             foreach (string dir in Directory.GetDirectories(from)) Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-        }
-
-        /// <summary>
-        /// Test double of the SQL Server function [dbo].IsInShareExIP (not in the SQLite stand-in):
-        /// every share is open to every user here.
-        /// </summary>
-        [SqliteFunction(Name = "IsInShareExIP", Arguments = 4, FuncType = FunctionType.Scalar)]
-        public class IsInShareExIP : SqliteFunction
-        {
-            public override object Invoke(object[] args) => 1;
         }
     }
 
