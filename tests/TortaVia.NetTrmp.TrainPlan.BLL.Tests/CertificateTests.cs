@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Mono.Data.Sqlite;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using TortaVia.NetTrmp.TrainPlan.BLL.Certificate;
@@ -56,12 +55,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void ImportUpdatesKnownCertificatesAddsNewOnesAndRejectsRowsWithoutUser()
         {
-            SqliteFunction.RegisterFunction(typeof(IsInShareExIP));
             Guid form = Guid.NewGuid();
             new CustomerForm.SQLServerDAL.FormInfo().Add(new CustomerForm.Model.FormInfo { FormId = form, Name = "证书", State = 1, CreatTime = DateTime.Now, Content =
                 "{\"Title\":\"证书\",\"Rules\":[{\"type\":\"input\",\"field\":\"UserName\",\"title\":\"员工编号\",\"validate\":[{\"required\":true,\"message\":\"不能为空\"}]}," +
                 "{\"type\":\"input\",\"field\":\"CertificateNo\",\"title\":\"证书编号\"},{\"type\":\"input\",\"field\":\"CertificeteName\",\"title\":\"证书名称\"}]}" });
-            new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = Guid.NewGuid(), Priority = 1, TargetName = Target, EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
+            new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = PublicShare.Id, Priority = 1, TargetName = Target, EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
             NetTrmp.Common.BLL.People.Add(new TortaVia.NetTrmp.Common.Model.People { Username = "ci01", Name = "证书人", Company = "CI", RegTime = DateTime.Now });
             var old = Card("ci01", "I1", DateTime.Today.AddYears(2));
             Info.Add(C, old);
@@ -98,13 +96,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(25, ForecastName.GetModel(C, list.ID).Number);
             Assert.True(ForecastName.Delete(C, list.ID));
             Assert.Null(ForecastName.GetModel(C, list.ID));
-        }
-
-        /// <summary>Test double of the SQL Server function [dbo].IsInShareExIP: every share is open here.</summary>
-        [SqliteFunction(Name = "IsInShareExIP", Arguments = 4, FuncType = FunctionType.Scalar)]
-        public class IsInShareExIP : SqliteFunction
-        {
-            public override object Invoke(object[] args) => 1;
         }
     }
 }

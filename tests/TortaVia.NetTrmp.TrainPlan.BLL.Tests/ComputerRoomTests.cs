@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Mono.Data.Sqlite;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using TortaVia.MessageQueue;
@@ -94,7 +93,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         /// <summary>Imports the rows into unit CRI (manager crm1 "Ma", room type "Lecture", form of target Test.ComputerRoom).</summary>
         private RoomImport Import(params string[][] rows)
         {
-            SqliteFunction.RegisterFunction(typeof(IsInShareExIP));
             if (TortaVia.NetTrmp.Common.BLL.Company.GetModel("CRI") == null)
             {
                 TortaVia.NetTrmp.Common.BLL.Company.Add(new TortaVia.NetTrmp.Common.Model.Company { ID = "CRI", Name = "Training Center", Parent = "0", State = 1 });
@@ -102,7 +100,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 RoomType.Add(C, new M.RoomType { RoomTypeID = Guid.NewGuid(), RoomTypeName = "Lecture", IsEnable = 1, CreateTime = DateTime.Now });
                 Guid form = Guid.NewGuid();
                 new CustomerForm.SQLServerDAL.FormInfo().Add(new CustomerForm.Model.FormInfo { FormId = form, Name = "教室", State = 1, CreatTime = DateTime.Now, Content = "{\"Title\":\"教室\",\"Rules\":[]}" });
-                new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = Guid.NewGuid(), Priority = 1, TargetName = "Test.ComputerRoom", EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
+                new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = PublicShare.Id, Priority = 1, TargetName = "Test.ComputerRoom", EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
             }
             var book = new XSSFWorkbook();
             var sheet = book.CreateSheet();
@@ -131,13 +129,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 new[] { "Room 202", "CRI", "Center", "Bldg 2", "crm1", "Ma", "20", "Lecture", "08:15", "17:00" });
             Assert.Equal(new[] { "第3行所属单位【CRI】的部门名称错误，正确名称为【Training Center】！", "第3行【开始时间】格式有误，分钟的时间只能为00或30;例如:12:00或12:30！" }, import.Errors.Select(e => e.ShowMessage));
             Assert.Empty(Room.Search<M.Room>(C, RoomName: "Room 20%"));
-        }
-
-        /// <summary>Test double of the SQL Server function [dbo].IsInShareExIP: every share is open here.</summary>
-        [SqliteFunction(Name = "IsInShareExIP", Arguments = 4, FuncType = FunctionType.Scalar)]
-        public class IsInShareExIP : SqliteFunction
-        {
-            public override object Invoke(object[] args) => 1;
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Mono.Data.Sqlite;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using TortaVia.MessageQueue;
@@ -175,12 +174,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         /// <summary>A custom form (fields: title) used by the plan import's target and by the detail export.</summary>
         private static Guid Form(string target, params (string type, string field, string title)[] rules)
         {
-            SqliteFunction.RegisterFunction(typeof(IsInShareExIP));
             Guid form = Guid.NewGuid();
             new CustomerForm.SQLServerDAL.FormInfo().Add(new CustomerForm.Model.FormInfo { FormId = form, Name = "计划", State = 1, CreatTime = DateTime.Now,
                 Content = "{\"Title\":\"计划\",\"Rules\":[" + string.Join(",", rules.Select(r => "{\"type\":\"" + r.type + "\",\"field\":\"" + r.field + "\",\"title\":\"" + r.title + "\"}")) + "]}" });
             if (target != null)
-                new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = Guid.NewGuid(), Priority = 1, TargetName = target, EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
+                new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = PublicShare.Id, Priority = 1, TargetName = target, EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
             return form;
         }
 
@@ -378,13 +376,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         {
             Assert.Equal(8190, TrainingStudent.GetMonthsValue(string.Join("|", Enumerable.Range(1, 12).Select(m => m + "月"))));
             Assert.Throws<Exception>(() => TrainingStudent.GetMonthsValue("13月"));
-        }
-
-        /// <summary>Test double of the SQL Server function [dbo].IsInShareExIP (not in the SQLite stand-in): every share is open here.</summary>
-        [SqliteFunction(Name = "IsInShareExIP", Arguments = 4, FuncType = FunctionType.Scalar)]
-        public class IsInShareExIP : SqliteFunction
-        {
-            public override object Invoke(object[] args) => 1;
         }
     }
 }

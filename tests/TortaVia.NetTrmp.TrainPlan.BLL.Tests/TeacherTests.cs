@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Mono.Data.Sqlite;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using TortaVia.NetTrmp.CustomerForm.Model;
@@ -21,13 +20,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         private const string C = EnvironmentFixture.Customer;
         private static readonly Guid Level = Guid.NewGuid(), Type = Guid.NewGuid();
 
-        /// <summary>Test double of the SQL Server function [dbo].IsInShareExIP: every share is open.</summary>
-        [SqliteFunction(Name = "IsInShareExIP", Arguments = 4, FuncType = FunctionType.Scalar)]
-        public class ShareOpen : SqliteFunction { public override object Invoke(object[] args) => 1; }
-
         static TeacherTests()
         {
-            SqliteFunction.RegisterFunction(typeof(ShareOpen));
             Common.CostType.Add(C, new Model.Common.CostType { Id = Type, ProjType = 603611, Name = "兼职", add_time = DateTime.Now });
             LevelType.Add(C, new M.LevelType { LevelTypeId = Level, TypeId = Type, LevelTypeName = "高级", ClassHourStandard = 4, AddTime = DateTime.Now });
             NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "TCS", Name = "Teach Co", Parent = "0", State = 1, LinkId = "9301" });
@@ -39,7 +33,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var id = Guid.NewGuid();
             string json = string.Join(",", rules.Select(r => r.Split(':')).Select(r => "{\"type\":\"input\",\"field\":\"" + r[0] + "\",\"title\":\"" + r[1] + "\"" + (r.Length > 2 ? ",\"validate\":[{\"required\":true,\"message\":\"不能为空\"}]" : "") + "}"));
             new CustomerForm.SQLServerDAL.FormInfo().Add(new FormInfo { FormId = id, Name = target, State = 1, CreatTime = DateTime.Now, Content = "{\"Title\":\"t\",\"Rules\":[" + json + "]}" });
-            new CustomerForm.SQLServerDAL.UseInfo().Add(new UseInfo { UseId = Guid.NewGuid(), DirectShareId = Guid.NewGuid(), Priority = 1, TargetName = target, EditFormId = id, ViewFormId = id, CreatTime = DateTime.Now });
+            new CustomerForm.SQLServerDAL.UseInfo().Add(new UseInfo { UseId = Guid.NewGuid(), DirectShareId = PublicShare.Id, Priority = 1, TargetName = target, EditFormId = id, ViewFormId = id, CreatTime = DateTime.Now });
             return id;
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Mono.Data.Sqlite;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate;
@@ -87,11 +86,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
         private ImportData Import(params string[][] rows)
         {
-            SqliteFunction.RegisterFunction(typeof(IsInShareExIP));
             Guid form = Guid.NewGuid();
             new CustomerForm.SQLServerDAL.FormInfo().Add(new CustomerForm.Model.FormInfo { FormId = form, Name = "取证", State = 1, CreatTime = DateTime.Now, Content =
                 "{\"Title\":\"取证\",\"Rules\":[{\"type\":\"input\",\"field\":\"Username\",\"title\":\"员工编号\"},{\"type\":\"input\",\"field\":\"ApplyType\",\"title\":\"证书类型\"},{\"type\":\"input\",\"field\":\"ClassName\",\"title\":\"证书名称\"}]}" });
-            new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = Guid.NewGuid(), Priority = 1, TargetName = Target, EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
+            new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = PublicShare.Id, Priority = 1, TargetName = Target, EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
             YZCertificateTypeConfig.Add(C, new M.YZCertificateTypeConfig { ID = Guid.NewGuid(), TypeState = 2, TypeName = "高压电工", CreateTime = DateTime.Now });
 
             var book = new XSSFWorkbook();
@@ -120,13 +118,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var import = Import(new[] { "yzi02", "特种作业操作证", "低压电工" }, new[] { "yzi03", "驾驶证", "高压电工" });
             Assert.Equal(new[] { "第2行证书名称不正确！", "第4行证书类型名称不正确！", "第4行证书名称不正确！" }, import.Errors.Select(e => e.ShowMessage));
             Assert.Empty(YZCertificateApply.Search<M.YZCertificateApply>(C, Username: "yzi0%", isWhole: false));
-        }
-
-        /// <summary>Test double of the SQL Server function [dbo].IsInShareExIP: every share is open here.</summary>
-        [SqliteFunction(Name = "IsInShareExIP", Arguments = 4, FuncType = FunctionType.Scalar)]
-        public class IsInShareExIP : SqliteFunction
-        {
-            public override object Invoke(object[] args) => 1;
         }
     }
 }
