@@ -39,9 +39,6 @@ CREATE TABLE [dbo].[tdTraMS_GQCertificateProject] (
     [ApplyStartTime]       datetime NULL,
     [IsApplyNum]           int NULL,
     [ApplyNum]             int NULL,
-    [ApplyCompany]         nvarchar(256) NULL,
-    [GraduationAuditState]  int NULL,
-    [ImpId]                uniqueidentifier NULL,
-    [AuditTime]            datetime NULL
+    [ApplyCompany]         nvarchar(256) NULL
 )
 GO

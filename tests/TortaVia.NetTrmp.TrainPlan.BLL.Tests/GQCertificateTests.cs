@@ -152,5 +152,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var found = Assert.Single(GQCertificateInfo.GetListBySearch(C, null, null, null, DateTime.MinValue, DateTime.MinValue), i => i.CertificateNo == "GQL-1");
             Assert.Equal(("gqc1", "Contract", "Welder", "无"), (found.UserName, found.WorkType, found.Job, found.ObtainType));
         }
+
+        /// <summary>The overview lists a company's projects with, as AuditTime, the newest application to each (the later of the top row of each source).</summary>
+        [Fact]
+        public void OverviewShowsEachProjectWithItsLatestApplication()
+        {
+            var project = new M.GQCertificateProject { ProjectId = Guid.NewGuid(), CompanyId = "GQO", TrainName = "Crane", ApplyType = 3, AuditState = 1, DeleteSign = 0,
+                ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), CreateTime = DateTime.Now };
+            Assert.True(GQCertificateProject.Add(C, project));
+            var latest = new DateTime(2031, 2, 3, 4, 5, 6);
+            foreach (var time in new[] { latest.AddDays(-1), latest })
+                Assert.True(GQCertificateApply.Add(C, new M.GQCertificateApply { ApplyId = Guid.NewGuid(), ProjectId = project.ProjectId, ApplyType = 3, AuditState = 1, DeleteSign = 0, CompanyId = "GQO", CreateTime = time }));
+
+            System.Data.DataRow row = Assert.Single(GQCertificateProject.GetOverview(C, "GQO", 0, "Cra", -1, -1, null).Rows.Cast<System.Data.DataRow>());
+
+            Assert.Equal((project.ProjectId, latest), ((Guid)row["ProjectId"], Convert.ToDateTime(row["AuditTime"])));
+        }
     }
 }
