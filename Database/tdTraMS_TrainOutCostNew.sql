@@ -1,0 +1,14 @@
+-- 外出培训方案费用（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutCostNew）
+IF OBJECT_ID(N'dbo.tdTraMS_TrainOutCostNew', N'U') IS NULL
+CREATE TABLE [dbo].[tdTraMS_TrainOutCostNew] (
+    [TrainOutCostId]    uniqueidentifier NOT NULL PRIMARY KEY,
+    [TrainOutEmpInfoId] uniqueidentifier NOT NULL,
+    [CostTypeId]        uniqueidentifier NULL,
+    [Cost]              decimal(18,2) NULL,
+    [Creator]           varchar(32) NULL,
+    [AddTime]           datetime NOT NULL,
+    [UpdatePerson]      varchar(32) NULL,
+    [UpdateTime]        datetime NULL,
+    [DelSign]           int NOT NULL
+)
+GO
