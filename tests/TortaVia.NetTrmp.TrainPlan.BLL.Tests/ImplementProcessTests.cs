@@ -249,15 +249,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             BeginTime = DateTime.Today.AddDays(3), EndTime = DateTime.Today.AddDays(5), AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid()
         };
 
-        [Fact]
-        public void ProgramIsMaintainedAndListedUnderItsPlanPeriodsWithTheMissingOnesEmpty()
+        /// <summary>A year-plan entry "Welding class" split into two periods (1 and 2) run by ip01 with class manager ip02 at IPC.</summary>
+        private static (Guid plan, Guid first, Guid second) PlanWithTwoPeriods()
         {
             Guid plan = Guid.NewGuid(), resolve = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid();
             var h = DBConnection.GetSqlHelper(C);
             SqlParameter[] P() => new[] { new SqlParameter("@p", plan), new SqlParameter("@r", resolve), new SqlParameter("@a", first), new SqlParameter("@b", second) };
-            h.ExecuteNonQuery("insert into tdTraMS_PlanDetail(PlanDetailId,PlanDetailOriginId,PlanId,YearInfo,LevelPlanId,ClassName,CountTrainee,CountTerm,CountClassHour,SumPublishState,RecitifyState,PlanLife,AddTime,DelSign) values (@p,@p,@p,2030,@p,'Welding class',0,2,0,0,0,0,getdate(),0)", P());
+            h.ExecuteNonQuery("insert into tdTraMS_PlanDetail(PlanDetailId,PlanDetailOriginId,PlanId,YearInfo,LevelPlanId,ClassName,CountTrainee,CountTerm,CountClassHour,SumPublishState,RecitifyState,PlanLife,AddTime,DelSign,PlanType) values (@p,@p,@p,2030,@p,'Welding class',0,2,0,0,0,0,getdate(),0,0)", P());
             h.ExecuteNonQuery("insert into tdTraMS_YearResolve(PlanResolveId,PlanDetailId,AddTime,DelSign,PeriodNum) values (@r,@p,getdate(),0,2)", P());
-            h.ExecuteNonQuery("insert into tdTraMS_YearResolveDetail(ResolveDetailId,PlanResolveId,AddTime,DelSign,PeriodNum,ApplyId,ViewFormId,EditFormId) values (@a,@r,getdate(),0,1,'ip01',@a,@a), (@b,@r,getdate(),0,2,'ip01',@b,@b)", P());
+            h.ExecuteNonQuery("insert into tdTraMS_YearResolveDetail(ResolveDetailId,PlanResolveId,AddTime,DelSign,PeriodNum,ApplyId,ClassManagerId,HostUnitId,TrainName,ViewFormId,EditFormId) values (@a,@r,getdate(),0,1,'ip01','ip02','IPC','Welding 1',@a,@a), (@b,@r,getdate(),0,2,'ip01','ip02','IPC','Welding 2',@b,@b)", P());
+            return (plan, first, second);
+        }
+
+        [Fact]
+        public void ProgramIsMaintainedAndListedUnderItsPlanPeriodsWithTheMissingOnesEmpty()
+        {
+            var (plan, first, second) = PlanWithTwoPeriods();
             var program = Program(first, plan, "IPC");
             Assert.True(TrainingProgram.Add(C, program));
             program.TrainingLocation = "Hall A";
@@ -324,14 +331,110 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             program.TrainingLocation = "Online room";
             program.ExtendData = "<root><CourseName>Arc welding</CourseName><TrainTarger>Skill</TrainTarger><TrainObject>Welders</TrainObject></root>";
             TrainingProgram.Add(C, program);
-            DBConnection.GetSqlHelper(C).ExecuteNonQuery("insert into tdTraMS_PlanMonthDetail(PlanMonthDetailId,PlanMonthId,PlanYearDetailId,LevelPlanId,YearInfo,MonthInfo,AuditState,OrderNum,CountTerm,CountClassHour,MinCountTrainee,MaxCountTrainee,DateBegin,DateEnd,"
-                + "Assessment,PlanChargerID,PlanChargerTime,PlanChargerPhone,ImpAddDeadline,ExpenseTotal,SrcID,DelSign,AddTime,ViewFormId,EditFormId,ExtendData,SumPublishState,RecitifyState,PlanLife,PlanMonthDetailOriginId) "
-                + "values (@id,@id,@id,@id,2030,5,1,1,2,16,10,20,getdate(),getdate(),0,'ip01',getdate(),'555-0100',getdate(),0,@id,0,getdate(),@id,@id,'<root><ClassManagerId>ip02</ClassManagerId></root>',0,0,0,@id)", new[] { new SqlParameter("@id", program.PlanDetailId) });
+            MonthDetail(program.PlanDetailId, Guid.NewGuid());
             TrainingCourseArrangement.Add(C, new M.TrainingCourseArrangement { TrainingCourseId = Guid.NewGuid(), TrainingProgramId = program.TrainingProgramId, CourseTitle = "Arc basics", TeacherType = 2, TeacherName = "Zhao", BeginTime = DateTime.Today, EndTime = DateTime.Today, AddTime = DateTime.Now });
 
             string text = WordText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ExportProgrameWordTemplate.ExportPrograme(C, program.TrainingProgramId) + ".docx"));
             foreach (var value in new[] { "Welding 1", "Arc welding", "Online room", "Zhang", "Li", "555-0100", "Arc basics" })
                 Assert.Contains(value, text);
+        }
+
+        /// <summary>The May 2030 month-plan entry "Welding class" (charger ip01, class manager ip02) under the year-plan entry yearDetail.</summary>
+        private static void MonthDetail(Guid id, Guid yearDetail) => Assert.True(PlanMonth.Detail.Add(C, new NetTrmp.TrainPlan.Model.PlanMonth.Detail
+        {
+            PlanMonthDetailId = id, PlanMonthId = Guid.NewGuid(), PlanYearDetailId = yearDetail, LevelPlanId = Guid.NewGuid(), YearInfo = 2030, MonthInfo = 5, OrderNum = 1, ClassName = "Welding class", CountTerm = 2, CountClassHour = 16,
+            MinCountTrainee = 10, MaxCountTrainee = 20, DateBegin = DateTime.Today, DateEnd = DateTime.Today, MajorType = "Weld", PlanChargerID = "ip01", PlanChargerTime = DateTime.Now, PlanChargerPhone = "555-0100", ImpAddDeadline = DateTime.Today,
+            SrcID = id, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), PlanMonthDetailOriginId = id,
+            ExtendData = "<root><ClassManagerId>ip02</ClassManagerId><ChargerPhone>555-0101</ChargerPhone><PlanTime>5月上旬</PlanTime><Three_Teams>A</Three_Teams></root>"
+        }));
+
+        private static NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement Implementation(Guid program, int auditState) => new NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement
+        { ImpId = Guid.NewGuid(), TrainProgramId = program, CompanyId = "IPC", CountClassHour = 6, Cost = 120, AuditState = auditState, CreateTime = DateTime.Now };
+
+        [Fact]
+        public void OverviewExportShowsEachPeriodWithItsProgramAndImplementation()
+        {
+            var (plan, first, _) = PlanWithTwoPeriods();
+            var program = Program(first, plan, "IPC");
+            program.AuditState = 1;
+            program.CountClassHour = 8;
+            program.Content = "Arc theory";
+            program.ExtendData = "<root><TeachingForm>2</TeachingForm></root>";
+            TrainingProgram.Add(C, program);
+            var imp = Implementation(program.TrainingProgramId, 1);
+            Assert.True(TrainImplement.TrainImplement.AddTran(C, imp, new[] { new NetTrmp.TrainPlan.Model.TrainImplement.TrainImpCourse { TrainCourseId = Guid.NewGuid(), TrainImpId = imp.ImpId, TeacherId = "ip01", TeacherName = "Zhang", TeacherType = 0, AddTime = DateTime.Now } }.ToList(),
+                null, new[] { new NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = "ip02", AddTime = DateTime.Now } }.ToList(), null, null, null));
+
+            string path = Path.Combine(env.Root, "overview.xlsx");
+            var table = TrainingProgram.GetOverviewProgramData(C, planDetailIds: plan, istrainingProgramId: true);
+            Assert.True(new ExportDataNew { CustomerToken = C, ProgramTable = table, SaveFilePath = path }.BeginWorkSynchronization());
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                Assert.Equal(2, sheet.LastRowNum);
+                var rows = new[] { sheet.GetRow(1), sheet.GetRow(2) }.Select(r => Enumerable.Range(0, 19).Select(c => r.GetCell(c)?.ToString()).ToArray()).OrderBy(r => r[12]).ToList();
+                int[] cols = { 2, 5, 6, 8, 9, 10, 11, 12, 15, 16, 17, 18 };
+                Assert.Equal(new[] { "Welding class", "Welding 1", "Li【ip02】", "8", "现场教学", "Arc theory", "1", "1", "审核通过", "审核通过", "Zhang(内聘),", "ip01," }, cols.Select(c => rows[0][c]));
+                Assert.Equal(new[] { "Welding class", "Welding 2", "Li【ip02】", "0", "", "", "0", "2", "未提交", "未提交", "--", "--" }, cols.Select(c => rows[1][c]));
+            }
+        }
+
+        [Fact]
+        public void OpeningReportListsTheMonthPlansProgramsWithTheirImplementation()
+        {
+            Guid month = Guid.NewGuid(), yearDetail = Guid.NewGuid();
+            MonthDetail(month, yearDetail);
+            var done = Program(Guid.NewGuid(), month, "IPC");
+            var open = Program(Guid.NewGuid(), month, "IPC");
+            TrainingProgram.Add(C, done);
+            TrainingProgram.Add(C, open);
+            var imp = Implementation(done.TrainingProgramId, 1);
+            Assert.True(TrainImplement.TrainImplement.Add(C, imp));
+
+            var rows = TrainingProgram.TrainingCourseOpeningReport(C, applyId: "ip02", planDetailIds: month, delSign: 0).AsEnumerable().ToList();
+            Assert.Equal(2, rows.Count);
+            Assert.All(rows, r => Assert.Equal(("Welding class", "555-0101", "5月上旬", "ip02"), (r["ClassName"], r["ChargerPhone"], r["PlanTime"], r["ClassManagerId"])));
+            Assert.Equal(imp.ImpId.ToString(), rows.Single(r => r.Field<Guid>("TrainingProgramId") == done.TrainingProgramId)["ImpId"]);
+            Assert.Equal(Guid.Empty.ToString(), rows.Single(r => r.Field<Guid>("TrainingProgramId") == open.TrainingProgramId)["ImpId"]);
+            Assert.Empty(TrainingProgram.TrainingCourseOpeningReport(C, applyId: "ip03", planDetailIds: month, delSign: 0).Rows);
+        }
+
+        [Fact]
+        public void TrainingStartExportShowsTheMonthPlansProgramsWithNoticeAndImplementation()
+        {
+            Guid month = Guid.NewGuid(), level = Guid.NewGuid();
+            MonthDetail(month, Guid.NewGuid());
+            M.TrainingProgram Add(string name)
+            {
+                var p = Program(Guid.NewGuid(), month, "IPC");
+                p.TrainingProgramName = name;
+                p.LevelPlanId = level;
+                p.PlanCompany = "IPC";
+                p.CountClassHour = 16;
+                p.Cost = 300;
+                p.AuditState = 1;
+                TrainingProgram.Add(C, p);
+                return p;
+            }
+            var done = Add("Welding A");
+            Add("Welding B");
+            TrainingNotice.Add(C, new M.TrainingNotice { TrainingNoticeId = Guid.NewGuid(), TrainingProgramId = done.TrainingProgramId, AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() });
+            Assert.True(TrainImplement.TrainImplement.Add(C, Implementation(done.TrainingProgramId, 4)));
+
+            string path = Path.Combine(env.Root, "start.xlsx");
+            var export = new ExportTrainingStart { customerToken = C, companyId = "IPC", yearInfo = 2030, levelPlanId = level, planTypes = 10, endStatus = 10, planState = 10, shiftNoticeState = 10, closingShiftState = 10,
+                pageInfo = new NetTrmp.Common.Model.PageInfo { SortField1 = "TrainName", PageSize = 20 }, SaveFilePath = path };
+            Assert.True(export.BeginWorkSynchronization());
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                string[] Row(int r) => Enumerable.Range(0, 18).Select(c => sheet.GetRow(r).GetCell(c)?.ToString()).ToArray();
+                Assert.Equal(2, sheet.LastRowNum);
+                Assert.Equal(new[] { "Welding class", "5", "Welding A", "ip02", "Li", "ip01", "Zhang" }, Row(1).Skip(1).Take(7));
+                Assert.Equal(new[] { "16", "300", "6", "120" }, Row(1).Skip(10).Take(4));
+                Assert.Equal(new[] { "通过", "通过", "审核中" }, Row(1).Skip(15));
+                Assert.Equal(new[] { "Welding B", "0", "0", "通过", "未提交", "未提交" }, new[] { Row(2)[3], Row(2)[12], Row(2)[13], Row(2)[15], Row(2)[16], Row(2)[17] });
+            }
         }
     }
 }

@@ -114,16 +114,17 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             }
         }
 
-        /// <summary>isnull(...) 计算列按调用方读取的类型给出：TrainingProgramId 为 Guid，AuditState 为 int</summary>
+        /// <summary>isnull(...) 计算列按调用方读取的类型给出：Id 为 Guid，审核状态为 int，学时与费用为 decimal</summary>
         private static DataTable Fit(DataTable dt)
         {
-            foreach (var (name, type) in new[] { ("TrainingProgramId", typeof(Guid)), ("AuditState", typeof(int)) })
+            foreach (var (name, type) in new[] { ("TrainingProgramId", typeof(Guid)), ("AuditState", typeof(int)), ("ImplementAuditState", typeof(int)), ("TrainingNoticeId", typeof(Guid)), ("NoticeAuditState", typeof(int)),
+                ("TrainImplementsId", typeof(Guid)), ("ImplementsAuditState", typeof(int)), ("TrainingCost", typeof(decimal)), ("ImplementsCountClassHour", typeof(decimal)), ("ImplementsCost", typeof(decimal)) })
             {
                 var col = dt.Columns[name];
                 if (col == null || col.DataType == type) continue;
                 var typed = dt.Columns.Add(name + "_typed", type);
                 foreach (DataRow row in dt.Rows)
-                    if (row[col] != DBNull.Value) row[typed] = type == typeof(Guid) ? (object)new Guid(row[col].ToString()) : Convert.ToInt32(row[col]);
+                    if (row[col] != DBNull.Value) row[typed] = type == typeof(Guid) ? (object)new Guid(row[col].ToString()) : type == typeof(int) ? (object)Convert.ToInt32(row[col]) : Convert.ToDecimal(row[col]);
                 int ordinal = col.Ordinal;
                 dt.Columns.Remove(col);
                 typed.ColumnName = name;
@@ -134,14 +135,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 
         private const string EmptyGuid = "'00000000-0000-0000-0000-000000000000'";
 
-        /// <summary>计划分期 + 方案（没有方案时 TrainingProgramId 为空 Guid），istrainingProgramId 时带上方案表的字段</summary>
+        /// <summary>计划分期 + 方案（没有方案时 TrainingProgramId 为空 Guid）及其实施（ImpId，ImplementAuditState 没有实施时为 0），istrainingProgramId 时带上方案表的字段（TeachingForm 取自方案的扩展数据）</summary>
         private static Query PlanPeriods(bool istrainingProgramId, string applyId, bool isClassManagerId, string searchText, string moudleCode, Guid? levelPlanId, int? yearInfo, Guid? planDetailIds, Guid? trainingProgramIds, int? planTypes, int? delSign, string PlanCompany, string FormType, string CourseName, string CoursewareType, string TrainType, string BusinessType, string hostUnitCompany)
         {
             string select = "select r.ResolveDetailId, r.PlanResolveId, r.PeriodNum, r.TrainName, r.ApplyId, r.ClassManagerId, r.HostUnitId, r.StartDate, r.EndDate, y.PlanDetailId, d.ClassName, d.YearInfo, d.LevelPlanId, d.PlanType, d.PlanTime, d.CourseName, d.FormType, d.CoursewareType, d.TrainType, d.BusinessType, "
-                + "isnull(p.TrainingProgramId, " + EmptyGuid + ") as TrainingProgramId, isnull(p.AuditState, -1) as AuditState"
-                + (istrainingProgramId ? ", p.TrainingProgramName, p.MoudleCode, p.PlanCompany, p.Company, p.BeginTime, p.EndTime, p.TrainingLocation, p.CountClassHour, p.Cost, p.IsSignUp, p.IsTrainingClass, p.CompanyRange, p.Remark" : "")
+                + "isnull(p.TrainingProgramId, " + EmptyGuid + ") as TrainingProgramId, isnull(p.AuditState, -1) as AuditState, i.ImpId, isnull(i.AuditState, 0) as ImplementAuditState"
+                + (istrainingProgramId ? ", p.TrainingProgramName, p.MoudleCode, p.PlanCompany, p.Company, p.BeginTime, p.EndTime, p.TrainingLocation, p.CountClassHour, p.Cost, p.IsSignUp, p.IsTrainingClass, p.CompanyRange, p.Remark, p.Content, p.ExtendData.value('(/root/TeachingForm)[1]', 'nvarchar(64)') as TeachingForm" : "")
                 + " from tdTraMS_YearResolveDetail r inner join tdTraMS_YearResolve y on y.PlanResolveId = r.PlanResolveId left join tdTraMS_PlanDetail d on d.PlanDetailId = y.PlanDetailId"
-                + " left join tdTraMS_TrainingProgram p on p.ResolveDetailId = r.ResolveDetailId and p.DelSign = 0";
+                + " left join tdTraMS_TrainingProgram p on p.ResolveDetailId = r.ResolveDetailId and p.DelSign = 0 left join tdTraMS_TrainImplement i on i.TrainProgramId = p.TrainingProgramId and i.DeleteSign = 0";
             var q = new Query(select)
                 .And(isClassManagerId ? "r.ApplyId like @v or r.ClassManagerId like @v" : "r.ApplyId like @v", string.IsNullOrEmpty(applyId) ? null : "%" + applyId + "%", SqlDbType.NVarChar)
                 .Like("r.TrainName like @v or d.ClassName like @v or p.TrainingProgramName like @v", searchText)
@@ -168,12 +169,23 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             => new Query("select * from tdTraMS_TrainingProgram").And("TrainingProgramId = @v", TrainingProgramId, SqlDbType.UniqueIdentifier).Like("CompanyRange like @v", CompanyRange)
                 .And("DelSign = @v", DelSign, SqlDbType.Int).And("BeginTime is null or BeginTime > @v", DateTime.Now, SqlDbType.DateTime).Run(customerToken, pageInfo);
 
-        private const string MonthPrograms = "select p.*, m.PlanMonthDetailId, m.PlanChargerID, r.ClassManagerId, r.TrainName from tdTraMS_TrainingProgram p inner join tdTraMS_PlanMonthDetail m on m.PlanYearDetailId = p.PlanDetailId left join tdTraMS_YearResolveDetail r on r.ResolveDetailId = p.ResolveDetailId";
+        /// <summary>
+        /// 月计划的方案：方案的 PlanDetailId 是月计划明细 Id。行为月计划明细的全部字段（含发布与增改撤信息，OldPMDID 为明细本身，班主任取自明细扩展数据），
+        /// 加上方案（TrainingAuditState、学时与费用、实际开始/结束时间）、开班通知（TrainingNoticeId、NoticeAuditState）与实施（TrainImplementsId、ImplementsAuditState、学时与费用）；
+        /// 没有通知或实施时 Id 为空 Guid，审核状态为 0（未提交），学时与费用为 0
+        /// </summary>
+        private const string MonthPrograms = "select m.*, pub.PublishID, amc.AddModifyCancelId, amc.AddModifyCancelType, amc.AuditState as AMCAuditState, amc.Reason, m.PlanMonthDetailId as OldPMDID, m.ExtendData.value('(/root/ClassManagerId)[1]', 'varchar(32)') as ClassManagerId,"
+            + " p.TrainingProgramId, p.TrainingProgramName, p.TrainingProgramName as TrainName, p.AuditState as TrainingAuditState, p.CountClassHour as TrainingCountClassHour, isnull(p.Cost, 0) as TrainingCost, p.BeginTime, p.EndTime, p.PlanCompany, p.Company,"
+            + " isnull(n.TrainingNoticeId, " + EmptyGuid + ") as TrainingNoticeId, isnull(n.AuditState, 0) as NoticeAuditState,"
+            + " isnull(i.ImpId, " + EmptyGuid + ") as TrainImplementsId, isnull(i.AuditState, 0) as ImplementsAuditState, isnull(i.CountClassHour, 0) as ImplementsCountClassHour, isnull(i.Cost, 0) as ImplementsCost"
+            + " from tdTraMS_TrainingProgram p inner join tdTraMS_PlanMonthDetail m on m.PlanMonthDetailId = p.PlanDetailId"
+            + " left join tdTraMS_PlanMonthPublish pub on pub.PlanMonthDetailId = m.PlanMonthDetailId and pub.DelSign = 0 left join tdTraMS_PlanMonthAMCInfo amc on amc.PlanMonthDetailId = m.PlanMonthDetailId and amc.DelSign = 0"
+            + " left join tdTraMS_TrainingNotice n on n.TrainingProgramId = p.TrainingProgramId and n.DelSign = 0 left join tdTraMS_TrainImplement i on i.TrainProgramId = p.TrainingProgramId and i.DeleteSign = 0";
 
         /// <summary>开课报表：月计划中已有方案的项目</summary>
         public DataTable TrainingCourseOpeningReport(string customerToken, string applyId, string searchText, string moudleCode, Guid? levelPlanId, DateTime? currentTime, int? yearInfo, Guid? planDetailIds, int? auditState, int? delSign, Guid? planMonthDetailId, Guid? trainingProgramIds, PageInfo pageInfo)
             => new Query(MonthPrograms).Like("p.TrainingProgramName like @v or m.ClassName like @v", searchText).And("p.MoudleCode = @v", moudleCode, SqlDbType.VarChar).And("p.LevelPlanId = @v", levelPlanId, SqlDbType.UniqueIdentifier)
-                .And("p.BeginTime <= @v", currentTime, SqlDbType.DateTime).And("p.YearInfo = @v", yearInfo, SqlDbType.Int).And("p.PlanDetailId = @v", planDetailIds, SqlDbType.UniqueIdentifier).And("p.AuditState = @v", auditState, SqlDbType.Int)
+                .And("p.BeginTime <= @v", currentTime, SqlDbType.DateTime).And("p.YearInfo = @v", yearInfo, SqlDbType.Int).And("m.PlanYearDetailId = @v", planDetailIds, SqlDbType.UniqueIdentifier).And("p.AuditState = @v", auditState, SqlDbType.Int)
                 .And("p.DelSign = @v", delSign, SqlDbType.Int).And("m.PlanMonthDetailId = @v", planMonthDetailId, SqlDbType.UniqueIdentifier).And("p.TrainingProgramId = @v", trainingProgramIds, SqlDbType.UniqueIdentifier).Run(customerToken, pageInfo);
 
         /// <summary>培训课程总览：月计划中已有方案的项目</summary>
