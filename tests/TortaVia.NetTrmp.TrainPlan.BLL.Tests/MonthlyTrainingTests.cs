@@ -4,6 +4,7 @@ using System.Linq;
 using NPOI.SS.UserModel;
 using TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining;
 using TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Export;
+using TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Import;
 using Xunit;
 using M = TortaVia.NetTrmp.TrainPlan.Model.MonthlyTraining;
 
@@ -65,6 +66,58 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 Assert.Equal("6", sheet.GetRow(1).GetCell(2).StringCellValue);
                 Assert.Equal("4", sheet.GetRow(1).GetCell(10).StringCellValue);
             }
+        }
+
+        [Fact]
+        public void ScoreConfigurationIsKeptPerYear()
+        {
+            M.TrainingScoreConfiguration Item(string content, int year) => new M.TrainingScoreConfiguration { ScoreConfigurationId = Guid.NewGuid(), Content = content, ScoreConfigurationType = 1, Fraction = 10, IsTurnOn = 1, YearInfo = year, Creator = "admin", AddTime = DateTime.Now };
+            var first = Item("出勤", 2031);
+            Assert.True(TrainingScoreConfiguration.Add(C, first));
+            Assert.True(TrainingScoreConfiguration.Add(C, Item("考核", 2031)));
+            Assert.True(TrainingScoreConfiguration.Add(C, Item("出勤", 2032)));
+            first.Fraction = 12.5m;
+            first.UpdateTime = DateTime.Now;
+            Assert.True(TrainingScoreConfiguration.Update(C, first));
+
+            Assert.Equal(new[] { ("出勤", 12.5m), ("考核", 10m) }, TrainingScoreConfiguration.Search<M.TrainingScoreConfiguration>(C, YearInfo: 2031, DelSign: 0).Select(x => (x.Content, x.Fraction)).OrderBy(x => x.Content));
+            Assert.False(TrainingScoreConfiguration.Exists(C, first.ScoreConfigurationId, 2032));
+            Assert.True(TrainingScoreConfiguration.Delete(C, first.ScoreConfigurationId, 2031));
+            Assert.Null(TrainingScoreConfiguration.GetModel(C, first.ScoreConfigurationId));
+        }
+
+        [Fact]
+        public void DevicesAreImportedOnlyInsideTheImportersRangeAndFoundUnderTheirCompany()
+        {
+            if (NetTrmp.Common.BLL.Company.GetModel("MTD") == null)
+            {
+                NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "MTD", Name = "Plant MT", Parent = "0", State = 1 });
+                NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "MTD:01", Name = "Unit 1", Parent = "MTD", State = 1 });
+                NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "MTX", Name = "Other", Parent = "0", State = 1 });
+            }
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            Assert.True(new DeviceImportTemplate { SaveFilePath = path }.BeginWorkSynchronization());
+            DeviceImport Import(params string[][] rows)
+            {
+                IWorkbook book;
+                using (var s = File.OpenRead(path)) book = WorkbookFactory.Create(s);
+                var sheet = book.GetSheetAt(0);
+                for (int r = 0; r < 2; r++) for (int c = 0; c < 3; c++) (sheet.GetRow(r + 1) ?? sheet.CreateRow(r + 1)).CreateCell(c).SetCellValue(rows[r][c]);
+                using (var s = File.Create(path)) book.Write(s);
+                return new DeviceImport { CustomerToken = C, YearInfo = 2031, CurUsername = "admin", PeopleRange = "MTD", OpenFilePath = path };
+            }
+
+            var bad = Import(new[] { "Cracker", "MTD", "Plant MT" }, new[] { "Boiler", "MTX", "Other" });
+            Assert.False(bad.BeginWorkSynchronization());
+            Assert.Equal("第3行装置【Boiler】未在当前人员的管辖范围，不可导入！", Assert.Single(bad.Errors).ShowMessage);
+            Assert.Empty(TrainingDevice.Search<M.TrainingDevice>(C, Company: "MTD", isCompany: true, YearInfo: 2031));
+
+            Assert.True(Import(new[] { "Cracker", "MTD", "Plant MT" }, new[] { "Boiler", "MTD:01", "Unit 1" }).BeginWorkSynchronization());
+            Assert.Equal(new[] { ("Boiler", "Unit 1"), ("Cracker", "Plant MT") }, TrainingDevice.Search<M.TrainingDevice>(C, Company: "MTD", isCompany: true, YearInfo: 2031, DelSign: 0).Select(d => (d.DeviceName, d.CompanyName)).OrderBy(d => d.DeviceName));
+            Assert.Equal("Boiler", TrainingDevice.Search<M.TrainingDevice>(C, Company: "MTD:01", YearInfo: 2031).Single().DeviceName);
+            var again = Import(new[] { "Cracker", "MTD", "Plant MT" }, new[] { "Boiler", "MTD:01", "Unit 1" });
+            Assert.False(again.BeginWorkSynchronization());
+            Assert.Equal(2, again.Errors.Count);
         }
     }
 }

@@ -198,5 +198,56 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(("安全班", "PlanGS", (int?)321, "学员甲", new DateTime(2030, 5, 1)), (got.Data.ProjectName, got.Data.ProjectType, got.Data.ProjectCompany, got.Data.OrganizerName, got.Data.HoursAddTime));
             Assert.Equal(new[] { ("ti01", (decimal?)6m), ("tit1", 2m) }, got.Data.Students.Select(x => (x.Username, x.Hours)));
         }
+
+        [Fact]
+        public void AssessmentOfAnImplementationIsSavedAndRevised()
+        {
+            var imp = Implementation(8);
+            M.TrainImpAssess Assess(string summary) => new M.TrainImpAssess { AssessId = Guid.NewGuid(), ImpId = imp.ImpId, Summary = summary, Suggest = "更多实操", Creator = "admin", CreateTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root/>" };
+            var first = Assess("良好");
+            Assert.True(TrainImpAssess.Add(C, first));
+            Assert.True(TrainImpAssess.Add(C, Assess("一般")));
+            first.ExistProblem = "场地小";
+            first.UpdateUser = "admin";
+            first.UpdateTime = DateTime.Now;
+            Assert.True(TrainImpAssess.Update(C, first));
+
+            Assert.Equal(new[] { "一般", "良好" }, TrainImpAssess.Search<M.TrainImpAssess>(C, ImpId: imp.ImpId).Select(a => a.Summary).OrderBy(x => x));
+            Assert.Equal(("场地小", "更多实操"), (TrainImpAssess.GetModel(C, first.AssessId, imp.ImpId).ExistProblem, TrainImpAssess.GetModel(C, first.AssessId).Suggest));
+            Assert.Null(TrainImpAssess.GetModel(C, first.AssessId, Guid.NewGuid()));
+            Assert.True(TrainImpAssess.Delete(C, first.AssessId));
+            Assert.Single(TrainImpAssess.Search<M.TrainImpAssess>(C, ImpId: imp.ImpId));
+        }
+
+        [Fact]
+        public void EvaluatorsOfAnImplementationAreKeptAndClearedTogether()
+        {
+            Guid imp = Guid.NewGuid();
+            M.TrainImpEvaluator Evaluator(string id) => new M.TrainImpEvaluator { TrainEvaluatorId = Guid.NewGuid(), TrainImpId = imp, StudentId = id, StudentName = "评估人" + id, CompanyId = "TI", Sex = "男", Creator = "admin", AddTime = DateTime.Now };
+            var first = Evaluator("ev1");
+            Assert.True(TrainImpEvaluator.Add(C, first));
+            Assert.True(TrainImpEvaluator.Add(C, Evaluator("ev2")));
+            first.Job = "班长";
+            Assert.True(TrainImpEvaluator.Update(C, first));
+
+            Assert.True(TrainImpEvaluator.Exists(C, first.TrainEvaluatorId, imp));
+            Assert.False(TrainImpEvaluator.Exists(C, first.TrainEvaluatorId, Guid.NewGuid()));
+            Assert.Equal("班长", TrainImpEvaluator.GetModel(C, first.TrainEvaluatorId).Job);
+            Assert.Equal(new[] { "ev1", "ev2" }, TrainImpEvaluator.Search<M.TrainImpEvaluator>(C, TrainImpId: imp, DelSign: 0).Select(e => e.StudentId).OrderBy(x => x));
+            Assert.True(TrainImpEvaluator.DeleteAll(C, imp));
+            Assert.Empty(TrainImpEvaluator.Search<M.TrainImpEvaluator>(C, TrainImpId: imp));
+        }
+
+        [Fact]
+        public void HourUpdateGivesEveryCurrentStudentTheClassHours()
+        {
+            var imp = Implementation(8);
+            M.TrainImpStudent Student(string id, int delSign) => new M.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = id, CountClassHour = 2, DelSign = delSign, AddTime = DateTime.Now };
+            Assert.True(TrainImpStudent.Add(C, Student("hu1", 0)));
+            Assert.True(TrainImpStudent.Add(C, Student("hu2", 0)));
+            Assert.True(TrainImpStudent.Add(C, Student("hu3", 1)));
+            Assert.True(TrainImpStudent.HourUpdate(C, imp.ImpId, 7.5m));
+            Assert.Equal(new[] { ("hu1", (decimal?)7.5m), ("hu2", 7.5m), ("hu3", 2m) }, TrainImpStudent.Search<M.TrainImpStudent>(C, TrainImpId: imp.ImpId).Select(x => (x.StudentId, x.CountClassHour)).OrderBy(x => x.StudentId));
+        }
     }
 }
