@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using NPOI.SS.UserModel;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainOut;
 using Xunit;
 using M = TortaVia.NetTrmp.TrainPlan.Model.TrainOut;
@@ -41,6 +43,66 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal("Wang", StudentInfo.Search<M.StudentInfo>(C, TrainOutId: trip, DelSign: 0).Single().Name);
             Assert.True(StudentInfo.Delete(C, student.ID));
             Assert.Empty(StudentInfo.Search<M.StudentInfo>(C, TrainOutId: trip, DelSign: 0));
+        }
+
+        private static M.TrainOut Trip(string company, string name) => new M.TrainOut
+        {
+            TrainOutId = Guid.NewGuid(), CompanyId = company, CompanyName = "Plant TO", ProjName = name, BeginTime = new DateTime(2031, 3, 1), EndTime = new DateTime(2031, 3, 4), TrainingLocation = "Beijing", CostBudgeting = 500,
+            AuditState = 1, IsInnerOrOut = 1, YearInfo = 2031, MonthInfo = 3, PeopleLimitNum = 1, Creator = "toa", AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root><HostUnit>Academy</HostUnit></root>"
+        };
+
+        private static M.TrainOutEmpInfo Trainee(string username) => new M.TrainOutEmpInfo { Username = username, CompanyId = "TOE", ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+
+        [Fact]
+        public void TripIsSavedWithItsTraineesAndCertificates()
+        {
+            var trip = Trip("TOI", "Safety trip");
+            var certificates = new[] { "焊工证", "电工证" }.Select(n => new M.TrainOutCertificate { CertificateTypeId = Guid.NewGuid(), CertificateName = n }).ToList();
+            Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, trip, new[] { Trainee("to1"), Trainee("to2") }.ToList(), certificates));
+
+            Assert.Equal("Safety trip", TrainOut.TrainOut.GetModel(C, trip.TrainOutId).ProjName);
+            Assert.Equal(new[] { "to1", "to2" }, TrainOutEmpInfo.Search<M.TrainOutEmpInfo>(C, TrainOutId: trip.TrainOutId).Select(e => e.Username).OrderBy(x => x));
+            Assert.Equal(new[] { "焊工证", "电工证" }, TrainOutCertificate.Search<M.TrainOutCertificate>(C, ProjId: trip.TrainOutId, ProjType: 603011, DelSign: 0).Select(c => c.CertificateName).OrderBy(x => x, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void WholeResultOfATripIsFoundOnlyUnderItsTrip()
+        {
+            var whole = new M.TrainOutWholeResult { WholeResultId = Guid.NewGuid(), TrainOutId = Guid.NewGuid(), AuditState = 4, Creator = "toa", AddTime = DateTime.Now };
+            Assert.True(TrainOutWholeResult.Add(C, whole));
+            whole.AuditState = 1;
+            Assert.True(TrainOutWholeResult.Update(C, whole));
+            Assert.Equal(1, TrainOutWholeResult.GetModel(C, whole.WholeResultId, whole.TrainOutId).AuditState);
+            Assert.False(TrainOutWholeResult.Exists(C, whole.WholeResultId, Guid.NewGuid()));
+            Assert.True(TrainOutWholeResult.Delete(C, whole.WholeResultId));
+            Assert.Empty(TrainOutWholeResult.Search<M.TrainOutWholeResult>(C, TrainOutId: whole.TrainOutId));
+        }
+
+        [Fact]
+        public void ExportListsEachTripWithItsOpenTrainees()
+        {
+            foreach (var (user, name) in new[] { ("to3", "Zhou"), ("to4", "Wu"), ("toa", "Admin") })
+                if (NetTrmp.Common.BLL.People.GetModel(user) == null) NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = user, Name = name, RegTime = DateTime.Now });
+            // A result still under audit: with an approved one, GetActualCost's isnull(sum(Cost), 0) comes back from the stand-in as int, not decimal.
+            var first = Trip("TOE", "Trip A");
+            var trainee = Trainee("to3");
+            Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, first, new[] { trainee }.ToList(), new System.Collections.Generic.List<M.TrainOutCertificate>()));
+            Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, Trip("TOE", "Trip B"), new[] { Trainee("to4") }.ToList(), new System.Collections.Generic.List<M.TrainOutCertificate>()));
+            Assert.True(TrainOutResult.Add(C, new M.TrainOutResult { TrainOutResultId = Guid.NewGuid(), TrainOutEmpInfoId = trainee.TrainOutEmpInfoId, AuditState = 4, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() }));
+            Assert.True(TrainOutWholeResult.Add(C, new M.TrainOutWholeResult { WholeResultId = Guid.NewGuid(), TrainOutId = first.TrainOutId, AuditState = 4, AddTime = DateTime.Now }));
+
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var export = new ExportTrainOut { CustomerToken = C, CompanyId = "TOE", IsInnerOrOut = -1, TrainOutStatus = -1, SaveFilePath = path };
+            Assert.True(export.BeginWorkSynchronization(), string.Join(";", export.Errors.Select(e => e.ShowMessage + e.Exception)));
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                Assert.Equal(2, sheet.LastRowNum);
+                var rows = new[] { sheet.GetRow(1), sheet.GetRow(2) }.Select(r => Enumerable.Range(1, 14).Select(c => r.GetCell(c)?.ToString()).ToArray()).OrderBy(r => r[0]).ToList();
+                int[] cols = { 0, 1, 2, 3, 6, 7, 8, 10, 11, 12, 13 };
+                Assert.Equal(new[] { "Trip A", "toa", "Admin[toa]", "Plant TO", "Beijing", "Academy", "500", "通过", "未完成(0/1)", "", "Zhou[to3];" }, cols.Select(c => rows[0][c]));
+                Assert.Equal(new[] { "Trip B", "未完成(0/1)", "", "Wu[to4];" }, new[] { rows[1][0], rows[1][11], rows[1][12], rows[1][13] });
+            }
         }
     }
 }
