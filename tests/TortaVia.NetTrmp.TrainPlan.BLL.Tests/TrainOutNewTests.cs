@@ -10,6 +10,7 @@ using TortaVia.NetTrmp40.BLL.MessageQueue;
 using Xunit;
 using OutModel = TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutNew;
 using ResultModel = TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew;
+using N = TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 {
@@ -85,6 +86,44 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(777, got.Data.ProjectCompany);
             Assert.Equal("Out User", got.Data.OrganizerName);
             Assert.Equal(16m, Assert.Single(got.Data.Students).Hours);
+        }
+
+        private static N.TrainOutProgramme Programme(int auditState)
+        {
+            var p = new N.TrainOutProgramme { ProgrammeId = Guid.NewGuid(), PlanDetailId = Guid.NewGuid(), Company = "TON4", PlanTime = "3月", PeopleCount = 2, Place = "Shanghai", Content = "Visit", CostBudgeting = 2000, AuditState = auditState, Creator = "outuser", AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(TrainOutProgramme.Add(C, p));
+            return p;
+        }
+
+        [Fact]
+        public void ProgrammeKeepsItsPeopleAndCostsAndASaveReplacesThemWhole()
+        {
+            var p = Programme(0);
+            N.TrainOuUserInfo User(string name) => new N.TrainOuUserInfo { Username = name, CompanyId = "TON4", JobTitle = "Engineer", ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            N.TrainOutCostNew Cost(decimal cost) => new N.TrainOutCostNew { CostTypeId = Guid.NewGuid(), Cost = cost };
+            Assert.True(TrainOutProgramme.SaveUserCostData(C, p, new[] { User("pu1"), User("pu2") }.ToList(), new[] { Cost(600), Cost(400) }.ToList()));
+            Assert.Equal(new[] { "pu1", "pu2" }, TrainOuUserInfo.Search<N.TrainOuUserInfo>(C, ProgrammeId: p.ProgrammeId).Select(u => u.Username).OrderBy(x => x));
+            Assert.Equal(1000m, TrainOutCostNew.Search<N.TrainOutCostNew>(C, TrainOutEmpInfoId: p.ProgrammeId).Sum(c => c.Cost));
+
+            Assert.True(TrainOutProgramme.SaveUserCostData(C, p, new[] { User("pu3") }.ToList(), new[] { Cost(250) }.ToList()));
+            Assert.Equal("pu3", TrainOuUserInfo.Search<N.TrainOuUserInfo>(C, ProgrammeId: p.ProgrammeId).Single().Username);
+            Assert.Equal(250m, TrainOutCostNew.Search<N.TrainOutCostNew>(C, TrainOutEmpInfoId: p.ProgrammeId).Single().Cost);
+            Assert.Equal("Shanghai", TrainOutProgramme.GetModel(C, p.ProgrammeId).Place);
+            Assert.True(TrainOutProgramme.Delete(C, p.ProgrammeId));
+            Assert.Null(TrainOutProgramme.GetModel(C, p.ProgrammeId));
+        }
+
+        [Fact]
+        public void ApprovedProgrammeIsPublishedUnderItsCustomerAndResult()
+        {
+            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken, CustomerName, CustomerCompanyId) select 'demo', 'Demo', 'TON4' where not exists (select 1 from Customer where CustomerToken = 'demo')");
+            string company = NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>(C).Single().CustomerCompanyId;
+            var p = Programme(1);
+            var done = new ManualResetEventSlim();
+            NetTrmpEnvironment.MessageQueue.SetCustomer(new CustomerSetting<N.TrainOutProgramme>
+            { MessageTypeId = N.TrainOutProgramme.MessageTypeId, TempCustomer = true, ExchangeType = ExchangeTypeEnum.Topic, RouteKey = "demo.Pass", Action = (key, msg) => { if (msg.ProgrammeId == p.ProgrammeId && msg.Place == "Shanghai") done.Set(); return true; } });
+            new TrainOutProgramme().OnAuditCompleted(p.ProgrammeId, Guid.Empty, company);
+            Assert.True(done.Wait(10000));
         }
     }
 }
