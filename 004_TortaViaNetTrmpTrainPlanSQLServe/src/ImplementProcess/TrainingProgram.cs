@@ -182,7 +182,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             + " left join tdTraMS_PlanMonthPublish pub on pub.PlanMonthDetailId = m.PlanMonthDetailId and pub.DelSign = 0 left join tdTraMS_PlanMonthAMCInfo amc on amc.PlanMonthDetailId = m.PlanMonthDetailId and amc.DelSign = 0"
             + " left join tdTraMS_TrainingNotice n on n.TrainingProgramId = p.TrainingProgramId and n.DelSign = 0 left join tdTraMS_TrainImplement i on i.TrainProgramId = p.TrainingProgramId and i.DeleteSign = 0";
 
-        /// <summary>开课报表：月计划中已有方案的项目</summary>
+        /// <summary>开课报表：月计划中已有方案的项目；planDetailIds 为月计划明细所属的年度计划明细 Id</summary>
         public DataTable TrainingCourseOpeningReport(string customerToken, string applyId, string searchText, string moudleCode, Guid? levelPlanId, DateTime? currentTime, int? yearInfo, Guid? planDetailIds, int? auditState, int? delSign, Guid? planMonthDetailId, Guid? trainingProgramIds, PageInfo pageInfo)
             => new Query(MonthPrograms).Like("p.TrainingProgramName like @v or m.ClassName like @v", searchText).And("p.MoudleCode = @v", moudleCode, SqlDbType.VarChar).And("p.LevelPlanId = @v", levelPlanId, SqlDbType.UniqueIdentifier)
                 .And("p.BeginTime <= @v", currentTime, SqlDbType.DateTime).And("p.YearInfo = @v", yearInfo, SqlDbType.Int).And("m.PlanYearDetailId = @v", planDetailIds, SqlDbType.UniqueIdentifier).And("p.AuditState = @v", auditState, SqlDbType.Int)
