@@ -106,6 +106,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(Common.CostType.Add(C, type));
             Assert.True(Course.AddList(C, new List<M.Course> { NewCourse(entry.PlanMonthDetailId, 4, 100) }.Select(c => { c.ProjType = (int)MoudleId.PlanMonthDetail; return c; }).ToList()));
             Assert.True(RestsCost.AddList(C, new List<M.RestsCost> { new M.RestsCost { Id = Guid.NewGuid(), Year = 2030, ProjType = (int)MoudleId.PlanMonthDetail, ProjId = entry.PlanMonthDetailId, CostTypeId = type.Id, OneCost = 50, Number = 3, CreateTime = DateTime.Now } }));
+            Assert.True(Book.Add(C, new M.Book { MaterialId = Guid.NewGuid(), Year = 2030, ProjType = (int)MoudleId.PlanMonthDetail, ProjId = entry.PlanMonthDetailId, Name = "b", Cost = 30, Number = 2, CreateTime = DateTime.Now }));
             return new ExportCostOne { CustomerToken = C, Year = 2030, ModelId = MoudleId.PlanMonthDetail, ProjId = entry.PlanMonthDetailId, SaveFilePath = path };
         }
 
@@ -119,8 +120,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             {
                 var sheet = WorkbookFactory.Create(stream).GetSheetAt(0);
                 Assert.Equal("Budget", sheet.GetRow(3).GetCell(1).StringCellValue);
+                Assert.Equal(("教材费", "60"), (sheet.GetRow(9).GetCell(0).StringCellValue, sheet.GetRow(9).GetCell(3).StringCellValue));
                 Assert.Equal(("场地费", "150"), (sheet.GetRow(10).GetCell(0).StringCellValue, sheet.GetRow(10).GetCell(3).StringCellValue));
-                Assert.Equal(("合计", "550"), (sheet.GetRow(11).GetCell(0).StringCellValue, sheet.GetRow(11).GetCell(3).StringCellValue));
+                Assert.Equal(("合计", "610"), (sheet.GetRow(11).GetCell(0).StringCellValue, sheet.GetRow(11).GetCell(3).StringCellValue));
+                Assert.Equal(610m, Enumerable.Range(8, 3).Sum(i => decimal.Parse(sheet.GetRow(i).GetCell(3).StringCellValue)));
             }
         }
 

@@ -185,9 +185,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
             base.Helper.WriteData($"D{row}", this.thisCostData.SumCourse.ToString());
             ++row;
             #endregion
-            #region 第二条lable数【授课费】
-            base.Helper.WriteData($"A{row}", "授课费");
-            base.Helper.WriteData($"D{row}", this.thisCostData.SumCourse.ToString());
+            #region 第二条lable数【教材费】
+            base.Helper.WriteData($"A{row}", "教材费");
+            base.Helper.WriteData($"D{row}", this.thisCostData.SumBook.ToString());
             ++row;
             #endregion
             #region 其它费用
