@@ -65,6 +65,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void AConfirmedFileFeeCountsAsConfirmed()
+        {
+            var file = new Model.FileEvaluate.FileEvaluate { Id = Guid.NewGuid(), Payee = "co01", Cost = 40 };
+            Assert.True(CollectionRecord.Add(C, new M.CollectionRecord { Id = Guid.NewGuid(), PayeeId = file.Id, Year = 2030, CreateTime = DateTime.Now }));
+            var empty = new DataTable();
+            var row = CostInfo.GetCostInfo(C, new List<TeachModel>(), empty, empty, empty, new List<Model.FileEvaluate.FileEvaluate> { file }, "CO", "所有", null, empty, 1, null, "admin", null, false).Single();
+            Assert.Equal((40m, 40m), (row.FileFee, row.ConfirmCost));
+        }
+
+        [Fact]
         public void SalaryApplicationsKeepTheirPayees()
         {
             var salary = new M.Salary { ID = Guid.NewGuid(), ProjType = "课酬", Company = "CO", ApplyUsername = "co01", Cost = 500, RegistTime = DateTime.Today, Year = 2030 };

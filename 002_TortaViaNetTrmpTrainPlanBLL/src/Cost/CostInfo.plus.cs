@@ -361,9 +361,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                     data.Name = model?.Name;
                     data.NameType = model?.WorkType;
                     data.UserName = f.Payee;
-                    // A file fee is confirmed when a collection record exists whose key is the
-                    // file's Id. This is one database lookup per file.
-                    data.RecordId = CollectionRecord.GetModel(customerToken, f.Id)?.Id;
+                    // A file fee is confirmed when a live collection record holds the file's Id
+                    // as its PayeeId. This is one database lookup per file.
+                    data.RecordId = CollectionRecord.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CollectionRecord>(customerToken, PayeeId: f.Id, DeleteSign: 0).FirstOrDefault()?.Id;
                     data.FileFee += f.Cost;
                     data.ID = f.Id;
                     if (data.RecordId != null)
