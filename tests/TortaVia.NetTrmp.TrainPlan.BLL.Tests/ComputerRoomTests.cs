@@ -141,6 +141,89 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void BookingPeriodsComeFromTheShippedPlatformSettings()
+        {
+            var periods = ApplicationNew.ClassroomAppointmentPeriod(C);
+            Assert.Equal(new[] { "0", "1", "2" }, periods.Select(p => p.id));
+            Assert.Equal(("下午", "0.5", "14:00:00", "18:00:00"), (periods[1].name, periods[1].timeNumber, periods[1].beginTime, periods[1].endTime));
+        }
+
+        /// <summary>A room of unit CRU with one approved afternoon booking (period "1") today.</summary>
+        private M.Room BookedRoom()
+        {
+            if (TortaVia.NetTrmp.Common.BLL.Company.GetModel("CRU") == null)
+                TortaVia.NetTrmp.Common.BLL.Company.Add(new TortaVia.NetTrmp.Common.Model.Company { ID = "CRU", Name = "Room Unit", Parent = "0", State = 1 });
+            var room = new M.Room { RoomID = Guid.NewGuid(), RoomName = "Hall " + Guid.NewGuid().ToString("N").Substring(0, 6), ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), CreateTime = DateTime.Now };
+            Assert.True(Room.Add(C, room));
+            Guid requestId = Guid.NewGuid();
+            var booking = NewApplication(requestId, "CRU");
+            Assert.True(Application.Add(C, booking));
+            Assert.True(ApplicationNew.Add(C, new M.ApplicationNew { ApplicationNewID = requestId, ApplicationID = booking.ApplicationID, Company = "CRU", AuditState = 5, CreateTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() }));
+            Assert.True(RoomRecord.Add(C, new M.RoomRecord { RoomRecordID = Guid.NewGuid(), ApplicationID = booking.ApplicationID, RoomID = room.RoomID, StartTime = DateTime.Today.AddHours(14), StopTime = DateTime.Today.AddHours(18), UseClass = "Welding", Period = "1", Status = 1, CreateTime = DateTime.Now }));
+            return room;
+        }
+
+        /// <summary>Runs the export and reads back its header row and first data row.</summary>
+        private static (string[] Head, string[] Row) ExportRows(TortaVia.Office.Excel.Export export)
+        {
+            export.SaveFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            Assert.True(export.BeginWorkSynchronization(), string.Join(";", export.Errors.Select(e => e.ShowMessage)));
+            using (var s = File.OpenRead(export.SaveFilePath))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                string[] Cells(int r) => sheet.GetRow(r).Cells.Select(c => c.ToString()).ToArray();
+                return (Cells(0), Cells(1));
+            }
+        }
+
+        private static readonly string[] PeriodColumns = { "上午_次数", "上午_天数", "下午_次数", "下午_天数", "晚上_次数", "晚上_天数", "合计_次数", "合计_天数" };
+        private static readonly NetTrmp.Common.Model.PageInfo ByName = new NetTrmp.Common.Model.PageInfo { SortField1 = "RoomName", PageSize = 20 };
+
+        [Fact]
+        public void RoomUseIsExportedPerRoomAndPeriod()
+        {
+            var room = BookedRoom();
+            var (head, row) = ExportRows(new ExportClassroomList { customerToken = C, roomIds = room.RoomID, pageInfo = ByName });
+            Assert.Equal(new[] { "序号", "教室名称" }.Concat(PeriodColumns), head);
+            Assert.Equal(new[] { "1", room.RoomName, "0", "0.0", "1", "0.5", "0", "0.0", "1", "0.5" }, row);
+        }
+
+        [Fact]
+        public void RoomUseIsExportedPerUnit()
+        {
+            var room = BookedRoom();
+            var (head, row) = ExportRows(new ExportRoomCompanyList { customerToken = C, companyId = "CRU", roomIds = room.RoomID, pageInfo = new NetTrmp.Common.Model.PageInfo { SortField1 = "CompanyId" } });
+            Assert.Equal(new[] { "序号", "机构编号", "机构名称" }.Concat(PeriodColumns), head);
+            Assert.Equal(new[] { "1", "CRU", "Room Unit", "0", "0.0", "1", "0.5", "0", "0.0", "1", "0.5" }, row);
+        }
+
+        [Fact]
+        public void RoomUseIsExportedPerDay()
+        {
+            var room = BookedRoom();
+            var (head, row) = ExportRows(new ExportClassroomViewInfo { customerToken = C, statisticsType = "按天", roomIds = room.RoomID, pageInfo = ByName });
+            Assert.Equal(new[] { "序号", "日期" }.Concat(PeriodColumns), head);
+            Assert.Equal(new[] { "1", DateTime.Today.ToString("yyyy-MM-dd"), "0", "0.0", "1", "0.5", "0", "0.0", "1", "0.5" }, row);
+        }
+
+        [Fact]
+        public void SeatsOfARoomAreMaintained()
+        {
+            Guid roomId = Guid.NewGuid();
+            var seat = new M.Seat { SeatID = Guid.NewGuid(), RoomID = roomId, SeatName = "A1", SearColumnNum = 1, SeatRowNum = 1, Creator = "admin", CreateTime = DateTime.Now };
+            Assert.True(Seat.Add(C, seat));
+            Assert.True(Seat.Add(C, new M.Seat { SeatID = Guid.NewGuid(), RoomID = roomId, SeatName = "A2", SearColumnNum = 2, SeatRowNum = 1, Creator = "admin", CreateTime = DateTime.Now }));
+            Assert.Equal(new[] { "A1", "A2" }, Seat.Search<M.Seat>(C, RoomID: roomId, DeleteSign: 0).Select(s => s.SeatName).OrderBy(n => n));
+
+            seat.SeatRowNum = 3;
+            seat.UpdateUser = "admin";
+            Assert.True(Seat.Update(C, seat));
+            Assert.Equal((3, "admin"), (Seat.GetModel(C, seat.SeatID).SeatRowNum, Seat.GetModel(C, seat.SeatID).UpdateUser));
+            Assert.True(Seat.Delete(C, seat.SeatID));
+            Assert.Equal("A2", Seat.Search<M.Seat>(C, RoomID: roomId).Single().SeatName);
+        }
+
+        [Fact]
         public void ProblemRecordsAreSearchedByTheFlaggedFields()
         {
             Guid roomId = Guid.NewGuid();
