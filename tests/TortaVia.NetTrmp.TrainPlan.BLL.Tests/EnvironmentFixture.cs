@@ -9,8 +9,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 {
     /// <summary>
     /// Starts the platform once per test run (APP server) on a copy of the service's settings whose main
-    /// database and customer "demo" database are fresh stand-in databases in a temp folder, created from
-    /// the shipped Database/*.sql; and the 4.0 API stand-in at the address NetTrmp40.json names.
+    /// database and customer databases (demo and the others shipped) are fresh stand-in databases in a temp
+    /// folder, created from the shipped Database/*.sql; and the 4.0 API stand-in at the address NetTrmp40.json names.
     /// </summary>
     public class EnvironmentFixture : IDisposable
     {
@@ -23,11 +23,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             string ds = Root.Replace("\\", "\\\\");
             File.WriteAllText(Path.Combine(Root, "connection", "MainDatabase.json"),
                 "{ \"DS\": \"" + ds + "\", \"UID\": \"c2E=\", \"PWD\": \"c2E=\", \"DATABASE\": \"NetTrmpMain\" }");
-            File.WriteAllText(Path.Combine(Root, "connection", "Database", Customer + ".json"),
-                "{ \"CustomerToken\": \"demo\", \"DS\": \"" + ds + "\", \"UID\": \"c2E=\", \"PWD\": \"c2E=\", \"DATABASE\": \"NetTrmp_demo\" }");
+            string[] customers = Directory.GetFiles(Path.Combine(Root, "connection", "Database"));
+            foreach (string file in customers)
+                File.WriteAllText(file, File.ReadAllText(file).Replace("\"DS\": \"Data\"", "\"DS\": \"" + ds + "\""));
             NetTrmpEnvironment.Start(new PlatformEnvironmentSetting { PlatformType = PlatformTypeEnum.APPServer, ConfigFloder = Root });
             DatabaseScripts.Run(NetTrmpEnvironment.Setting.Connection.MainDatabase.GetConnectionString());
-            DatabaseScripts.Run(NetTrmpEnvironment.Setting.Connection.Database[Customer].GetSettingByMoudle("TrainPlan").GetConnectionString());
+            foreach (string file in customers)
+                DatabaseScripts.Run(NetTrmpEnvironment.Setting.Connection.Database[Path.GetFileName(file)].GetSettingByMoudle("TrainPlan").GetConnectionString());
             Api = new NetTrmp40ApiServer(NetTrmpEnvironment.Setting.Connection.NetTrmp40.ApiUrl.Port);
         }
 

@@ -8,6 +8,7 @@ using TortaVia.NetTrmp.TrainPlan.BLL.Integral.Export;
 using TortaVia.NetTrmp.TrainPlan.BLL.Integral.Import;
 using TortaVia.NetTrmp.TrainPlan.Model.Integral;
 using Points = TortaVia.NetTrmp.TrainPlan.BLL.Integral.Integral;
+using ExamPoints = TortaVia.NetTrmp.TrainPlan.BLL.Integral.IntegralExmDRANODEX;
 using Categories = TortaVia.NetTrmp.TrainPlan.BLL.Integral.IntegralCategory;
 using CategoryModel = TortaVia.NetTrmp.TrainPlan.Model.Integral.IntegralCategory;
 using Xunit;
@@ -66,6 +67,28 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 Assert.Equal("3.5", row.GetCell(3).StringCellValue.TrimEnd('0').TrimEnd('.'));
                 Assert.Equal("3.5", row.GetCell(6).StringCellValue.TrimEnd('0').TrimEnd('.')); // March
             }
+        }
+
+        /// <summary>The daily job scores yesterday's exams and mock exams of the 4.0 platform for the customer it names in code.</summary>
+        [Fact]
+        public void ExamPointsAreSavedForTheCustomerNamedInCode()
+        {
+            const string sjzlh = "nettrmp.app.customer.sjzlh";
+            NetTrmp.Common.BLL.People.Add(new People { Username = "ex01", Name = "考试人", Company = "100", RegTime = DateTime.Now });
+            Guid token = Guid.NewGuid();
+            DateTime yesterday = DateTime.Today.AddDays(-1).AddHours(12);
+            env.Api.Answer("Api/Common/Login/Login", new { State = "OK", Token = token });
+            env.Api.Answer("Api/Common/Account/GetMyInfo", new { Info = new { UserId = 9, Username = "integral.sync.user" } });
+            env.Api.Answer("Api/Examination/TheoryExamManageList/GetExamList", r => (bool)r.Data["IsSimExam"]
+                ? new { List = new[] { new { ExamId = Guid.NewGuid(), Name = "Mock", EndTime = yesterday } } }
+                : (object)new { List = new[] { new { ExamId = Guid.NewGuid(), ProjectId = Guid.NewGuid(), Name = "Theory", EndTime = yesterday, TotalScore = 100 } } });
+            env.Api.Answer("Api/Resource/Question/NetExam/Monitor/GetStudentStatistics", new { List = new[] { new { Username = "ex01", RealName = "考试人", MaxScore = 80 } } });
+            env.Api.Answer("Api/Resource/Simulation/ExamStudyResult/ByStudentList", new { List = new[] { new { User = new { Username = "ex01", Realname = "考试人" }, MaxScore = 72 } } });
+
+            Assert.Equal("", ExamPoints.Save());
+
+            // pass mark 60 of 100: 0.5 + 20 × 0.05; mock exam: 0.5 + 12 × 0.05
+            Assert.Equal(new[] { 1.1m, 1.5m }, Points.Search<IntegralPeople>(sjzlh, UserName: "ex01", SecondCategoryId: 13, Year: DateTime.Now.Year).Select(p => p.Score).OrderBy(s => s));
         }
 
         [Fact]
