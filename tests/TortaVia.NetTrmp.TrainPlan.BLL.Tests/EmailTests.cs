@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using System.IO;
 using System.Linq;
 using TortaVia.Stubs.SmtpLoopback;
 using Xunit;
@@ -13,23 +12,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
     {
         /// <summary>The customer the reminder job names in code; its settings ship in connection/Database.</summary>
         private const string Miralix = "nettrmp.app.customer.miralix.json";
-        private readonly EnvironmentFixture env;
-
-        public EmailTests(EnvironmentFixture env) { this.env = env; }
-
         [Fact]
         public void PersonWithAPlanPeriodWithoutProgramIsRemindedByMail()
         {
-            // Other tests rewrite the mail settings: take the shipped ones again.
-            File.WriteAllText(Path.Combine(env.Root, "connection", "EmailConfig.json"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings", "connection", "EmailConfig.json")));
-            var smtp = NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting;
-            for (int i = 0; i < 100 && smtp["Smtp:Server"] == null; i++) System.Threading.Thread.Sleep(100);
             NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "mailer", Name = "Mailer", Email = "mailer@test.local", RegTime = DateTime.Now });
             Guid id = Guid.NewGuid();
             DBConnection.GetSqlHelper(Miralix).ExecuteNonQuery("insert into tdTraMS_YearResolve(PlanResolveId,PlanDetailId,AddTime,DelSign,PeriodNum) values (@id,@id,getdate(),0,1); "
                 + "insert into tdTraMS_YearResolveDetail(ResolveDetailId,PlanResolveId,AddTime,DelSign,PeriodNum,ApplyId,ViewFormId,EditFormId) values (@id,@id,getdate(),0,1,'mailer',@id,@id)", new[] { new SqlParameter("@id", id) });
 
-            using (var server = new SmtpLoopbackServer(int.Parse(smtp["Smtp:Port"])))
+            using (var server = new SmtpLoopbackServer(int.Parse(NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting["Smtp:Port"]))))
             {
                 Email.Email.GetAudtInfo();
                 var mail = Assert.Single(server.Mails);

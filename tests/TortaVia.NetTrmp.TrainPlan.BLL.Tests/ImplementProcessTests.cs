@@ -295,9 +295,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void AuditedProgramIsPublishedUnderItsCustomerAndResult()
         {
-            // Without the e-mail switch in EmailConfig.json the callback cannot read Setting.Start.
-            File.WriteAllText(Path.Combine(env.Root, "connection", "EmailConfig.json"), "{ \"Setting\": { \"Start\": false } }");
-            for (int i = 0; i < 100 && NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting["Start"] == null; i++) Thread.Sleep(100);
             var program = Program(Guid.NewGuid(), Guid.NewGuid(), "IPC");
             program.AuditState = (int)Audit.Model.Constants.StepResult.Pass;
             TrainingProgram.Add(C, program);
