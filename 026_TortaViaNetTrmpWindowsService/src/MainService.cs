@@ -49,15 +49,15 @@ namespace TortaVia.NetTrmp.WindowsService
             if (!Directory.Exists(platformSettingFloder))
                 throw new DirectoryNotFoundException($"路径【{platformSettingFloder}】未找到！");
 
-            // Only libraries named TortaVia.NetTrmp.*.dll next to the executable are passed to the
-            // platform as module names, without extension.
+            // The libraries named TortaVia.NetTrmp.*.dll next to the executable are passed to the
+            // platform as module names, without extension, and TortaVia.NetTrmp for its log cleaner.
             var files = Directory.GetFiles(exceFloder, "TortaVia.NetTrmp.*.dll");
 
             var setting = new PlatformEnvironmentSetting()
             {
                 PlatformType = PlatformTypeEnum.DkzyServer,
                 ConfigFloder = platformSettingFloder,
-                AssemblyNameArray = files.Select(p => Path.GetFileNameWithoutExtension(p)).ToArray()
+                AssemblyNameArray = files.Select(p => Path.GetFileNameWithoutExtension(p)).Concat(new[] { "TortaVia.NetTrmp" }).ToArray()
             };
             // Any exception from here fails the service start, since OnStart does not catch it.
             NetTrmpEnvironment.Start(setting);

@@ -104,7 +104,7 @@ namespace TortaVia.NetTrmp.WindowsService.Tests
         }
 
         [Fact]
-        public void LogCleanerDeletesLogsOlderThanAMonth()
+        public void StartRegistersTheLogCleanerThatDeletesLogsOlderThanAMonth()
         {
             NetTrmpEnvironment.Logger.Info("keep");
             var folder = Path.Combine(Logger.Utils.GetExceFloder(), "Logs", "Info");
@@ -112,7 +112,7 @@ namespace TortaVia.NetTrmp.WindowsService.Tests
             File.WriteAllText(old, "old");
             File.SetLastWriteTime(old, DateTime.Now.AddMonths(-2));
 
-            new LoggerCleaner().Timer();
+            NetTrmpEnvironment.TimerInstance.Check(DateTime.Now.AddDays(1)); // past the cleaner's next 02:30
 
             Assert.False(File.Exists(old));
             Assert.NotEmpty(Directory.GetFiles(folder, "*.log"));
