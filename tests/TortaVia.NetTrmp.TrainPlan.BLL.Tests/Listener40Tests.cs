@@ -110,5 +110,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var range = Until(() => Range.GetModel(4103), r => r.CompanyID != "0");
             Assert.Equal(("4031", "4032"), (range.CompanyID, range.ApplyRange));
         }
+
+        [Fact]
+        public void RangeMessageForAUserWithoutARangeGivesThatUserOne()
+        {
+            NetTrmp.Common.BLL.Company.Add(new CompanyModel { ID = "4041", Name = "Managed new", Parent = "0", State = 1 });
+            User("mq40e", 40104, 4104); // a range is there already, the new one is numbered after it
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "mq40f", Name = "mq40f", Company = "0", RegTime = DateTime.Now });
+            NetTrmp.Common.BLL.UserIdRelation.Add(new Relation { Username = "mq40f", UserId = 40105 });
+            new PermissionRangeListener().OnApplicationInit();
+            Publish("TortaVia.NetTrmp.Common.Model.Permission.RangeMessage", new RangeMessage { UserId = 40105, ManageRange = new[] { new CompanyModel40 { Id = 4041 } }.ToList(), ApplyRange = new[] { new CompanyModel40 { Id = 4041 } }.ToList() }, "update");
+            var range = Until(() => Range.Search(username: "mq40f"), r => r.Rows.Count > 0);
+            Assert.Equal(("4041", "4041"), ((string)range.Rows[0]["CompanyID"], (string)range.Rows[0]["ApplyRange"]));
+        }
     }
 }

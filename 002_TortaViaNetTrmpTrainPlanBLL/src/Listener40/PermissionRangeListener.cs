@@ -45,7 +45,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
           {
             var manageRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ManageRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
             var applyRange = NetTrmp.Common.BLL.Company.Search<NetTrmp.Common.Model.Company>(id: rangeMessage.ApplyRange.FirstOrDefault().Id.ToString()).FirstOrDefault();
-            var newPR = new NetTrmp.Common.Model.Permission.PeopleRange();
+            var newPR = new NetTrmp.Common.Model.Permission.PeopleRange { Username = username };
             newPR.CompanyID = manageRange != null ? manageRange.ID : NetTrmp.Common.BLL.People.GetModel(newPR.Username).Company;
             var IdArray = NetTrmp.Common.BLL.Permission.PeopleRange.Search().AsEnumerable().Select(a => a.Field<int>("ID")).ToArray();
             newPR.ID = IdArray.Max() + 1;
