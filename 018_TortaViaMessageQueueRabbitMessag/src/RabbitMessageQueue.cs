@@ -43,13 +43,12 @@ namespace TortaVia.MessageQueue.RabbitMessageQueue
         }
 
         /// <summary>
-        /// One publisher per MessageTypeId: a later call with the same id returns the cached
-        /// instance and ignores the new setting. If T differs from the cached one, the cast yields
-        /// null.
+        /// One publisher per MessageTypeId and message type: a later call with the same id and T
+        /// returns the cached instance and ignores the new setting.
         /// </summary>
         public IPublisher<T> CreatPublisher<T>(IPublishSetting<T> setting)
         {
-            return this.PublishHolder.GetOrAdd(setting.MessageTypeId, key =>
+            return this.PublishHolder.GetOrAdd(setting.MessageTypeId + "|" + typeof(T).FullName, key =>
             {
                 var channel = PublishConnection.CreateModel();
                 return new RabbitPublisher<T>(setting, channel, ErrorHandler);

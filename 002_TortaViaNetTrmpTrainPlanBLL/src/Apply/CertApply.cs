@@ -91,7 +91,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
             var customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
             var model = GetModel(customerToken, proj_id);
 
-            var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.GQCertificate.Apply.CertApply>(new TortaVia.MessageQueue.PublishSetting<Model.GQCertificate.Apply.CertApply> { ExchangeType = TortaVia.MessageQueue.ExchangeTypeEnum.Fanout, MessageTypeId = Model.TrainOut.TrainOut.MessageTypeId });
+            var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.GQCertificate.Apply.CertApply>(new TortaVia.MessageQueue.PublishSetting<Model.GQCertificate.Apply.CertApply> { ExchangeType = TortaVia.MessageQueue.ExchangeTypeEnum.Topic, MessageTypeId = Model.TrainOut.TrainOut.MessageTypeId });
             #region 人员明细
             var list = CertApplyRecord.Search<Model.GQCertificate.Apply.CertApplyRecord>(customerToken, ProjId: proj_id);
             foreach (var record in list)

@@ -195,10 +195,10 @@ public class PlanClear : IAuditable
 	{
 		string customerToken = Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
 		PlanClearModel model = GetModel(customerToken, proj_id);
-		// Fanout exchange: every bound queue receives the message whatever the routing key.
+		// Topic, as CertificateApply declares this exchange: subscribers bind on the routing key below.
 		IPublisher<PlanClearModel> publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<PlanClearModel>(new PublishSetting<PlanClearModel>
 		{
-			ExchangeType = ExchangeTypeEnum.Fanout,
+			ExchangeType = ExchangeTypeEnum.Topic,
 			MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.CertificateApply.MessageTypeId
 		});
 		PlanClearModel clearModel = GetModel(customerToken, proj_id);
