@@ -47,7 +47,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             };
         }
 
-        private static M.Plan.PlanDetail Detail() => new M.Plan.PlanDetail { PlanDetailId = Guid.NewGuid(), PlanId = Guid.NewGuid(), YearInfo = 2030, ClassName = "pub", PlanType = 2, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root/>" };
+        private static M.Plan.PlanDetail Detail() => new M.Plan.PlanDetail { PlanDetailId = Guid.NewGuid(), PlanId = Guid.NewGuid(), YearInfo = 2039, ClassName = "pub", PlanType = 2, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root/>" };
 
         [Fact]
         public void AppraisalIsPublishedAfterAnAgreementApproval()
@@ -107,7 +107,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(CertificateApply.Add(C, apply));
             var detail = Detail();
             Assert.True(PlanDetail.Add(C, detail));
-            var clear = new M.Plan.PlanClear { PlanClearId = Guid.NewGuid(), PlanDetailId = detail.PlanDetailId, AuditState = 1, Creator = "admin", AddTime = DateTime.Now };
+            // vetoed: an approved cancellation would hide the plan details without a source from the plan queries of other tests
+            var clear = new M.Plan.PlanClear { PlanClearId = Guid.NewGuid(), PlanDetailId = detail.PlanDetailId, AuditState = 3, Creator = "admin", AddTime = DateTime.Now };
             Assert.True(PlanClear.Add(C, clear));
 
             new CertificateApply().OnAuditCompleted(apply.ApplyID, Guid.Empty, company);
