@@ -567,8 +567,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             StringBuilder sb = new StringBuilder();
             List<SqlParameter> paraList = new List<SqlParameter>();
-            sb.Append("select  detail.ChargerId,detail.BusinessType,plans.PlanYearId,detail.OrderNum,detail.PlanDetailId,detail.ClassName,detail.ClassCode,detail.HostUnitId, detail.ReportingUnitId,detail.PlanTime,plans.CompanyID,detail.PlanId,detail.CompanyType,detail.LevelPlanId,detail.yearInfo,detail.PlanType,plans.AuditState,plans.LevelFlowId,ISNULL(PlanId.AuditState ,0) AS PlanAuditState ,detail.SrcId,plans.AddTime,detail.ExtendData.value(' (/root/TeacherSource)[1] ', ' nvarchar(1024) ') as TeacherSourceA," +
-" detail.ExtendData.value(' (/root/TeacherSource)[2] ', ' nvarchar(1024) ') as TeacherSourceB " +
+            sb.Append("select  detail.ChargerId,detail.BusinessType,plans.PlanYearId,detail.OrderNum,detail.PlanDetailId,detail.ClassName,detail.ClassCode,detail.HostUnitId, detail.ReportingUnitId,detail.PlanTime,plans.CompanyID,detail.PlanId,detail.CompanyType,detail.LevelPlanId,detail.yearInfo,detail.PlanType,plans.AuditState,plans.LevelFlowId,ISNULL(PlanId.AuditState ,0) AS PlanAuditState ,detail.SrcId,plans.AddTime,ExtendData.value(' (/root/TeacherSource)[1] ', ' nvarchar(1024) ') as TeacherSourceA," +
+" ExtendData.value(' (/root/TeacherSource)[2] ', ' nvarchar(1024) ') as TeacherSourceB " +
  "from tdTraMS_PlanDetail detail left join tdTraMS_Plan plans on  detail.PlanId = plans.PlanId " + 
  " left join tdTraMS_PlanId   planId on planId.PlanYearId=plans.PlanYearId  WHERE 1=1  ");
             if (!string.IsNullOrEmpty(companyType))
