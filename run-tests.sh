@@ -21,6 +21,8 @@ if ! rabbitmqctl -q status >/dev/null 2>&1; then
   RABBITMQ_NODE_IP_ADDRESS=127.0.0.1 rabbitmq-server -detached
   for _ in $(seq 60); do rabbitmqctl -q status >/dev/null 2>&1 && break; sleep 1; done
 fi
+# exchanges are durable: one left by an earlier build with another type would be refused (406), so start empty
+rabbitmqctl -q stop_app && rabbitmqctl -q reset && rabbitmqctl -q start_app
 pgrep -x memcached >/dev/null || memcached -u root -l 127.0.0.1 -p 11211 -d
 dotnet build TortaVia.sln -nologo -v q
 # one test project at a time: several start the same loopback stand-ins and queues

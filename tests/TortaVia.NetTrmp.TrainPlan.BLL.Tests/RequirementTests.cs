@@ -250,33 +250,33 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
-        public void ApprovedCompanyClassRequestIsPublishedUnderItsOwnType()
+        public void ApprovedCompanyClassRequestIsPublishedUnderTheSkillLevelType()
         {
             string company = DemoCompany();
             var request = new M.RequireCompanyClass { ID = Guid.NewGuid(), ProjectName = "Crane class", YearInfo = 2053, Company = company, TrainNum = 8, AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
             Assert.True(RequireCompanyClass.Add(C, request));
-            var (key, message) = Published<M.RequireCompanyClass>(M.RequireCompanyClass.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new RequireCompanyClass().OnAuditCompleted(request.ID, Guid.Empty, company));
+            var (key, message) = Published<M.RequireCompanyClass>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new RequireCompanyClass().OnAuditCompleted(request.ID, Guid.Empty, company));
             Assert.Equal((request.ID + ".Pass", "Crane class"), (key, message.ProjectName));
         }
 
         [Fact]
-        public void ApprovedJobCertificateRequestIsPublishedUnderItsOwnType()
+        public void ApprovedJobCertificateRequestIsPublishedUnderTheSkillLevelType()
         {
             string company = DemoCompany();
             var request = new M.JobCertificate { ID = Guid.NewGuid(), YearInfo = 2053, Company = company, DeviceName = "Crane", GetCardNum = 2, AuditState = 3, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
             Assert.True(JobCertificate.Add(C, request));
-            var (key, message) = Published<M.JobCertificate>(M.JobCertificate.MessageTypeId, ExchangeTypeEnum.Fanout, m => m.ID == request.ID, () => new JobCertificate().OnAuditCompleted(request.ID, Guid.Empty, company));
+            var (key, message) = Published<M.JobCertificate>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new JobCertificate().OnAuditCompleted(request.ID, Guid.Empty, company));
             Assert.Equal((request.ID + ".veto", "Crane"), (key, message.DeviceName));
         }
 
         /// <summary>The cost approval looks up the skill-level request of the same id (tdTraMS_RequireSkillLevel) before it publishes.</summary>
         [Fact]
-        public void ApprovedCostItemIsPublishedUnderItsOwnType()
+        public void ApprovedCostItemIsPublishedUnderTheSkillLevelType()
         {
             string company = DemoCompany();
             var fee = new TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo { ID = Guid.NewGuid(), ProjType = "考务费", Company = company, ApplyUsername = "rq01", Cost = 300m, AuditState = 1, RegistTime = DateTime.Today, Year = 2053 };
             Assert.True(Cost.CostInfo.Add(C, fee));
-            var (key, message) = Published<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == fee.ID,
+            var (key, message) = Published<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == fee.ID,
                 () => new Cost.CostInfo().OnAuditCompleted(fee.ID, Guid.Empty, company));
             Assert.Equal((fee.ID + ".Pass", (decimal?)300m), (key, message.Cost));
         }

@@ -611,7 +611,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             var publisher = TortaVia.NetTrmp.NetTrmpEnvironment.MessageQueue.CreatPublisher<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>()
             {
                 ExchangeType = MessageQueue.ExchangeTypeEnum.Topic,
-                MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo.MessageTypeId
+                MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireSkillLevel.MessageTypeId
             });
             string routingKey = string.Format("{0}.{1}", model.ID, (TortaVia.NetTrmp.Audit.Model.Constants.StepResult)model.AuditState.Value);
             publisher.MessagePublish(model, routingKey);

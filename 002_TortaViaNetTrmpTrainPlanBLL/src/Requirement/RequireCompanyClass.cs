@@ -88,7 +88,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 			var publisher = NetTrmpEnvironment.MessageQueue.CreatPublisher<Model.Requirement.RequireCompanyClass>(new PublishSetting<Model.Requirement.RequireCompanyClass>()
 			{
 				ExchangeType = ExchangeTypeEnum.Topic,
-				MessageTypeId = Model.Requirement.RequireCompanyClass.MessageTypeId,
+				MessageTypeId = Model.Requirement.RequireSkillLevel.MessageTypeId,
 			});
 
 			// The routing key is the record ID, then the audit state as a StepResult name, so
