@@ -78,18 +78,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         public void CompetitionImportSavesTheRowsOnlyWhenEveryoneIsKnown()
         {
             Form("Test.TrainCompetition", "Username:员工号", "MatchName:竞赛名称", "MatchTime:竞赛时间", "Result:成绩");
-            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "ci01", Name = "Racer", Company = "CPI", RegTime = DateTime.Now });
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "pc01", Name = "Racer", Company = "CPI", RegTime = DateTime.Now });
             string[] head = { "员工号", "竞赛名称", "竞赛时间", "成绩" };
-            string[] first = { "ci01", "Welding", "2024-03-01", "first prize" }, second = { "ci01", "Lathe", "2024-06-01", "third prize" };
+            string[] first = { "pc01", "Welding", "2024-03-01", "first prize" }, second = { "pc01", "Lathe", "2024-06-01", "third prize" };
             CompetitionImport Import(string path) => new CompetitionImport("Test.TrainCompetition", "admin", "CPI", "CPI", C, "admin", "list") { OpenFilePath = path };
 
             var rejected = Import(Sheet(head, first, second, new[] { "nobody", "Welding", "2024-03-01", "" }));
             Assert.False(rejected.BeginWorkSynchronization());
             Assert.Equal("系统中不存在用户名nobody的人员", Assert.Single(rejected.Errors).ShowMessage);
-            Assert.Empty(TrainCompetition.Search<CompetitionModel>(C, Username: "ci01"));
+            Assert.Empty(TrainCompetition.Search<CompetitionModel>(C, Username: "pc01"));
 
             Assert.True(Import(Sheet(head, first, second)).BeginWorkSynchronization());
-            var saved = TrainCompetition.Search<CompetitionModel>(C, Username: "ci01").OrderBy(c => c.MatchTime).ToList();
+            var saved = TrainCompetition.Search<CompetitionModel>(C, Username: "pc01").OrderBy(c => c.MatchTime).ToList();
             Assert.Equal(new[] { "first prize", "third prize" }, saved.Select(c => c.Result));
             Assert.Equal(("Lathe", new DateTime(2024, 6, 1), "admin"), (saved[1].MatchName, saved[1].MatchTime, saved[1].Creator));
         }
