@@ -67,6 +67,7 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
         {
             List<Token> tokens = TSqlLexer.Tokenize(sql).Where(x => x.Kind != TokenKind.Space).ToList();
             if (TSqlFunction.IsDefinition(tokens)) TSqlFunction.Store(connection, transaction, tokens, sql, functions);
+            else if (TSqlFunction.IsDrop(tokens)) TSqlFunction.Drop(connection, transaction, tokens, functions);
             else Run(tokens);
         }
 

@@ -1,5 +1,5 @@
 // Part of the SQL Server stand-in (see SqlServerOnSqliteFactory): a T-SQL scalar function made by
-// CREATE [OR ALTER] FUNCTION / ALTER FUNCTION. Its definition is kept in the database file's table
+// CREATE [OR ALTER] FUNCTION / ALTER FUNCTION (DROP FUNCTION forgets it). Its definition is kept in the database file's table
 // tsql_function, read at each connection's Open; the translator turns a call name(args) into
 // tsql_function('name', args) (Functions/UserFunction), which runs the body through TSqlBatch.
 using System;
@@ -79,6 +79,26 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
             using (SqliteDataReader reader = cmd.ExecuteReader())
                 while (reader.Read()) functions[reader.GetString(0)] = reader.GetString(1);
             return functions;
+        }
+
+        /// <summary>Whether the tokens of a batch are DROP FUNCTION [IF EXISTS] name.</summary>
+        public static bool IsDrop(List<Token> t) => t.Count > 2 && t[0].Is("drop") && t[1].Is("function");
+
+        /// <summary>Forgets a kept definition; a missing one fails unless IF EXISTS is given.</summary>
+        public static void Drop(SqliteConnection connection, SqliteTransaction transaction, List<Token> t, IDictionary<string, string> functions)
+        {
+            string name = t[t.Count - 1].Name;
+            if (!functions.ContainsKey(name))
+            {
+                if (t[2].Is("if")) return;
+                throw new TSqlException("Cannot drop the function '" + name + "', because it does not exist.");
+            }
+            using (var cmd = new SqliteCommand("delete from " + Table + " where name = @name", connection, transaction))
+            {
+                cmd.Parameters.Add(new SqliteParameter("@name", name));
+                cmd.ExecuteNonQuery();
+            }
+            functions.Remove(name);
         }
 
         /// <summary>Keeps a definition as SQL Server would: CREATE fails on an existing name, ALTER on a missing one.</summary>
