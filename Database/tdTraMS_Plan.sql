@@ -23,9 +23,6 @@ CREATE TABLE [dbo].[tdTraMS_Plan] (
     [PlanSummaryId]    uniqueidentifier NULL,
     [SummaryStage]     varchar(64) NULL,
     [JobTransferType]  varchar(64) NULL,
-    [PlanModifyId]     uniqueidentifier NULL,
-    [ViewFormId]       uniqueidentifier NULL,
-    [EditFormId]       uniqueidentifier NULL,
-    [ExtendData]       xml NULL
+    [PlanModifyId]     uniqueidentifier NULL
 )
 GO

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
 using System.Linq;
 using NPOI.XWPF.Extractor;
 using NPOI.XWPF.UserModel;
@@ -165,6 +166,114 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 Assert.Contains("培训地点调整为:Hall B", text);
                 Assert.DoesNotContain("项目名称调整为", text);
             }
+        }
+        /// <summary>The company whose customer is "demo" (the audit callbacks find the customer by company).</summary>
+        private static string DemoCompany()
+        {
+            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken, CustomerName, CustomerCompanyId) select 'demo', 'Demo', 'IPC' where not exists (select 1 from Customer where CustomerToken = 'demo')");
+            return NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>("demo").Single().CustomerCompanyId;
+        }
+
+        /// <summary>Two entries of one level and unit in June 2030: the first published, the second a new ("A") entry awaiting approval.</summary>
+        private static (M.Detail published, M.Detail added, M.AMCInfo change) PublishedAndAdded(string unit)
+        {
+            var published = NewDetail(Guid.NewGuid(), "Published");
+            var added = NewDetail(published.PlanMonthId, "Added");
+            foreach (var d in new[] { published, added }) { d.MonthInfo = 6; d.HostUnitID = unit; d.CompanyType = "CT"; d.LevelPlanId = published.LevelPlanId; Assert.True(Detail.Add(C, d)); }
+            Assert.True(Publish.Add(C, new M.Publish { PublishID = Guid.NewGuid(), PlanMonthDetailId = published.PlanMonthDetailId, AddTime = DateTime.Now }));
+            var change = NewAMC(added.PlanMonthDetailId, "A", "new class");
+            Assert.True(AMCInfo.Add(C, change));
+            return (published, added, change);
+        }
+
+        [Fact]
+        public void EntriesAreReadWithTheirPublishAndChangeRecords()
+        {
+            var (published, added, change) = PublishedAndAdded("PMV");
+
+            var found = DetailAllInfo.Search<M.DetailAllInfo>(C, PMID: published.PlanMonthId).OrderBy(d => d.ClassName).ToArray();
+            Assert.Equal(new[] { "Added", "Published" }, found.Select(d => d.ClassName));
+            Assert.Equal((change.AddModifyCancelId, "A", (Guid?)null), (found[0].AMCID.Value, found[0].AMCType, found[0].PubID));
+            Assert.NotNull(found[1].PubID);
+            Assert.Equal(published.PlanMonthDetailId, found[1].OldPMDID);
+            var list = DetailAllInfo.GetAmcListA<DetailAllInfo.DetailAllInfoEx>(C, 2030, 6, "PMV", new[] { published.LevelPlanId }, new[] { "CT" }, null);
+            Assert.Equal(added.PlanMonthDetailId, list.Single().PlanMonthDetailId);
+        }
+
+        [Fact]
+        public void OnlyAPublishedOrApprovedEntryIsTheRealOne()
+        {
+            var (published, added, _) = PublishedAndAdded("PMR");
+
+            Assert.True(Info.GetRealDetailID(C, published.PlanMonthDetailId, out string reason, out M.Detail real));
+            Assert.Equal("Published", real.ClassName);
+            Assert.False(Info.GetRealDetailID(C, added.PlanMonthDetailId, out reason, out real));
+            Assert.Equal("计划新增尚未审核通过", reason);
+        }
+
+        [Fact]
+        public void ApprovedNewEntryGetsItsClassCodeAndIsPassed()
+        {
+            var (_, added, change) = PublishedAndAdded("PMA");
+
+            new AMCInfo().OnAuditCompleted(change.AddModifyCancelId, Guid.Empty, DemoCompany());
+
+            var entry = Detail.GetModel(C, added.PlanMonthDetailId);
+            Assert.Equal(("L01Z30-000", 1), (entry.ClassCode, entry.AuditState));
+        }
+
+        [Fact]
+        public void ApprovedMonthlyPlanWithoutAFlowIsCopiedAsSubmitted()
+        {
+            var info = new M.Info { PlanMonthID = Guid.NewGuid(), LevelFlowID = Guid.NewGuid(), LevelPlanID = Guid.NewGuid(), MoudleCode = "1", YearInfo = 2030, MonthInfo = 7, CompanyID = "PMF", AddTime = DateTime.Now };
+            Assert.True(Info.Add(C, info));
+            Assert.True(Detail.Add(C, NewDetail(info.PlanMonthID, "Flowless")));
+            Assert.True(Summary.MTC_Association.Add(C, new Model.Summary.MTC_Association { MTCAssociationId = Guid.NewGuid(), LevelTypeId = info.LevelPlanID, MoudleCode = 1, CompanyType = "-1", SpecialCompanyId = "PMF", IsSummary = 0, AddTime = DateTime.Now }));
+
+            new Info().OnAuditCompleted(info.PlanMonthID, Guid.Empty, DemoCompany());
+
+            Assert.Equal(1, Info.GetModel(C, info.PlanMonthID).AuditState);
+            var copy = Info.Search<M.Info>(C, CompanyID: "0", LevelPlanID: info.LevelPlanID).Single();
+            Assert.Equal((2, 1), (copy.SumPublishState, copy.AuditState));
+            Assert.Equal("Flowless", Detail.Search<M.Detail>(C, PlanMonthId: copy.PlanMonthID).Single().ClassName);
+        }
+
+        [Fact]
+        public void ImplementedEntriesAreListedAndExported()
+        {
+            NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "PMX", Name = "Export Unit", Parent = "0", State = 1 });
+            var (published, _, _) = PublishedAndAdded("PMX");
+            published.YearInfo = 2029;
+            Assert.True(Detail.Update(C, published));
+            var imp = new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = Guid.NewGuid(), ResolveDetailId = published.PlanMonthDetailId, PlanDetailId = published.PlanMonthDetailId, AuditState = 1, CreateTime = DateTime.Now };
+            Assert.True(TrainImplement.TrainImplement.Add(C, imp));
+
+            var listed = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(C, 2029).Single();
+            Assert.Equal((imp.ImpId, "Published"), (listed.ImpId.Value, listed.ClassName));
+
+            string plans = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx"), units = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var planExport = new ExportPlanMonth { CustomerToken = C, Yearinfo = 2029, CompanyId = "PMX", ModelCode = "-1", ApplicationStatus = "所有", ProjectSource = "所有", MonthValue = "0", SortField1s = "ClassName", SaveFilePath = plans };
+            var unitExport = new ExportCompany { CustomerToken = C, Yearinfo = 2029, CompanyId = "PMX", ModelCode = "-1", ApplicationStatus = "所有", ProjectSource = "所有", MonthValue = "0", SortField1s = "CompanyId", SaveFilePath = units };
+            Assert.True(planExport.BeginWorkSynchronization(), string.Join(";", planExport.Errors.Select(e => e.ShowMessage)));
+            Assert.True(unitExport.BeginWorkSynchronization(), string.Join(";", unitExport.Errors.Select(e => e.ShowMessage)));
+            using (var s = File.OpenRead(plans)) Assert.Equal("Published", NPOI.SS.UserModel.WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1).GetCell(1).StringCellValue);
+            using (var s = File.OpenRead(units)) Assert.Equal("Export Unit", NPOI.SS.UserModel.WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1).GetCell(1).StringCellValue);
+        }
+
+        [Fact]
+        public void InHouseTeachersAreSummedOverApprovedImplementations()
+        {
+            var (published, _, _) = PublishedAndAdded("PMT");
+            published.AuditState = 1;
+            Assert.True(Detail.Update(C, published));
+            var imp = new Model.Implement.Info { ImpId = Guid.NewGuid(), PMID = published.PlanMonthDetailId, AuditState = 1, CreateTime = DateTime.Now };
+            Assert.True(Implement.Info.Add(C, imp));
+            Guid course = Guid.NewGuid();
+            PlanCost.Course.AddList(C, new List<CostModel.Course> { new CostModel.Course { CourseId = course, Year = 2030, ProjType = 602600, ProjId = imp.ImpId, Period = 1, Name = "c1", ClassHour = 3, Cost = 100, CreateTime = DateTime.Now } });
+            Assert.True(PlanCost.Teacher.Add(C, new CostModel.Teacher { Id = Guid.NewGuid(), CourseId = course, ProjId = imp.ImpId, TeacherId = "pmt01", TeacherName = "Lin", CreateTime = DateTime.Now }));
+
+            var row = TrainOut.TrainOut.GetSourceTeachers(C).AsEnumerable().Single(r => r.Field<string>("TeacherId") == "pmt01");
+            Assert.Equal((3m, 300m), (Convert.ToDecimal(row["CountClassHour"]), Convert.ToDecimal(row["Cost"])));
         }
     }
 }

@@ -11,9 +11,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
     /// </summary>
     public class Plan : TortaVia.NetTrmp.TrainPlan.IDAL.Plan.IPlan
     {
-        public static readonly string insertsql = "insert into [tdTraMS_Plan]([PlanId],[LevelFlowId],[LevelPlanId],[LevelPlan],[MoudleCode],[YearInfo],[CompanyID],[AccountNumber],[AuditState],[SumPublishState],[PublishPerson],[Creator],[AddTime],[UpdateTime],[UpdatePerson],[DelSign],[PlanYearId],[BusinessType],[PlanType],[PlanSummaryId],[SummaryStage],[JobTransferType],[PlanModifyId],[ViewFormId],[EditFormId],[ExtendData]) values (@PlanId,@LevelFlowId,@LevelPlanId,@LevelPlan,@MoudleCode,@YearInfo,@CompanyID,@AccountNumber,@AuditState,@SumPublishState,@PublishPerson,@Creator,@AddTime,@UpdateTime,@UpdatePerson,@DelSign,@PlanYearId,@BusinessType,@PlanType,@PlanSummaryId,@SummaryStage,@JobTransferType,@PlanModifyId,@ViewFormId,@EditFormId,@ExtendData)";
+        public static readonly string insertsql = "insert into [tdTraMS_Plan]([PlanId],[LevelFlowId],[LevelPlanId],[LevelPlan],[MoudleCode],[YearInfo],[CompanyID],[AccountNumber],[AuditState],[SumPublishState],[PublishPerson],[Creator],[AddTime],[UpdateTime],[UpdatePerson],[DelSign],[PlanYearId],[BusinessType],[PlanType],[PlanSummaryId],[SummaryStage],[JobTransferType],[PlanModifyId]) values (@PlanId,@LevelFlowId,@LevelPlanId,@LevelPlan,@MoudleCode,@YearInfo,@CompanyID,@AccountNumber,@AuditState,@SumPublishState,@PublishPerson,@Creator,@AddTime,@UpdateTime,@UpdatePerson,@DelSign,@PlanYearId,@BusinessType,@PlanType,@PlanSummaryId,@SummaryStage,@JobTransferType,@PlanModifyId)";
 
-        public static readonly string updatesql = "update [tdTraMS_Plan] set [LevelFlowId]=@LevelFlowId,[LevelPlanId]=@LevelPlanId,[LevelPlan]=@LevelPlan,[MoudleCode]=@MoudleCode,[YearInfo]=@YearInfo,[CompanyID]=@CompanyID,[AccountNumber]=@AccountNumber,[AuditState]=@AuditState,[SumPublishState]=@SumPublishState,[PublishPerson]=@PublishPerson,[Creator]=@Creator,[AddTime]=@AddTime,[UpdateTime]=@UpdateTime,[UpdatePerson]=@UpdatePerson,[DelSign]=@DelSign,[PlanYearId]=@PlanYearId,[BusinessType]=@BusinessType,[PlanType]=@PlanType,[PlanSummaryId]=@PlanSummaryId,[SummaryStage]=@SummaryStage,[JobTransferType]=@JobTransferType,[PlanModifyId]=@PlanModifyId,[ViewFormId]=@ViewFormId,[EditFormId]=@EditFormId,[ExtendData]=@ExtendData where [PlanId]=@PlanId";
+        public static readonly string updatesql = "update [tdTraMS_Plan] set [LevelFlowId]=@LevelFlowId,[LevelPlanId]=@LevelPlanId,[LevelPlan]=@LevelPlan,[MoudleCode]=@MoudleCode,[YearInfo]=@YearInfo,[CompanyID]=@CompanyID,[AccountNumber]=@AccountNumber,[AuditState]=@AuditState,[SumPublishState]=@SumPublishState,[PublishPerson]=@PublishPerson,[Creator]=@Creator,[AddTime]=@AddTime,[UpdateTime]=@UpdateTime,[UpdatePerson]=@UpdatePerson,[DelSign]=@DelSign,[PlanYearId]=@PlanYearId,[BusinessType]=@BusinessType,[PlanType]=@PlanType,[PlanSummaryId]=@PlanSummaryId,[SummaryStage]=@SummaryStage,[JobTransferType]=@JobTransferType,[PlanModifyId]=@PlanModifyId where [PlanId]=@PlanId";
 
         public static SqlParameter[] GetModelPara(TortaVia.NetTrmp.TrainPlan.Model.Plan.Plan model)
         {
@@ -42,9 +42,6 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 new SqlParameter("@SummaryStage", SqlDbType.VarChar){ SqlValue=(object)model.SummaryStage??DBNull.Value},
                 new SqlParameter("@JobTransferType", SqlDbType.VarChar){ SqlValue=(object)model.JobTransferType??DBNull.Value},
                 new SqlParameter("@PlanModifyId", SqlDbType.UniqueIdentifier){ SqlValue=(object)model.PlanModifyId??DBNull.Value},
-                new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier){ SqlValue=model.ViewFormId},
-                new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier){ SqlValue=model.EditFormId},
-                new SqlParameter("@ExtendData", SqlDbType.Xml){ SqlValue=(object)model.ExtendData??DBNull.Value},
             };
         }
 
