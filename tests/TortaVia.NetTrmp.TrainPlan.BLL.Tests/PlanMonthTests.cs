@@ -248,7 +248,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var imp = new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = Guid.NewGuid(), ResolveDetailId = published.PlanMonthDetailId, PlanDetailId = published.PlanMonthDetailId, AuditState = 1, CreateTime = DateTime.Now };
             Assert.True(TrainImplement.TrainImplement.Add(C, imp));
 
-            var listed = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(C, 2029).Single();
+            var listed = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(C, 2029, CompanyID: "PMX").Single();
             Assert.Equal((imp.ImpId, "Published"), (listed.ImpId.Value, listed.ClassName));
 
             string plans = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx"), units = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");

@@ -386,5 +386,35 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         {
             public override object Invoke(object[] args) => 1;
         }
+        [Fact]
+        public void ApprovedPlanYearCodesItsApprovedDetailsAndIsPublished()
+        {
+            var record = new PlanIdModel { PlanYearId = Guid.NewGuid(), MoudleCode = "1", YearInfo = 2049, CompanyID = company, LevelPlan = "GA", LevelPlanId = Guid.NewGuid(), AuditState = 1, AddTime = DateTime.Now };
+            Assert.True(PlanId.Add(C, record));
+            var plan = NewPlan(2049);
+            plan.PlanYearId = record.PlanYearId;
+            Assert.True(PlanBll.Add(C, plan));
+            var details = new[] { "first", "second" }.Select(n => NewDetail(plan.PlanId, n)).ToArray();
+            foreach (var d in details) { d.BusinessType = "专业技术"; d.YearInfo = 2049; Assert.True(PlanDetail.Add(C, d)); }
+            var message = Listen<PlanIdModel>(PlanIdModel.MessageTypeId, m => m.PlanYearId == record.PlanYearId);
+
+            new PlanId().OnAuditCompleted(record.PlanYearId, Guid.Empty, company);
+
+            Assert.Equal(2049, message().YearInfo);
+            Assert.Equal(2, PlanDetail.GetPlanData(C, null, null, null, null, false, planYearId: record.PlanYearId).Rows.Count);
+            Assert.All(details, d => Assert.False(string.IsNullOrEmpty(PlanDetail.GetModel(C, d.PlanDetailId).ClassCode)));
+        }
+
+        [Fact]
+        public void PlanCanBeAddedOnlyWhereItsSummarySettingIsKnown()
+        {
+            Guid level = Guid.NewGuid();
+            Assert.False(PlanId.IsCanAddPlan(C, 2049, level, 1, "PLA", out Guid node, out string error));
+            Assert.Equal("获取是否需要汇总标识时出错，请联系系统管理员！", error);
+            Assert.True(Summary.MTC_Association.Add(C, new Model.Summary.MTC_Association { MTCAssociationId = Guid.NewGuid(), LevelTypeId = level, MoudleCode = 1, CompanyType = "-1", SpecialCompanyId = "PLA", IsSummary = 0, AddTime = DateTime.Now }));
+
+            Assert.True(PlanId.IsCanAddPlan(C, 2049, level, 1, "PLA", out node, out error));
+            Assert.Equal((Guid.Empty, ""), (node, error));
+        }
     }
 }

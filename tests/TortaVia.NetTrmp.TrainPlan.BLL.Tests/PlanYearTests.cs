@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
 using System.Linq;
 using System.Threading;
 using NPOI.SS.UserModel;
@@ -9,6 +10,7 @@ using TortaVia.NetTrmp.TrainPlan.BLL.PlanYear;
 using Xunit;
 using PlanYearBll = TortaVia.NetTrmp.TrainPlan.BLL.PlanYear.PlanYear;
 using PlanYearModel = TortaVia.NetTrmp.TrainPlan.Model.PlanYear.PlanYear;
+using YM = TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using SummaryNodeModel = TortaVia.NetTrmp.TrainPlan.Model.Summary.SummaryNode;
 
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
@@ -122,6 +124,167 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(PlanYearBll.Update(C, submitted));
             Assert.True(PlanYearBll.VerifyDataWhenSumSubmit(C, plan, out error));
             Assert.Equal("", error);
+        }
+        private static YM.PlanYearDetail NewItem(Guid planYear, string name, string unit, string level)
+        {
+            var id = Guid.NewGuid();
+            return new YM.PlanYearDetail
+            {
+                PlanYearDetailId = id, PlanYearDetailOriginId = id, PlanYearId = planYear, YearInfo = 2031, LevelPlanId = Guid.NewGuid(), LevelPlan = level, CompanyType = "CT", ClassName = name,
+                Content = "c", PlanTime = "3|5", CountTerm = 2, CountClassHour = 8, MinCountTrainee = 5, MaxCountTrainee = 20, HostUnitId = unit, Creator = "u1", AddTime = DateTime.Now,
+                ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root><PlanChargerID>u1</PlanChargerID></root>"
+            };
+        }
+
+        private static YM.PlanYearDetail[] TwoItems(Guid planYear, string unit, string level)
+        {
+            var items = new[] { NewItem(planYear, "Safety", unit, level), NewItem(planYear, "Welding", unit, level) };
+            foreach (var item in items) Assert.True(PlanYearDetail.Add(C, item));
+            return items;
+        }
+
+        private static void Association(Guid levelType, string company, int isSummary) =>
+            Assert.True(Summary.MTC_Association.Add(C, new Model.Summary.MTC_Association { MTCAssociationId = Guid.NewGuid(), LevelTypeId = levelType, MoudleCode = 7, CompanyType = "-1", SpecialCompanyId = company, IsSummary = isSummary, AddTime = DateTime.Now }));
+
+        private static string DemoCompany()
+        {
+            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken, CustomerName, CustomerCompanyId) select 'demo', 'Demo', 'IPC' where not exists (select 1 from Customer where CustomerToken = 'demo')");
+            return NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>("demo").Single().CustomerCompanyId;
+        }
+
+        [Fact]
+        public void YearItemsAreNumberedInTheirLevelAndSoftDeleted()
+        {
+            Guid planYear = Guid.NewGuid();
+            var items = TwoItems(planYear, "PYD", "LD");
+
+            Assert.True(PlanYearDetail.AutoGenerateCode(C, 2031, "LD", items.Select(i => i.PlanYearDetailId).ToList()));
+            Assert.Equal(new[] { "LD31-001", "LD31-002" }, PlanYearDetail.Search<YM.PlanYearDetail>(C, PlanYearId: planYear).Select(i => i.ClassCode).OrderBy(c => c));
+            Assert.True(PlanYearDetail.Delete(C, items[0].PlanYearDetailId, "u1"));
+            Assert.Equal(1, PlanYearDetail.GetPlanyearDetailSumNum(C, planYear));
+        }
+
+        [Fact]
+        public void PublishedItemsAreListedWithTheirChargerFromTheExtendedData()
+        {
+            Guid planYear = Guid.NewGuid();
+            var items = TwoItems(planYear, "PYP", "LP");
+
+            Assert.True(PlanYearPublish.InsertBatch(C, new List<Guid> { items[0].PlanYearDetailId }, "u1"));
+
+            Assert.Equal(new[] { items[0].PlanYearDetailId }, PlanYearPublish.GetPublishedIds(C, items.Select(i => i.PlanYearDetailId).ToList()));
+            var rows = PlanYearDetail.GetPublishList(C, PlanYear_ID_List: new List<Guid> { planYear }).AsEnumerable().OrderBy(r => r.Field<string>("ClassName")).ToArray();
+            Assert.Equal(("Safety", "u1"), (rows[0].Field<string>("ClassName"), rows[0].Field<string>("PlanChargerID")));
+            Assert.NotNull(rows[0]["PublishId"] as Guid?);
+            Assert.Null(rows[1]["PublishId"] as Guid?);
+        }
+
+        [Fact]
+        public void OnlyApprovedClearancesCountAsCleared()
+        {
+            var items = TwoItems(Guid.NewGuid(), "PYC", "LC");
+            for (int i = 0; i < 2; i++)
+                Assert.True(PlanYearClear.Add(C, new YM.PlanYearClear { PlanYearClearId = Guid.NewGuid(), PlanYearDetailId = items[i].PlanYearDetailId, Reason = "merged", AuditState = 1 - i, Creator = "u1", AddTime = DateTime.Now }));
+
+            Assert.Equal(new[] { items[0].PlanYearDetailId }, PlanYearClear.GetClearedIds(C, items.Select(i => i.PlanYearDetailId).ToList()));
+            Assert.Equal("merged", PlanYearClear.GetModel(C, PlanYearDetailId: items[1].PlanYearDetailId).Reason);
+        }
+
+        [Fact]
+        public void RunClassIsKeptPerItem()
+        {
+            Guid planYear = Guid.NewGuid();
+            var items = TwoItems(planYear, "PYR", "LR");
+            var run = items.Select(i => new YM.PlanYearRunClass { RunClassId = Guid.NewGuid(), PlanYearId = planYear, PlanYearDetailId = i.PlanYearDetailId, RunClassState = 1, Creator = "u1", AddTime = DateTime.Now }).ToArray();
+            foreach (var r in run) Assert.True(PlanYearRunClass.Add(C, r));
+
+            Assert.True(PlanYearRunClass.Exists(C, run[1].RunClassId, items[1].PlanYearDetailId));
+            Assert.Equal(run[0].RunClassId, PlanYearRunClass.GetModel(C, PlanYearDetailId: items[0].PlanYearDetailId).RunClassId);
+            Assert.True(PlanYearRunClass.Delete(C, run[0].RunClassId));
+            Assert.Single(PlanYearRunClass.Search<YM.PlanYearRunClass>(C, PlanYearId: planYear));
+        }
+
+        [Fact]
+        public void SchemeDetailsAreCountedAndListedWithTheirScheme()
+        {
+            var scheme = new YM.PlanScheme { PlanSchemeId = Guid.NewGuid(), LevelFlowId = Guid.NewGuid(), LevelPlanId = Guid.NewGuid(), LevelPlan = "LS", MoudleCode = "7", YearInfo = 2033, CompanyID = "PYS", Creator = "u1", AddTime = DateTime.Now };
+            Assert.True(PlanScheme.Add(C, scheme));
+            foreach (var name in new[] { "Scheme A", "Scheme B" })
+                Assert.True(PlanSchemeDetail.Add(C, new YM.PlanSchemeDetail { PlanSchemeDetailId = Guid.NewGuid(), PlanSchemeId = scheme.PlanSchemeId, Name = name, ApplyUnitId = "PYS:1", ImpleUnitId = "PYS", Creator = "u1", AddTime = DateTime.Now }));
+
+            Assert.Equal("LS", PlanScheme.GetModel(C, scheme.PlanSchemeId).LevelPlan);
+            Assert.Equal(2, PlanSchemeDetail.GetPlanSchemeDetailSumNum(C, scheme.PlanSchemeId));
+            var rows = PlanSchemeDetail.GetPsStatisticList(C, "PYS", 2033, "-1", null, "B", null).AsEnumerable().ToArray();
+            Assert.Equal(("Scheme B", "LS"), (rows.Single().Field<string>("Name"), rows.Single().Field<string>("LevelPlan")));
+        }
+
+        [Fact]
+        public void InterviewRecordsAreFoundByNameAndSoftDeleted()
+        {
+            Guid planYear = Guid.NewGuid();
+            var records = new[] { "Safety talk", "Crane visit" }.Select(n => new YM.InterviewRecord { InterviewId = Guid.NewGuid(), ClassName = n, PlanYearId = planYear, Creator = "u1", AddTime = DateTime.Now, Appendix = "a.doc" }).ToArray();
+            foreach (var r in records) Assert.True(InterviewRecord.Add(C, r));
+
+            Assert.Equal(records[1].InterviewId, InterviewRecord.Search<YM.InterviewRecord>(C, ClassName: "Crane", PlanYearId: planYear).Single().InterviewId);
+            Assert.True(InterviewRecord.Delete(C, records[0].InterviewId));
+            Assert.Null(InterviewRecord.GetModel(C, records[0].InterviewId));
+            Assert.Equal(1, InterviewRecord.Search<YM.InterviewRecord>(C, InterviewId: records[0].InterviewId).Single().DelSign);
+        }
+
+        [Fact]
+        public void YearInfoGroupsPublishedItemsWithTheirImplementedMonths()
+        {
+            var items = TwoItems(Guid.NewGuid(), "PYI", "LI");
+            Assert.True(PlanYearPublish.InsertBatch(C, items.Select(i => i.PlanYearDetailId).ToList(), "u1"));
+            var month = new Model.PlanMonth.Detail { PlanMonthDetailId = Guid.NewGuid(), PlanMonthId = Guid.NewGuid(), PlanYearDetailId = items[0].PlanYearDetailId, YearInfo = 2031, MonthInfo = 3, CountTerm = 2, CountClassHour = 8, ClassName = "Safety", AddTime = DateTime.Now };
+            Assert.True(PlanMonth.Detail.Add(C, month));
+            Assert.True(Implement.Info.Add(C, new Model.Implement.Info { ImpId = Guid.NewGuid(), PMID = month.PlanMonthDetailId, AuditState = 1, CreateTime = DateTime.Now }));
+
+            var info = ComplementInfo.GetYearInfo(C, 2031, "PYI", null).OrderBy(i => i.ClassName).ToArray();
+
+            Assert.Equal(new[] { "Safety", "Welding" }, info.Select(i => i.ClassName));
+            Assert.Equal((3, 2, ComplementInfo.ComplementEx.state.已完成), (info[0].MonthList.Single().MonthInfo.Value, info[0].TTerm, info[0].ShowInfo));
+            Assert.Empty(info[1].MonthList);
+        }
+
+        [Fact]
+        public void FillInPlanYearIsCreatedOnceAndThenReused()
+        {
+            var level = new Model.Summary.LevelType { LevelTypeId = Guid.NewGuid(), LevelTypeName = "Level G" };
+            Association(level.LevelTypeId, "PYG", 0);
+
+            Guid id = PlanYearBll.GetPlanYearId(C, 7, level, 2031, "PYG", "u1", out string error);
+
+            Assert.NotEqual(Guid.Empty, id);
+            Assert.Equal("", error);
+            Assert.Equal(id, PlanYearBll.GetPlanYearId(C, 7, level, 2031, "PYG", "u1", out error));
+            Assert.Equal("PYG", PlanYearBll.GetModel(C, id).CompanyID);
+        }
+
+        [Fact]
+        public void SummarySetupIsCheckedBeforeAPlanIsFilledIn()
+        {
+            Guid level = Guid.NewGuid();
+            Assert.False(Utility.ValidateSummaryInfo(C, level, 7, "PYV", out _, out _, out string error));
+            Assert.Equal("获取是否需要汇总标识时出错，请联系系统管理员！", error);
+            Association(level, "PYV", 1);
+            Assert.False(Utility.ValidateSummaryInfo(C, level, 7, "PYV", out _, out _, out error));
+            Assert.Equal("汇总流程还未配置，请联系系统管理员！", error);
+        }
+
+        [Fact]
+        public void ApprovedPlanYearWithoutSummaryIsCopiedAsSubmittedWithItsItems()
+        {
+            var plan = NewPlanYear(Guid.NewGuid(), "PYA", Guid.NewGuid(), 0, 1);
+            Assert.True(PlanYearBll.Add(C, plan));
+            var items = TwoItems(plan.PlanYearId, "PYA", "LA");
+            Association(plan.LevelPlanId, "PYA", 0);
+
+            new PlanYearBll().OnAuditCompleted(plan.PlanYearId, Guid.Empty, DemoCompany());
+
+            var copy = PlanYearBll.Search<PlanYearModel>(C, LevelPlanId: plan.LevelPlanId, SumPublishState: 1).Single();
+            Assert.Equal("PYA", copy.CompanyID);
+            Assert.Equal(items.Select(i => (Guid?)i.PlanYearDetailId).OrderBy(i => i), PlanYearDetail.Search<YM.PlanYearDetail>(C, PlanYearId: copy.PlanYearId).Select(i => i.SrcId).OrderBy(i => i));
         }
     }
 }
