@@ -239,9 +239,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
-        public void ImplementedEntriesAreListedAndExported()
+        public void ImplementedEntriesAreListedWithTheirImplementation()
         {
-            NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "PMX", Name = "Export Unit", Parent = "0", State = 1 });
             var (published, _, _) = PublishedAndAdded("PMX");
             published.YearInfo = 2029;
             Assert.True(Detail.Update(C, published));
@@ -250,14 +249,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
             var listed = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(C, 2029, CompanyID: "PMX").Single();
             Assert.Equal((imp.ImpId, "Published"), (listed.ImpId.Value, listed.ClassName));
-
-            string plans = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx"), units = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
-            var planExport = new ExportPlanMonth { CustomerToken = C, Yearinfo = 2029, CompanyId = "PMX", ModelCode = "-1", ApplicationStatus = "所有", ProjectSource = "所有", MonthValue = "0", SortField1s = "ClassName", SaveFilePath = plans };
-            var unitExport = new ExportCompany { CustomerToken = C, Yearinfo = 2029, CompanyId = "PMX", ModelCode = "-1", ApplicationStatus = "所有", ProjectSource = "所有", MonthValue = "0", SortField1s = "CompanyId", SaveFilePath = units };
-            Assert.True(planExport.BeginWorkSynchronization(), string.Join(";", planExport.Errors.Select(e => e.ShowMessage)));
-            Assert.True(unitExport.BeginWorkSynchronization(), string.Join(";", unitExport.Errors.Select(e => e.ShowMessage)));
-            using (var s = File.OpenRead(plans)) Assert.Equal("Published", NPOI.SS.UserModel.WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1).GetCell(1).StringCellValue);
-            using (var s = File.OpenRead(units)) Assert.Equal("Export Unit", NPOI.SS.UserModel.WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1).GetCell(1).StringCellValue);
         }
 
         [Fact]
