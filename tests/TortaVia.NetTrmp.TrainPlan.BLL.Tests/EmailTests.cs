@@ -20,7 +20,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             DBConnection.GetSqlHelper(Miralix).ExecuteNonQuery("insert into tdTraMS_YearResolve(PlanResolveId,PlanDetailId,AddTime,DelSign,PeriodNum) values (@id,@id,getdate(),0,1); "
                 + "insert into tdTraMS_YearResolveDetail(ResolveDetailId,PlanResolveId,AddTime,DelSign,PeriodNum,ApplyId,ViewFormId,EditFormId) values (@id,@id,getdate(),0,1,'mailer',@id,@id)", new[] { new SqlParameter("@id", id) });
 
-            using (var server = new SmtpLoopbackServer(int.Parse(NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting["Smtp:Port"]))))
+            using (var server = new SmtpLoopbackServer(int.Parse(NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting["Smtp:Port"])))
             {
                 Email.Email.GetAudtInfo();
                 var mail = Assert.Single(server.Mails);
