@@ -262,7 +262,7 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                 using (SqliteCommand cmd = Command(st))
                 using (SqliteDataReader reader = cmd.ExecuteReader())
                 {
-                    Results.Add(Fill(reader));
+                    Results.Add(Fill(reader, DecimalColumns(st)));
                 }
             }
             else
@@ -303,6 +303,55 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                 DataRow last = table.Rows[table.Rows.Count - 1];
                 for (int i = 0; i < names.Count; i++) variables[names[i]] = last[i];
             }
+        }
+
+        /// <summary>
+        /// Positions in a select list whose item takes sum/min/max/avg of a column that a table of the
+        /// statement declares decimal, numeric or money: SQL Server gives these decimal, SQLite a number.
+        /// </summary>
+        private HashSet<int> DecimalColumns(List<Token> st)
+        {
+            var result = new HashSet<int>();
+            if (!st[0].Is("select")) return result;
+            int end = st.Count, depth = 0;
+            for (int i = 1; i < st.Count; i++)
+            {
+                if (st[i].IsSymbol("(")) depth++;
+                else if (st[i].IsSymbol(")")) depth--;
+                else if (depth == 0 && st[i].Is("from")) { end = i; break; }
+            }
+            var tables = new List<string>();
+            for (int i = end + 1; i < st.Count; i++)
+            {
+                if (!(st[i - 1].Is("from") || st[i - 1].Is("join")) || !(st[i].Kind == TokenKind.Word || st[i].Kind == TokenKind.Quoted)) continue;
+                while (i + 2 < st.Count && st[i + 1].IsSymbol(".")) i += 2;
+                tables.Add(st[i].Name);
+            }
+            int index = 0;
+            foreach (List<Token> item in SplitTopLevel(st, 1, end))
+            {
+                for (int k = 0; k + 3 < item.Count; k++)
+                {
+                    if (!(item[k].Is("sum") || item[k].Is("min") || item[k].Is("max") || item[k].Is("avg")) || !item[k + 1].IsSymbol("(")) continue;
+                    int j = k + 2;
+                    while (j + 2 < item.Count && item[j + 1].IsSymbol(".")) j += 2;
+                    if (j + 1 < item.Count && item[j + 1].IsSymbol(")") && tables.Any(t => Regex.IsMatch(DeclaredType(t, item[j].Name), "decimal|numeric|money", RegexOptions.IgnoreCase))) result.Add(index);
+                }
+                index++;
+            }
+            return result;
+        }
+
+        /// <summary>The type a table declares for a column; empty when it has no such column.</summary>
+        private string DeclaredType(string table, string column)
+        {
+            using (var cmd = new SqliteCommand("pragma table_info([" + table.Replace("]", "") + "])", connection, transaction))
+            using (SqliteDataReader reader = cmd.ExecuteReader())
+            {
+                while (reader.Read())
+                    if (string.Equals(reader.GetString(1), column, StringComparison.OrdinalIgnoreCase)) return reader.GetString(2);
+            }
+            return string.Empty;
         }
 
         private static List<Token> Select(IEnumerable<Token> expression)
@@ -385,10 +434,10 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
 
         /// <summary>
         /// Reads a result set. Declared columns keep the provider's types; expression columns
-        /// (no declared type) are fitted to what SQL Server would give: Int64 that fits as Int32,
-        /// date text as DateTime, GUID text as Guid.
+        /// (no declared type) are fitted to what SQL Server would give: decimal at the given positions
+        /// (see DecimalColumns), Int64 that fits as Int32, date text as DateTime, GUID text as Guid.
         /// </summary>
-        private static DataTable Fill(SqliteDataReader reader)
+        private static DataTable Fill(SqliteDataReader reader, HashSet<int> decimals = null)
         {
             var table = new DataTable();
             int n = reader.FieldCount;
@@ -417,6 +466,7 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                     type = reader.GetFieldType(i);
                     if (present.Any(v => v.GetType() != type)) type = typeof(object);
                 }
+                else if (decimals != null && decimals.Contains(i)) type = typeof(decimal);
                 else if (present.Count == 0) type = typeof(string);
                 else if (present.All(v => v is long l && l >= int.MinValue && l <= int.MaxValue)) type = typeof(int);
                 else if (present.All(v => v is long)) type = typeof(long);
