@@ -83,7 +83,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         {
             foreach (var (user, name) in new[] { ("to3", "Zhou"), ("to4", "Wu"), ("toa", "Admin") })
                 if (NetTrmp.Common.BLL.People.GetModel(user) == null) NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = user, Name = name, RegTime = DateTime.Now });
-            // A result still under audit: with an approved one, GetActualCost's isnull(sum(Cost), 0) comes back from the stand-in as int, not decimal.
             var first = Trip("TOE", "Trip A");
             var trainee = Trainee("to3");
             Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, first, new[] { trainee }.ToList(), new System.Collections.Generic.List<M.TrainOutCertificate>()));
@@ -102,6 +101,30 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 int[] cols = { 0, 1, 2, 3, 6, 7, 8, 10, 11, 12, 13 };
                 Assert.Equal(new[] { "Trip A", "toa", "Admin[toa]", "Plant TO", "Beijing", "Academy", "500", "通过", "未完成(0/1)", "", "Zhou[to3];" }, cols.Select(c => rows[0][c]));
                 Assert.Equal(new[] { "Trip B", "未完成(0/1)", "", "Wu[to4];" }, new[] { rows[1][0], rows[1][11], rows[1][12], rows[1][13] });
+            }
+        }
+
+        [Fact]
+        public void ExportSumsTheCostsOfApprovedTrainees()
+        {
+            foreach (var (user, name) in new[] { ("to5", "Zhao"), ("to6", "Sun"), ("toa", "Admin") })
+                if (NetTrmp.Common.BLL.People.GetModel(user) == null) NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = user, Name = name, RegTime = DateTime.Now });
+            var trip = Trip("TOF", "Trip C");
+            var trainees = new[] { Trainee("to5"), Trainee("to6") };
+            Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, trip, trainees.ToList(), new System.Collections.Generic.List<M.TrainOutCertificate>()));
+            foreach (var (trainee, cost) in new[] { (trainees[0], 300.5m), (trainees[1], 200m) })
+            {
+                Assert.True(TrainOutCost.Add(C, new M.TrainOutCost { TrainOutCostId = Guid.NewGuid(), TrainOutEmpInfoId = trainee.TrainOutEmpInfoId, Cost = cost, AddTime = DateTime.Now }));
+                Assert.True(TrainOutResult.Add(C, new M.TrainOutResult { TrainOutResultId = Guid.NewGuid(), TrainOutEmpInfoId = trainee.TrainOutEmpInfoId, AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() }));
+            }
+
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var export = new ExportTrainOut { CustomerToken = C, CompanyId = "TOF", IsInnerOrOut = -1, TrainOutStatus = -1, SaveFilePath = path };
+            Assert.True(export.BeginWorkSynchronization(), string.Join(";", export.Errors.Select(e => e.ShowMessage + e.Exception)));
+            using (var s = File.OpenRead(path))
+            {
+                var row = WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1);
+                Assert.Equal(new[] { "Trip C", "500", "500.5" }, new[] { 1, 9, 10 }.Select(c => row.GetCell(c).ToString()));
             }
         }
     }
