@@ -249,6 +249,29 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
             var listed = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(C, 2029, CompanyID: "PMX").Single();
             Assert.Equal((imp.ImpId, "Published"), (listed.ImpId.Value, listed.ClassName));
+
+            var info = new Model.Implement.Info { ImpId = Guid.NewGuid(), PMID = published.PlanMonthDetailId, AuditState = 1, CreateTime = DateTime.Now };
+            var period = new Model.Implement.Period { PeriodId = Guid.NewGuid(), ImpId = info.ImpId, PeriodNum = 1, AuditState = 1, CreateTime = DateTime.Now, CountClassHour = 6, Cost = 250 };
+            Assert.True(Implement.Info.Add(C, info) && Implement.Period.Add(C, period));
+            foreach (var user in new[] { "pmx1", "pmx2" }) Assert.True(Implement.Student.Add(C, new Model.Implement.Student { StudentId = Guid.NewGuid(), ImpId = info.ImpId, PeriodId = period.PeriodId, Username = user, CreateTime = DateTime.Now }));
+            if (NetTrmp.Common.BLL.Company.GetModel("PMX") == null) NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "PMX", Name = "Plant PMX", Parent = "0", State = 1 });
+            string ledger = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx"), units = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var exports = new TortaVia.Office.Excel.Export[] {
+                new ExportPlanMonth { CustomerToken = C, CompanyId = "PMX", Yearinfo = 2029, ModelCode = "-1", ApplicationStatus = "所有", ProjectSource = "所有", MonthValue = "0", SortField1s = "ClassName", SaveFilePath = ledger },
+                new ExportCompany { CustomerToken = C, CompanyId = "PMX", Yearinfo = 2029, ModelCode = "-1", ApplicationStatus = "所有", ProjectSource = "所有", MonthValue = "0", SortField1s = "CompanyName", SaveFilePath = units } };
+            foreach (var export in exports) Assert.True(export.BeginWorkSynchronization(), string.Join(";", export.Errors.Select(e => e.ShowMessage + e.Exception)));
+            using (var s = File.OpenRead(ledger))
+            {
+                var sheet = NPOI.SS.UserModel.WorkbookFactory.Create(s).GetSheetAt(0);
+                Assert.Equal(1, sheet.LastRowNum);
+                Assert.Equal(new[] { "Published", "20", "0", "8", "0", "原始填报", "已完成" }, new[] { 1, 19, 20, 21, 22, 25, 26 }.Select(c => sheet.GetRow(1).GetCell(c).ToString()));
+            }
+            using (var s = File.OpenRead(units))
+            {
+                var sheet = NPOI.SS.UserModel.WorkbookFactory.Create(s).GetSheetAt(0);
+                Assert.Equal(1, sheet.LastRowNum);
+                Assert.Equal(new[] { "Plant PMX", "1", "1", "100%", "0%", "0%", "20", "2", "8", "6", "0", "250" }, Enumerable.Range(1, 12).Select(c => sheet.GetRow(1).GetCell(c).ToString()));
+            }
         }
 
         [Fact]
