@@ -49,6 +49,34 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void AYearPlanIsTrackedThroughItsSummaryRecordsToItsPublication()
+        {
+            Guid origin = Guid.NewGuid(), level = Guid.NewGuid(), node = Guid.NewGuid();
+            Guid PlanAndItem(int state)
+            {
+                var plan = new Model.PlanYear.PlanYear { PlanYearId = Guid.NewGuid(), LevelPlanId = level, LevelFlowId = node, MoudleCode = "9161", YearInfo = 2053, CompanyID = "PTK", SumPublishState = state, Creator = "u1", AddTime = DateTime.Now };
+                var item = new Model.PlanYear.PlanYearDetail { PlanYearDetailId = state == 0 ? origin : Guid.NewGuid(), PlanYearDetailOriginId = origin, PlanYearId = plan.PlanYearId, YearInfo = 2053, LevelPlanId = level, ClassName = "Safety", SumPublishState = state, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+                Assert.True(PlanYear.PlanYear.Add(C, plan) && PlanYear.PlanYearDetail.Add(C, item));
+                return item.PlanYearDetailId;
+            }
+            PlanAndItem(0);
+            Assert.True(PlanYear.PlanYearPublish.InsertBatch(C, new System.Collections.Generic.List<Guid> { PlanAndItem(2) }, "u1"));
+            Assert.True(Summary.SummaryNode.Add(C, new Model.Summary.SummaryNode { SummaryNodeId = node, SummaryNodeName = "Unit summary", MoudleCode = 9161, IsHead = 1, AddTime = DateTime.Now }));
+            Assert.True(Summary.MTC_Association.Add(C, new Model.Summary.MTC_Association { MTCAssociationId = Guid.NewGuid(), LevelTypeId = level, MoudleCode = 9161, CompanyType = "-1", SpecialCompanyId = "PTK", IsSummary = 1, AddTime = DateTime.Now }));
+            foreach (var msg in new[] { "collected", "returned" })
+                Assert.True(OperationRecord.Add(C, new CM.OperationRecord { Id = Guid.NewGuid(), Year = 2053, ProjType = 1, ProjId = origin, StepId = node, State = 1, Msg = msg, Creator = "u1", AddTime = DateTime.Now }));
+
+            string title = null;
+            var tracks = PlanTrack.GetPlanYearTrackData(C, "PTK", origin, out string error, ref title);
+
+            Assert.Equal(("", "\"Safety\"年度计划跟踪"), (error, title));
+            Assert.Equal(new[] { "计划申报", "Unit summary", "计划发布", "关联月度计划" }, tracks.Select(t => t.StepName));
+            Assert.Equal(new[] { "collected", "returned" }, tracks[1].SubTracks.Select(t => t.StepName));
+            Assert.Equal(new[] { false, true, true, false }, tracks.Select(t => t.IsFinish));
+            Assert.True(tracks[3].IsOpen);
+        }
+
+        [Fact]
         public void RectificationsAreMarkedReadExceptTheReadersOwn()
         {
             Guid proj = Guid.NewGuid();
