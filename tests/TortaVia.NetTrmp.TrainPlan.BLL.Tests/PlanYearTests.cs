@@ -286,5 +286,41 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal("PYA", copy.CompanyID);
             Assert.Equal(items.Select(i => (Guid?)i.PlanYearDetailId).OrderBy(i => i), PlanYearDetail.Search<YM.PlanYearDetail>(C, PlanYearId: copy.PlanYearId).Select(i => i.SrcId).OrderBy(i => i));
         }
+
+        [Fact]
+        public void ImportedSheetAddsItemsToThePlanYearOnlyWhenEveryRowIsValid()
+        {
+            var plan = NewPlanYear(Guid.NewGuid(), "PYM", Guid.NewGuid(), 0, 0);
+            plan.MoudleCode = "602932";
+            Assert.True(PlanYearBll.Add(C, plan));
+            Guid form = Guid.NewGuid();
+            new CustomerForm.SQLServerDAL.FormInfo().Add(new CustomerForm.Model.FormInfo { FormId = form, Name = "年度计划", State = 1, CreatTime = DateTime.Now,
+                Content = "{\"Title\":\"t\",\"Rules\":[{\"type\":\"input\",\"field\":\"ClassName\",\"title\":\"培训项目名称\",\"validate\":[{\"required\":true,\"message\":\"不能为空\"}]},"
+                    + "{\"type\":\"input\",\"field\":\"HostUnitId\",\"title\":\"主办单位\"},{\"type\":\"inputNumber\",\"field\":\"CountTerm\",\"title\":\"期数\"},{\"type\":\"input\",\"field\":\"PlanTime\",\"title\":\"培训时间\"}]}" });
+            new CustomerForm.SQLServerDAL.UseInfo().Add(new CustomerForm.Model.UseInfo { UseId = Guid.NewGuid(), DirectShareId = PublicShare.Id, Priority = 1, TargetName = "Test.PlanYearImport", EditFormId = form, ViewFormId = form, CreatTime = DateTime.Now });
+            PlanYearImport Import(params string[][] rows)
+            {
+                var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+                var sheet = book.CreateSheet();
+                var all = new[] { new[] { "培训项目名称", "主办单位", "期数", "培训时间" } }.Concat(rows).ToArray();
+                for (int i = 0; i < all.Length; i++) for (int j = 0; j < all[i].Length; j++) (sheet.GetRow(i) ?? sheet.CreateRow(i)).CreateCell(j).SetCellValue(all[i][j]);
+                string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+                using (var s = File.Create(path)) book.Write(s);
+                return new PlanYearImport("Test.PlanYearImport", "u1", "PYM", "PYM", C, plan.PlanYearId, null, Guid.Empty) { OpenFilePath = path };
+            }
+            string[] safety = { "Safety", "PYM", "2", "3月|5月" }, welding = { "Welding", "PYM", "1", "6月" };
+
+            // A row without its required name fails the form's check: the whole sheet is refused.
+            var refused = Import(safety, welding, new[] { "", "PYM", "3", "7月" });
+            Assert.False(refused.BeginWorkSynchronization());
+            Assert.Equal("第4行【培训项目名称】不能为空", Assert.Single(refused.Errors).ShowMessage);
+            Assert.Empty(PlanYearDetail.Search<YM.PlanYearDetail>(C, PlanYearId: plan.PlanYearId));
+
+            Assert.True(Import(safety, welding).BeginWorkSynchronization());
+            var items = PlanYearDetail.Search<YM.PlanYearDetail>(C, PlanYearId: plan.PlanYearId).OrderBy(i => i.ClassName).ToList();
+            Assert.Equal(new[] { ("Safety", 2, "CS", 2031), ("Welding", 1, "CS", 2031) }, items.Select(i => (i.ClassName, i.CountTerm, i.CompanyType, i.YearInfo)));
+            Assert.Equal(form, items[0].EditFormId);
+            Assert.Equal(new DateTime?[] { new DateTime(2031, 3, 1), new DateTime(2031, 5, 1) }, PlanYearTimes.Search<YM.PlanYearTimes>(C, PlanYearDetailId: items[0].PlanYearDetailId).Select(t => t.StartTime).OrderBy(t => t));
+        }
     }
 }
