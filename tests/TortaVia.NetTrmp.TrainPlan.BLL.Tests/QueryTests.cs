@@ -17,17 +17,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         /// plan: a planned, key, company-level "Safety" taught by inner and outer teachers, and an unplanned, non-key,
         /// department-level "Welding" taught by inner teachers only.
         /// </summary>
-        private static Model.Plan.PlanDetail[] TwoItems(string unit, int year)
+        private static Model.Plan.PlanDetail[] TwoItems(string unit, int year, string customer = C)
         {
             NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = unit, Name = "Works " + unit, Parent = "0", State = 1 });
             NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = unit + ":1", Name = "Shop " + unit, Parent = unit, State = 1 });
             Model.Plan.PlanDetail Item(string name, int planType, string level, string extend)
             {
                 var plan = new Model.Plan.Plan { PlanId = Guid.NewGuid(), LevelPlanId = Guid.NewGuid(), MoudleCode = "1", YearInfo = year, CompanyID = unit + ":1", AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
-                Assert.True(Plan.Plan.Add(C, plan));
+                Assert.True(Plan.Plan.Add(customer, plan));
                 var detail = new Model.Plan.PlanDetail { PlanDetailId = Guid.NewGuid(), PlanId = plan.PlanId, YearInfo = year, ClassName = name, PlanType = planType, LevelPlan = level, PlanTime = "3月|5月", CountTerm = planType + 1, CountTrainee = 10, CountClassHour = 4,
                     SrcId = Guid.Empty, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root>" + extend + "</root>" };
-                Assert.True(Plan.PlanDetail.Add(C, detail));
+                Assert.True(Plan.PlanDetail.Add(customer, detail));
                 return detail;
             }
             return new[]
@@ -51,13 +51,24 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void CompanyPlanCountsTheItemsOfTheChosenTeacherSourcePerUnit()
         {
-            TwoItems("QYC", 2062);
-            PlanStatistics[] Count(params string[] teacherSource) => QueryBll.GetCompanyPlan("getCompanyPlan", C, "QYC", 2062, Guid.Empty, "", "-1", "", "全部", "全部", 2,
+            // The trainee counts read every approved implementation's trainees with their programme's unit, so this job
+            // runs on a customer database of its own, away from the other tests' implementations without a programme.
+            const string customer = "nettrmp.app.customer.miralix";
+            var safety = TwoItems("QYC", 2062, customer)[0];
+            var program = new Model.ImplementProcess.TrainingProgram { TrainingProgramId = Guid.NewGuid(), TrainingProgramName = "Safety 1", PlanDetailId = safety.PlanDetailId, LevelPlanId = Guid.NewGuid(), YearInfo = 2062,
+                PlanCompany = "QYC:1", AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(ImplementProcess.TrainingProgram.Add(customer, program));
+            var imp = new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = program.TrainingProgramId, PlanDetailId = safety.PlanDetailId, AuditState = 1, Cost = 80, CountClassHour = 3, CreateTime = DateTime.Now };
+            Assert.True(TrainImplement.TrainImplement.Add(customer, imp));
+            foreach (var student in new[] { "qy01", "qy02" })
+                Assert.True(TrainImplement.TrainImpStudent.Add(customer, new Model.TrainImplement.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = student, AddTime = DateTime.Now }));
+            PlanStatistics[] Count(params string[] teacherSource) => QueryBll.GetCompanyPlan("getCompanyPlan", customer, "QYC", 2062, Guid.Empty, "", "-1", "", "全部", "全部", 2,
                 new PlanYearType { TeacherSource = teacherSource }, DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1), null).ToArray();
 
             var all = Count();
             Assert.Equal(new[] { ("QYC", "Works QYC(本机构)"), ("QYC:1", "Shop QYC") }, all.Select(s => (s.CompanyID, s.CompanyName)));
             Assert.Equal((1, 1, 1, 2, 20, 120.5m), (all[1].OldPlanNumber, all[1].OldPlanNumberOut, all[1].OldCountTerm, all[1].OldCountTermOut, all[1].MaxCountTraine, all[1].BudgetCost));
+            Assert.Equal((1, 1, 1, 1, 2, 2, 80m, 3m), (all[1].AppliedProjCount, all[1].AppliedTermCount, all[1].AppliedImpProjCount, all[1].AppliedImpTermCount, all[1].TrainUserCount, all[1].ActualUserCount, all[1].Cost, all[1].TrainClassCount));
             var outer = Count("外部")[0];
             Assert.Equal((1, 0, 100.5m), (outer.OldPlanNumber, outer.OldPlanNumberOut, outer.BudgetCost));
         }
