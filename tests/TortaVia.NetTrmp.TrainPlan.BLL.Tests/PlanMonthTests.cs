@@ -249,7 +249,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
             var listed = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(C, 2029, CompanyID: "PMX").Single();
             Assert.Equal((imp.ImpId, "Published"), (listed.ImpId.Value, listed.ClassName));
+        }
 
+        /// <summary>
+        /// The ledger and per-unit exports read every implementation of the customer, so they run on a customer
+        /// database of their own: other tests leave implementations whose month entry is gone.
+        /// </summary>
+        [Fact]
+        public void LedgerAndUnitExportsShowTheEntryWithItsImplementation()
+        {
+            const string C = "nettrmp.app.customer.sjzlh";
+            var published = NewDetail(Guid.NewGuid(), "Published");
+            published.YearInfo = 2029; published.MonthInfo = 6; published.HostUnitID = "PMX"; published.CompanyType = "CT";
+            Assert.True(Detail.Add(C, published));
+            Assert.True(Publish.Add(C, new M.Publish { PublishID = Guid.NewGuid(), PlanMonthDetailId = published.PlanMonthDetailId, AddTime = DateTime.Now }));
+            Assert.True(TrainImplement.TrainImplement.Add(C, new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = Guid.NewGuid(), ResolveDetailId = published.PlanMonthDetailId, PlanDetailId = published.PlanMonthDetailId, AuditState = 1, CreateTime = DateTime.Now }));
             var info = new Model.Implement.Info { ImpId = Guid.NewGuid(), PMID = published.PlanMonthDetailId, AuditState = 1, CreateTime = DateTime.Now };
             var period = new Model.Implement.Period { PeriodId = Guid.NewGuid(), ImpId = info.ImpId, PeriodNum = 1, AuditState = 1, CreateTime = DateTime.Now, CountClassHour = 6, Cost = 250 };
             Assert.True(Implement.Info.Add(C, info) && Implement.Period.Add(C, period));

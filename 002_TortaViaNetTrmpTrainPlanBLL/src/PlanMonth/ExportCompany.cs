@@ -454,9 +454,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                 var tCompanydata = tAllData.Where(p => p.HostUnitID == item.Id || (p.HostUnitID.StartsWith(item.Id + ":"))).ToList();
                 // Actual figures are kept only for rows whose PMID is one of the plan details that
                 // passed every filter above. For that reason detailId is built after all the
-                // filters have run. An implementation whose month entry is gone has no HostUnitID
-                // (left join) and belongs to no unit.
-                var plandata = planNumber.Where(p => (p.HostUnitID == item.Id || p.HostUnitID?.StartsWith(item.Id + ":") == true) && detailId.Contains(p.PMID)).ToList();
+                // filters have run.
+                var plandata = planNumber.Where(p => (p.HostUnitID == item.Id || p.HostUnitID.StartsWith(item.Id + ":")) && detailId.Contains(p.PMID)).ToList();
                 PlanMonthStatistics export = new PlanMonthStatistics();
                 export.CompanyId = item.Id;
                 export.CompanyName = item.Name;
