@@ -38,8 +38,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void CompletedAuditAddsAndWithdrawsTheCertifiedPeopleOfItsRecords()
         {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'PLN' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new System.Data.SqlClient.SqlParameter("@t", C) });
-            string company = (string)NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new System.Data.SqlClient.SqlParameter("@t", C) });
+            string company = EnvironmentFixture.DemoCompany();
             Guid work = Guid.NewGuid(), type = Guid.NewGuid();
             var apply = new G.CertApply { Id = Guid.NewGuid(), Name = "CA audit", CreateTime = DateTime.Now, AuditState = 1 };
             Assert.True(CertApply.Add(C, apply));

@@ -23,8 +23,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
         public ComputerRoomTests()
         {
-            TortaVia.NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'PLN' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", C) });
-            company = (string)TortaVia.NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", C) }) + ":1";
+            company = EnvironmentFixture.DemoCompany() + ":1";
         }
 
         private static M.Application NewApplication(Guid? applicationNewId, string company) => new M.Application { ApplicationID = Guid.NewGuid(), ApplicationNewID = applicationNewId, ApplicationName = "Exam", CompanyID = company, TimeBegin = DateTime.Today, TimeEnd = DateTime.Today, AuditState = 1, CreateTime = DateTime.Now };

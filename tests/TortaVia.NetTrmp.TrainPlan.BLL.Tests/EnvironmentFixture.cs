@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using NetTrmp40Api;
 using TortaVia.NetTrmp.Setting.Connection;
@@ -31,6 +32,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             foreach (string file in customers)
                 DatabaseScripts.Run(NetTrmpEnvironment.Setting.Connection.Database[Path.GetFileName(file)].GetSettingByMoudle("TrainPlan").GetConnectionString());
             Api = new NetTrmp40ApiServer(NetTrmpEnvironment.Setting.Connection.NetTrmp40.ApiUrl.Port);
+        }
+
+        /// <summary>The company of customer "demo" in the main database's Customer table, entered on first use.</summary>
+        public static string DemoCompany()
+        {
+            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerName,CustomerCompanyId) select @t,'Demo','IPC' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", Customer) });
+            return (string)NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", Customer) });
         }
 
         /// <summary>The temp settings folder (databases and work files live here).</summary>

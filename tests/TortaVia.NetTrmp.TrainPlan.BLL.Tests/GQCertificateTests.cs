@@ -51,16 +51,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
         /// <summary>The company of customer "demo" (the audit callbacks find the customer by company); the row is
         /// shared by the test classes: added as ImplementProcessTests adds it, else reused.</summary>
-        private static string DemoCompany()
-        {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'IPC' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", C) });
-            return (string)NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", C) });
-        }
 
         [Fact]
         public void ApprovedSignUpProjectOpensItsEnrolmentAndImplementation()
         {
-            string company = DemoCompany();
+            string company = EnvironmentFixture.DemoCompany();
             var project = new M.GQCertificateProject { ProjectId = Guid.NewGuid(), CompanyId = company, TrainName = "Welding", ClassHour = 2.5m, ApplyType = 3, IsSign = 1, AuditState = 1,
                 ApplyStartTime = DateTime.Today, ApplyDeadline = DateTime.Today.AddDays(9), ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), CreateTime = DateTime.Now };
             Assert.True(GQCertificateProject.Add(C, project));
@@ -75,7 +70,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void ApprovedSkillApplicationLinksItsApplicantsToTheProject()
         {
-            string company = DemoCompany();
+            string company = EnvironmentFixture.DemoCompany();
             var apply = new M.GQCertificateApply { ApplyId = Guid.NewGuid(), ProjectId = Guid.NewGuid(), ApplyType = 3, AuditState = 1, CompanyId = company, CreateTime = DateTime.Now };
             Assert.True(GQCertificateApply.Add(C, apply));
             var user = Skill(apply.ApplyId, "gq2");

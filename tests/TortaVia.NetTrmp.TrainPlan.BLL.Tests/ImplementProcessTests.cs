@@ -41,11 +41,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         { TrainingStudentId = Guid.NewGuid(), TrainingProgramId = program, StudentId = id, StudentName = id, CompanyName = "Plant IP", Source = source, AddTime = DateTime.Now };
 
         /// <summary>The company of customer "demo" (other test classes may have registered it first with their own company).</summary>
-        private static string DemoCompany()
-        {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken, CustomerName, CustomerCompanyId) select 'demo', 'Demo', 'IPC' where not exists (select 1 from Customer where CustomerToken = 'demo')");
-            return NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>("demo").Single().CustomerCompanyId;
-        }
 
         /// <summary>Subscribes a temporary queue; the returned event is set when a message matching the filter arrives.</summary>
         private static ManualResetEventSlim Subscribe<T>(string typeId, ExchangeTypeEnum exchange, string routeKey, Func<string, T, bool> match)
@@ -221,7 +216,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             M.TrainingNotice got = null;
             string gotKey = null;
             var done = Subscribe<M.TrainingNotice>(M.TrainingNotice.MessageTypeId, ExchangeTypeEnum.Topic, "demo.*", (key, msg) => { if (msg.TrainingNoticeId != notice.TrainingNoticeId) return false; got = msg; gotKey = key; return true; });
-            new TrainingNotice().OnAuditCompleted(notice.TrainingNoticeId, Guid.Empty, DemoCompany());
+            new TrainingNotice().OnAuditCompleted(notice.TrainingNoticeId, Guid.Empty, EnvironmentFixture.DemoCompany());
             Assert.True(done.Wait(10000));
             Assert.Equal("demo.Audit", gotKey);
             Assert.Equal("Safety", got.TrainingPurpose);
@@ -238,7 +233,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(StuApplyDetail.Add(C, new M.StuApplyDetail { ID = Guid.NewGuid(), ApplyID = form.ID, Username = "ip02", Name = "Li", AddTime = DateTime.Now }));
 
             var done = Subscribe<M.StuForm>(M.StuForm.MessageTypeId, ExchangeTypeEnum.Direct, form.ID + ".Pass", (key, msg) => msg.ID == form.ID);
-            new StuForm().OnAuditCompleted(form.ID, Guid.Empty, DemoCompany());
+            new StuForm().OnAuditCompleted(form.ID, Guid.Empty, EnvironmentFixture.DemoCompany());
             Assert.True(done.Wait(10000));
             Assert.Equal("女", TrainingStudent.Search<M.TrainingStudent>(C, TrainingProgramId: program).Single().Sex);
         }
@@ -300,7 +295,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             TrainingProgram.Add(C, program);
 
             var done = Subscribe<M.TrainingProgram>(M.TrainingProgram.MessageTypeId, ExchangeTypeEnum.Topic, "demo.Pass", (key, msg) => msg.TrainingProgramId == program.TrainingProgramId);
-            new TrainingProgram().OnAuditCompleted(program.TrainingProgramId, Guid.Empty, DemoCompany());
+            new TrainingProgram().OnAuditCompleted(program.TrainingProgramId, Guid.Empty, EnvironmentFixture.DemoCompany());
             Assert.True(done.Wait(10000));
         }
 

@@ -168,11 +168,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             }
         }
         /// <summary>The company whose customer is "demo" (the audit callbacks find the customer by company).</summary>
-        private static string DemoCompany()
-        {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken, CustomerName, CustomerCompanyId) select 'demo', 'Demo', 'IPC' where not exists (select 1 from Customer where CustomerToken = 'demo')");
-            return NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>("demo").Single().CustomerCompanyId;
-        }
 
         /// <summary>Two entries of one level and unit in June 2030: the first published, the second a new ("A") entry awaiting approval.</summary>
         private static (M.Detail published, M.Detail added, M.AMCInfo change) PublishedAndAdded(string unit)
@@ -216,7 +211,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         {
             var (_, added, change) = PublishedAndAdded("PMA");
 
-            new AMCInfo().OnAuditCompleted(change.AddModifyCancelId, Guid.Empty, DemoCompany());
+            new AMCInfo().OnAuditCompleted(change.AddModifyCancelId, Guid.Empty, EnvironmentFixture.DemoCompany());
 
             var entry = Detail.GetModel(C, added.PlanMonthDetailId);
             Assert.Equal(("L01Z30-000", 1), (entry.ClassCode, entry.AuditState));
@@ -230,7 +225,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(Detail.Add(C, NewDetail(info.PlanMonthID, "Flowless")));
             Assert.True(Summary.MTC_Association.Add(C, new Model.Summary.MTC_Association { MTCAssociationId = Guid.NewGuid(), LevelTypeId = info.LevelPlanID, MoudleCode = 1, CompanyType = "-1", SpecialCompanyId = "PMF", IsSummary = 0, AddTime = DateTime.Now }));
 
-            new Info().OnAuditCompleted(info.PlanMonthID, Guid.Empty, DemoCompany());
+            new Info().OnAuditCompleted(info.PlanMonthID, Guid.Empty, EnvironmentFixture.DemoCompany());
 
             Assert.Equal(1, Info.GetModel(C, info.PlanMonthID).AuditState);
             var copy = Info.Search<M.Info>(C, CompanyID: "0", LevelPlanID: info.LevelPlanID).Single();

@@ -33,8 +33,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         public PlanTests(EnvironmentFixture env)
         {
             this.env = env;
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'PLN' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", C) });
-            company = (string)NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", C) });
+            company = EnvironmentFixture.DemoCompany();
         }
 
         private PlanModel NewPlan(int year) => new PlanModel { PlanId = Guid.NewGuid(), LevelPlanId = Guid.NewGuid(), MoudleCode = "1", YearInfo = year, CompanyID = company + ":1", AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };

@@ -146,11 +146,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         private static void Association(Guid levelType, string company, int isSummary) =>
             Assert.True(Summary.MTC_Association.Add(C, new Model.Summary.MTC_Association { MTCAssociationId = Guid.NewGuid(), LevelTypeId = levelType, MoudleCode = 7, CompanyType = "-1", SpecialCompanyId = company, IsSummary = isSummary, AddTime = DateTime.Now }));
 
-        private static string DemoCompany()
-        {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken, CustomerName, CustomerCompanyId) select 'demo', 'Demo', 'IPC' where not exists (select 1 from Customer where CustomerToken = 'demo')");
-            return NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>("demo").Single().CustomerCompanyId;
-        }
 
         [Fact]
         public void YearItemsAreNumberedInTheirLevelAndSoftDeleted()
@@ -280,7 +275,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var items = TwoItems(plan.PlanYearId, "PYA", "LA");
             Association(plan.LevelPlanId, "PYA", 0);
 
-            new PlanYearBll().OnAuditCompleted(plan.PlanYearId, Guid.Empty, DemoCompany());
+            new PlanYearBll().OnAuditCompleted(plan.PlanYearId, Guid.Empty, EnvironmentFixture.DemoCompany());
 
             var copy = PlanYearBll.Search<PlanYearModel>(C, LevelPlanId: plan.LevelPlanId, SumPublishState: 1).Single();
             Assert.Equal("PYA", copy.CompanyID);

@@ -26,8 +26,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
         public PublisherTests()
         {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'PLN' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", C) });
-            company = (string)NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", C) });
+            company = EnvironmentFixture.DemoCompany();
         }
 
         /// <summary>Subscribes a temporary queue to every key of a topic exchange; the call returned waits for the message whose field holds the id.</summary>

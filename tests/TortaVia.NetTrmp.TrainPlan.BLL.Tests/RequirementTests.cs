@@ -218,11 +218,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(JobCertificate.Delete(C, mine.ID));
             Assert.Null(JobCertificate.GetModel(C, mine.ID));
         }
-            private static string DemoCompany()
-        {
-            TortaVia.NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'RQP' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new SqlParameter("@t", C) });
-            return (string)TortaVia.NetTrmp.Common.DBUtility.SqlHelper.ExecuteScalar("select CustomerCompanyId from Customer where CustomerToken=@t", new[] { new SqlParameter("@t", C) });
-        }
 
         /// <summary>Runs <paramref name="complete"/> and returns the routing key and message of type <paramref name="typeId"/> that <paramref name="accept"/> picks.</summary>
         private static (string key, T message) Published<T>(string typeId, ExchangeTypeEnum exchange, Func<T, bool> accept, Action complete)
@@ -242,7 +237,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void ApprovedSkillLevelRequestIsPublishedByWorkType()
         {
-            string company = DemoCompany();
+            string company = EnvironmentFixture.DemoCompany();
             var request = SkillLevel(company, "Welder", 1);
             Assert.True(RequireSkillLevel.Add(C, request));
             var (key, message) = Published<M.RequireSkillLevel>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new RequireSkillLevel().OnAuditCompleted(request.ID, Guid.Empty, company));
@@ -252,7 +247,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void ApprovedCompanyClassRequestIsPublishedUnderTheSkillLevelType()
         {
-            string company = DemoCompany();
+            string company = EnvironmentFixture.DemoCompany();
             var request = new M.RequireCompanyClass { ID = Guid.NewGuid(), ProjectName = "Crane class", YearInfo = 2053, Company = company, TrainNum = 8, AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
             Assert.True(RequireCompanyClass.Add(C, request));
             var (key, message) = Published<M.RequireCompanyClass>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new RequireCompanyClass().OnAuditCompleted(request.ID, Guid.Empty, company));
@@ -262,7 +257,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void ApprovedJobCertificateRequestIsPublishedUnderTheSkillLevelType()
         {
-            string company = DemoCompany();
+            string company = EnvironmentFixture.DemoCompany();
             var request = new M.JobCertificate { ID = Guid.NewGuid(), YearInfo = 2053, Company = company, DeviceName = "Crane", GetCardNum = 2, AuditState = 3, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
             Assert.True(JobCertificate.Add(C, request));
             var (key, message) = Published<M.JobCertificate>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new JobCertificate().OnAuditCompleted(request.ID, Guid.Empty, company));
@@ -273,7 +268,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void ApprovedCostItemIsPublishedUnderTheSkillLevelType()
         {
-            string company = DemoCompany();
+            string company = EnvironmentFixture.DemoCompany();
             var fee = new TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo { ID = Guid.NewGuid(), ProjType = "考务费", Company = company, ApplyUsername = "rq01", Cost = 300m, AuditState = 1, RegistTime = DateTime.Today, Year = 2053 };
             Assert.True(Cost.CostInfo.Add(C, fee));
             var (key, message) = Published<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == fee.ID,

@@ -171,8 +171,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void AuditedImplementationIsPublishedToThePlatformQueue()
         {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken,CustomerCompanyId) select @t,'PLN' where not exists(select 1 from Customer where CustomerToken=@t)", new[] { new System.Data.SqlClient.SqlParameter("@t", C) });
-            string company = NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>(C).Single().CustomerCompanyId + ":TIM";
+            string company = EnvironmentFixture.DemoCompany() + ":TIM";
             if (NetTrmp.Common.BLL.Company.GetModel(company) == null)
                 NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = company, Name = "实施公司", Parent = "0", State = 1, LinkId = "321" });
             var imp = Implementation(8);

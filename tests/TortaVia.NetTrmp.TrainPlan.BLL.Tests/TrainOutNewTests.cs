@@ -116,8 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void ApprovedProgrammeIsPublishedUnderItsCustomerAndResult()
         {
-            NetTrmp.Common.DBUtility.SqlHelper.ExecuteNonQuery("insert into Customer(CustomerToken, CustomerName, CustomerCompanyId) select 'demo', 'Demo', 'TON4' where not exists (select 1 from Customer where CustomerToken = 'demo')");
-            string company = NetTrmp.Common.BLL.Customer.Search<NetTrmp.Common.Model.Customer>(C).Single().CustomerCompanyId;
+            string company = EnvironmentFixture.DemoCompany();
             var p = Programme(1);
             var done = new ManualResetEventSlim();
             NetTrmpEnvironment.MessageQueue.SetCustomer(new CustomerSetting<N.TrainOutProgramme>
