@@ -5,7 +5,10 @@ using TortaVia.Cache;
 using TortaVia.Logger;
 using TortaVia.MessageQueue;
 using TortaVia.NetTrmp.Setting.Connection;
+using TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement;
 using Xunit;
+using Imp = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement;
+using M = TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;
 
 namespace TortaVia.NetTrmp.WindowsService.Tests
 {
@@ -41,6 +44,20 @@ namespace TortaVia.NetTrmp.WindowsService.Tests
             var log = string.Concat(Array.ConvertAll(Directory.GetFiles(info, "*.log"), ReadShared));
             Assert.Contains("TortaVia.NetTrmp.TrainPlan.BLL.AuditSetProjState OnApplicationInit", log);
             Assert.Contains("TortaVia.NetTrmp.TrainPlan.BLL.Listener40.PeopleListener OnApplicationInit", log);
+        }
+
+        /// <summary>The started service's class-hour consumer recalculates an implementation in the demo database it built.</summary>
+        [Fact]
+        public void StartedServiceRecalculatesAnImplementationInItsDatabase()
+        {
+            var imp = new M.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = Guid.NewGuid(), PlanDetailId = Guid.NewGuid(), CompanyId = "WS", AuditState = 1, CreateTime = DateTime.Now, BeginTime = DateTime.Today, EndTime = DateTime.Today };
+            Assert.True(Imp.Add("demo", imp));
+            Assert.True(TrainImpCourse.Add("demo", new M.TrainImpCourse { TrainCourseId = Guid.NewGuid(), TrainImpId = imp.ImpId, CourseName = "c1", CountClassHour = 4, Cost = 50, Year = 2030, AddTime = DateTime.Now }));
+            Assert.True(TrainImpCourse.Add("demo", new M.TrainImpCourse { TrainCourseId = Guid.NewGuid(), TrainImpId = imp.ImpId, CourseName = "c2", CountClassHour = 2, Cost = 30, Year = 2030, AddTime = DateTime.Now }));
+
+            M.TrainImplement saved = null;
+            for (int i = 0; i < 100 && (saved = Imp.GetModel("demo", imp.ImpId)).CountClassHour != 6m; i++) Thread.Sleep(100);
+            Assert.Equal((6m, 260m), (saved.CountClassHour, saved.Cost));
         }
 
         private static string ReadShared(string file)

@@ -1,12 +1,14 @@
 // Part of the SQL Server stand-in (see SqlServerOnSqliteFactory): a connection to one SQLite file,
 // chosen by the SQL Server connection string; the other database files of the same folder are
 // attached under their names, so <db>.dbo.<table> reaches them; the file's T-SQL functions are read at Open.
+// A database file that holds nothing yet is built at Open from the Database/ scripts beside the program.
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace TortaVia.Stubs.SqlServerOnSqlite
@@ -87,6 +89,28 @@ namespace TortaVia.Stubs.SqlServerOnSqlite
                 }
             }
             Functions = TSqlFunction.Load(Inner);
+            BuildIfNew();
+        }
+
+        private static readonly object Building = new object();
+
+        /// <summary>
+        /// A database that holds nothing yet is built from the schema scripts beside the program (Database/*.sql in
+        /// file-name order, batches split by GO lines), as an administrator builds a new database on SQL Server.
+        /// </summary>
+        private void BuildIfNew()
+        {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database");
+            if (!Directory.Exists(folder)) return;
+            lock (Building)
+            {
+                using (var count = new SqliteCommand("select count(*) from sqlite_master", Inner))
+                    if (Convert.ToInt64(count.ExecuteScalar()) > 0) return;
+                foreach (string file in Directory.GetFiles(folder, "*.sql").OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
+                    foreach (string batch in Regex.Split(File.ReadAllText(file), @"^\s*GO\s*;?\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                        if (!string.IsNullOrWhiteSpace(batch))
+                            new TSqlBatch(Inner, null, new KeyValuePair<string, object>[0], SchemaOf, Functions).Run(batch);
+            }
         }
 
         /// <summary>Schema for a &lt;db&gt;.dbo. prefix: an attached file, or null for this database.</summary>
