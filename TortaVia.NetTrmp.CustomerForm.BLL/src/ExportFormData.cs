@@ -93,7 +93,7 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL
             var token = merged.SelectToken(field);
             if (token == null) return string.Empty;
             if (token.Type == JTokenType.Array) return string.Join("|", token.Children());
-            return token.Value<string>();
+            return (string)token;
         }
     }
 }

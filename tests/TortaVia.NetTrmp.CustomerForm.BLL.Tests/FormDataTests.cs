@@ -14,6 +14,7 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
     {
         public string Name { get; set; }
         public int Age { get; set; }
+        public Guid ClassId { get; set; }
     }
 
     public class TraineeImport : FormImportBase
@@ -100,6 +101,22 @@ namespace TortaVia.NetTrmp.CustomerForm.BLL.Tests
             var outside = new TraineeExport(data, FormDatabaseFixture.Target, "u3", "c9") { SaveFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx") };
             Assert.False(outside.BeginWorkSynchronization());
             Assert.Equal("未找到【Test.Trainee】可用的自定义表单！", Assert.Single(outside.Errors).ShowMessage);
+        }
+
+        /// <summary>A typed Guid field shown by the form (like an inner teacher's LevelTypeId) is exported as its text.</summary>
+        [Fact]
+        public void ExportWritesATypedGuidFieldAsText()
+        {
+            var classId = Guid.NewGuid();
+            var item = CustomerFormBase.Parse<Trainee>("{\"ClassId\":\"" + classId + "\"}");
+            item.ViewFormId = Guid.NewGuid();
+            new SQLServerDAL.FormInfo().Add(new Model.FormInfo { FormId = item.ViewFormId, Name = "班级", State = 1, CreatTime = DateTime.Now, Content = "{\"Rules\":[{\"type\":\"input\",\"field\":\"ClassId\",\"title\":\"班级\"}]}" });
+            var export = new TraineeExport(new List<Trainee> { item }) { SaveFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx") };
+
+            Assert.True(export.BeginWorkSynchronization());
+
+            using (var stream = File.OpenRead(export.SaveFilePath))
+                Assert.Equal(classId.ToString(), new XSSFWorkbook(stream).GetSheetAt(0).GetRow(1).GetCell(0).ToString());
         }
 
         /// <summary>One column per form field titled as the form, values shown by their labels, then the subclass's extra column.</summary>
