@@ -138,18 +138,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(("下午", "0.5", "14:00:00", "18:00:00"), (periods[1].name, periods[1].timeNumber, periods[1].beginTime, periods[1].endTime));
         }
 
-        /// <summary>A room of unit CRU with one approved afternoon booking (period "1") today.</summary>
-        private M.Room BookedRoom()
+        /// <summary>A room of unit CRU with one approved booking today, in the afternoon (period "1") unless "0" asks for the morning.</summary>
+        private M.Room BookedRoom(string period = "1", Guid? roomTypeId = null)
         {
             if (TortaVia.NetTrmp.Common.BLL.Company.GetModel("CRU") == null)
                 TortaVia.NetTrmp.Common.BLL.Company.Add(new TortaVia.NetTrmp.Common.Model.Company { ID = "CRU", Name = "Room Unit", Parent = "0", State = 1 });
-            var room = new M.Room { RoomID = Guid.NewGuid(), RoomName = "Hall " + Guid.NewGuid().ToString("N").Substring(0, 6), ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), CreateTime = DateTime.Now };
+            var room = new M.Room { RoomID = Guid.NewGuid(), RoomName = "Hall " + Guid.NewGuid().ToString("N").Substring(0, 6), RoomTypeID = roomTypeId, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), CreateTime = DateTime.Now };
             Assert.True(Room.Add(C, room));
             Guid requestId = Guid.NewGuid();
             var booking = NewApplication(requestId, "CRU");
             Assert.True(Application.Add(C, booking));
             Assert.True(ApplicationNew.Add(C, new M.ApplicationNew { ApplicationNewID = requestId, ApplicationID = booking.ApplicationID, Company = "CRU", AuditState = 5, CreateTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() }));
-            Assert.True(RoomRecord.Add(C, new M.RoomRecord { RoomRecordID = Guid.NewGuid(), ApplicationID = booking.ApplicationID, RoomID = room.RoomID, StartTime = DateTime.Today.AddHours(14), StopTime = DateTime.Today.AddHours(18), UseClass = "Welding", Period = "1", Status = 1, CreateTime = DateTime.Now }));
+            Assert.True(RoomRecord.Add(C, new M.RoomRecord { RoomRecordID = Guid.NewGuid(), ApplicationID = booking.ApplicationID, RoomID = room.RoomID, StartTime = DateTime.Today.AddHours(period == "0" ? 8 : 14), StopTime = DateTime.Today.AddHours(period == "0" ? 12 : 18), UseClass = "Welding", Period = period, Status = 1, CreateTime = DateTime.Now }));
             return room;
         }
 
@@ -176,6 +176,23 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var (head, row) = ExportRows(new ExportClassroomList { customerToken = C, roomIds = room.RoomID, pageInfo = ByName });
             Assert.Equal(new[] { "序号", "教室名称" }.Concat(PeriodColumns), head);
             Assert.Equal(new[] { "1", room.RoomName, "0", "0.0", "1", "0.5", "0", "0.0", "1", "0.5" }, row);
+        }
+
+        [Fact]
+        public void EachRoomIsExportedWithOnlyItsOwnBookings()
+        {
+            Guid roomType = Guid.NewGuid();
+            var morning = BookedRoom("0", roomType);
+            var afternoon = BookedRoom("1", roomType);
+            var export = new ExportClassroomList { customerToken = C, roomTypeIds = roomType, pageInfo = ByName, SaveFilePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx") };
+            Assert.True(export.BeginWorkSynchronization());
+            using (var s = File.OpenRead(export.SaveFilePath))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                var rows = Enumerable.Range(1, sheet.LastRowNum).Select(sheet.GetRow).ToDictionary(r => r.GetCell(1).ToString(), r => r.Cells.Skip(2).Select(c => c.ToString()));
+                Assert.Equal(new[] { "1", "0.5", "0", "0.0", "0", "0.0", "1", "0.5" }, rows[morning.RoomName]);
+                Assert.Equal(new[] { "0", "0.0", "1", "0.5", "0", "0.0", "1", "0.5" }, rows[afternoon.RoomName]);
+            }
         }
 
         [Fact]

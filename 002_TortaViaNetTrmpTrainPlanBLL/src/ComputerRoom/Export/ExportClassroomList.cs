@@ -198,18 +198,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
                 classroomList.RoomId = room.RoomID;
                 classroomList.RoomName = room.RoomName;
                 //全天时段的次数
-                int allCount = applicationRoomIDs.Where(p => p.Period == "10").Sum(p => p.PeriodCount);//10是全天的
+                int allCount = applicationRoomIDs.Where(p => p.RoomID == room.RoomID && p.Period == "10").Sum(p => p.PeriodCount);//10是全天的
 
                 //上午
-                classroomList.MorningTimeIntervalCount = applicationRoomIDs.Where(p => p.Period == "0").Sum(p => p.PeriodCount) + (morningTime == 0 ? 0 : allCount);
+                classroomList.MorningTimeIntervalCount = applicationRoomIDs.Where(p => p.RoomID == room.RoomID && p.Period == "0").Sum(p => p.PeriodCount) + (morningTime == 0 ? 0 : allCount);
                 classroomList.MorningTimeIntervalDays = classroomList.MorningTimeIntervalCount * morningTime + allCount * morningTime;
 
                 //下午
-                classroomList.AfternoonTimeIntervalCount = applicationRoomIDs.Where(p => p.Period == "1").Sum(p => p.PeriodCount) + (afternoonTime == 0 ? 0 : allCount);
+                classroomList.AfternoonTimeIntervalCount = applicationRoomIDs.Where(p => p.RoomID == room.RoomID && p.Period == "1").Sum(p => p.PeriodCount) + (afternoonTime == 0 ? 0 : allCount);
                 classroomList.AfternoonTimeIntervalDays = classroomList.AfternoonTimeIntervalCount * afternoonTime + allCount * afternoonTime;
 
                 //晚上
-                classroomList.NightTimeIntervalCount = applicationRoomIDs.Where(p => p.Period == "2").Sum(p => p.PeriodCount) + (nightTime == 0 ? 0 : allCount);
+                classroomList.NightTimeIntervalCount = applicationRoomIDs.Where(p => p.RoomID == room.RoomID && p.Period == "2").Sum(p => p.PeriodCount) + (nightTime == 0 ? 0 : allCount);
                 classroomList.NightTimeIntervalDays = classroomList.NightTimeIntervalCount * nightTime + allCount * nightTime;
 
                 // The totals are the plain sums of the three slots, including slots whose columns
