@@ -389,7 +389,7 @@ where 1 = 1 ");
             // Guid.Empty means no teacher filter, so every usage row is returned, paged.
             if (teacherId != Guid.Empty)
             {
-                strSql.Append(" and tec.Id=@teacherId ");
+                strSql.Append(" and tec.TeacherId=@teacherId ");
                 var spuserName = new SqlParameter("@teacherId", SqlDbType.UniqueIdentifier, 16)
                 { SqlValue = teacherId };
                 sp.Add(spuserName);
