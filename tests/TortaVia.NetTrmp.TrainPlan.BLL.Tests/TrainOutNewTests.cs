@@ -7,6 +7,7 @@ using TortaVia.MessageQueue;
 using TortaVia.MessageQueue.RabbitMessageQueue;
 using TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew;
 using TortaVia.NetTrmp40.BLL.MessageQueue;
+using TortaVia.Stubs.SmtpLoopback;
 using Xunit;
 using OutModel = TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutNew;
 using ResultModel = TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew;
@@ -86,6 +87,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(777, got.Data.ProjectCompany);
             Assert.Equal("Out User", got.Data.OrganizerName);
             Assert.Equal(16m, Assert.Single(got.Data.Students).Hours);
+        }
+
+        [Fact]
+        public void FinishedTripIsMailedToTheFinanceUsersOfTheSettings()
+        {
+            if (NetTrmp.Common.BLL.People.GetModel("outuser") == null) NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "outuser", Name = "Out User", RegTime = DateTime.Now });
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "finance", Name = "Finance", Email = "finance@test.local", RegTime = DateTime.Now });
+            var trip = Apply("TON5", 1, 1);
+            using (var server = new SmtpLoopbackServer(int.Parse(NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting["Smtp:Port"])))
+            {
+                new TrainOutResultNew().SendEmail(trip.TrainOutId, C);
+                Assert.Contains(server.Mails, m => m.To.Contains("finance@test.local"));
+            }
         }
 
         private static N.TrainOutProgramme Programme(int auditState)
