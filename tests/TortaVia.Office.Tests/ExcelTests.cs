@@ -81,6 +81,22 @@ namespace TortaVia.Office.Tests
             Assert.Equal(new[] { "导入的Excel缺少列：Age", "导入的Excel缺少列：Dept" }, import.Errors.ConvertAll(e => e.ShowMessage));
         }
 
+        [Fact]
+        public void ReadsFormulaCellEveryTime()
+        {
+            var book = new XSSFWorkbook();
+            var row = book.CreateSheet("Data").CreateRow(0);
+            row.CreateCell(0).SetCellValue(2);
+            row.CreateCell(1).SetCellValue(3);
+            row.CreateCell(2).SetCellFormula("A1*B1");
+            var path = Path.Combine(Path.GetTempPath(), "office-formula.xlsx");
+            using (var stream = File.Create(path))
+                book.Write(stream);
+
+            for (int i = 0; i < 20; i++)
+                Assert.Equal(6, Util.CreatDefaultHelper(ExcelType.USER, path).GetNumberData("C1"));
+        }
+
         [Theory]
         [InlineData("A1", 0, 0)]
         [InlineData("Z9", 8, 25)]

@@ -78,7 +78,7 @@ namespace TortaVia.Office.Excel.NPOI
             var result = new List<PicturesInfo>();
             // XLSX pictures live in drawing parts linked from the sheet, so all related parts are
             // searched.
-            List<POIXMLDocumentPart> relations = sheet.GetRelations();
+            IList<POIXMLDocumentPart> relations = sheet.GetRelations();
             foreach (POIXMLDocumentPart contextPart in relations)
             {
                 if (contextPart is XSSFDrawing)
