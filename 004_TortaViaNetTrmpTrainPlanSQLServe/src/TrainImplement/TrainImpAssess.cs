@@ -43,8 +43,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainImplement
             // Each string parameter has a fixed Size. SqlClient sends at most Size characters of
             // an input string: 1024 for Suggest and ExistProblem, 4096 for Summary, 32 for Creator
             // and UpdateUser. These are VarChar, not NVarChar, so the text goes to the server as
-            // non-Unicode. Only Suggest, ExistProblem, Summary, UpdateUser and UpdateTime are
-            // mapped to DBNull when null.
+            // non-Unicode. Suggest, ExistProblem, Summary, ExtendData, Creator, UpdateUser and
+            // UpdateTime are mapped to DBNull when null.
             SqlParameter[] parameters ={
                 new SqlParameter("@AssessId",SqlDbType.UniqueIdentifier,16){SqlValue=model.AssessId},			    
 				new SqlParameter("@ImpId",SqlDbType.UniqueIdentifier,16){SqlValue=model.ImpId},			    
@@ -53,9 +53,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainImplement
 				new SqlParameter("@Summary",SqlDbType.VarChar,4096){SqlValue=(object)model.Summary??DBNull.Value},			 
 				new SqlParameter("@ViewFormId",SqlDbType.UniqueIdentifier,16){SqlValue=model.ViewFormId},			    
 				new SqlParameter("@EditFormId",SqlDbType.UniqueIdentifier,16){SqlValue=model.EditFormId},			    
-				new SqlParameter("@ExtendData",SqlDbType.Text){SqlValue=model.ExtendData},			    
+				new SqlParameter("@ExtendData",SqlDbType.Text){SqlValue=(object)model.ExtendData??DBNull.Value},			 
 				new SqlParameter("@DeleteSign",SqlDbType.Int,4){SqlValue=model.DeleteSign},			    
-				new SqlParameter("@Creator",SqlDbType.VarChar,32){SqlValue=model.Creator},			    
+				new SqlParameter("@Creator",SqlDbType.VarChar,32){SqlValue=(object)model.Creator??DBNull.Value},			 
 				new SqlParameter("@CreateTime",SqlDbType.DateTime){SqlValue=model.CreateTime},			    
 				new SqlParameter("@UpdateUser",SqlDbType.VarChar,32){SqlValue=(object)model.UpdateUser??DBNull.Value},			 
 				new SqlParameter("@UpdateTime",SqlDbType.DateTime){SqlValue=(object)model.UpdateTime??DBNull.Value},			 
