@@ -138,13 +138,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainImplement
 			if (ExamName != null)
 			{
 				strSql.Append(" AND [ExamName] = @ExamName ");
-				SqlParameter paraExamName = new SqlParameter("@ExamName", SqlDbType.NVarChar, 32) { SqlValue = ExamName };
+				SqlParameter paraExamName = new SqlParameter("@ExamName", SqlDbType.NVarChar, 128) { SqlValue = ExamName };
 				SqlParams.Add(paraExamName);
 			}
 			if (ExamType != null)
 			{
 				strSql.Append(" AND [ExamType] like @ExamType ");
-				SqlParameter paraExamType = new SqlParameter("@ExamType", SqlDbType.Int,4) { SqlValue = ExamType };
+				SqlParameter paraExamType = new SqlParameter("@ExamType", SqlDbType.NVarChar,32) { SqlValue = ExamType };
 				SqlParams.Add(paraExamType);
 			}
 			if (BeginTime != null)
