@@ -388,8 +388,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             // is not empty. This differs from the null-only rule of the other filters.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
-                SqlParameter parameter = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = ExtendData };
+                strSql.Append(" AND CAST([ExtendData] AS nvarchar(max)) = @ExtendData ");
+                SqlParameter parameter = new SqlParameter("@ExtendData", SqlDbType.NVarChar, -1) { SqlValue = ExtendData };
                 paraList.Add(parameter);
             }
 
