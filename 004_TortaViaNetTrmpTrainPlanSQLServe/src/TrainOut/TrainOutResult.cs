@@ -301,7 +301,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut{
                 }
             }
 
-            TrainOutCostDelete(customerToken, resultModel.TrainOutEmpInfoId);
+            lstSql.Add("delete from [tdTraMS_TrainOutCost] where [TrainOutEmpInfoId]=@TrainOutEmpInfoId ");
+            lstParams.Add(new SqlParameter[] { new SqlParameter("@TrainOutEmpInfoId", SqlDbType.UniqueIdentifier, 16) { Value = resultModel.TrainOutEmpInfoId } });
             // Each cost line is tied to the result's TrainOutEmpInfoId, whatever value it held
             // before, and gets a new id, so saving again never reuses old cost ids.
             foreach (TrainOutCostModel cost in costDetailModelList)
