@@ -122,6 +122,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(TrainOutProgramme.SaveUserCostData(C, p, new[] { User("pu3") }.ToList(), new[] { Cost(250) }.ToList()));
             Assert.Equal("pu3", TrainOuUserInfo.Search<N.TrainOuUserInfo>(C, ProgrammeId: p.ProgrammeId).Single().Username);
             Assert.Equal(250m, TrainOutCostNew.Search<N.TrainOutCostNew>(C, TrainOutEmpInfoId: p.ProgrammeId).Single().Cost);
+            // a save with nobody left still replaces the people and the costs
+            Assert.True(TrainOutProgramme.SaveUserCostData(C, p, new N.TrainOuUserInfo[0].ToList(), new[] { Cost(90) }.ToList()));
+            Assert.Empty(TrainOuUserInfo.Search<N.TrainOuUserInfo>(C, ProgrammeId: p.ProgrammeId));
+            Assert.Equal(90m, TrainOutCostNew.Search<N.TrainOutCostNew>(C, TrainOutEmpInfoId: p.ProgrammeId).Single().Cost);
             Assert.Equal("Shanghai", TrainOutProgramme.GetModel(C, p.ProgrammeId).Place);
             Assert.True(TrainOutProgramme.Delete(C, p.ProgrammeId));
             Assert.Null(TrainOutProgramme.GetModel(C, p.ProgrammeId));

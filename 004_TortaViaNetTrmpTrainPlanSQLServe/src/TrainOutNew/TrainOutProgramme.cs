@@ -337,7 +337,7 @@ left join tdTraMS_PlanId planId on planId.PlanYearId = plans.PlanYearId
 			List<string> sqlList = new List<string>();
 			List<SqlParameter[]> paraList = new List<SqlParameter[]>();
 			//先检测是否有数据存在
-			if (userInfo.Count > 0)
+			if (userInfo != null)
 			{
 				SqlParameter[] sqlParameter = new SqlParameter[] {
 					 new SqlParameter("@programmeId",SqlDbType.UniqueIdentifier,16)
