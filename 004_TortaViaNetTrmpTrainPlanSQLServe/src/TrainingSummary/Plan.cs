@@ -210,7 +210,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainingSummary
             // there still adds a condition.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
 
                 // A size of -1 declares the parameter as unbounded (max) length.
                 SqlParameter parameter = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue=ExtendData };
