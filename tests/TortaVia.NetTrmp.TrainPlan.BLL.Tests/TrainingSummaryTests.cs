@@ -37,9 +37,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
             teacher.TeacherId = "tt03";
             teacher.TeacherName = "Zheng";
-            Assert.True(TypeTeacher.Update(C, teacher)); // by plan type
+            Assert.True(TypeTeacher.Update(C, teacher));
             Assert.Equal("Zheng", TypeTeacher.GetModel(C, safety, 2051).TeacherName);
             Assert.Equal("Wu", TypeTeacher.GetModelByCache(C, skills).TeacherName);
+            // a type with a second teacher: the update changes only the row it names
+            Assert.True(TypeTeacher.Add(C, new M.TypeTeacher { TypeTeacherId = Guid.NewGuid(), PlanTypeId = safety, TeacherId = "tt04", TeacherName = "Feng", OrderNum = 2, YearInfo = 2051, Creator = "admin", AddTime = DateTime.Now }));
+            teacher.TeacherName = "Zhao";
+            Assert.True(TypeTeacher.Update(C, teacher));
+            Assert.Equal(new[] { "Feng", "Zhao" }, TypeTeacher.Search<M.TypeTeacher>(C, PlanTypeId: safety).Select(t => t.TeacherName).OrderBy(n => n));
             Assert.True(TypeTeacher.Delete(C, safety));
             Assert.Null(TypeTeacher.GetModel(C, safety));
             Assert.Single(TypeTeacher.Search<M.TypeTeacher>(C, TeacherId: "tt0%", YearInfo: 2051));

@@ -30,7 +30,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainingSummary
         /// 保存 計劃類型ID 的更新Sql.
         /// </summary>
         #region
-        public static readonly string updatesql = "update [tdTraMS_Summary_TypeTeacher] set [TypeTeacherId]=@TypeTeacherId,[TeacherId]=@TeacherId,[TeacherName]=@TeacherName,[OrderNum]=@OrderNum,[YearInfo]=@YearInfo,[Creator]=@Creator,[AddTime]=@AddTime,[UpdatePerson]=@UpdatePerson,[UpdateTime]=@UpdateTime,[DelSign]=@DelSign WHERE [PlanTypeId]=@PlanTypeId";
+        public static readonly string updatesql = "update [tdTraMS_Summary_TypeTeacher] set [PlanTypeId]=@PlanTypeId,[TeacherId]=@TeacherId,[TeacherName]=@TeacherName,[OrderNum]=@OrderNum,[YearInfo]=@YearInfo,[Creator]=@Creator,[AddTime]=@AddTime,[UpdatePerson]=@UpdatePerson,[UpdateTime]=@UpdateTime,[DelSign]=@DelSign WHERE [TypeTeacherId]=@TypeTeacherId";
         #endregion
 		
 		/// <summary>
@@ -88,10 +88,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainingSummary
 		/// <returns>更新操作的结果</returns>
 		public  bool Update(string customerToken,TortaVia.NetTrmp.TrainPlan.Model.TrainingSummary.TypeTeacher model)
 		{
-	        // The WHERE clause matches on PlanTypeId, not TypeTeacherId. Every row of that plan
-	        // type is overwritten with this one model's values, including TypeTeacherId and the
-	        // teacher fields. The result is true when at least one row changed, and false when no
-	        // row has that PlanTypeId.
+	        // The WHERE clause matches on TypeTeacherId, so only that one row is overwritten with
+	        // this model's values, including PlanTypeId and the teacher fields. The result is true
+	        // when the row changed, and false when no row has that TypeTeacherId.
 	        return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) > 0;   
 		}
         
