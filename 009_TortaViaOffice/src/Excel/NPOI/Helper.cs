@@ -33,9 +33,9 @@ namespace TortaVia.Office.Excel.NPOI
             FileInfo fileInfo = new FileInfo(templatefile);
             if (fileInfo.Exists)
             {
-                // The read stream is not disposed here, so the file handle stays open for the life
-                // of the workbook or until collected.
-                iworkbook = WorkbookFactory.Create((Stream)fileInfo.OpenRead());
+                // The read stream is closed once the workbook has been read.
+                using (Stream stream = fileInfo.OpenRead())
+                    iworkbook = WorkbookFactory.Create(stream);
                 if (iworkbook == null)
                     throw new Exception(Office.Properties.ResourceString.ExcelNPOIHelperNotExcelFile);
             }
@@ -227,9 +227,9 @@ namespace TortaVia.Office.Excel.NPOI
                 IRow row = (IRow)rowEnumerator.Current;
                 for (int j = 0; j < row.LastCellNum; j++)
                 {
-                    // A missing header cell makes GetCell return null, so a gap in the title row
-                    // throws NullReferenceException.
-                    String value = row.GetCell(j).ToString();
+                    // A missing header cell gives an empty title, which the DataTable names by
+                    // default.
+                    String value = Convert.ToString(row.GetCell(j));
                     // Duplicate titles get "1" added until unique, for example "Name", "Name1",
                     // "Name11".
                     while (dataTable.Columns.Contains(value))
@@ -318,15 +318,20 @@ namespace TortaVia.Office.Excel.NPOI
             }
             else if (cell.CellType == CellType.Formula)
             {
-                // isFirst limits evaluation to one level; an evaluated cell that is still a
-                // formula is returned as its formula text.
+                // isFirst limits evaluation to one level; other results are returned as the
+                // cell's text.
                 if (isFirst)
                 {
                     IFormulaEvaluator evaluator = WorkbookFactory.CreateFormulaEvaluator(Workbook);
-                    // EvaluateInCell replaces the formula in the workbook with its result, so
-                    // reading a formula cell loses the formula once saved.
-                    ICell evaluatedCell = evaluator.EvaluateInCell(cell);
-                    return ReadFromCell(evaluatedCell, false);
+                    // EvaluateFormulaCell only refreshes the cached result, so the formula stays
+                    // in the workbook.
+                    CellType resultType = evaluator.EvaluateFormulaCell(cell);
+                    if (resultType == CellType.Numeric)
+                        return DateUtil.IsCellDateFormatted(cell) ? (Object)cell.DateCellValue : cell.NumericCellValue;
+                    if (resultType == CellType.String)
+                        return cell.StringCellValue;
+                    if (resultType == CellType.Boolean)
+                        return cell.BooleanCellValue;
                 }
                 return cell.ToString();
             }
@@ -645,8 +650,16 @@ namespace TortaVia.Office.Excel.NPOI
         {
             if (cell != null)
             {
-                // HSSFHyperlink is the XLS type; passing it to an XLSX cell can fail inside NPOI.
-                cell.Hyperlink = link;
+                // HSSFHyperlink is the XLS type; for other cells it is rebuilt as the workbook's own type.
+                IHyperlink target = link;
+                if (link != null && !(cell is HSSFCell))
+                {
+                    target = cell.Sheet.Workbook.GetCreationHelper().CreateHyperlink(link.Type);
+                    // A file link set through Address keeps its path in ShortFilename; Address
+                    // then reads back empty.
+                    target.Address = string.IsNullOrEmpty(link.Address) ? link.ShortFilename : link.Address;
+                }
+                cell.Hyperlink = target;
                 if (link != null)
                 {
                     SetCellLinkStyle(cell);
