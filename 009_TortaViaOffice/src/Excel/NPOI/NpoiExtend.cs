@@ -90,10 +90,10 @@ namespace TortaVia.Office.Excel.NPOI
                         if (shape is XSSFPicture)
                         {
                             XSSFPicture picture = (XSSFPicture)shape;
-                            // The anchor comes from the picture's preferred size, so its bounds
-                            // may differ from where the picture is placed in the file.
-                            IClientAnchor anchor = picture.GetPreferredSize();
-                            if (IsInternalOrIntersect(minRow, maxRow, minCol, maxCol, anchor.Row1, anchor.Row2, anchor.Col1, anchor.Col2, onlyInternal))
+                            // The anchor is the one stored in the file, so its bounds match
+                            // where the picture is placed.
+                            IClientAnchor anchor = picture.GetAnchor() as IClientAnchor;
+                            if (anchor != null && IsInternalOrIntersect(minRow, maxRow, minCol, maxCol, anchor.Row1, anchor.Row2, anchor.Col1, anchor.Col2, onlyInternal))
                             {
                                 string extension = picture.PictureData.SuggestFileExtension();
                                 string mimeType = picture.PictureData.MimeType;
