@@ -43,7 +43,8 @@ namespace TortaVia.Logger.Log4Net
             // Backslashes become forward slashes before the path is joined with the Logs
             // subfolders.
             path = path.Replace('\\', '/');
-            var rep = LogManager.CreateRepository("hierarchy", typeof(Hierarchy)) as Hierarchy;
+            var repName = LogManager.GetAllRepositories().Any(r => r.Name == "hierarchy") ? "hierarchy-" + Guid.NewGuid().ToString("N") : "hierarchy";
+            var rep = LogManager.CreateRepository(repName, typeof(Hierarchy)) as Hierarchy;
 
             var pl = new PatternLayout()
             {
