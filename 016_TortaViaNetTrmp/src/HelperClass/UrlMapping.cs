@@ -72,7 +72,7 @@ namespace TortaVia.NetTrmp.HelperClass
 
         public string GetUrl(Uri requestDomain)
         {
-            string requestDomainAuthority = requestDomain.GetLeftPart(UriPartial.Authority);
+            string requestDomainAuthority = requestDomain.Authority;
             if (UrlDictionary.TryGetValue(requestDomainAuthority, out string apiUrl))
                 return apiUrl;
             else
