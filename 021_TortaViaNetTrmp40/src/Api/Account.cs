@@ -15,10 +15,10 @@ namespace TortaVia.NetTrmp40.Api
             var result = NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var response = NetTrmpClient.SendRequestAnonymous(token, "Api/Common/Account/GetMyInfo", null, new { Info = default(PeopleShow) }).Result;
-                return response.Info;
+                return response?.Info;
             }, DateTime.Now.AddMinutes(3));
 
-            return result.Copy();
+            return result?.Copy();
         }
         public static List<int> GetMyPermission(Guid token)
         {
@@ -26,9 +26,9 @@ namespace TortaVia.NetTrmp40.Api
             var result = NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var response = NetTrmpClient.SendRequest<ListResponse<int>>(token, "Api/Common/Account/GetMyPermission", null).Result;
-                return response.List;
+                return response?.List;
             }, DateTime.Now.AddMinutes(3));
-            return new List<int>(result);
+            return result == null ? new List<int>() : new List<int>(result);
         }
 
         public static List<int> GetMyMoudle(Guid token)
@@ -37,9 +37,9 @@ namespace TortaVia.NetTrmp40.Api
             var result = NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var response = NetTrmpClient.SendRequest<ListResponse<int>>(token, "Api/Common/Customer/GetModuleList", null).Result;
-                return response.List;
+                return response?.List;
             }, DateTime.Now.AddMinutes(3));
-            return new List<int>(result);
+            return result == null ? new List<int>() : new List<int>(result);
         }
 
         public static LoginInfo Login(string Username, string Password)
@@ -48,7 +48,8 @@ namespace TortaVia.NetTrmp40.Api
             data.Username = Username;
             data.Password = Password;
             var response = NetTrmpClient.SendRequest<LoginInfo>(Guid.Empty, "Api/Common/Login/Login", data).Result;
-            GetUserInfo(Guid.Parse(response.Token.ToString()));
+            if (response?.Token != null)
+                GetUserInfo(response.Token.Value);
 
             return response;
         }
@@ -74,9 +75,9 @@ namespace TortaVia.NetTrmp40.Api
             var result = NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var response = NetTrmpClient.SendRequest<ListResponse<int>>(token, "Api/Common/Account/GetManageRange", null).Result;
-                return response.List;
+                return response?.List;
             }, DateTime.Now.AddMinutes(3));
-            return new List<int>(result);
+            return result == null ? new List<int>() : new List<int>(result);
         }
 
         public class sendData
@@ -95,7 +96,7 @@ namespace TortaVia.NetTrmp40.Api
             var result = NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var response = NetTrmpClient.SendRequest<ListResponse<AssessmentStuTrackResponse>>(token, "Api/TrainingAssess/AssessmentManage/GetComapnyAssessStuDetail", Detail).Result;
-                return response.List;
+                return response?.List;
             }, DateTime.Now.AddMinutes(3));
             return result;
         }
@@ -103,7 +104,7 @@ namespace TortaVia.NetTrmp40.Api
         public static List<SearchPeoplesByExAttributeResponse> SearchPeoplesByExAttribute(Guid token, SearchPeoplesByExAttributeRequest Detail)
         {
             var result = NetTrmpClient.SendRequest<ListResponse<SearchPeoplesByExAttributeResponse>>(token, "Api/Common/PeopleSelection/SearchPeoplesByExAttribute", Detail).Result;
-            return  result.List;
+            return  result?.List;
         }
 
 
