@@ -63,6 +63,7 @@ namespace TortaVia.Resource.ICCProfiles
                         catch
                         {
                             Directory.CreateDirectory(Path.GetDirectoryName(newPath));
+                            s.Position = 0;
                             var fs = File.OpenWrite(newPath);
                             s.CopyTo(fs);
                             fs.Flush();
