@@ -119,7 +119,7 @@ namespace TortaVia.NetTrmp.CustomerForm.Model
                 }
                 else
                 {
-                    obj[item] = keyValues[item];
+                    xmlnode.Replace(new JValue(keyValues[item]));
                 }
             }
             // Round-trips through Parse so the stored XML has the same shape Parse produces.

@@ -32,6 +32,11 @@ namespace TortaVia.NetTrmp.CustomerForm.Model.Tests
             Assert.Equal("202", form.GetValueByXmlNodeName("Room"));
             Assert.Equal("2", form.GetValueByXmlNodeName("Floor"));
             Assert.Equal("a", form.GetValueByXmlNodeName("Name"));
+
+            // a key given as a path changes the nested value it names
+            form = CustomerFormBase.Parse<Form>("{\"Desk\":{\"No\":\"1\"}}");
+            form.addOrUpdateNodeValue<Form>(new Dictionary<string, string> { ["Desk.No"] = "7" });
+            Assert.Equal("7", form.GetValueByXmlNodeName("Desk.No"));
         }
     }
 }
