@@ -103,11 +103,12 @@ namespace TortaVia.NetTrmp.WindowsService
         {
             using (ServiceController control = new ServiceController(MainServiceInstaller.ServiceName))
             {
-                // Only a running service is stopped, and the stop request is not awaited before
-                // uninstall goes on.
+                // Only a running service is stopped, and uninstall goes on once it has reached the
+                // stopped state.
                 if (control.Status == ServiceControllerStatus.Running)
                 {
                     control.Stop();
+                    control.WaitForStatus(ServiceControllerStatus.Stopped);
                 }
             }
         }
