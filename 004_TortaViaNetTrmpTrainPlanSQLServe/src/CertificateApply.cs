@@ -200,7 +200,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             }
             if (!string.IsNullOrEmpty(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter parameters = new SqlParameter("@ExtendData", SqlDbType.Xml, -1); parameters.Value = ExtendData;
                 sqlParameters.Add(parameters);
             }
@@ -318,7 +318,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             }
             if (!string.IsNullOrEmpty(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter parameters = new SqlParameter("@ExtendData", SqlDbType.Xml, -1); parameters.Value = ExtendData;
                 sqlParameters.Add(parameters);
             }

@@ -277,7 +277,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
                 // and the "is null" clause is taken when it has content.
                 if (string.IsNullOrWhiteSpace(ExtendData))
                 {
-                    strSql.Append(" AND [ExtendData] = @ExtendData ");
+                    strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                     var p = new SqlParameter("@ExtendData", SqlDbType.Xml, -1);
                     p.Value = ExtendData;
                     paras.Add(p);

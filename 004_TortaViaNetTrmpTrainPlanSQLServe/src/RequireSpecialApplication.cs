@@ -215,11 +215,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
                 var sqlParam = new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier, 16) { SqlValue = EditFormId.Value };
                 sqlParams.Add(sqlParam);
             }
-            // Compares with = against an Xml parameter; SQL Server cannot compare xml values
-            // directly, so this filter depends on how the column and parameter are typed.
+            // Compares with = after casting both sides to nvarchar(max); SQL Server cannot
+            // compare xml values directly.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 var sqlParam = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = ExtendData };
                 sqlParams.Add(sqlParam);
             }

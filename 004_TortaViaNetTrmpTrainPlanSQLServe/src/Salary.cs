@@ -437,7 +437,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
                 }
                 else
                 {
-                    sb.Append(" AND [ExtendData] = @ExtendData ");
+                    sb.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                     SqlParameter sp = new SqlParameter("@ExtendData", SqlDbType.Text);
                     sp.Value = ExtendData;
                     para.Add(sp);

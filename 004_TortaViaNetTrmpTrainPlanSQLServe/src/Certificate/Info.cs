@@ -250,7 +250,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Certificate
             // adds no condition.
             if (!string.IsNullOrEmpty(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter parameter = new SqlParameter("@ExtendData", System.Data.SqlDbType.Text) { SqlValue = ExtendData };
                 listPara.Add(parameter);
             }

@@ -208,7 +208,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
             // skipped rather than compared.
             if(!string.IsNullOrWhiteSpace(ExtendData))
             {
-				strSql.Append(" AND [ExtendData] = @ExtendData ");
+				strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
 				var pars = new SqlParameter("@ExtendData", SqlDbType.Xml,-1){SqlValue = ExtendData};
 				listPars.Add(pars);
 			}

@@ -312,7 +312,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             // string filters.
             if (!string.IsNullOrEmpty(ExtendData))
             {
-                sql.Append(" AND [ExtendData] = @ExtendData ");
+                sql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter para = new SqlParameter("@ExtendData", SqlDbType.Text);
                 para.SqlValue = ExtendData;
                 paraList.Add(para);

@@ -302,9 +302,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 			}
 			if (!string.IsNullOrWhiteSpace(ExtendData))
 			{
-				// Comparing an xml column with = is rejected by SQL Server, so this branch fails
-				// at execution whenever ExtendData carries text.
-				strSql.Append(" AND [ExtendData] = @ExtendData ");
+				// SQL Server rejects = on an xml column, so both sides are compared as
+				// nvarchar(max) whenever ExtendData carries text.
+				strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
 				SqlParameter p_ExtendData = new SqlParameter("@ExtendData", System.Data.SqlDbType.Xml,-1);
 				p_ExtendData.SqlValue = ExtendData;
 				pars.Add(p_ExtendData);

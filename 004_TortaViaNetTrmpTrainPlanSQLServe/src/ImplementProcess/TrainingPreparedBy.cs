@@ -205,7 +205,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 				parameters.Add(sqlParameter);
 			}
 			if (!string.IsNullOrWhiteSpace(ExtendData)) {
-				sbSearch.Append(" AND [ExtendData] = @ExtendData ");
+				sbSearch.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
 				SqlParameter sqlParameter = new SqlParameter("@ExtendData",SqlDbType.Xml,-1){SqlValue= (string)ExtendData};
 				parameters.Add(sqlParameter);
 			}

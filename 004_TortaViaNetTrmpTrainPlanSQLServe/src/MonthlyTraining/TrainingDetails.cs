@@ -412,7 +412,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.MonthlyTraining
 			// or blank value adds no condition.
 			if (!string.IsNullOrWhiteSpace(ExtendData))
 			{
-				strSql.Append(" AND [ExtendData] = @ExtendData ");
+				strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
 				var  para = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) {SqlValue = ExtendData};
 				tmpList.Add(para); 
 			}

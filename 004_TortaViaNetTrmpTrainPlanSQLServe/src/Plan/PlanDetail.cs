@@ -398,7 +398,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             }
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                sb.Append(" AND [ExtendData] = @ExtendData ");
+                sb.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter parameter = new SqlParameter("@ExtendData", SqlDbType.Xml,-1) { SqlValue = ExtendData };
                 paraList.Add(parameter);
             }

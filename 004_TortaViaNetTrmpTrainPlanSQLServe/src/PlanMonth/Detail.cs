@@ -710,13 +710,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 			if (IsSearchExtendData)
 			{
 				// A blank ExtendData with the flag set means "is null". A non-blank value is
-				// compared with = against an xml column, which SQL Server does not allow.
+				// compared with = after casting the xml column to nvarchar(max).
 				if(string.IsNullOrWhiteSpace(ExtendData))
 				{
 					strSql.Append(" AND [ExtendData] is null ");
 				}
 				else{
-				strSql.Append(" AND [ExtendData] = @ExtendData ");
+				strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
 				SqlParameter para= new SqlParameter("@ExtendData", SqlDbType.Xml,-1);
 				para.Value=ExtendData;
 				parameters.Add(para);
@@ -1130,7 +1130,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 					strSql.Append(" AND [ExtendData] is null ");
 				}
 				else{
-				strSql.Append(" AND [ExtendData] = @ExtendData ");
+				strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
 				SqlParameter para= new SqlParameter("@ExtendData", SqlDbType.Xml,-1);
 				para.Value=ExtendData;
 				parameters.Add(para);

@@ -677,7 +677,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
             {
                 if (!string.IsNullOrWhiteSpace(ExtendData))
                 {
-                    strSql.Append(" AND [ExtendData] = @ExtendData ");
+                    strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                     // With the flag on, a blank ExtendData becomes an IS NULL filter. Otherwise,
                     // the text is sent as an xml-typed parameter.
                     SqlParameter param_ExtendData = new SqlParameter("@ExtendData", SqlDbType.Xml,-1);
@@ -1373,7 +1373,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
             {
                 if (!string.IsNullOrWhiteSpace(ExtendData))
                 {
-                    strSql.Append(" AND [ExtendData] = @ExtendData ");
+                    strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                     SqlParameter param_ExtendData = new SqlParameter("@ExtendData", SqlDbType.Xml,-1);
                     param_ExtendData.Value = ExtendData;
                     paramList.Add(param_ExtendData);

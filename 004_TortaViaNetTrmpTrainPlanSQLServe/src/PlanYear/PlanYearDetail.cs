@@ -485,7 +485,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             // where only null skips it.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter paraExtendData = new SqlParameter("@ExtendData", SqlDbType.Xml,-1){SqlValue=ExtendData};
                 paras.Add(paraExtendData);
             }

@@ -446,7 +446,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Profile
             // sent as it is.
             if (IsSearchExtendData)
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter parameter = new SqlParameter("@ExtendData", SqlDbType.Xml, -1);
                 parameter.Value = ExtendData;
                 parameters.Add(parameter);
@@ -678,7 +678,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Profile
             }
             if (IsSearchExtendData)
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter parameter = new SqlParameter("@ExtendData", SqlDbType.Xml, -1);
                 parameter.Value = ExtendData;
                 parameters.Add(parameter);

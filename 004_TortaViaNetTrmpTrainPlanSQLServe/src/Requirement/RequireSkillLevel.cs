@@ -344,9 +344,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
 
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                // Compares the whole Xml value with equality, not with like, so a partial fragment
-                // does not match.
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                // Compares the whole Xml value as nvarchar(max) with equality, not with like, so a
+                // partial fragment does not match.
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter parameter = new SqlParameter("@ExtendData", SqlDbType.Xml, -1){SqlValue = ExtendData};
                 sp.Add(parameter);
             }

@@ -220,10 +220,10 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                 SqlParameter para = new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier, 16) { SqlValue = EditFormId.Value };
                 lstpara.Add(para);
             }
-            // XML is compared with =, and a blank value skips this filter.
+            // XML is compared as nvarchar(max) with =, and a blank value skips this filter.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter para = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = ExtendData };
                 lstpara.Add(para);
             }

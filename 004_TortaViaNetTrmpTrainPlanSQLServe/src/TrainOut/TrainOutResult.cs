@@ -217,7 +217,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut{
             // filters, where only null is skipped.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                stbWhere.Append(" AND [ExtendData] = @ExtendData ");
+                stbWhere.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter spExtendData = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = ExtendData };
                 paraList.Add(spExtendData);
             }

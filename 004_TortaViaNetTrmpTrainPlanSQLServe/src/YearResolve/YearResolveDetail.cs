@@ -362,7 +362,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YearResolve
             // than matched.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = @ExtendData ");
+                strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter par = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = ExtendData };
                 listPars.Add(par);
             }
