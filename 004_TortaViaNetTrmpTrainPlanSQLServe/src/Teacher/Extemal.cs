@@ -112,7 +112,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Teacher
             Filter("FileID", SqlDbType.UniqueIdentifier, FileID);
             Filter("ViewFormId", SqlDbType.UniqueIdentifier, ViewFormId);
             Filter("EditFormId", SqlDbType.UniqueIdentifier, EditFormId);
-            Filter("ExtendData", SqlDbType.NVarChar, ExtendData, true);
+            // ExtendData is xml, which like does not take: it is matched as text.
+            if (ExtendData != null) { strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) like @ExtendData "); pList.Add(new SqlParameter("@ExtendData", SqlDbType.NVarChar) { SqlValue = ExtendData }); }
             Filter("DeleteSign", SqlDbType.Int, DeleteSign);
             Filter("Creator", SqlDbType.VarChar, Creator, true);
             Filter("CreateTime", SqlDbType.DateTime, CreateTime);

@@ -119,7 +119,8 @@ where course.[DelSign]=0 ";
             filter("DelSign", SqlDbType.Int, DelSign, false);
             filter("ViewFormId", SqlDbType.UniqueIdentifier, ViewFormId, false);
             filter("EditFormId", SqlDbType.UniqueIdentifier, EditFormId, false);
-            filter("ExtendData", SqlDbType.NVarChar, ExtendData, true);
+            // ExtendData is xml, which like does not take: it is matched as text.
+            if (ExtendData != null) { strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) like @ExtendData "); pList.Add(new SqlParameter("@ExtendData", SqlDbType.NVarChar) { SqlValue = ExtendData }); }
             return InnerModel.DataTableToList<T>(Query(customerToken, strSql, pList, pageInfo));
         }
 
