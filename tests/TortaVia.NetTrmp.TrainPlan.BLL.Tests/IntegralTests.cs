@@ -77,6 +77,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             NetTrmp.Common.BLL.People.Add(new People { Username = "ex01", Name = "考试人", Company = "100", RegTime = DateTime.Now });
             Guid token = Guid.NewGuid();
             DateTime yesterday = DateTime.Today.AddDays(-1).AddHours(12);
+            env.Api.Answer("Api/Common/Login/Login", new { }, "Fail");
+            Assert.Equal("登录失败", ExamPoints.Save()); // a refused login ends the job
             env.Api.Answer("Api/Common/Login/Login", new { State = "OK", Token = token });
             env.Api.Answer("Api/Common/Account/GetMyInfo", new { Info = new { UserId = 9, Username = "integral.sync.user" } });
             env.Api.Answer("Api/Examination/TheoryExamManageList/GetExamList", r => (bool)r.Data["IsSimExam"]

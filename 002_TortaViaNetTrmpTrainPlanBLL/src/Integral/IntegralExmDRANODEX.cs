@@ -35,7 +35,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                 return "";
 
             LoginInfo loginInfo = NetTrmp40.Api.Account.Login("integral.sync.user", "PASSWORD_PLACEHOLDER");
-            token = loginInfo.Token;
+            token = loginInfo?.Token ?? Guid.Empty;
             // The exam API calls below need a valid token.
             if (token == Guid.Empty)
             {
