@@ -217,7 +217,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut{
             // filters, where only null is skipped.
             if (!string.IsNullOrWhiteSpace(ExtendData))
             {
-                stbWhere.Append(" AND [ExtendData] = @ExtendData ");
+                stbWhere.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                 SqlParameter spExtendData = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = ExtendData };
                 paraList.Add(spExtendData);
             }
@@ -301,7 +301,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut{
                 }
             }
 
-            TrainOutCostDelete(customerToken, resultModel.TrainOutEmpInfoId);
+            lstSql.Add("delete from [tdTraMS_TrainOutCost] where [TrainOutEmpInfoId]=@TrainOutEmpInfoId ");
+            lstParams.Add(new SqlParameter[] { new SqlParameter("@TrainOutEmpInfoId", SqlDbType.UniqueIdentifier, 16) { Value = resultModel.TrainOutEmpInfoId } });
             // Each cost line is tied to the result's TrainOutEmpInfoId, whatever value it held
             // before, and gets a new id, so saving again never reuses old cost ids.
             foreach (TrainOutCostModel cost in costDetailModelList)
