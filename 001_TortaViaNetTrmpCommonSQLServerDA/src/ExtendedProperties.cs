@@ -54,8 +54,8 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL
                 parameters[1].Value = DBNull.Value;
             else
                 parameters[1].Value = model.PropertyName;
-            // RelatedResource is passed as is, with no null check like the other strings.
-            parameters[2].Value = model.RelatedResource;
+            // A null RelatedResource is stored as NULL, like the other strings.
+            parameters[2].Value = (object)model.RelatedResource ?? DBNull.Value;
             parameters[3].Value = model.DeleteSign;
             if (model.Creator == null)
                 parameters[4].Value = DBNull.Value;
@@ -128,7 +128,7 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL
                 parameters[1].Value = DBNull.Value;
             else
                 parameters[1].Value = model.PropertyName;
-            parameters[2].Value = model.RelatedResource;
+            parameters[2].Value = (object)model.RelatedResource ?? DBNull.Value;
             parameters[3].Value = model.DeleteSign;
             if (model.Creator == null)
                 parameters[4].Value = DBNull.Value;
