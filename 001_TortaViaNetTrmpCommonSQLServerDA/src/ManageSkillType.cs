@@ -179,8 +179,8 @@ values (");
 declare @PId uniqueidentifier
 declare @OrderIndex int
 
+select @PId = tdcom_ManageSkillType.ParentMSId, @OrderIndex = tdcom_ManageSkillType.OrderIndex from tdcom_ManageSkillType where MSId = @MSId and [DeleteSign]=0
 update tdcom_ManageSkillType set [DeleteSign]=1, [UpdateTime]=getdate() where MSId=@MSId 
-select @PId = tdcom_ManageSkillType.ParentMSId, @OrderIndex = tdcom_ManageSkillType.OrderIndex from tdcom_ManageSkillType where MSId = @MSId
 
 update tdcom_ManageSkillType set [OrderIndex]=[OrderIndex] - 1, [UpdateTime]=getdate() where ((@PId is null and [ParentMSId] is null) or [ParentMSId]=@PId) and OrderIndex > @OrderIndex and [DeleteSign]=0
 ";
