@@ -970,6 +970,10 @@ where ([tdcom_UserPermission].RoleID <=0 or tdcom_RoleGroup.IsActive = 1) and td
                     sb.Append(",");
                 }
             }
+            if (Usernames.Count == 0)
+            {
+                sb.Append("null");
+            }
             sb.Append(")");
             DataTable dt = SqlHelper.ExecuteDataTable(sb.ToString(), ps.ToArray());
             return dt;
