@@ -155,6 +155,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                     {
                         ShowError(row - 2, $"第" + row + "行【类别】类别不能为空！");
                     }
+                    else if (applyType != "取证" && applyType != "验证")
+                    {
+                        ShowError(row - 2, $"第" + row + "行【类别】只能填写取证或验证！");
+                    }
 
                     //验证类报考
                     if (applyType == "验证")
@@ -186,7 +190,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                     //2. 不可重复记录
                     var oldPydetail =
                         old_pydetail_list.FirstOrDefault(p =>
-                            string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase));
+                            string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase))
+                        ?? certificateUsers.FirstOrDefault(p =>
+                            string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase));
 
                     var companyID = People.GetCompanyIDByUsername(empUserName);
                     if (oldPydetail == null)
