@@ -235,6 +235,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                         {
                             ShowError(i - 2, "第" + i.ToString() + "行【" + duedate + "】复证日期不能为空！");
                         }
+                        DateTime initialDateValue, dueDateValue;
+                        if (!string.IsNullOrEmpty(initialdate) && !DateTime.TryParse(initialdate, out initialDateValue))
+                        {
+                            ShowError(i - 2, "第" + i.ToString() + "行【" + initialdate + "】发证日期格式不正确！");
+                        }
+                        if (!string.IsNullOrEmpty(duedate) && !DateTime.TryParse(duedate, out dueDateValue))
+                        {
+                            ShowError(i - 2, "第" + i.ToString() + "行【" + duedate + "】复证日期格式不正确！");
+                        }
                         #endregion
                         #region 如果没有证号,检查不通过
                         if (string.IsNullOrEmpty(certificateNo))
@@ -280,10 +289,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                         #endregion
 
                         #region 将数据json后传到后续步骤
-                        // A record is queued only while the list is still empty, so at most one
-                        // record is built per import. Later rows are still checked, but they add
-                        // nothing to save.
-                        if (Fillin_Info.Count == 0)
+                        // A record is queued for each row while no error has been reported; once
+                        // an error exists nothing will be saved, so later rows are only checked.
+                        if (this.Errors.Count == 0)
                         {
 
                             TortaVia.NetTrmp.TrainPlan.Model.Apply.CertificateFillin_Info model = new TortaVia.NetTrmp.TrainPlan.Model.Apply.CertificateFillin_Info();// 所有的数据初始化
@@ -301,8 +309,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                             model.Lscore = lscore;
                             model.SCscore = scscore;
                             model.UpdateDate = updatedate;
-                            // Convert.ToDateTime throws on text it cannot parse; the empty check
-                            // above reports an error but does not stop this line from running.
+                            // Convert.ToDateTime throws on text it cannot parse; the checks above
+                            // report such text as an error, so this line is reached only when it parses.
                             model.InitialDate = Convert.ToDateTime(initialdate);
                             model.DueDate = Convert.ToDateTime(duedate);
                             model.CertificateNo = certificateNo;
@@ -355,7 +363,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                     #region 之前的Fillin_Info
                     // Looks up the certificate user by the "name(number)" text and takes the first
                     // match. If no user matches, that record is saved without being linked.
-                    TortaVia.NetTrmp.TrainPlan.Model.CertificateUser certificateUser = CertificateUser.Search<TortaVia.NetTrmp.TrainPlan.Model.CertificateUser>(CustomerToken, null, null, null, null, null, null, null, model.Name).FirstOrDefault();
+                    TortaVia.NetTrmp.TrainPlan.Model.CertificateUser certificateUser = CertificateUser.Search<TortaVia.NetTrmp.TrainPlan.Model.CertificateUser>(CustomerToken, null, null, null, null, null, null, this.PeriodID, model.Name).FirstOrDefault();
                     if (certificateUser != null)
                     {
                         certificateUser.FillinID = model.FillinID;
