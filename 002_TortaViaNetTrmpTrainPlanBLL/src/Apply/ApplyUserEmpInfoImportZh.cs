@@ -111,9 +111,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                         string job = row["岗位"].ToString().Trim();
                         string worktype = row["工种"].ToString().Trim();
                         string typename = row["操作项目"].ToString().Trim();
-                        // "证书编号" is not in GetColomns, so this read depends on the sheet carrying
-                        // that column anyway.
-                        string certificateNo = row["证书编号"].ToString().Trim();
+                        // "证书编号" is not in GetColomns, so it is read only when the sheet carries
+                        // that column.
+                        string certificateNo = row.Table.Columns.Contains("证书编号") ? row["证书编号"].ToString().Trim() : string.Empty;
 
                         if (string.IsNullOrWhiteSpace(empUserName) || string.IsNullOrWhiteSpace(empName))
                         {
@@ -193,7 +193,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
 
                         #region 将数据json后传到后续步骤
                         //已有此员工的数据则不再添加
-                        TortaVia.NetTrmp.TrainPlan.Model.CertificateUser old_pydetail = old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase));
+                        TortaVia.NetTrmp.TrainPlan.Model.CertificateUser old_pydetail = old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase))
+                            ?? certificateUsers.FirstOrDefault(p => string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase));
                         // An employee already in the period list, matched by number ignoring case,
                         // is skipped, so importing the same sheet again adds nothing.
                         string companyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(empUserName);
