@@ -301,8 +301,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             var customerToken = TortaVia.NetTrmp.Common.BLL.Customer.GetRelatedCustomer(projCompany)?.CustomerToken;
 
             var curModel = GetModel(customerToken, proj_id);
-            // curModel is null when the application is deleted or missing, and this line would
-            // then throw before any message is published.
+            // curModel is null when the application is deleted or missing; nothing is published
+            // then.
+            if (curModel == null)
+            {
+                return;
+            }
             var curApprentice = Apprentice.Search<Model.Apprentice.Apprentice>(customerToken, ApplicationID: curModel.ApplicationID).FirstOrDefault();
 
             if (curApprentice != null)
@@ -329,8 +333,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             // when RelationType is 2. An AuditState with no enum member gives its number instead
             // of a name.
             var routingKey = string.Format("{0}.{1}", curModel.RelationType, (TortaVia.NetTrmp.Audit.Model.Constants.StepResult)curModel.AuditState);
-            // Publishes on every completed audit, whether or not an apprentice or employee record
-            // was found.
+            // Publishes on every completed audit whose application is found, whether or not an
+            // apprentice or employee record was found.
             publisher.MessagePublish(curModel, routingKey);
 
         }
