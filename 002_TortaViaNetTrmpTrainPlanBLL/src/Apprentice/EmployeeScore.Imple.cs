@@ -53,12 +53,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         }
 
         /// <summary>
-        /// Deletes by username. The cache removal uses the username as the key, so entries stored
-        /// under a ScoreId are left in place.
+        /// Deletes by username. The cache removal uses the username as the key, and also clears
+        /// the entries stored under each ScoreId of that user.
         /// </summary>
         public static bool Delete(string customerToken, string username)
         {
             DeleteCache(customerToken, username);
+            Search<Model.Apprentice.EmployeeScore>(customerToken, Username: username)?.ForEach(s => DeleteCache(customerToken, s.ScoreId.ToString()));
             return dal.Delete(customerToken, username);
         }
 
@@ -113,6 +114,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// </summary>
         internal static bool InsertWithTrans(string customerToken, List<Model.Apprentice.EmployeeScore> addScores, List<Model.Apprentice.EmployeeScore> updateScores)
         {
+            updateScores?.ForEach(s => DeleteCache(customerToken, s.ScoreId.ToString()));
             return dal.InsertWithTrans(customerToken, addScores, updateScores);
         }
 
