@@ -93,10 +93,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         public static Model.Apprentice.Master GetModelByCache(string customerToken, System.Guid MasterID, System.Guid? ApplicationID = null, string UserName = null)
         {
             string key = $"MasterModel-{ MasterID}";
-            // The cache is keyed by ID alone. ApplicationID and UserName only filter the first
-            // load, and a later call with other filters gets the same cached object. A null result
+            // The cache is keyed by ID alone and holds the unfiltered record. Calls with
+            // ApplicationID or UserName read the database directly. A null result
             // may be cached, depending on the cache.
-            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, (_) => GetModel(customerToken, MasterID, ApplicationID, UserName));
+            if (ApplicationID != null || UserName != null)
+                return GetModel(customerToken, MasterID, ApplicationID, UserName);
+            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, (_) => GetModel(customerToken, MasterID));
         }
         /// <summary>
         /// 获取数据
