@@ -157,9 +157,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Certificate
 			//约定缓存Key为：InfoModel-Guid
             var cacheKey =  "InfoModel-"+ID;
 
-            // The entry is keyed only by ID, so the UserName and CompanyID given on the first miss
-            // decide what is cached; later calls with other filters get that same entry.
-            return NetTrmp.NetTrmpEnvironment.InProcessCache.GetOrAddCache(cacheKey, key => GetModel(customerToken,ID,UserName,CompanyID));
+            // The entry is keyed only by ID, so only unfiltered lookups use the cache; calls that
+            // give UserName or CompanyID read the database with those filters.
+            if (UserName != null || CompanyID != null)
+                return GetModel(customerToken, ID, UserName, CompanyID);
+            return NetTrmp.NetTrmpEnvironment.InProcessCache.GetOrAddCache(cacheKey, key => GetModel(customerToken,ID));
         }
                
         /// <summary>
