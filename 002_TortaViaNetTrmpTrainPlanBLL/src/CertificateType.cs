@@ -50,8 +50,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
 		public static TortaVia.NetTrmp.TrainPlan.Model.CertificateType GetModelByCache(string customerToken,System.Guid ID)
         {
-            string CacheKey = "CertificateTypeModel-" + ID;
-			// The key holds only the ID, not the token, so every customer reads the same cached
+            string CacheKey = "CertificateTypeModel-" + customerToken + "-" + ID;
+			// The key holds both the token and the ID, so each customer reads its own cached
 			// entry for a given ID.
 			return TortaVia.Cache.ICacheExtend.GetOrAddCache(NetTrmpEnvironment.InProcessCache, CacheKey, (key) => GetModel(customerToken, ID));
         }
