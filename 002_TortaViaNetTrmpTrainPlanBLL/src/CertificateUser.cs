@@ -70,9 +70,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
 		public static TortaVia.NetTrmp.TrainPlan.Model.CertificateUser GetModelByCache(string customerToken,System.Guid ID)
         {
-            string CacheKey = "CertificateUserModel-" + ID;
-			// The cache key holds only the ID, not the customer token, so entries are shared
-			// across customers.
+            string CacheKey = "CertificateUserModel-" + customerToken + "-" + ID;
+			// The cache key holds the customer token and the ID, so entries are kept
+			// per customer.
 			return TortaVia.Cache.ICacheExtend.GetOrAddCache(NetTrmpEnvironment.InProcessCache, CacheKey, (key) => GetModel(customerToken, ID));
         }
 
