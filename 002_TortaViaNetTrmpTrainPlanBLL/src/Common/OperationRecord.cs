@@ -9,7 +9,7 @@ using TortaVia.NetTrmp.Common.Model;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
 {
     /// <summary>
-    /// Operation record access; single models are cached by Id alone, not by customer.
+    /// Operation record access; single models are cached by customer and Id.
     /// </summary>
     public static class OperationRecord
     {
@@ -38,16 +38,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
         }
         public static void DeleteCache(string customerToken, Guid Id)
         {
-            // The key leaves out the customer token, matching the key GetModelByCache builds; both
+            // The key includes the customer token, matching the key GetModelByCache builds; both
             // must stay the same for removal to work.
-            string key = "OperationRecordModel-" + Id;
+            string key = "OperationRecordModel-" + customerToken + "-" + Id;
             TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Remove(key);
         }
         public static Model.Common.OperationRecord GetModelByCache(string customerToken, Guid Id, int? Year = null, int? ProjType = null, Guid? ProjId = null)
         {
             // The optional filters do not enter the key, so a model cached under one set of
             // filters is returned for any other set with the same Id.
-            string key = "OperationRecordModel-" + Id;
+            string key = "OperationRecordModel-" + customerToken + "-" + Id;
             return TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, (cacheKey) =>
             {
                 return GetModel(customerToken, Id, Year, ProjType, ProjId);
