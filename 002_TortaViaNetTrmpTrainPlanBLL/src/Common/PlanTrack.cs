@@ -38,7 +38,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
             //取出年度计划历史版本的计划详细
             var planYearVersionDetails = BLL.PlanYear.PlanYearDetail.Search<PlanYearDetail>(customerToken, PlanYearDetailOriginId: planYearDetail.PlanYearDetailOriginId).OrderBy(m => m.SumPublishState).ToList();
             //取出历史版本的年度计划，取出lambda表达式后面的对象，其他的从父表中取
-            var planYears = planYearVersionDetails.Select(detail => BLL.PlanYear.PlanYear.GetModel(customerToken, detail.PlanYearId)).ToList();
+            var planYears = planYearVersionDetails.Select(detail => BLL.PlanYear.PlanYear.GetModel(customerToken, detail.PlanYearId)).Where(year => year != null).ToList();
             //取出对应的计划年度版本信息
             var planYear = planYears.Find(planyear => planyear.PlanYearId == planYearDetail.PlanYearId);
             if (planYear == null)
