@@ -41,7 +41,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
         /// <returns></returns>
         public static bool Update(string customerToken, TrainPlan.Model.Common.TrainTypeDetail model)
         {
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainTypeDetailModel-" + model.ID);
+            return result;
         }
 
         /// <summary>
@@ -51,7 +53,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
         /// <returns></returns>
         public static bool Delete(string customerToken, Guid ID)
         {
-            return dal.Delete(customerToken, ID);
+            bool result = dal.Delete(customerToken, ID);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainTypeDetailModel-" + ID);
+            return result;
         }
 
         /// <summary>
@@ -74,8 +78,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
         /// <returns></returns>
         public static TrainPlan.Model.Common.TrainTypeDetail GetModelByCache(string customerToken, Guid ID)
         {
-            // The key uses only the id, so records are shared across customer tokens. Nothing in
-            // this class removes the entry, so Update and Delete leave the cached copy stale.
+            // The key uses only the id, so records are shared across customer tokens.
+            // Update and Delete remove the entry so the next lookup reloads it.
             string CacheKey = "TrainTypeDetailModel-" + ID;
             object objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TrainPlan.Model.Common.TrainTypeDetail;
             if (objModel == null)
