@@ -186,8 +186,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// <returns></returns>
 		public static bool UpdateTran(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Application applicationModel, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.RoomRecord roomRecordModel)
 		{
-			// Unlike Update, this path does not clear the cached application, so GetModelByCache
-			// can return the values from before the edit.
+			// As in Update, the cached application is dropped before the write, so GetModelByCache
+			// reloads the edited values.
+			DeleteCache(customerToken, applicationModel.ApplicationID);
 			return dal.UpdateTran(customerToken, applicationModel, roomRecordModel);
 		}
 
