@@ -104,7 +104,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// </summary>
 		public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.ApplicationNew model)
 		{
-			return dal.Update(customerToken, model);
+			bool result = dal.Update(customerToken, model);
+			NetTrmpEnvironment.InProcessCache.Remove("ApplicationNewModel-" + model.ApplicationNewID);
+			return result;
 		}
 
 		/// <summary>
@@ -115,9 +117,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// <returns></returns>
 		public static bool Delete(string customerToken, Guid ApplicationNewID, Guid? ApplicationID = null)
 		{
-			// ApplicationID is optional. Unlike Application.Delete, no cache entry is cleared
+			// ApplicationID is optional. Like Application.Delete, the cache entry is cleared
 			// here.
-			return dal.Delete(customerToken, ApplicationNewID, ApplicationID);
+			bool result = dal.Delete(customerToken, ApplicationNewID, ApplicationID);
+			NetTrmpEnvironment.InProcessCache.Remove("ApplicationNewModel-" + ApplicationNewID);
+			return result;
 		}
 
 		#endregion
@@ -148,7 +152,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		public static TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.ApplicationNew GetModelByCache(string customerToken, Guid ApplicationNewID, Guid? ApplicationID = null)
 		{
 			// The key holds only ApplicationNewID, so the ApplicationID filter does not take part
-			// in the cache lookup. Update and Delete never clear this key.
+			// in the cache lookup. Update and Delete clear this key.
 			string CacheKey = "ApplicationNewModel-" + ApplicationNewID;
 			// The cache is read and filled in two steps, not atomically. Two concurrent misses may
 			// both load and insert.
