@@ -233,14 +233,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
                 model.CompanyName = item.Name;
                 // Period "10" counts are added to every period whose day value is non-zero.
                 // Example: 3 period "1" bookings, 2 period "10" ones and an afternoon value of 0.5
-                // give a count of 5 and days of 5 × 0.5 + 2 × 0.5 = 3.5.
+                // give a count of 5 and days of 5 × 0.5 = 2.5.
                 int add = totalList.Where(p => p.Period == "10") == null ? 0 : totalList.Where(p => p.Period == "10").Sum(p => p.PeriodCount);
                 model.MorningTimeIntervalCount = (totalList.Where(p => p.Period == "0") == null ? 0 : totalList.Where(p => p.Period == "0").Sum(p => p.PeriodCount)) + ((M_TimeIntervalDays == 0 ? 0 : (add)));
-                model.MorningTimeIntervalDays = model.MorningTimeIntervalCount * M_TimeIntervalDays + ((add) * M_TimeIntervalDays);
+                model.MorningTimeIntervalDays = model.MorningTimeIntervalCount * M_TimeIntervalDays;
                 model.AfternoonTimeIntervalCount = (totalList.Where(p => p.Period == "1") == null ? 0 : totalList.Where(p => p.Period == "1").Sum(p => p.PeriodCount)) + ((A_TimeIntervalDays == 0 ? 0 : (add)));
-                model.AfternoonTimeIntervalDays = model.AfternoonTimeIntervalCount * A_TimeIntervalDays + ((add) * A_TimeIntervalDays);
+                model.AfternoonTimeIntervalDays = model.AfternoonTimeIntervalCount * A_TimeIntervalDays;
                 model.NightTimeIntervalCount = (totalList.Where(p => p.Period == "2") == null ? 0 : totalList.Where(p => p.Period == "2").Sum(p => p.PeriodCount)) + ((N_TimeIntervalDays == 0 ? 0 : (add)));
-                model.NightTimeIntervalDays = model.NightTimeIntervalCount * N_TimeIntervalDays + ((add) * N_TimeIntervalDays);
+                model.NightTimeIntervalDays = model.NightTimeIntervalCount * N_TimeIntervalDays;
                 // Totals add all three periods, including ones whose columns are hidden.
                 model.TimeIntervalCount = model.MorningTimeIntervalCount + model.AfternoonTimeIntervalCount + model.NightTimeIntervalCount;
                 model.TimeIntervalDays = model.MorningTimeIntervalDays + model.AfternoonTimeIntervalDays + model.NightTimeIntervalDays;
