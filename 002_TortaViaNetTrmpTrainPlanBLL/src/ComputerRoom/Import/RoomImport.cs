@@ -317,6 +317,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Import
                     addRoomList.Add(item2);
                 }
             }
+            if (userInfo == null)
+            {
+                ShowError(-2, "未找到表单信息，无法导入！");
+                success = false;
+            }
             if (success)
             {
                 // Errors may also hold messages from base.CheckData, so both must be clear.
