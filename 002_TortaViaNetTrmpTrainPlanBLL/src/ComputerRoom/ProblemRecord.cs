@@ -91,8 +91,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// <returns></returns>
 		public static TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.ProblemRecord GetModelByCache(string customerToken, Guid ID)
 		{
-			// The key holds only the ID, not the customer token.
-			string CacheKey = "ProblemRecordModel-" + ID;
+			// The key holds both the customer token and the ID.
+			string CacheKey = "ProblemRecordModel-" + customerToken + "-" + ID;
 			// Nothing in this class ever removes this key, so entries stay until the cache itself
 			// evicts them.
 			return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, key => GetModel(customerToken, ID));
