@@ -83,7 +83,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		public static void DeleteCache(string customerToken, Guid RoomID)
 		{
 			// This key must match the one in GetModelByCache.
-			string CacheKey = "RoomModel-" + RoomID;
+			string CacheKey = "RoomModel-" + customerToken + "-" + RoomID;
 			NetTrmpEnvironment.InProcessCache.Remove(CacheKey);
 		}
 
@@ -94,8 +94,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// <returns></returns>
 		public static TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.Room GetModelByCache(string customerToken, Guid RoomID)
 		{
-			// The key holds only RoomID, so customers share entries for the same ID.
-			string CacheKey = "RoomModel-" + RoomID;
+			// The key holds the customer token and RoomID, so each customer has its own entry.
+			string CacheKey = "RoomModel-" + customerToken + "-" + RoomID;
 			// Update and Delete clear this same key, which keeps cached rooms in step with writes
 			// made through this class.
 			return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, key => GetModel(customerToken, RoomID));
