@@ -42,9 +42,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
         /// <returns></returns>
         public static bool Update(string customerToken, Model.ComputerRoom.RoomType model)
         {
-            // Unlike RoomRecord and Seat, Update and Delete here do not evict "RoomTypeModel-"
-            // entries. A cached room type keeps its old values until the cache drops it.
-            return dal.Update(customerToken, model);
+            // Like RoomRecord and Seat, Update and Delete here evict "RoomTypeModel-" entries.
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("RoomTypeModel-" + model.RoomTypeID.ToString());
+            return result;
         }
         /// <summary>
         /// 删除一条数据
@@ -52,7 +53,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
         /// <returns></returns>
         public static bool Delete(string customerToken, Guid RoomTypeID)
         {
-            return dal.Delete(customerToken, RoomTypeID);
+            bool result = dal.Delete(customerToken, RoomTypeID);
+            NetTrmpEnvironment.InProcessCache.Remove("RoomTypeModel-" + RoomTypeID.ToString());
+            return result;
         }
 
         /// <summary>
