@@ -70,9 +70,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
         /// </summary>
         public static TortaVia.NetTrmp.TrainPlan.Model.Cost.CostReceive GetModelByCache(string customerToken, Guid Id)
         {
-            // The key holds only the Id, not the customer token, so two customers asking for the
-            // same Id share one cached entry.
-            string CacheKey = "CostReceiveModel-" + Id;
+            // The key holds the customer token and the Id, so each customer has its own cached
+            // entry for an Id.
+            string CacheKey = "CostReceiveModel-" + customerToken + "-" + Id;
             TortaVia.NetTrmp.TrainPlan.Model.Cost.CostReceive objModel = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Cost.CostReceive;
             // A null from the cache covers both a miss and an entry of another type; either way
             // the record is read again.
