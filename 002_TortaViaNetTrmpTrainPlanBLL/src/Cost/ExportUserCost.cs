@@ -45,8 +45,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 row.SetField("序号", ++i);
                 // Header text must match the columns added above, since SetField finds the column
                 // by name.
-                row.SetField("用户名", item.Name);
-                row.SetField("姓名", item.UserName);
+                row.SetField("用户名", item.UserName);
+                row.SetField("姓名", item.Name);
                 row.SetField("费用决算(元)", item.ImpCost);
                 row.SetField("课时费(元)", item.TeachingFee);
                 row.SetField("外出培训费用(元)", item.OutTrainingFee);
