@@ -189,11 +189,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                 };
             //高级技能人员
             List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo> tempList = new List<TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo>();
-            // The high-skill branch reruns the search with SPeopleType passed as two arguments, so
-            // the list filtered by SPosition and SPeopleType above is replaced here.
+            // The high-skill branch works on the list filtered by SPosition and SPeopleType above.
             if (Highlevel != "全部" && !string.IsNullOrEmpty(Highlevel))
             {
-                 list = GQCertificateInfo.GetListBySearch(CustomerToken, CompanyID, SearchText, null, StartDate, EndDate, IsOverdue, CardType, YearInfo, Level, deviceName, positionName, Obation, SPeopleType, SPeopleType, Sources).Where(a => a.InitialDate <= SgetEndDate && a.InitialDate >= SgetStartDate).ToList();
                  int levelValue = levelDict[Highlevel.ToString()];
                  // Per user, picks the first certificate holding the highest rank. Labels not in
                  // levelDict count as rank 0. The user is kept only if that top rank equals the
@@ -365,10 +363,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                         dr.SetField("项目", v.Project);
                     }
 
-                    // InitialDate has a value after the date filter above, but DueDate is read
-                    // through .Value with no check, so a missing due date throws.
+                    // InitialDate has a value after the date filter above; a missing DueDate
+                    // leaves its cell empty.
                     dr.SetField("发证日期", v.InitialDate.Value.ToString("yyyy-MM-dd"));
-                    dr.SetField("有效日期", v.DueDate.Value.ToString("yyyy-MM-dd"));
+                    dr.SetField("有效日期", v.DueDate.HasValue ? v.DueDate.Value.ToString("yyyy-MM-dd") : "");
                     dr.SetField("证书编号", v.CertificateNo);
                     dr.SetField("发证单位", v.Authority);
                     // An ObtainType of "0" is shown as "无"; any other value is copied as it is.
