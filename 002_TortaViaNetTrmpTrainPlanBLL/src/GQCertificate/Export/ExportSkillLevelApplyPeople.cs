@@ -55,17 +55,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                 foreach (var v in dataList)
                 {
                     // Personal fields are refreshed from the People record and written back onto
-                    // the item, replacing the stored values. There is no null check, so a username
-                    // with no People record throws here.
+                    // the item, replacing the stored values. A username with no People record
+                    // keeps its stored values.
                     TortaVia.NetTrmp.Common.Model.People people = TortaVia.NetTrmp.Common.BLL.People.GetModel(v.Username);
-                    // The department shows the company name joined with its parent, not just the
-                    // person's own unit.
-                    v.CompanyName = TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(people.Company);
-                    v.Realname = people.Name;
-                    v.IDCard = people.RealIDCard;
-                    v.Gender = people.sex;
-                    v.JobRank = people.JobRank;
-                    v.Job = people.Job;
+                    if (people != null)
+                    {
+                        // The department shows the company name joined with its parent, not just the
+                        // person's own unit.
+                        v.CompanyName = TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(people.Company);
+                        v.Realname = people.Name;
+                        v.IDCard = people.RealIDCard;
+                        v.Gender = people.sex;
+                        v.JobRank = people.JobRank;
+                        v.Job = people.Job;
+                    }
                     DataRow dr = TableValue.NewRow();
                     // Unlike the other exports there is no "序号" column; rows keep the order the
                     // search returns.
