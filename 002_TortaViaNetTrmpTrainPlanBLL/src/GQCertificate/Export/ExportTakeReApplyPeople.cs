@@ -67,8 +67,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                         info.Realname = user.Name;
                         info.IDCard = user.RealIDCard;
                         info.Gender = user.sex;
-                        // The employment-form column gets the position rank here.
-                        info.JobRank = user.PositionRank;
+                        // The employment-form column gets the job rank here.
+                        info.JobRank = user.JobRank;
                         info.Job = user.Job;
                     }
 
