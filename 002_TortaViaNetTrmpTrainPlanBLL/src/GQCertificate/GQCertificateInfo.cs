@@ -66,7 +66,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
         public static void DeleteCache(string customerToken, Guid ID)
         {
             //证件管理（TortaVia.TrainPlan.Model.GQCertificate.GQCertificateInfo）单个Model的缓存key键
-            var InfoModelCacheKey = "InfoModel-" + ID;
+            var InfoModelCacheKey = "InfoModel-" + customerToken + "-" + ID;
             // 删除证件管理（TortaVia.TrainPlan.Model.GQCertificate.GQCertificateInfo）单个Model的缓存
             NetTrmpEnvironment.InProcessCache.Remove(InfoModelCacheKey);
         }
@@ -77,11 +77,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
         public static TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateInfo GetModelByCache(string customerToken, Guid ID, string UserName = null, string CompanyID = null)
         {
             //证件管理（TortaVia.TrainPlan.Model.GQCertificate.GQCertificateInfo）单个Model的缓存key键
-            var InfoModelCacheKey = "InfoModel-" + ID;
-            // The key is built from ID alone, so the first caller's UserName and CompanyID decide
-            // what is cached, and later callers with other filters get that same entry. It is also
-            // shared across customer tokens.
-            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(InfoModelCacheKey, key => GetModel(customerToken, ID, UserName, CompanyID));
+            var InfoModelCacheKey = "InfoModel-" + customerToken + "-" + ID;
+            // The key is built from customer token and ID; only unfiltered lookups are cached, and
+            // calls with UserName or CompanyID read from storage so their filter is always applied.
+            if (UserName != null || CompanyID != null)
+            {
+                return GetModel(customerToken, ID, UserName, CompanyID);
+            }
+            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(InfoModelCacheKey, key => GetModel(customerToken, ID));
         }
 
         /// <summary>
