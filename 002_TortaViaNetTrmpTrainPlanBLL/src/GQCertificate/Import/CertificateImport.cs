@@ -371,10 +371,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     }
                 }
 
-                // A duplicate matches account, issue date and certificate number. Only existing
-                // records are compared, so two identical rows in one sheet both pass.
+                // A duplicate matches account, issue date and certificate number. Existing records
+                // and earlier rows of the same sheet are compared.
                 var certificate =
-                    certificateList.Exists(s => s.UserName == userName && s.InitialDate == initialDateAt && s.CertificateNo == certificateNo);
+                    certificateList.Exists(s => s.UserName == userName && s.InitialDate == initialDateAt && s.CertificateNo == certificateNo) ||
+                    addCertificateList.Exists(s => s.UserName == userName && s.InitialDate == initialDateAt && s.CertificateNo == certificateNo);
                 if (certificate)
                 {
                     ShowError(index - 2, "第" + index + "行证书数据已存在，请检查！");
