@@ -264,7 +264,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 // A duplicate here means the same account, first issue date and certificate
                 // number, with no year involved. If the date failed to parse, initialDateAt is
                 // null and matches stored records whose date is null.
-                if (allCertificate.Exists(s => s.UserName == userName && s.InitialDate == initialDateAt && s.CertificateNo == certificateNo))
+                if (allCertificate.Exists(s => s.UserName == userName && s.InitialDate == initialDateAt && s.CertificateNo == certificateNo)
+                    || this.addCertificateList.Exists(s => s.UserName == userName && s.InitialDate == initialDateAt && s.CertificateNo == certificateNo))
                 {
                     ShowError(rowNum - 2, "第" + rowNum + "行证书数据已存在，请检查！");
                 }
