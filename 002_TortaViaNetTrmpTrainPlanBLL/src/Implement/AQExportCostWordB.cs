@@ -100,7 +100,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         {
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WordTemplate/" + TemplateName);
             // Output location
-            string AppownerName = "WordTemplate/temp/示例企业培训项目（B）费用审批表" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            string AppownerName = "WordTemplate/temp/示例企业培训项目（B）费用审批表" + DateTime.Now.ToString("yyyyMMdd") + Guid.NewGuid().ToString("N");
             string newpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppownerName + ".doc");
             AsposeWordHelper helper = new AsposeWordHelper();
             Aspose.Words.Document doc = new Aspose.Words.Document(path);
