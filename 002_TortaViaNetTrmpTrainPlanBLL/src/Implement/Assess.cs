@@ -77,11 +77,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         }
 
         /// <summary>
-        /// The cache key holds only the token and AssessId. The first ImpId and PeriodId used
-        /// decide the cached result, and later calls with other filters get that same entry.
+        /// The cache key holds only the token and AssessId, so only calls without ImpId and
+        /// PeriodId filters use the cache; filtered calls read the data layer directly.
         /// </summary>
         public static Model.Implement.Assess GetModelByCache(string customerToken, Guid AssessId, Guid? ImpId = null, Guid? PeriodId = null)
         {
+            if (ImpId.HasValue || PeriodId.HasValue)
+            {
+                return GetModel(customerToken, AssessId, ImpId: ImpId, PeriodId: PeriodId);
+            }
             string cacheKey = string.Format("AssessModel-{0}-{1}", customerToken, AssessId);
             return NetTrmpEnvironment.InProcessCache.GetOrAddCache(cacheKey, key => GetModel(customerToken, AssessId, ImpId: ImpId, PeriodId: PeriodId));
         }
