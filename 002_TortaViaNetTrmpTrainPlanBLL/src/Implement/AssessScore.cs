@@ -94,11 +94,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
 
         /// <summary>
         /// Saves the whole score list for an implementation in one data-layer call. Per-record
-        /// cache entries are not cleared here, so cached scores can be stale afterwards.
+        /// cache entries for the previous and the saved records are cleared afterwards.
         /// </summary>
         public static bool SaveList(string customerToken, Guid ImpId, List<Model.Implement.AssessScore> data, Guid? PeriodId = null)
         {
-            return dal.SaveList(customerToken, ImpId, PeriodId, data);
+            var existing = Search<Model.Implement.AssessScore>(customerToken, ImpId: ImpId, PeriodId: PeriodId);
+            bool result = dal.SaveList(customerToken, ImpId, PeriodId, data);
+            foreach (var item in existing.Concat(data))
+                DeleteCache(customerToken, item.Id);
+            return result;
         }
     }
 }
