@@ -97,9 +97,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         /// <returns></returns>
         public static bool DeleteExamALL(string customerToken, Guid ExamID, Guid PeriodID)
         {
-            // No cache entries are cleared here, so cached exams may still be returned after this
-            // delete.
-            return dal.DeleteExamALL(customerToken, ExamID, PeriodID);
+            // The cache entry for ExamID is cleared after the delete.
+            bool result = dal.DeleteExamALL(customerToken, ExamID, PeriodID);
+            DeleteCache(customerToken, ExamID);
+            return result;
         }
     }
 }
