@@ -95,8 +95,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         }
 
         /// <summary>
-        /// UpdateSocreResult and UpdateScoreOnly don't touch the cache, so GetModelByCache can
-        /// return old scores after they run.
+        /// UpdateSocreResult doesn't touch the cache, so GetModelByCache can
+        /// return old scores after it runs.
         /// </summary>
         public static bool UpdateSocreResult(string customerToken, Guid PeriodID)
         {
@@ -104,6 +104,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         }
         
         public static bool UpdateScoreOnly(string customerToken,TortaVia.NetTrmp.TrainPlan.Model.Implement.ExamScore model) {
+            DeleteCache(customerToken, model.ExamScoreID);
             return dal.UpdateScoreOnly(customerToken, model);
         }
         
