@@ -151,9 +151,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
             // directory.
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WordTemplate/" + TemplateName);
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
-            // The name holds only year, month and day without zero padding, so exports on the same
-            // day overwrite each other. Also, 2024-1-12 and 2024-11-2 both give "2024112".
-            string fileAddrConfig = "WordTemplate/temp/示例企业培训项目（A）费用审批表" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day;
+            // The name holds year, month and day without zero padding, followed by a unique suffix
+            // so each export writes its own file.
+            string fileAddrConfig = "WordTemplate/temp/示例企业培训项目（A）费用审批表" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + Guid.NewGuid().ToString("N");
             string text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileAddrConfig + ".doc");
             AsposeWordHelper asposeWordHelper = new AsposeWordHelper();
             asposeWordHelper.OpenTempelte(path);
