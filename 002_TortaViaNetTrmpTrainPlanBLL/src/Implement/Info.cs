@@ -213,15 +213,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         }
 
 
-        // The steps short-circuit in this order. If a later one fails, the earlier writes stay in
-        // place while false is returned, and modelImp still holds the new record.
-        if (Add(customerToken, modelImp)
-          && TortaVia.NetTrmp.TrainPlan.BLL.Implement.Period.SaveList(customerToken, modelImp.ImpId, listImoPeriod)
-          && PlanCost.Helper.CopyPlanCost(customerToken, UseDetail.YearInfo, MoudleId.TrainPlan, UseDetail.PlanMonthDetailOriginId, UseDetail.YearInfo, MoudleId.Implement, modelImp.ImpId) //复制计划费用
-          && Student.SaveList(customerToken, modelImp.ImpId, students)
-          )
+        // The steps short-circuit in this order. If a later one fails, the header record is
+        // removed again while false is returned, and modelImp still holds the new record.
+        if (Add(customerToken, modelImp))
         {
-          return true;
+          if (TortaVia.NetTrmp.TrainPlan.BLL.Implement.Period.SaveList(customerToken, modelImp.ImpId, listImoPeriod)
+            && PlanCost.Helper.CopyPlanCost(customerToken, UseDetail.YearInfo, MoudleId.TrainPlan, UseDetail.PlanMonthDetailOriginId, UseDetail.YearInfo, MoudleId.Implement, modelImp.ImpId) //复制计划费用
+            && Student.SaveList(customerToken, modelImp.ImpId, students)
+            )
+          {
+            return true;
+          }
+          Delete(customerToken, modelImp.ImpId);
         }
         return false;
       }
