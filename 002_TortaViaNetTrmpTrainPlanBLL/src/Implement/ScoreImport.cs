@@ -183,10 +183,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 string username = row.Field<string>("用户名");
                 //是否已经存在
                 var student = oldStudentList.FirstOrDefault(a => string.Equals(a.Username, username, StringComparison.OrdinalIgnoreCase));
-                // A username repeated in the sheet, if it is not already in the period, creates
-                // two new students, because oldStudentList is never extended.
+                // A username repeated in the sheet, if it is not already in the period, reuses
+                // the student queued for insert by its earlier row.
                 bool isAdd = student == null;
                 if (isAdd)
+                    student = addStudentList.FirstOrDefault(a => string.Equals(a.Username, username, StringComparison.OrdinalIgnoreCase));
+                if (student == null)
                 {
                     //进行新的增加
                     student = new StudentModel();
@@ -217,14 +219,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 {
                     //查找分数
                     var score = oldExamScoreList.FirstOrDefault(a => a.ExamId == exam.ExamId && a.StudentId == student.StudentId);
+                    bool isScoreAdd = score == null;
+                    if (isScoreAdd)
+                        score = addExamScoreList.FirstOrDefault(a => a.ExamId == exam.ExamId && a.StudentId == student.StudentId);
                     // New students get fresh IDs, so none of their scores can be found and every
                     // exam gets a new score record.
-                    bool isScoreAdd = score == null;
                     //是否是需要增加
-                    if (isScoreAdd)
+                    if (score == null)
                     {
-                        // This lookup succeeded for new students. For existing students it relies
-                        // on the username still being in the staff records.
+                        // This lookup succeeded for new students. For existing students no longer
+                        // in the staff records, the student's username is used.
                         var p = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(username);
                         score = new ExamScoreModel();
                         score.ExamId = exam.ExamId;
@@ -232,7 +236,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                         score.PeriodId = PeriodID;
                         score.StudentId = student.StudentId;
                         score.CreateTime = DateTime.Now;
-                        score.Creator = p.Username;
+                        score.Creator = p?.Username ?? student.Username;
                         score.ImpId = ImpID;
                         addExamScoreList.Add(score);
                     }
