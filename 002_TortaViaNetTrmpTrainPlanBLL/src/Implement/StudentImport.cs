@@ -40,8 +40,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         /// </summary>
         private void PrepareData()
         {
-            // A snapshot taken once. Usernames added earlier in the same sheet are not in it, so a
-            // repeated username is added twice.
+            // A snapshot taken once. Usernames added earlier in the same sheet are not in it, so they
+            // are also looked up in addStudentList.
             oldStudentList = Student.Search<StudentModel>(CustomerToken, null, null, PeriodID).ToArray();
             addStudentList = new List<StudentModel>();
             // Period.GetModel returning null would throw here.
@@ -80,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 //读取用户名
                 string username = row.Field<string>("用户名");
                 //是否已经存在
-                var student = oldStudentList.FirstOrDefault(a => string.Equals(a.Username, username, StringComparison.OrdinalIgnoreCase));
+                var student = oldStudentList.Concat(addStudentList).FirstOrDefault(a => string.Equals(a.Username, username, StringComparison.OrdinalIgnoreCase));
 
                 bool isAdd = student == null;
                 if (isAdd)
