@@ -108,10 +108,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
                 dr.SetField("培训人数", TrainingStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingStudent>(CustomerToken, TrainingProgramId: new Guid?(trainingProgramId), DelSign: 0).Count());
                 var endTime = Convert.ToDateTime(obj.GetPropertyValue("EndTime"));
                 var beginTime = Convert.ToDateTime(obj.GetPropertyValue("BeginTime"));
-                // Whole calendar days between the dates, with times ignored, so a course starting
-                // and ending on the same day shows 0 and one running from the 1st to the 3rd shows
-                // 2.
-                dr.SetField("培训天数", (endTime.Date - beginTime.Date).Days);
+                // Calendar days from start to end inclusive, with times ignored, so a course starting
+                // and ending on the same day shows 1 and one running from the 1st to the 3rd shows
+                // 3.
+                dr.SetField("培训天数", (endTime.Date - beginTime.Date).Days + 1);
                 dr.SetField("培训学时", Convert.ToDecimal(obj.GetPropertyValue("CountClassHour")));
                 dr.SetField("期数", Convert.ToInt32(obj.GetPropertyValue("PeriodNum")));
                 dr.SetField("培训开始日期", beginTime);
