@@ -145,8 +145,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
                                 maxyear = nowyear;
                                 worktype = m.Level;
                                 CertificateName = m.CertificeteName;
-                                // YearInfo.Value throws when the chosen certificate has no year.
-                                yearinfo = m.YearInfo.Value;
+                                // A chosen certificate with no year recorded gives a year of 0.
+                                yearinfo = m.YearInfo.GetValueOrDefault();
                             }
                         }
 
