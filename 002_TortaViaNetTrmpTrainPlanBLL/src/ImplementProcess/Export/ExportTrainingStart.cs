@@ -204,9 +204,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
                 DateTime beginTraining = DateTime.ParseExact(trainingStartTime, "yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
                 DateTime endTraining = DateTime.ParseExact(trainingEndTime, "yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
                 // Keeps only classes lying wholly inside the range. A row with a null BeginTime or
-                // EndTime compares false and is dropped. endTraining is midnight at the start of
-                // its day, so a class ending later that same day is left out.
-                trainingAcc = trainingAcc.Where(p => p.BeginTime >= beginTraining && p.EndTime <= endTraining).ToList();
+                // EndTime compares false and is dropped. The end day is included in full, so a
+                // class ending later that same day is kept.
+                trainingAcc = trainingAcc.Where(p => p.BeginTime >= beginTraining && p.EndTime < endTraining.AddDays(1)).ToList();
             }
 
             //班型筛选
