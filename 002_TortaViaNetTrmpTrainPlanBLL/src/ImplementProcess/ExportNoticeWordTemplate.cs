@@ -184,9 +184,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
 
             // The file name is the sanitized program name plus an unpadded date. For 2024-03-05
             // the date part is "202435", which can collide with another date, such as 2024-11-1 →
-            // "2024111" against 2024-1-11. A second export of the same program on the same day
-            // overwrites the earlier file.
-            var strPath = "WordTemplate/temp/" + ToFileName(model1.TrainingProgramName) + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString();
+            // "2024111" against 2024-1-11. A unique suffix keeps each export in its own file.
+            var strPath = "WordTemplate/temp/" + ToFileName(model1.TrainingProgramName) + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + "_" + Guid.NewGuid().ToString("N");
             string savePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strPath + ".docx");
 
             AsposeWordHelper aw = new AsposeWordHelper();
