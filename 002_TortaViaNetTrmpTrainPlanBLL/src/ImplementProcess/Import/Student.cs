@@ -95,7 +95,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Import
                     continue;
                 // A student already in the programme (not deleted) is skipped, which makes
                 // re-importing the same sheet add nothing.
-                if (TrainingStudent.Search<Model.ImplementProcess.TrainingStudent>(CustomerToken, TrainingProgramId: TrainingProgramId, StudentId: StudentId, DelSign: 0).Count > 0)
+                if (addStudentList.Any(s => s.StudentId == StudentId) || TrainingStudent.Search<Model.ImplementProcess.TrainingStudent>(CustomerToken, TrainingProgramId: TrainingProgramId, StudentId: StudentId, DelSign: 0).Count > 0)
                     continue;
                 //添加
                 var stud = new Model.ImplementProcess.TrainingStudent();
