@@ -35,6 +35,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.SignIn
 
         public static bool Delete(string customerToken, Guid TrainingSignInId)
         {
+            DeleteCache(customerToken, TrainingSignInId);
             return dal.Delete(customerToken, TrainingSignInId);
         }
 
