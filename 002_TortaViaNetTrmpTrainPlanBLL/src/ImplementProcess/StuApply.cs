@@ -87,7 +87,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         {
             // The type prefix keeps these keys apart from other models' keys in the shared
             // in-process cache.
-            var key = "StuApplyModel-" + ID.ToString();
+            var key = "StuApplyModel-" + customerToken + "-" + ID.ToString();
             var model = NetTrmpEnvironment.InProcessCache.Get(key) as Model.ImplementProcess.StuApply;
             if (model == null)
             {
