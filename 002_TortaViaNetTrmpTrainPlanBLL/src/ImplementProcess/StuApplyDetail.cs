@@ -80,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         {
             // The type prefix keeps these keys apart from StuApply and StuForm keys that may hold
             // the same Guid.
-            var key = "StuApplyDetailModel-" + ID.ToString();
+            var key = "StuApplyDetailModel-" + customerToken + "-" + ID.ToString();
             var model = NetTrmpEnvironment.InProcessCache.Get(key) as Model.ImplementProcess.StuApplyDetail;
             if (model == null)
             {
