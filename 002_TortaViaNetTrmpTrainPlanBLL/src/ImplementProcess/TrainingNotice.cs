@@ -47,7 +47,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNotice model)
         {
 
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainingNoticeModel-" + model.TrainingNoticeId.ToString());
+            return result;
         }
 
         /// <summary>
@@ -56,7 +58,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         public static bool Delete(string customerToken, Guid TrainingNoticeId, Guid? TrainingProgramId = null)
         {
 
-            return dal.Delete(customerToken, TrainingNoticeId, TrainingProgramId);
+            bool result = dal.Delete(customerToken, TrainingNoticeId, TrainingProgramId);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainingNoticeModel-" + TrainingNoticeId.ToString());
+            return result;
         }
 
         /// <summary>
@@ -83,8 +87,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         {
 
             // The cache key depends only on the notice ID, so a different TrainingProgramId filter
-            // still returns whatever entry is cached. Nothing in this class removes the entry on
-            // Update or Delete, so cached notices can go stale.
+            // still returns whatever entry is cached. Update and Delete remove the entry, so the
+            // next read loads the notice again.
             string CacheKey = "TrainingNoticeModel-" + TrainingNoticeId.ToString();
             var objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNotice;
             if (objModel == null)
