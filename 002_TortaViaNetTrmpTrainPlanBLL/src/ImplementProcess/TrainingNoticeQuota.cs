@@ -46,7 +46,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         /// </summary>
         public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNoticeQuota model)
         {
-            return dal.Update(customerToken, model);
+            bool updated = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainingNoticeQuotaModel-" + model.NoticeQuotaId);
+            return updated;
         }
         /// <summary>
         /// 删除一条数据或多条数据
