@@ -47,9 +47,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         /// </summary>
         public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingPreparedBy model)
         {
-            // The write goes straight to the data layer. The cache entry under this id is not
-            // changed here.
-            return dal.Update(customerToken, model);
+            // The write goes straight to the data layer. The cache entry under this id is
+            // removed after the write.
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainingPreparedByModel-" + model.PreparedById);
+            return result;
         }
         /// <summary>
         /// 删除一条数据或多条数据
@@ -58,7 +60,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         {
             // TrainingProgramId is passed through even when it is null. Unlike the quota Delete,
             // there is no early return, so a call always carries at least PreparedById.
-            return dal.Delete(customerToken, PreparedById,TrainingProgramId);
+            bool result = dal.Delete(customerToken, PreparedById,TrainingProgramId);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainingPreparedByModel-" + PreparedById);
+            return result;
         }
 
         /// <summary>
