@@ -51,8 +51,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral.Import
                 string paramYear = dr["年份"].ToString().Trim();
                 string paramMonth = dr["月份"].ToString().Trim().TrimEnd('月');
                 // The category text is taken after the first full-width closing parenthesis; a
-                // value without one throws here rather than reporting a row error.
-                string paramIntegralType = dr["积分类型"].ToString().Trim().Split('）')[1].ToString();
+                // value without one is treated as empty and reported as a row error.
+                string paramIntegralType = dr["积分类型"].ToString().Trim().Split('）').ElementAtOrDefault(1) ?? string.Empty;
                 string paramScore = dr["得分"].ToString().Trim();
                 string paramRemark = dr["备注"].ToString().Trim();
                 TortaVia.NetTrmp.Common.Model.People people = new TortaVia.NetTrmp.Common.Model.People();
@@ -105,6 +105,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral.Import
                     ShowError(i - 2, "【月份】列不能为空！"); 
                 }
 
+                if (!int.TryParse(paramMonth, out int selectScoreMonth) || selectScoreMonth < 1 || selectScoreMonth > 12)
+                {
+                    ShowError(i - 2, "【月份】列请输入1-12的数字月份！");
+                }
+
                 IntegralCategoryModel categoryModel = new IntegralCategoryModel();
                 if (string.IsNullOrEmpty(paramIntegralType))
                 {
@@ -118,12 +123,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral.Import
                     {
                         ShowError(i - 2, "【积分类型】类型未定义不存在！");
                     }
+                    else if (categoryModel.ParentId == null)
+                    {
+                        ShowError(i - 2, "【积分类型】请填写二级积分类型！");
+                    }
 
                 }
 
                 if (string.IsNullOrEmpty(paramScore)) 
                 { 
                     ShowError(i - 2, "【得分】列不能为空！"); 
+                }
+
+                if (!decimal.TryParse(paramScore, out decimal selectScore))
+                {
+                    ShowError(i - 2, "【得分】列请输入数字！");
                 }
 
                 // Any error on this row skips building the record, so the conversions below run
