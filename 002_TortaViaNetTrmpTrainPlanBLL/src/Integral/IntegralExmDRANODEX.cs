@@ -67,9 +67,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     {
                         banFen += Convert.ToDecimal((Convert.ToInt32(stu.MaxScore) - Convert.ToInt32(goodScore)) * 0.05);
                     }
-                    // fen1 is the user's total for the year as loaded at the start. Records built
-                    // during this run are not added to it.
-                    decimal fen1 = fen.Where(a => a.UserName == stu.Username).Sum(a => a.Score);
+                    // fen1 is the user's total for the year as loaded at the start, plus records
+                    // built earlier during this run.
+                    decimal fen1 = fen.Where(a => a.UserName == stu.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.Username).Sum(a => a.Score);
 
 
                     decimal money = Convert.ToDecimal(fen1 + banFen);
@@ -79,6 +79,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     {
                         if (fen1 >= score)
                         {
+                            banFen = 0;
                             remark = "已达上限，不再累加";
                         }
                         else if (fen1 < score)
@@ -143,14 +144,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     {
                         banFen += Convert.ToDecimal((Convert.ToInt32(stu.MaxScore) - 60) * 0.05);
                     }
-                    // Like the first pass, this sums only the records loaded at the start.
-                    decimal fen1 = fen.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score);
+                    // Like the first pass, this sums the records loaded at the start and those built during this run.
+                    decimal fen1 = fen.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score);
 
                     decimal money = Convert.ToDecimal(fen1 + banFen);
                     if (money >= score)
                     {
                         if (fen1 >= score)
                         {
+                            banFen = 0;
                             remark = "已达上限，不再累加";
                         }
                         else if (fen1 < score)
