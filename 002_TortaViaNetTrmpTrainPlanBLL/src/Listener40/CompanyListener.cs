@@ -43,9 +43,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
                 {
                     string companyparentid = companyParent.ID;
                     // The new ID is the parent ID plus ":" and the count of its current children,
-                    // padded to two digits. A parent "01" with 3 children gives "01:03"; with 12
-                    // it gives "01:12".
-                    int countCount = TortaVia.NetTrmp.Common.BLL.Company.Search<TortaVia.NetTrmp.Common.Model.Company>(null, null, companyparentid, null, null, null).Count;
+                    // raised past any suffix a sibling already uses, padded to two digits. A
+                    // parent "01" with 3 children gives "01:03"; with 12 it gives "01:12".
+                    var siblings = TortaVia.NetTrmp.Common.BLL.Company.Search<TortaVia.NetTrmp.Common.Model.Company>(null, null, companyparentid, null, null, null);
+                    int countCount = siblings.Count;
+                    while (siblings.Any(c => c.ID == companyparentid + ":" + (countCount < 10 ? "0" : "") + countCount.ToString()))
+                    {
+                        countCount++;
+                    }
                     string strCount = "";
                     if (countCount < 10)
                     {
@@ -87,7 +92,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
                         if (companyModel.Parent != companyparentid)
                         {
                             string strCount = "";
-                            int countCount = TortaVia.NetTrmp.Common.BLL.Company.Search<TortaVia.NetTrmp.Common.Model.Company>(null, null, companyparentid, null, null, null).Count;
+                            var siblings = TortaVia.NetTrmp.Common.BLL.Company.Search<TortaVia.NetTrmp.Common.Model.Company>(null, null, companyparentid, null, null, null);
+                            int countCount = siblings.Count;
+                            while (siblings.Any(c => c.ID == companyparentid + ":" + (countCount < 10 ? "0" : "") + countCount.ToString()))
+                            {
+                                countCount++;
+                            }
                             if (countCount < 10)
                             {
                                 strCount = "0" + countCount.ToString();
