@@ -84,14 +84,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
                     }
                     Model.Nation = people.Nation;
                     Model.Degree = people.Degree;
-                    // res is overwritten by each later step, so only the result of the final id
-                    // mapping write is returned.
+                    // A failed person write returns false at once; otherwise res is overwritten by
+                    // each later step, so only the result of the final id mapping write is returned.
                     res = TortaVia.NetTrmp.Common.BLL.People.Add(Model);
+                    if (!res)
+                        return false;
 
                     TortaVia.NetTrmp.Common.Model.Permission.PeopleRange peopleRange = new TortaVia.NetTrmp.Common.Model.Permission.PeopleRange();
                     // The new range ID is one above the largest stored ID. With a largest ID of 41
                     // the new range gets 42.
-                    int maxFiled = TortaVia.NetTrmp.Common.BLL.Permission.PeopleRange.Search().AsEnumerable().Max(a => a.Field<int>("ID"));
+                    int maxFiled = TortaVia.NetTrmp.Common.BLL.Permission.PeopleRange.Search().AsEnumerable().Max(a => (int?)a.Field<int>("ID")) ?? 0;
                     peopleRange.ID = maxFiled + 1;
                     peopleRange.Username = Model.Username;
                     peopleRange.CompanyID = Model.Company;
@@ -195,7 +197,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
                     res = TortaVia.NetTrmp.Common.BLL.People.Add(Model);
 
                     TortaVia.NetTrmp.Common.Model.Permission.PeopleRange peopleRange = new TortaVia.NetTrmp.Common.Model.Permission.PeopleRange();
-                    int maxFiled = TortaVia.NetTrmp.Common.BLL.Permission.PeopleRange.Search().AsEnumerable().Max(a => a.Field<int>("ID"));
+                    int maxFiled = TortaVia.NetTrmp.Common.BLL.Permission.PeopleRange.Search().AsEnumerable().Max(a => (int?)a.Field<int>("ID")) ?? 0;
                     peopleRange.ID = maxFiled + 1;
                     peopleRange.Username = Model.Username;
                     peopleRange.CompanyID = Model.Company;
