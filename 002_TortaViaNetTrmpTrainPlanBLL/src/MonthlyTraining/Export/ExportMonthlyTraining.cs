@@ -161,9 +161,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Export
                     row.SetField<decimal?>("练兵得分", item.Score);
                     row.SetField<string>("加分理由", item.AddPointsReasons);
                     row.SetField<string>("扣分理由", item.DeductionReasons);
-                    // Value throws when applicationStatus is null, so every exported row needs a
-                    // status.
-                    row.SetField<string>("练兵申请状态", AuditStateLoable(item.applicationStatus.Value));
+                    // A null applicationStatus is shown as not submitted.
+                    row.SetField<string>("练兵申请状态", AuditStateLoable(item.applicationStatus.GetValueOrDefault()));
                     if (item.TrainingId.HasValue)
                     {
                         // Counts audit records for this application with step_result 3, and uses
@@ -180,9 +179,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining.Export
                         // With no application id there is no audit history, so the count is 0.
                         row.SetField<int>("练兵申请退回修改次数", 0);
                     }
-                    // Value throws when implementationStatus is null, in the same way as the
+                    // A null implementationStatus is shown as not submitted, in the same way as the
                     // application status.
-                    row.SetField<string>("练兵实施状态", AuditStateLoable(item.implementationStatus.Value));
+                    row.SetField<string>("练兵实施状态", AuditStateLoable(item.implementationStatus.GetValueOrDefault()));
                     if (item.ImplementationId.HasValue)
                     {
                         // Same step_result 3 count as above, but looked up by the implementation
