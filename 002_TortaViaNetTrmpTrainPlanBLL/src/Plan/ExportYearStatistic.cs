@@ -121,7 +121,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             int? manageDays = 0, professionalDays = 0, skillDays = 0, dispatchDays = 0;
             //非脱岗总培训量
             int? otherManageDays = 0, otherProfessionalDays = 0, otherSkillDays = 0, otherDispatchDays = 0;
-            foreach (var pro in impProjects)
+            foreach (var pro in impProjects.Concat(otherProjects))
             {
                 var program = TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.TrainingProgram.GetModel(CustomerToken, pro.TrainProgramId);
                 if (program != null)
@@ -135,8 +135,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                         // The day count is EndTime minus BeginTime, so a program that runs Monday
                         // 09:00 to Wednesday 09:00 gives 2 days, not 3.
                         var days = (endTime - beginTime);
-                        // Both BeginTime and EndTime must be set on the program, because reading
-                        // Value on an empty nullable difference throws.
+                        // Both BeginTime and EndTime must be set on a full-time program, because
+                        // reading Value on an empty nullable difference throws; a program that is
+                        // not full-time adds no days without them.
+                        if (days == null && !impProjects.Contains(pro)) continue;
                         var dayInfo = days.Value.TotalDays;
                         // Convert.ToInt32 rounds half to even, so 1.5 days counts as 2 and 2.5
                         // days also counts as 2; this whole-day figure is what multiplies the
