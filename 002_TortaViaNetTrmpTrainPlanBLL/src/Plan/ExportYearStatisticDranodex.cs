@@ -212,7 +212,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var E5sum = E5E6 + E5E7 + E5E8 + E5E9;
             var manageStuList = impStuProjects.Where(p => managePeoples.Exists(c => c.Username == p.StudentId)).ToList();
             // GroupBy counts distinct students, so repeated sessions count once here.
-            var manageTrainNum = manageStuList.GroupBy(s => s.StudentId).Count() + E5totalNum.GroupBy(a => a.Creator).Count();
+            var manageTrainNum = manageStuList.GroupBy(s => s.StudentId).Count() + E5totalNum.Where(a => managePeoples.Exists(c => c.Username == a.Creator)).GroupBy(a => a.Creator).Count();
             //每天的总培训量
             var manageTrainDays = Math.Round(manageStuList.Sum(a => a.CountClassHour).Value / dayHour, 2);
             var manageStuOEnumerble = impStuOtherProjects.Where(o => managePeoples.Exists(c => c.Username == o.StudentId));
@@ -233,7 +233,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var e4E9 = E5systemOtherList.Where(p => professionalPeoples.Exists(c => c.Username == p.Creator)).Count();
             var E4ESum = e4E6 + e4E7 + e4E8 + e4E9;
             var professiTotDur = impStuProjects.Where(p => professionalPeoples.Exists(c => c.Username == p.StudentId));
-            var professionalTrainNum = professiTotDur.GroupBy(s => s.StudentId).Count() + E5totalNum.GroupBy(a => a.Creator).Count();
+            var professionalTrainNum = professiTotDur.GroupBy(s => s.StudentId).Count() + E5totalNum.Where(a => professionalPeoples.Exists(c => c.Username == a.Creator)).GroupBy(a => a.Creator).Count();
             var professionalTrainDays = Math.Round(professiTotDur.Sum(a => a.CountClassHour).Value / dayHour, 2);
             var e4I4 = impStuOtherProjects.Where(o => professionalPeoples.Exists(c => c.Username == o.StudentId));
             var professionalOtherTimes = e4I4.Count();
@@ -250,7 +250,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var e5E9 = E5systemOtherList.Where(p => skillPeoples.Exists(c => c.Username == p.Creator)).Count();
             var E5ESum = e5E6 + e5E7 + e5E8 + e5E9;
             var skillTotDur = impStuProjects.Where(p => skillPeoples.Exists(c => c.Username == p.StudentId));
-            var skillTrainNum = skillTotDur.GroupBy(s => s.StudentId).Count() + E5totalNum.GroupBy(a => a.Creator).Count();
+            var skillTrainNum = skillTotDur.GroupBy(s => s.StudentId).Count() + E5totalNum.Where(a => skillPeoples.Exists(c => c.Username == a.Creator)).GroupBy(a => a.Creator).Count();
             var skillTrainDays = Math.Round(skillTotDur.Sum(a => a.CountClassHour).Value / dayHour, 2);
             var e5I4 = impStuOtherProjects.Where(o => skillPeoples.Exists(c => c.Username == o.StudentId));
             var skillOtherTimes = e5I4.Count();
