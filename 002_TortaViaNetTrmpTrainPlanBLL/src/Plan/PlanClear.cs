@@ -101,9 +101,9 @@ public class PlanClear : IAuditable
 
 	public static List<PlanClearModel> GetPlanDeleteMsg(string customerToken, Guid PlanDetailId, Guid? SrcId = null)
 	{
-		string key = "planClearKey";
-		// The cached list holds approved requests (audit state 1, not deleted). The key has no
-		// customer or plan part, so the first caller's results serve all later callers.
+		string key = "planClearKey-" + customerToken;
+		// The cached list holds approved requests (audit state 1, not deleted). The key holds the
+		// customer token, so each customer's results are cached on their own.
 		IEnumerable<PlanClearModel> list = NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, ((string _) => Search<PlanClearModel>(customerToken, null, null, null, 1, null, null, 0))).Where(delegate(PlanClearModel p)
 		{
 			// Keeps requests for this plan detail, or for the SrcId detail when one is given.
@@ -125,8 +125,8 @@ public class PlanClear : IAuditable
 
 	public static List<PlanModifyModel> GetPlanEditMsg(string customerToken, Guid PlanDetailId)
 	{
-		string key = "planModifyKey";
-		// Like the deletion notes, this cache key is shared by all customers and plan details.
+		string key = "planModifyKey-" + customerToken;
+		// Like the deletion notes, this cache key is per customer and shared by all plan details.
 		List<PlanModifyModel> list = NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, ((string _) => PlanModify.Search<PlanModifyModel>(customerToken, null, null, null, 1)));
 		IEnumerable<PlanModifyModel> source = list.Where((PlanModifyModel a) => a.PlanDetailId == PlanDetailId);
 		foreach (PlanModifyModel item in source)
