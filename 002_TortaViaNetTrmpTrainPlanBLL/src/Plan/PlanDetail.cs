@@ -258,6 +258,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     {
                         Code = "0" + order.ToString();
                     }
+                    else if (order >= 100)
+                    {
+                        Code = order.ToString();
+                    }
 
                     PrimaryCode = "CA";
                 }
