@@ -190,9 +190,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 				dr.ProfessionalTypes = ProfessionalTypes; 
 				dr.BusinessType = BusinessType;
 				dr.TrainingCategorys = TrainingCategorys;
-				// The key-project value from the sheet is read but never used; every record is
-				// stored with the fixed value "否".
-				dr.FormType = "否";
+				// The key-project value from the sheet is stored as read.
+				dr.FormType = FormType;
 				dr.Content = Content;
 				dr.Remarks = Remarks;
 				addTransformationList.Add(dr);
