@@ -802,7 +802,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     drow.SetField<int>("实施已登记期数", Item.AppliedImpTermCount);
 
                     // A zero denominator writes "0%" instead of dividing.
-                    if (Item.AdjustingTermCount == 0)
+                    if (Item.AdjustingProjCount == 0)
                     {
                         drow.SetField<string>("项目完成率", 0.ToString() + "%");                       
                     }
@@ -810,7 +810,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     {
                         // Values above 100 are written as "100%". Others keep two decimals.
                         // Example: 3 / 4 × 100 = "75.00%".
-                        decimal aa = (decimal)Item.AppliedProjCount / (decimal)Item.AdjustingTermCount * 100;
+                        decimal aa = (decimal)Item.AppliedProjCount / (decimal)Item.AdjustingProjCount * 100;
                         if (aa > 100)
                         {
                             drow.SetField<string>("项目完成率", "100" + "%");                           
@@ -1089,12 +1089,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                         table.Add(planModel);
                         break;
                     case "已完成":
-                        // The completion percent is compared with the term count, not with 100.
-                        if (planModel.CompletePlanPercent >= planModel.CountTerm)
+                        // The completion percent is compared with 100.
+                        if (planModel.CompletePlanPercent >= 100)
                             table.Add(planModel);
                         break;
                     case "未完成":
-                        if (planModel.CompletePlanPercent < planModel.CountTerm)
+                        if (planModel.CompletePlanPercent < 100)
                             table.Add(planModel);
                         break;
                     case "已取消":
@@ -1364,10 +1364,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                 else
                 {
                     Querys = listPlanQuery.Where(a => a.CompanyID == item.Id || a.CompanyID.StartsWith(item.Id + ":")).ToList();
-                    // This match has no ":" after the Id, so details can include companies whose
-                    // Id merely starts with this one, such as "12" under "1". Querys above uses
-                    // the stricter rule.
-                    var QuerysDetail = listPlanQuery.Where(a => a.CompanyID == item.Id || a.CompanyID.StartsWith(item.Id));
+                    // This match uses the same rule as Querys above: exact Id, or Id followed
+                    // by ":".
+                    var QuerysDetail = listPlanQuery.Where(a => a.CompanyID == item.Id || a.CompanyID.StartsWith(item.Id + ":"));
                     PlanImpDetails = QuerysDetail.ToList();
                 }
 
