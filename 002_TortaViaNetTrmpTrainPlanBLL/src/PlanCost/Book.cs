@@ -46,10 +46,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
         /// </summary>
         public static bool Delete(string customerToken, Guid MaterialId)
         {
+            var model = GetModel(customerToken, MaterialId);
             // The cache is cleared first, so the entry is gone even when the database delete
             // fails.
             DeleteCache(MaterialId);
-            return dal.Delete(customerToken, MaterialId);
+            var changed = dal.Delete(customerToken, MaterialId);
+            if (changed && model != null)
+            {
+                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.ProjType, model.ProjId);
+            }
+            return changed;
         }
         public static TortaVia.NetTrmp.TrainPlan.Model.PlanCost.Book GetModel(string customerToken, Guid MaterialId, int? Year = null, int? ProjType = null, Guid? ProjId = null)
         {
