@@ -50,8 +50,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
         {
             // The cache is cleared first, so the entry is gone even when the database delete
             // fails.
+            var model = GetModel(customerToken, CourseId);
             DeleteCache(customerToken, CourseId);
-            return dal.Delete(customerToken, CourseId);
+            var changed = dal.Delete(customerToken, CourseId);
+            if (changed && model != null)
+            {
+                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.ProjType, model.ProjId, model.Period);
+            }
+            return changed;
         }
         public static TortaVia.NetTrmp.TrainPlan.Model.PlanCost.Course GetModel(string customerToken, Guid CourseId, int? Year = null, int? ProjType = null, Guid? ProjId = null)
         {
@@ -99,9 +105,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
         {
             // Courses and teachers for one project are saved in a single data-layer call; the
             // event is raised without a period even when one is given.
+            var oldCourses = Search<Model.PlanCost.Course>(customerToken, Year: year, ProjType: projType, ProjId: projId, Period: period);
             var changed = dal.SaveData(customerToken, year, projType, projId, courses, teachers, period);
             if (changed)
             {
+                foreach (var oldCourse in oldCourses ?? new List<Model.PlanCost.Course>())
+                {
+                    DeleteCache(customerToken, oldCourse.CourseId);
+                }
                 ClassHourOrCostChangeEvent.OnChange(customerToken, year, projType, projId);
             }
             return changed;
@@ -114,6 +125,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
             var changed = dal.UpdateTran(customerToken, courses, teacherList);
             if (changed)
             {
+                DeleteCache(customerToken, courses.CourseId);
                 ClassHourOrCostChangeEvent.OnChange(customerToken, courses.Year, courses.ProjType, courses.ProjId, courses.Period);
             }
             return changed;
