@@ -14,7 +14,7 @@ using TortaVia.NetTrmp.TrainPlan.IDAL;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
 {
     /// <summary>
-    /// Static facade over the other expense data layer. Add and Update raise the class hour or cost
+    /// Static facade over the other expense data layer. Add, Update and Delete raise the class hour or cost
     /// change event.
     /// </summary>
     public static class RestsCost
@@ -63,9 +63,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanCost
         /// </summary>
         public static bool Delete(string customerToken, Guid Id)
         {
-            // Delete clears the cache but does not raise the change event, unlike Add and Update.
+            // Delete clears the cache and raises the change event after a successful delete, like Add and Update.
+            var model = GetModel(customerToken, Id);
             DeleteCache(customerToken, Id);
-            return dal.Delete(customerToken, Id);
+            var result = dal.Delete(customerToken, Id);
+            if (result && model != null)
+            {
+                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.ProjType, model.ProjId);
+            }
+            return result;
         }
 
         /// <summary>
