@@ -40,11 +40,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
 
             #region 获取ClassName
             // Takes the first revision with recitifyState 0 that points back to the original item;
-            // if none exists, reading EditFormId fails.
+            // if none exists, the original item's EditFormId is used.
             var planNewModel = Detail.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Detail>(CustomerToken, PlanMonthDetailOriginId: model.PlanMonthDetailId, RecitifyState: 0).FirstOrDefault();
             var planOriginModel = Detail.GetModel(CustomerToken, model.PlanMonthDetailId);
 
-            string detailJson = FormInfo.GetModel(planNewModel.EditFormId).Content;
+            string detailJson = FormInfo.GetModel(planNewModel != null ? planNewModel.EditFormId : planOriginModel.EditFormId).Content;
             var rules = JsonConvert.DeserializeObject<FormModel>(detailJson).Rules;
 
             string classname = planOriginModel.ClassName;
