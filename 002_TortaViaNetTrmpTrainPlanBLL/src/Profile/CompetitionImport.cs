@@ -34,7 +34,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Profile
         /// <param name="target">目标文件</param>
         public CompetitionImport(string target, string username, string companyId, string peopleRange) : base(target, username, companyId, peopleRange)
         {
-
+            addList = new List<Model.Profile.TrainCompetition>();
         }
 
         /// <summary>
