@@ -30,7 +30,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Profile
         /// <param name="target">目标文件</param>
         public OfflineImport(string target, string username, string companyId, string peopleRange) : base(target, username, companyId, peopleRange)
         {
-
+            addList = new List<Model.Profile.OfflineTrain>();
         }
 
         /// <summary>
@@ -43,8 +43,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Profile
             this.admin = adminUser;
             this.CustomerToken = customerToken;
             OpenFilePath = "";
-            // The list must exist before CheckData adds to it; the four-argument constructor
-            // leaves it null.
+            // The list must exist before CheckData adds to it; both constructors
+            // create it.
             addList = new List<Model.Profile.OfflineTrain>();
             this.From = from;
         }
