@@ -61,9 +61,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Profile
         /// </summary>
         public static Model.Profile.OfflineTrain GetModelByCache(string customerToken,Guid ID)
         {
-            // The cache key holds only the ID, not customerToken, so a cached record is served to
-            // any caller asking for the same ID.
-            string CacheKey = "OfflineTrainModel-" + ID;
+            // The cache key holds both customerToken and the ID, so a cached record is served only
+            // to callers asking with the same customerToken and ID.
+            string CacheKey = "OfflineTrainModel-" + customerToken + "-" + ID;
             // The loader runs only on a cache miss; whatever it returned first, null included, is
             // governed by the cache's own rules.
             return ICacheExtend.GetOrAddCache<Model.Profile.OfflineTrain>(NetTrmpEnvironment.InProcessCache, CacheKey, key => OfflineTrain.GetModel(customerToken, ID));
