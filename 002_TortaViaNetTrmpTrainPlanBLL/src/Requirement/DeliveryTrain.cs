@@ -40,7 +40,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         public static TortaVia.NetTrmp.TrainPlan.Model.Requirement.DeliveryTrain GetModelByCache(string customerToken, System.Guid ID, int? YearInfo = null, string CompanyId = null)
 		{
 			// YearInfo and CompanyId are not part of the key and are not used in the lookup.
-			string CacheKey = "DeliveryTrainModel-" + ID;
+			string CacheKey = "DeliveryTrainModel-" + customerToken + "-" + ID;
             var objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Requirement.DeliveryTrain;
             if (objModel == null)
             {
@@ -91,7 +91,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         public static void DeleteCache(string customerToken, System.Guid ID)
         {
             // The key must match the one built in GetModelByCache, or removal will miss the entry.
-            string CacheKey = "DeliveryTrainModel-" + ID;
+            string CacheKey = "DeliveryTrainModel-" + customerToken + "-" + ID;
             NetTrmpEnvironment.InProcessCache.Remove(CacheKey);
         }
 
