@@ -140,6 +140,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                 foreach (var Data in modeloperation)
                 {
                     i++;
+                    if (!modelProject.Any(a => a.OperationID == Data.ID))
+                        continue;
                     iRow++;
                     var iStart = iRow;
                     int rowpoint = 0;
