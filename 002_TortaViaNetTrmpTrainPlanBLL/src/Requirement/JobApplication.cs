@@ -50,7 +50,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobApplication model)
 		{
 
-			return dal.Update(customerToken, model);
+			bool updated = dal.Update(customerToken, model);
+			if (updated) NetTrmpEnvironment.InProcessCache.Remove("JobApplication-" + customerToken + "-" + model.ID);
+			return updated;
 		}
 
         ///<summary>
@@ -81,9 +83,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         ///<param name="customerToken">Customer Token</param>
         public static TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobApplication GetModelByCache(string customerToken, System.Guid ID)
 		{
-			// The key holds only the ID, not the customer token, so entries are shared across
-			// tenants with the same ID.
-			string CacheKey = "JobApplication-" + ID;
+			// The key holds the customer token and the ID, so each tenant has its own entry.
+			string CacheKey = "JobApplication-" + customerToken + "-" + ID;
 			TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobApplication objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobApplication;
 			if (objModel == null)
 			{
@@ -131,7 +132,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		}
 
 		/// <summary>
-		/// Served from the cache, so the review may see a copy older than the latest Update.
+		/// Served from the cache, which Update clears, so the review sees the saved record.
 		/// </summary>
 		public TortaVia.NetTrmp.Audit.Model.IAuditBase GetAuditModel(Guid proj_id, string projCompany)
 		{
