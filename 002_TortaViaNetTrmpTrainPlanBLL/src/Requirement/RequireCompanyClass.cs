@@ -37,7 +37,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 
 		public static bool Update(string customerToken,Model.Requirement.RequireCompanyClass model)
 		{
-			return dal.Update(customerToken,model);
+			var result = dal.Update(customerToken,model);
+			if (result)
+				NetTrmpEnvironment.InProcessCache.Remove("RequireCompanyClassModel-" + customerToken + "-" + model.ID);
+			return result;
 		}
 
 		public static bool Delete(string customerToken,Guid ID)
@@ -54,9 +57,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 
 		public static Model.Requirement.RequireCompanyClass GetModelByCache(string customerToken,Guid ID)
 		{
-			// The key holds only the ID, not the customer token, so an entry cached for one
-			// customer is returned to any caller asking for the same ID.
-			string cacheKey = "RequireCompanyClassModel-" + ID;
+			// The key holds the customer token and the ID, so each customer has its own entry.
+			string cacheKey = "RequireCompanyClassModel-" + customerToken + "-" + ID;
 			var objModel = NetTrmpEnvironment.InProcessCache.Get(cacheKey) as Model.Requirement.RequireCompanyClass;
 			// A null result is never stored, so a missing ID goes to the database on every call.
 			if (objModel == null)
@@ -99,8 +101,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		public Audit.Model.IAuditBase GetAuditModel(Guid proj_id, string projCompany)
 		{
 			var customerToken = Customer.GetUserCustomerTokenByCompany(projCompany);
-			// Reads through the cache, so the audit side can see a model older than the one
-			// OnAuditCompleted loads directly.
+			// Reads through the cache, which Update clears, so the audit side sees the saved model.
 			return GetModelByCache(customerToken,proj_id);
 		}
 	}
