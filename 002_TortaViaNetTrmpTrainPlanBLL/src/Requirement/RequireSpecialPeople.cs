@@ -73,9 +73,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		/// <param name="customerToken">customerToken</param>
 		public static Model.Requirement.RequireSpecialPeople GetModelByCache(string customerToken, Guid ID)
 		{
-			// The cache key holds only the ID, not customerToken, so a record cached for one
-			// customer is returned to any caller asking for the same ID.
-			string CacheKey = "RequireSpecialPeopleModel-" + ID;
+			// The cache key holds both customerToken and the ID, so each customer's records are
+			// cached apart.
+			string CacheKey = "RequireSpecialPeopleModel-" + customerToken + "-" + ID;
 			Model.Requirement.RequireSpecialPeople objModel = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Requirement.RequireSpecialPeople;
 			// A null result is never cached, so a missing ID queries the database on every call.
 			if (objModel == null)
