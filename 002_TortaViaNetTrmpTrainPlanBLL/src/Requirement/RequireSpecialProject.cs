@@ -73,9 +73,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		/// <param name="customerToken">customerToken</param>
 		public static Model.Requirement.RequireSpecialProject GetModelByCache(string customerToken, Guid ID)
 		{
-			// The key is built from the ID alone, so two customers holding the same ID would share
-			// one cached object.
-			string CacheKey = "RequireSpecialProjectModel-" + ID;
+			// The key is built from the customer and the ID, so each customer has its own cached object.
+			string CacheKey = "RequireSpecialProjectModel-" + customerToken + "-" + ID;
 			Model.Requirement.RequireSpecialProject objModel = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Requirement.RequireSpecialProject;
 			// Absence is not cached: a lookup for an ID that does not exist goes to the database
 			// every time.
