@@ -84,9 +84,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 		/// <param name="customerToken">customerToken</param>
         public static Model.Requirement.RequireTextbookDevelopment GetModelByCache(string customerToken, Guid ID,string Company = null)
 		{
-			// Company is not part of the key, so once an ID is cached, a later call with a
-			// different Company gets the same object without that filter being applied.
-			string CacheKey = "RequireTextbookDevelopmentModel-" + ID;
+			// Customer and Company are part of the key, so each combination of customer,
+			// Company and ID is cached separately with its own filter applied.
+			string CacheKey = "RequireTextbookDevelopmentModel-" + customerToken + "-" + Company + "-" + ID;
 			Model.Requirement.RequireTextbookDevelopment objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Requirement.RequireTextbookDevelopment;
 			if (objModel == null)
 			{
