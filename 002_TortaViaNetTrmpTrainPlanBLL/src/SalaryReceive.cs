@@ -48,9 +48,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
 		public static TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive GetModelByCache(string customerToken,System.Guid Id)
         {
-            string CacheKey = "SalaryReceiveModel-" + Id;
-            // The key "SalaryReceiveModel-<Id>" holds no customer token, so one cached model
-            // serves all customers for that Id.
+            string CacheKey = "SalaryReceiveModel-" + customerToken + "-" + Id;
+            // The key "SalaryReceiveModel-<customerToken>-<Id>" holds the customer token, so each
+            // customer has its own cached model for that Id.
             TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive model = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Cost.SalaryReceive;
             if (model == null)
             {
