@@ -46,9 +46,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
 		public static TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType GetModelByCache(string customerToken,int ID)
         {
-            string CacheKey = "SkillTypeModel-" + ID;
-            // Cache lookup is done by hand with the key "SkillTypeModel-<ID>", which holds no
-            // customer token.
+            string CacheKey = "SkillTypeModel-" + customerToken + "-" + ID;
+            // Cache lookup is done by hand with the key "SkillTypeModel-<customerToken>-<ID>",
+            // so each customer has its own entry.
             TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType model = TortaVia.NetTrmp.NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType;
             if (model == null)
             {
