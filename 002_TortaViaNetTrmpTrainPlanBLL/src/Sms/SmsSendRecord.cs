@@ -77,9 +77,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
         /// <param name="customerToken">Customer Token</param>
 		public static Model.Sms.SmsSendRecord GetModelByCache(string customerToken, Guid RecordId)
         {
-            // The key holds only RecordId, not the customer token, so two tenants sharing a
-            // RecordId would share one cache entry.
-            string CacheKey = "SmsSendRecordModel-" + RecordId;
+            // The key holds both the customer token and RecordId, so each tenant has its own
+            // cache entry.
+            string CacheKey = "SmsSendRecordModel-" + customerToken + "-" + RecordId;
             var objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as Model.Sms.SmsSendRecord;
             if (objModel == null)
             {
