@@ -104,8 +104,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
             //先获取级别ID
             System.Guid g_id = dal.GetId(customerToken, g_node_id, g_level_id);
 
-            // Deletes by the looked-up id without clearing the cache entry for it, unlike the
+            // Deletes by the looked-up id and clears the cache entry for it, like the
             // single-id Delete.
+            DeleteCache(customerToken, g_id);
             return dal.Delete(customerToken, g_id);
         }
 
