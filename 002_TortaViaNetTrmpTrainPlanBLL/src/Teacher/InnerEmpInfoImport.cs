@@ -153,7 +153,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 				string phone = item.Phone;
 				Guid typeIdInfo = Guid.Empty;
 				Guid levelTypeIdInfo = Guid.Empty;
-				Guid degreeIdInfo = Guid.Empty;
+				Guid degreeIdInfo = string.IsNullOrWhiteSpace(degreeName) ? Guid.Empty : (degreeData.FirstOrDefault(p => p.Name == degreeName)?.Id ?? Guid.Empty);
 				bool isTrue = false;
 
 				if (sex!="男" && sex != "女")
@@ -197,10 +197,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 										LevelTypeModel levelinfo1 = LevelType.GetModelByCache(this.CustomerToken, item1.LevelTypeId);
 										if (typeIdInfo == levelinfo1.TypeId)//判断导入Excel中的教师类型是否与数据库中已存在教师的类型一样
 										{
-											// Each match yields an update built from item1, not
-											// item2. Several matches queue the same record more
-											// than once.
-											List<InnerModel> data2 = data1.Where(n => n.Username == item1.Username && n.LevelTypeId == levelTypeIdInfo).ToList();
+											// Only item1 itself can match, and only when its level
+											// is the sheet's level, so it is queued at most once.
+											List<InnerModel> data2 = data1.Where(n => n.InTeacherId == item1.InTeacherId && n.LevelTypeId == levelTypeIdInfo).ToList();
 
 											if (data2.Count > 0)
 											{
@@ -357,8 +356,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 			NetTrmpEnvironment.InProcessCache.Remove(Key);
 
 			string result = "成功";
-			// result holds only the outcome of the last write, so an earlier failure followed by a
-			// success still returns true. An empty list returns true.
+			// result keeps any failure, so one failed write returns false. An empty list returns true.
 			foreach (var innerDetail in addPydetailList)
 			{
 				if (innerDetail.InTeacherId == Guid.Empty)
@@ -369,7 +367,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 					InnerModel inner1 = CustomerFormBase.Parse<InnerModel>(innerDetail.ToString());
 					if (Inner.Add(this.CustomerToken, inner1))
 					{
-						result = "成功";
+						result = result == "失败" ? result : "成功";
 					}
 					else
 					{
@@ -381,7 +379,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 					InnerModel inner2 = CustomerFormBase.Parse<InnerModel>(innerDetail.ToString());
 					if (Inner.Update(this.CustomerToken, inner2))
 					{
-						result = "成功";
+						result = result == "失败" ? result : "成功";
 					}
 					else
 					{
