@@ -119,9 +119,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 IsNullResult(courseName, rowIndex, "课程名称");
                 decimal cd = 0;
                 decimal ch = 0;
-                // For this customer the pay column is not required; cost stays 0 when the column
+                // For these customers the pay column is not required; cost stays 0 when the column
                 // is blank or absent.
-                if (CustomerToken != "nettrmp.app.customer.braratia")
+                if (CustomerToken != "nettrmp.app.customer.braratia" && CustomerToken != "nettrmp.app.customer.lanvivo")
                     if (!IsNullResult(cost, rowIndex, "课酬（每课时）"))
                     {
                         cd = IsNumResult(cost, rowIndex, "课酬（每课时）");
