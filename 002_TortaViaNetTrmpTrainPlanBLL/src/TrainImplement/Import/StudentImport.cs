@@ -359,6 +359,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                     // overwritten. Every student has exactly one score entry, so [0] always
                     // exists.
                     TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpExamScore impExamScoreModel = addExamOne[0];
+                    if (impExamScoreModel.TrainExamId == Guid.Empty)
+                    {
+                        continue;
+                    }
                     impExamScoreModel.TrainStudentId = impStudentModel.TrainStudentId;//最终保存的学员标识，为当前检索学员的标识
 
                     //查找当前学员是否已经存在当前考试的考试成绩，如果已经存在则为更新操作，不存在则为新增操作
@@ -413,6 +417,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                     //只保存一个人的第一次考试情况
                     List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpExamScore> addExamOne = this.addImpExamScore.Where(p => p.TrainStudentId == item.TrainStudentId).ToList();
                     TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpExamScore impExamScoreModel = addExamOne[0];
+                    if (impExamScoreModel.TrainExamId == Guid.Empty)
+                    {
+                        continue;
+                    }
                     if (impExamScoreModel.ExamScore < 0)
                     {
                         impExamScoreModel.ExamScore = 0;
