@@ -50,8 +50,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
 
         public static bool Delete(string customerToken, Guid TrainCourseId)
         {
-            // Deleting does not raise the hours-or-cost change event.
-            return dal.Delete(customerToken, TrainCourseId);
+            // The course is read before deleting so that its class can be recalculated afterwards.
+            var model = GetModel(customerToken, TrainCourseId);
+            bool result = dal.Delete(customerToken, TrainCourseId);
+            if (result && model != null)
+            {
+                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.TrainImpId, (int)TortaVia.NetTrmp.Common.Enums.NetTrmpDataTypeEnum.TrainImp);
+            }
+            return result;
         }
         #endregion ICUD
 
