@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using TortaVia.Cache;
 using TortaVia.MessageQueue;
+using TortaVia.Logger;
 using TortaVia.NetTrmp.TrainPlan.DALFactory;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.Audit.BLL;
@@ -282,7 +283,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             // Totals the points on a separate foreground thread and returns at once. Errors are
             // not reported to the caller, and the trainImplement argument is not used.
             new Thread(()=> {
-                TrainIntegral_DRANODEX.SvaeIntegral(customerToken, impId, trainProgramId);
+                try
+                {
+                    TrainIntegral_DRANODEX.SvaeIntegral(customerToken, impId, trainProgramId);
+                }
+                catch (Exception ex)
+                {
+                    NetTrmpEnvironment.Logger.Error(ex);
+                }
             }).Start();
         }
 
