@@ -137,7 +137,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                         SecondCategoryId = 12,
                     };
                     // Score stays at its default when neither threshold is met; such a student is
-                    // then skipped by the zero check below unless category 22 already holds
+                    // then skipped by the zero check below unless category 12 already holds
                     // points.
                     if (onJobCount > 0 && item.CountClassHour >= hour)
                         model.Score = 1;
@@ -146,7 +146,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                         model.Score = 1;
 
                     //防止积分超过30
-                    var isTwoCategoryAddScore = isTwo.Where(a => a.UserName == item.StudentId && a.SecondCategoryId == 22).Sum(a => a.Score);
+                    var isTwoCategoryAddScore = isTwo.Where(a => a.UserName == item.StudentId && a.SecondCategoryId == 12).Sum(a => a.Score);
 
                     var nowCountScore = isTwoCategoryAddScore + model.Score;
 
