@@ -115,8 +115,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
                 // A training is kept only when it lies wholly inside the range, for example
                 // 2024-01-10 to 2024-01-20 against a range ending 2024-01-15 is dropped.
-                costModel = costModel.Where(p => p.BeginTime >= dt1 && p.EndTime <= dt2).ToList();
-                costRes = costRes.Where(p => p.BeginTime >= dt1 && p.EndTime <= dt2).ToList();
+                costModel = costModel.Where(p => p.BeginTime >= dt1 && p.EndTime < dt2.AddDays(1)).ToList();
+                costRes = costRes.Where(p => p.BeginTime >= dt1 && p.EndTime < dt2.AddDays(1)).ToList();
             }
 
             var Companys =
