@@ -241,10 +241,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
             // Second pass: writes one row per train-out. It runs when the customer is not jlsh, or
             // when the first pass met a train-out with no remaining trainees. In that case, rows
-            // already added by the first pass stay in the table and this pass appends after them,
-            // with numbering restarting at 1.
+            // already added by the first pass are removed and this pass writes the whole table.
             if (!control)
             {
+                TableValue.Rows.Clear();
                 if (dataSource != null)
                 {
                     int i = 0;
