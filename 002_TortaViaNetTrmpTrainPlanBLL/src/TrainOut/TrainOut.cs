@@ -77,10 +77,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         public static Model.TrainOut.TrainOut GetModelByCache(string customerToken,Guid TrainOutId, string CompanyId = null)
         {
 
-            // The key holds only the project id, not the customer token or company, so two
-            // customers asking for the same id share one cached entry, and the first caller's
-            // token and company decide what is stored.
-            string cacheKey = "TrainOutModel-" + TrainOutId;
+            // The key holds the customer token, company and project id, so each customer and
+            // company filter has its own cached entry.
+            string cacheKey = "TrainOutModel-" + customerToken + "-" + CompanyId + "-" + TrainOutId;
             // Nothing in this class removes this entry, so Update and Delete leave the cached
             // model as it was until the cache drops it.
             return NetTrmpEnvironment.InProcessCache.GetOrAddCache(cacheKey, key => GetModel(customerToken,TrainOutId, CompanyId));
