@@ -70,9 +70,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         public static Model.TrainOut.TrainOutCertificate GetModelByCache(string customerToken,Guid TrainOutCertificateId)
         {
 
-            // The key holds only the certificate id, so entries are shared across customer tokens,
-            // and Update and Delete here never clear it.
-            string cacheKey = "TrainOutCertificateModel-" + TrainOutCertificateId;
+            // The key holds the customer token and the certificate id, and Update and Delete here
+            // never clear it.
+            string cacheKey = "TrainOutCertificateModel-" + customerToken + "-" + TrainOutCertificateId;
             return NetTrmpEnvironment.InProcessCache.GetOrAddCache(cacheKey, key => GetModel(customerToken,TrainOutCertificateId));
 
         }
