@@ -69,11 +69,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         /// </summary>
         public static TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo GetModelByCache(string customerToken, Guid TrainOutEmpInfoId, string CompanyId = null)
         {
-            // The cache key holds only the record id, not the token or company, so a cached entry
-            // is reused whatever token or company a later caller passes.
-            string CacheKey = "TrainOutEmpInfoModel-" + TrainOutEmpInfoId;
+            // The cache key holds the token, company and record id, so a cached entry is reused
+            // only by callers passing the same token and company.
+            string CacheKey = "TrainOutEmpInfoModel-" + customerToken + "|" + CompanyId + "|" + TrainOutEmpInfoId;
             // The loader runs only on a cache miss, and its token and company come from the first
-            // caller for that id.
+            // caller for that key.
             return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, (key) => GetModel(customerToken, TrainOutEmpInfoId, CompanyId));
         }
 
