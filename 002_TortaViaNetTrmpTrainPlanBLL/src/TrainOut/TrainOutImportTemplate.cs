@@ -20,10 +20,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
             //定义表结构
             this.TableValue = new DataTable();
-            // These headers differ from the import columns (员工号, 姓名, 职务, 联系电话), so a filled
-            // template cannot be re-imported without renaming its columns.
-            this.TableValue.Columns.Add("用户编号");
-            this.TableValue.Columns.Add("用户姓名");
+            // These headers carry the import columns (员工号, 姓名, 职务, 联系电话), so a filled
+            // template can be re-imported as it is.
+            this.TableValue.Columns.Add("员工号");
+            this.TableValue.Columns.Add("姓名");
             this.TableValue.Columns.Add("参培人员单位");
             this.TableValue.Columns.Add("联系电话");
             this.TableValue.Columns.Add("职务");
