@@ -68,9 +68,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         /// </summary>
         public static TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutWholeResult GetModelByCache(string customerToken, Guid WholeResultId, Guid? TrainOutId = null)
         {
-            // The key omits TrainOutId, so the first cached lookup for an id is returned whatever
-            // course filter later callers pass.
-            string CacheKey = "TrainOutWholeResultModel-" + WholeResultId;
+            // The key includes the customer token and TrainOutId, so each tenant and course filter
+            // is cached separately.
+            string CacheKey = "TrainOutWholeResultModel-" + customerToken + "-" + WholeResultId + "-" + TrainOutId;
             return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, (key) => GetModel(customerToken, WholeResultId, TrainOutId));
         }
 
