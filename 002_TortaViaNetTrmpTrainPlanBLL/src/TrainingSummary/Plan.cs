@@ -77,10 +77,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainingSummary
         /// <returns></returns>
         public static NetTrmp.TrainPlan.Model.TrainingSummary.Plan GetModelByCache(string customerToken, Guid PlanId, string PlanSourceType = null, Guid? PlanTypeId = null, int? YearInfo = null)
         {
-            // The key holds only PlanId, so the filter arguments of whichever call loads the entry
-            // first decide what every later caller gets for that id.
+            // The key holds only PlanId, so only the unfiltered model is cached; filtered reads go
+            // straight to the search.
+            if (PlanSourceType != null || PlanTypeId != null || YearInfo != null)
+                return GetModel(customerToken, PlanId, PlanSourceType, PlanTypeId, YearInfo);
             string CacheKey = "PlanModel-" + PlanId;
-            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, key => GetModel(customerToken, PlanId, PlanSourceType, PlanTypeId, YearInfo));
+            return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, key => GetModel(customerToken, PlanId));
         }
 
         #endregion GetModel
