@@ -97,11 +97,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate
         public static bool FalseDelete(string customerToken, Guid TypeId)
         {
             // GetModel skips rows with DeleteSign other than 0, so for an unknown or already soft
-            // deleted type, model is null and the next line throws.
+            // deleted type, model is null and only the data layer's soft delete runs.
             var model = GetModel(customerToken, TypeId);
-            model.DeleteSign = 1;
-            // Update also clears the cached type, so later cached reads stop returning it.
-            Update(customerToken: customerToken, model);
+            if (model != null)
+            {
+                model.DeleteSign = 1;
+                // Update also clears the cached type, so later cached reads stop returning it.
+                Update(customerToken: customerToken, model);
+            }
             return dal.FalseDelete(customerToken, TypeId);
         }
 
