@@ -48,9 +48,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.YearResolve
         }
         public static TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolve GetModelByCache(string customerToken,Guid PlanResolveId,Guid? PlanDetailId = null)
         {            
-            // The key ignores PlanDetailId, so calls with the same PlanResolveId but different
-            // detail IDs share one cached result.
-            string cacheKey = "YearResolveModel-" + PlanResolveId;
+            // The key includes PlanDetailId when given, so each detail ID has its own cached result.
+            string cacheKey = "YearResolveModel-" + PlanResolveId + (PlanDetailId.HasValue ? "-" + PlanDetailId.Value : "");
             return TortaVia.Cache.ICacheExtend.GetOrAddCache(NetTrmpEnvironment.InProcessCache, cacheKey, c =>  GetModel(customerToken, PlanResolveId,PlanDetailId)) ;
         }
 
