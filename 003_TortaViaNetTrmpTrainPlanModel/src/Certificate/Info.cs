@@ -135,7 +135,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Certificate
             model.Category = row.Field<string>("Category");
             // Score is read as double? here but written to a decimal column in ListToTable, so a
             // round trip goes through two numeric types.
-            model.Score = row.Field<double?>("Score");
+            model.Score = row.IsNull("Score") ? (double?)null : Convert.ToDouble(row["Score"]);
             model.CertificateID = row.Field<string>("CertificateID");
             model.InitialDate = row.Field<DateTime?>("InitialDate");
             model.DueDate = row.Field<DateTime?>("DueDate");
