@@ -60,7 +60,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model
 
         
         /// <summary>
-        /// AuditState is read by DataRowToModel but is not among the columns ListToTable writes.
+        /// AuditState is read by DataRowToModel and is among the columns ListToTable writes.
         /// </summary>
         public int? AuditState { get; set; }
 
@@ -124,7 +124,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model
 
         /// <summary>
         /// Nullable model values are stored in plain Guid, int and DateTime columns, and null
-        /// becomes DBNull. A table built here has no AuditState column, so DataRowToModel cannot
+        /// becomes DBNull. A table built here has an AuditState column, so DataRowToModel can
         /// read it back as is.
         /// </summary>
         public static DataTable ListToTable<T>(IEnumerable<T> list) where T : CertificateUser
@@ -168,6 +168,8 @@ namespace TortaVia.NetTrmp.TrainPlan.Model
             dt.Columns.Add("CertificateNo", typeof(string));
             //Guid? FillinID 
             dt.Columns.Add("FillinID", typeof(Guid));
+            //int? AuditState
+            dt.Columns.Add("AuditState", typeof(int));
             //string ActionItem
             dt.Columns.Add("ActionItem", typeof(string));
             //string Remark1
@@ -211,6 +213,8 @@ namespace TortaVia.NetTrmp.TrainPlan.Model
                 row.SetField<string>("CertificateNo", model.CertificateNo);
                 //Guid? FillinID 
                 row.SetField<Guid?>("FillinID", model.FillinID);
+                //int? AuditState
+                row.SetField<int?>("AuditState", model.AuditState);
                 //string ActionItem 
                 row.SetField<string>("ActionItem", model.ActionItem);
                 //string Remark1 
