@@ -110,6 +110,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.FileEvaluate
             dt.Columns.Add("UpdatePerson", typeof(String));
             dt.Columns.Add("UpdateTime", typeof(DateTime));
             dt.Columns.Add("DelSign", typeof(int));
+            dt.Columns.Add("Year", typeof(int));
             foreach (var model in list)
             {
                 DataRow dr = dt.NewRow();
@@ -127,6 +128,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.FileEvaluate
                     // SetField stores DBNull when UpdateTime has no value.
                     dr.SetField("UpdateTime", model.UpdateTime);
                     dr.SetField("DelSign", model.DelSign);
+                    dr.SetField("Year", model.Year);
                 }
                 dt.Rows.Add(dr);
             }
