@@ -190,10 +190,10 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
             dt.Columns.Add("ObtainType", typeof(string));
             dt.Columns.Add("Level", typeof(string));
             dt.Columns.Add("Category", typeof(int));
-            // Score is double? on the model but this column is decimal, so a table built here and
-            // read back with DataRowToModel fails the cast in Field<double?>; the two types must
-            // be changed together.
-            dt.Columns.Add("Score", typeof(decimal));
+            // Score is double? on the model and this column is double, so a table built here
+            // reads back with DataRowToModel through Field<double?>; the two types must be
+            // changed together.
+            dt.Columns.Add("Score", typeof(double));
             dt.Columns.Add("CertificateID", typeof(string));
             dt.Columns.Add("InitialDate", typeof(DateTime));
             dt.Columns.Add("DueDate", typeof(DateTime));
@@ -239,8 +239,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
                 row.SetField("ObtainType", model.ObtainType);
                 row.SetField("Level", model.Level);
                 row.SetField("Category", model.Category);
-                // Storing a double in a decimal column goes through DataColumn conversion; values
-                // outside decimal range, NaN or infinity throw here.
+                // Score is stored as a double without conversion.
                 row.SetField("Score", model.Score);
                 row.SetField("CertificateID", model.CertificateID);
                 row.SetField("InitialDate", model.InitialDate);
