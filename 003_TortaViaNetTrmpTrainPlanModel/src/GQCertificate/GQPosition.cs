@@ -143,7 +143,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
             var table = new DataTable();
             table.Columns.Add("PositionId", typeof(Guid));
             table.Columns.Add("PositionName", typeof(string));
-            table.Columns.Add("PostionType", typeof(string));
+            table.Columns.Add("PositionType", typeof(string));
             // Validate is nullable on the model but typed int here. SetField stores a null value
             // as DBNull.
             table.Columns.Add("Validate", typeof(int));
@@ -166,7 +166,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
                 var dr = table.NewRow();
                 dr.SetField("PositionId", model.PositionId);
                 dr.SetField("PositionName", model.PositionName);
-                dr.SetField("PostionType", model.PositionType);
+                dr.SetField("PositionType", model.PositionType);
                 dr.SetField("Validate", model.Validate);
                 dr.SetField("Creator", model.Creator);
                 dr.SetField("CreateTime", model.CreateTime);
