@@ -222,10 +222,10 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Plan
 			model.FormType = row.Field<string>("FormType");
 			model.PlanOutReason = row.Field<string>("PlanOutReason");
 			model.DetailType = row.Field<string>("DetailType");
-			// TeacherSourceA is assigned twice; TeacherSourceB, CancelCategory, Reason, AuditState
-			// and LevelFlowId are never read from the row and keep their defaults.
+			// CancelCategory, Reason, AuditState and LevelFlowId are never read from the row and
+			// keep their defaults.
 			model.TeacherSourceA = row.Field<string>("TeacherSourceA");
-			model.TeacherSourceA = row.Field<string>("TeacherSourceA");
+			model.TeacherSourceB = row.Field<string>("TeacherSourceB");
 			model.JobTransferType = row.Field<string>("JobTransferType");
 
             // ModifysAuditState is filled only when the query joined it in. A DBNull there becomes
