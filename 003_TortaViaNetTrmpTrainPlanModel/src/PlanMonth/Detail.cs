@@ -453,7 +453,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.PlanMonth
                 row.SetField<Int32>("SumPublishState", model.SumPublishState);
                 row.SetField<Int32>("RecitifyState", model.RecitifyState);
                 row.SetField<Int32>("PlanLife", model.PlanLife);
-                row.SetField<Guid>("PlanMonthDetailOriginId", model.PlanMonthDetailId);
+                row.SetField<Guid>("PlanMonthDetailOriginId", model.PlanMonthDetailOriginId);
                 table.Rows.Add(row);
             }
             return table;
