@@ -133,8 +133,8 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.PlanYear
         /// </summary>
         public static DataTable ListToTable<T>(IEnumerable<T> list) where T : InterviewRecord
         {
-            // The table has no Appendix column, so Appendix is not written out and a table built
-            // here cannot be fed back into DataRowToModel, which reads Appendix.
+            // The table includes an Appendix column, so a table built here can be fed back into
+            // DataRowToModel, which reads Appendix.
             var table = new DataTable();
             table.Columns.Add("InterviewId", typeof(Guid));
             table.Columns.Add("ClassName", typeof(string));
@@ -147,6 +147,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.PlanYear
             table.Columns.Add("UpdatePerson", typeof(string));
             table.Columns.Add("DelSign", typeof(int));
             table.Columns.Add("PlanYearId", typeof(Guid));
+            table.Columns.Add("Appendix", typeof(string));
 
             foreach (var obj in list)
             {
@@ -161,6 +162,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.PlanYear
                 row.SetField("UpdatePerson", obj.UpdatePerson);
                 row.SetField("DelSign", obj.DelSign);
                 row.SetField("PlanYearId", obj.PlanYearId);
+                row.SetField("Appendix", obj.Appendix);
 
                 table.Rows.Add(row);
             }
