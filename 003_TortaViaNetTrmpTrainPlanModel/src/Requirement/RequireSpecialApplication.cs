@@ -124,9 +124,9 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Requirement
             var r = new DataTable();
             r.Columns.Add("ID", typeof(System.Guid));
             r.Columns.Add("Company", typeof(string));
-            // This column is string while the property is int? and DataRowToModel reads Year as
-            // int?; a table built here carries Year as text.
-            r.Columns.Add("Year", typeof(string));
+            // This column is int to match the property and DataRowToModel, which reads Year as
+            // int?.
+            r.Columns.Add("Year", typeof(int));
             r.Columns.Add("Creator", typeof(string));
             r.Columns.Add("AddDate", typeof(DateTime));
             r.Columns.Add("DelSign", typeof(int));
@@ -140,7 +140,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Requirement
                 var row = r.NewRow();
                 row.SetField("ID", l.ID);
                 row.SetField("Company", l.Company);
-                // A null Year becomes DBNull; a value is stored as text in the string column.
+                // A null Year becomes DBNull; a value is stored in the int column.
                 row.SetField("Year", l.Year);
                 row.SetField("Creator", l.Creator);
                 row.SetField("AddDate", l.AddDate);
