@@ -42,8 +42,8 @@ public class Extemal : CF.CustomerFormBase, IAuditBase
     public DateTime? UpdateTime { get; set; }
 
     /// <summary>
-    /// This property is read from the row but has no column in ListToTable. A list-to-table-to-list
-    /// round trip therefore gives null here.
+    /// This property is read from the row and has a column in ListToTable. A list-to-table-to-list
+    /// round trip therefore keeps its value.
     /// </summary>
     public string TeCompayId { get; set; }
 
@@ -130,8 +130,8 @@ public class Extemal : CF.CustomerFormBase, IAuditBase
         dataTable.Columns.Add("Strength", typeof(string));
         dataTable.Columns.Add("Qualification", typeof(string));
         dataTable.Columns.Add("CompanyName", typeof(string));
-        // This column is typed Decimal, while the property is double?.
-        dataTable.Columns.Add("ClassHourStandard", typeof(System.Decimal));
+        // This column is typed Double, matching the double? property.
+        dataTable.Columns.Add("ClassHourStandard", typeof(System.Double));
         dataTable.Columns.Add("BankAccount", typeof(string));
         dataTable.Columns.Add("Telephone", typeof(string));
         dataTable.Columns.Add("FileName", typeof(string));
@@ -147,6 +147,7 @@ public class Extemal : CF.CustomerFormBase, IAuditBase
         dataTable.Columns.Add("ViewFormId", typeof(System.Guid));
         dataTable.Columns.Add("EditFormId", typeof(System.Guid));
         dataTable.Columns.Add("ExtendData", typeof(System.String));
+        dataTable.Columns.Add("TeCompayId", typeof(string));
 
         // A null entity throws on the first property access. An empty list gives a table with
         // columns and no rows.
@@ -181,6 +182,7 @@ public class Extemal : CF.CustomerFormBase, IAuditBase
             row.SetField("ViewFormId", entity.ViewFormId);
             row.SetField("EditFormId", entity.EditFormId);
             row.SetField("ExtendData", entity.ExtendData);
+            row.SetField("TeCompayId", entity.TeCompayId);
 
             dataTable.Rows.Add(row);
         }
