@@ -26,8 +26,8 @@ public class LevelType
     public DateTime? UpdateTime { get; set; }
     public int DelSign { get; set; }
     /// <summary>
-    /// This property is read from rows but has no column in ListToTable. Writing and reading back
-    /// through a table gives null.
+    /// This property is read from rows and has a column in ListToTable. Writing and reading back
+    /// through a table keeps its value.
     /// </summary>
     public decimal? OutClassCostStandard { get; set; }
 
@@ -90,6 +90,7 @@ public class LevelType
         dataTable.Columns.Add("UpdatePerson", typeof(string));
         dataTable.Columns.Add("UpdateTime", typeof(System.DateTime));
         dataTable.Columns.Add("DelSign", typeof(System.Int32));
+        dataTable.Columns.Add("OutClassCostStandard", typeof(System.Decimal));
 
         // A null entity throws. An empty list gives a table with columns and no rows.
         foreach (T entity in list)
@@ -107,6 +108,7 @@ public class LevelType
             row.SetField("UpdatePerson", entity.UpdatePerson);
             row.SetField("UpdateTime", entity.UpdateTime);
             row.SetField("DelSign", entity.DelSign);
+            row.SetField("OutClassCostStandard", entity.OutClassCostStandard);
 
             dataTable.Rows.Add(row);
         }
