@@ -162,6 +162,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainImplement
             modelTable.Columns.Add("DelSign", typeof(int));
             modelTable.Columns.Add("Year", typeof(int));
             modelTable.Columns.Add("CourseCourseware", typeof(string));
+            modelTable.Columns.Add("WorkType", typeof(int));
             modelTable.Columns.Add("TeacherTypeId", typeof(Guid));
             modelTable.Columns.Add("TeacherLevelId", typeof(Guid));
             // EvaluationScore stays null as DBNull here. It is not turned into zero, so "not
@@ -192,6 +193,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainImplement
                 row.SetField("DelSign", item.DelSign);
                 row.SetField("Year", item.Year);
                 row.SetField("CourseCourseware", item.CourseCourseware);
+                row.SetField("WorkType", item.WorkType);
                 row.SetField("TeacherTypeId", item.TeacherTypeId);
                 row.SetField("TeacherLevelId", item.TeacherLevelId);
                 row.SetField("EvaluationScore", item.EvaluationScore);
