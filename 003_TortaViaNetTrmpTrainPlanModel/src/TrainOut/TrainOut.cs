@@ -301,9 +301,9 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainOut
             dt.Columns.Add("IsNeedGetCertificate", typeof(System.Int32));
             dt.Columns.Add("PeopleLimitNum", typeof(System.Int32));
             dt.Columns.Add("Remark", typeof(System.String));
-            // This column is declared String while FiledStatus is Int32, so SetField stores the
-            // number converted to text. Reading it back with Field<Int32> needs an Int32 column.
-            dt.Columns.Add("FiledStatus", typeof(System.String));
+            // This column is declared Int32 to match FiledStatus, so SetField stores the number
+            // as is. Reading it back with Field<Int32> needs an Int32 column.
+            dt.Columns.Add("FiledStatus", typeof(System.Int32));
             dt.Columns.Add("Creator", typeof(System.String));
             dt.Columns.Add("AddTime", typeof(System.DateTime));
             dt.Columns.Add("UpdatePerson", typeof(System.String));
