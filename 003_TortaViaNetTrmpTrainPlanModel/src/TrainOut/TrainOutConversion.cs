@@ -147,8 +147,8 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainOut
         /// <returns></returns>
         public static DataTable ListToTable<T>(IEnumerable<T> list) where T : TrainOutConversion
         {
-            // Holds only nine columns; TrainOutResultId, Qualitative and Evaluation are not
-            // written, so a table built here cannot be read back by DataRowToModel.
+            // Holds all twelve columns that DataRowToModel reads, so a table built here can be
+            // read back by DataRowToModel.
             DataTable dt = new System.Data.DataTable();
             dt.Columns.Add("ConversionId", typeof(System.Guid));
             dt.Columns.Add("Sketch", typeof(string));
@@ -160,6 +160,9 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainOut
             dt.Columns.Add("UpdateTime", typeof(System.DateTime));
             dt.Columns.Add("DelSign", typeof(int));
             dt.Columns.Add("TrainOutEmpInfoId", typeof(System.Guid));
+            dt.Columns.Add("TrainOutResultId", typeof(System.Guid));
+            dt.Columns.Add("Qualitative", typeof(int));
+            dt.Columns.Add("Evaluation", typeof(int));
 
             // Each item gets one row; an empty sequence gives a table with columns and no rows.
             foreach (var item in list)
@@ -175,6 +178,9 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainOut
                 row.SetField("UpdateTime", item.UpdateTime);
                 row.SetField("DelSign", item.DelSign);
                 row.SetField("TrainOutEmpInfoId", item.TrainOutEmpInfoId);
+                row.SetField("TrainOutResultId", item.TrainOutResultId);
+                row.SetField("Qualitative", item.Qualitative);
+                row.SetField("Evaluation", item.Evaluation);
 
                 dt.Rows.Add(row);
             }
