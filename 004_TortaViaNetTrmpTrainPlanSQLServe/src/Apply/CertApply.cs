@@ -42,12 +42,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
         /// <returns>command参数</returns>
         public static SqlParameter[] GetModelPara(TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.Apply.CertApply model)
         {
-            // Creator, UpdateUser, UpdateTime and AuditState become DBNull when null; Name and
-            // Reason are passed as they are, with no such conversion.
+            // Name, Reason, Creator, UpdateUser, UpdateTime and AuditState become DBNull when null.
             SqlParameter[] sps = { 
 				       new SqlParameter("@Id", SqlDbType.UniqueIdentifier){ SqlValue=model.Id},
-				       new SqlParameter("@Name", SqlDbType.NVarChar){ SqlValue=model.Name},
-				       new SqlParameter("@Reason", SqlDbType.NVarChar){ SqlValue=model.Reason},
+				       new SqlParameter("@Name", SqlDbType.NVarChar){ SqlValue=(object)model.Name??DBNull.Value},
+				       new SqlParameter("@Reason", SqlDbType.NVarChar){ SqlValue=(object)model.Reason??DBNull.Value},
 				       new SqlParameter("@Creator", SqlDbType.NVarChar){ SqlValue=(object)model.Creator??DBNull.Value},
 				       new SqlParameter("@CreateTime", SqlDbType.DateTime){ SqlValue=model.CreateTime},
 				       new SqlParameter("@UpdateUser", SqlDbType.NVarChar){ SqlValue=(object)model.UpdateUser??DBNull.Value},
