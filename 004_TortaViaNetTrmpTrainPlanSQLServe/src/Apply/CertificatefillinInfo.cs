@@ -297,14 +297,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             strSql.Append("select [FillinID],[CompanyID],[CompanyName],[Sources],[CertificateNo],[CertificeteName],[Authority],[ObtainType],[Level],[Category],[Score],[CertificateID],[InitialDate],[DueDate],[ImpChargerID],[ImpChargerPhone],[PlanChargerID],[AuditState],[TypeID],[ViewFormId],[EditFormId],[ExtendData],[Remark],[DeleteSign],[Creator],[CreateTime],[UpdateUser],[UpdateTime] FROM tdTraMS_CertificateFillin_Info where 1=1 ");
             if (FillinID.HasValue)
             {
-                strSql.Append(" AND [FillinID] = FillinID ");
+                strSql.Append(" AND [FillinID] = @FillinID ");
                 listParameters.Add(new SqlParameter("FillinID", SqlDbType.UniqueIdentifier, 16));
                 listParameters[listParameters.Count - 1].Value = FillinID;
             }
 
             if (!string.IsNullOrWhiteSpace(CompanyID))
             {
-                strSql.Append(" AND [CompanyID] like CompanyID ");
+                strSql.Append(" AND [CompanyID] like @CompanyID ");
                 listParameters.Add(new SqlParameter("CompanyID", SqlDbType.VarChar, 16));
                 listParameters[listParameters.Count - 1].Value = CompanyID;
             }
@@ -319,28 +319,28 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [CompanyName] like CompanyName ");
+                strSql.Append(" AND [CompanyName] like @CompanyName ");
                 listParameters.Add(new SqlParameter("CompanyName", SqlDbType.NVarChar, 32));
                 listParameters[listParameters.Count - 1].Value = CompanyName;
             }
 
             if (Sources.HasValue)
             {
-                strSql.Append(" AND [Sources] = Sources ");
+                strSql.Append(" AND [Sources] = @Sources ");
                 listParameters.Add(new SqlParameter("Sources", SqlDbType.Int, 4));
                 listParameters[listParameters.Count - 1].Value = Sources;
             }
 
             if (!string.IsNullOrWhiteSpace(CertificateNo))
             {
-                strSql.Append(" AND [CertificateNo] like CertificateNo ");
+                strSql.Append(" AND [CertificateNo] like @CertificateNo ");
                 listParameters.Add(new SqlParameter("CertificateNo", SqlDbType.VarChar, 64));
                 listParameters[listParameters.Count - 1].Value = CertificateNo;
             }
 
             if (!string.IsNullOrWhiteSpace(CertificeteName))
             {
-                strSql.Append(" AND [CertificeteName] like CertificeteName ");
+                strSql.Append(" AND [CertificeteName] like @CertificeteName ");
                 listParameters.Add(new SqlParameter("CertificeteName", SqlDbType.NVarChar, 64));
                 listParameters[listParameters.Count - 1].Value = CertificeteName;
             }
@@ -351,7 +351,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [Authority] like Authority ");
+                strSql.Append(" AND [Authority] like @Authority ");
                 listParameters.Add(new SqlParameter("Authority", SqlDbType.NVarChar, 64));
                 listParameters[listParameters.Count - 1].Value = Authority;
             }
@@ -362,7 +362,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [ObtainType] like ObtainType ");
+                strSql.Append(" AND [ObtainType] like @ObtainType ");
                 listParameters.Add(new SqlParameter("ObtainType", SqlDbType.NVarChar, 32));
                 listParameters[listParameters.Count - 1].Value = ObtainType;
             }
@@ -373,14 +373,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [Level] like Level ");
+                strSql.Append(" AND [Level] like @Level ");
                 listParameters.Add(new SqlParameter("Level", SqlDbType.NVarChar, 32));
                 listParameters[listParameters.Count - 1].Value = Level;
             }
 
             if (!string.IsNullOrWhiteSpace(Category))
             {
-                strSql.Append(" AND [Category] like Category ");
+                strSql.Append(" AND [Category] like @Category ");
                 listParameters.Add(new SqlParameter("Category", SqlDbType.NVarChar, 64));
                 listParameters[listParameters.Count - 1].Value = Category;
             }
@@ -389,7 +389,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             // "column is NULL" and not "no filter".
             if (Score.HasValue)
             {
-                strSql.Append(" AND [Score] = Score ");
+                strSql.Append(" AND [Score] = @Score ");
                 listParameters.Add(new SqlParameter("Score", SqlDbType.Float, 8));
                 listParameters[listParameters.Count - 1].Value = Score;
             }
@@ -404,14 +404,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [CertificateID] like CertificateID ");
+                strSql.Append(" AND [CertificateID] like @CertificateID ");
                 listParameters.Add(new SqlParameter("CertificateID", SqlDbType.VarChar, 64));
                 listParameters[listParameters.Count - 1].Value = CertificateID;
             }
 
             if (InitialDate.HasValue)
             {
-                strSql.Append(" AND [InitialDate] = InitialDate ");
+                strSql.Append(" AND [InitialDate] = @InitialDate ");
                 listParameters.Add(new SqlParameter("InitialDate", SqlDbType.DateTime));
                 listParameters[listParameters.Count - 1].Value = InitialDate;
             }
@@ -422,7 +422,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
 
             if (DueDate.HasValue)
             {
-                strSql.Append(" AND [DueDate] = DueDate ");
+                strSql.Append(" AND [DueDate] = @DueDate ");
                 listParameters.Add(new SqlParameter("DueDate", SqlDbType.DateTime));
                 listParameters[listParameters.Count - 1].Value = DueDate;
             }
@@ -437,7 +437,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [ImpChargerID] like ImpChargerID ");
+                strSql.Append(" AND [ImpChargerID] like @ImpChargerID ");
                 listParameters.Add(new SqlParameter("ImpChargerID", SqlDbType.NVarChar, 32));
                 listParameters[listParameters.Count - 1].Value = ImpChargerID;
             }
@@ -448,14 +448,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [PlanChargerID] like PlanChargerID ");
+                strSql.Append(" AND [PlanChargerID] like @PlanChargerID ");
                 listParameters.Add(new SqlParameter("PlanChargerID", SqlDbType.NVarChar, 32));
                 listParameters[listParameters.Count - 1].Value = PlanChargerID;
             }
 
             if (AuditState.HasValue)
             {
-                strSql.Append(" AND [AuditState] = AuditState ");
+                strSql.Append(" AND [AuditState] = @AuditState ");
                 listParameters.Add(new SqlParameter("AuditState", SqlDbType.Int, 4));
                 listParameters[listParameters.Count - 1].Value = AuditState;
             }
@@ -466,7 +466,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
 
             if (TypeID.HasValue)
             {
-                strSql.Append(" AND [TypeID] = TypeID ");
+                strSql.Append(" AND [TypeID] = @TypeID ");
                 listParameters.Add(new SqlParameter("TypeID", SqlDbType.UniqueIdentifier, 16));
                 listParameters[listParameters.Count - 1].Value = TypeID;
             }
@@ -475,23 +475,27 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
                 strSql.Append(" AND [TypeID] is null ");
             }
 
-            // This condition is added on every call, whatever the other arguments are.
-            strSql.Append(" AND [ViewFormId] = ViewFormId ");
-            SqlParameter parameter_ViewFormId = new SqlParameter("ViewFormId", SqlDbType.UniqueIdentifier, 16);
-            parameter_ViewFormId.Value = ViewFormId;
-            listParameters.Add(parameter_ViewFormId);
+            // Like EditFormId, this condition is added only when ViewFormId is given.
+            if (ViewFormId.HasValue)
+            {
+                strSql.Append(" AND [ViewFormId] = @ViewFormId ");
+                SqlParameter parameter_ViewFormId = new SqlParameter("ViewFormId", SqlDbType.UniqueIdentifier, 16);
+                parameter_ViewFormId.Value = ViewFormId;
+                listParameters.Add(parameter_ViewFormId);
+            }
 
             if (EditFormId.HasValue)
             {
-                strSql.Append(" AND [EditFormId] = EditFormId ");
+                strSql.Append(" AND [EditFormId] = @EditFormId ");
                 listParameters.Add(new SqlParameter("EditFormId", SqlDbType.UniqueIdentifier, 16));
                 listParameters[listParameters.Count - 1].Value = EditFormId;
             }
 
-            if (string.IsNullOrEmpty(ExtendData))
+            if (!string.IsNullOrEmpty(ExtendData))
             {
-                strSql.Append(" AND [ExtendData] = ExtendData ");
-                listParameters.Add(new SqlParameter("ExtendData", SqlDbType.Xml, -1));
+                // xml cannot be compared with =, so the column is compared as text.
+                strSql.Append(" AND convert(nvarchar(max),[ExtendData]) = @ExtendData ");
+                listParameters.Add(new SqlParameter("ExtendData", SqlDbType.NVarChar, -1));
                 listParameters[listParameters.Count - 1].Value = ExtendData;
             }
 
@@ -501,7 +505,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [Remark] like Remark ");
+                strSql.Append(" AND [Remark] like @Remark ");
                 listParameters.Add(new SqlParameter("Remark", SqlDbType.NVarChar, 256));
                 listParameters[listParameters.Count - 1].Value = Remark;
             }
@@ -510,7 +514,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             // soft-deleted rows are returned.
             if (DeleteSign.HasValue)
             {
-                strSql.Append(" AND [DeleteSign] = DeleteSign ");
+                strSql.Append(" AND [DeleteSign] = @DeleteSign ");
                 listParameters.Add(new SqlParameter("DeleteSign", SqlDbType.Int, 4));
                 listParameters[listParameters.Count - 1].Value = DeleteSign;
             }
@@ -521,14 +525,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [Creator] like Creator ");
+                strSql.Append(" AND [Creator] like @Creator ");
                 listParameters.Add(new SqlParameter("Creator", SqlDbType.VarChar, 32));
                 listParameters[listParameters.Count - 1].Value = Creator;
             }
 
             if (CreateTime.HasValue)
             {
-                strSql.Append(" AND [CreateTime] = CreateTime ");
+                strSql.Append(" AND [CreateTime] = @CreateTime ");
                 listParameters.Add(new SqlParameter("CreateTime", SqlDbType.DateTime));
                 listParameters[listParameters.Count - 1].Value = CreateTime;
             }
@@ -539,14 +543,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             }
             else
             {
-                strSql.Append(" AND [UpdateUser] like UpdateUser ");
+                strSql.Append(" AND [UpdateUser] like @UpdateUser ");
                 listParameters.Add(new SqlParameter("UpdateUser", SqlDbType.VarChar, 32));
                 listParameters[listParameters.Count - 1].Value = UpdateUser;
             }
 
             if (UpdateTime.HasValue)
             {
-                strSql.Append(" AND [UpdateTime] = UpdateTime ");
+                strSql.Append(" AND [UpdateTime] = @UpdateTime ");
                 listParameters.Add(new SqlParameter("UpdateTime", SqlDbType.DateTime));
                 listParameters[listParameters.Count - 1].Value = UpdateTime;
             }
@@ -579,7 +583,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
 
             // This filter is added only for a non-empty Guid. Guid.Empty therefore returns every
             // live entry with its holders.
-            if (FillinID != Guid.Empty)
+            if (FillinID.HasValue && FillinID != Guid.Empty)
             {
                 strSql.Append(" AND fillin.FillinID=@FillinID");
                 listParameters.Add(new SqlParameter("@FillinID", SqlDbType.UniqueIdentifier, 16));
