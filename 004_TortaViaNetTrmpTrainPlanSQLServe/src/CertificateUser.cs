@@ -263,12 +263,36 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
                 parameters.Add(pDeleteSign);
             }
 
+            if (!string.IsNullOrWhiteSpace(Creator))
+            {
+                strSql.Append(" AND [Creator] like @Creator ");
+                SqlParameter pCreator = new SqlParameter("@Creator", System.Data.SqlDbType.VarChar, 32);
+                pCreator.Value = Creator;
+                parameters.Add(pCreator);
+            }
+
             if (CreateTime != null)
             {
                 strSql.Append(" AND [CreateTime] = @CreateTime ");
                 SqlParameter pCreateTime = new SqlParameter("@CreateTime", System.Data.SqlDbType.DateTime);
                 pCreateTime.Value = CreateTime;
                 parameters.Add(pCreateTime);
+            }
+
+            if (!string.IsNullOrWhiteSpace(UpdateUser))
+            {
+                strSql.Append(" AND [UpdateUser] like @UpdateUser ");
+                SqlParameter pUpdateUser = new SqlParameter("@UpdateUser", System.Data.SqlDbType.VarChar, 32);
+                pUpdateUser.Value = UpdateUser;
+                parameters.Add(pUpdateUser);
+            }
+
+            if (UpdateTime != null)
+            {
+                strSql.Append(" AND [UpdateTime] = @UpdateTime ");
+                SqlParameter pUpdateTime = new SqlParameter("@UpdateTime", System.Data.SqlDbType.DateTime);
+                pUpdateTime.Value = UpdateTime;
+                parameters.Add(pUpdateTime);
             }
 
             if (ApplyID != null)
@@ -328,6 +352,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
                 SqlParameter pRemark = new SqlParameter("@Remark", System.Data.SqlDbType.NVarChar, 128);
                 pRemark.Value = Remark;
                 parameters.Add(pRemark);
+            }
+
+            if (!string.IsNullOrWhiteSpace(WorkType))
+            {
+                strSql.Append(" AND [WorkType] like @WorkType ");
+                SqlParameter pWorkType = new SqlParameter("@WorkType", System.Data.SqlDbType.NVarChar, 32);
+                pWorkType.Value = WorkType;
+                parameters.Add(pWorkType);
             }
 
             if (!string.IsNullOrWhiteSpace(TypeName))
