@@ -293,6 +293,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Common
                 plist.Add(new SqlParameter(idName, SqlDbType.NVarChar, 64) { Value = (object)rectifyIdArray[i] ?? string.Empty });
             }
 
+            if (idNames.Count == 0)
+            {
+                return false;
+            }
+
             // The IN list is built only from generated parameter names.
             string sql = $@"update tdTraMS_Common_Rectification set IsRead = 1 where RecitifiedId in ({String.Join(",", idNames)}) and Creator != @username";
 
