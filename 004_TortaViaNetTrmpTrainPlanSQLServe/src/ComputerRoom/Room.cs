@@ -123,10 +123,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 				parameters.Add(parameter);
 			}
 			// A non-null filter is always applied, even an empty string. With CompanyID, ""
-			// therefore matches every company, and any value matches all IDs that start with it.
+			// therefore matches every company, and any other value matches that unit and its
+			// colon-separated children.
 			if (CompanyID != null)
 			{
-				strSql.Append(" AND ([CompanyID] like @CompanyID + '%' or [CompanyID] like @CompanyID + ':%') ");
+				strSql.Append(" AND (@CompanyID = '' or [CompanyID] = @CompanyID or [CompanyID] like @CompanyID + ':%') ");
 				SqlParameter parameter = new SqlParameter("@CompanyID", SqlDbType.VarChar, 64) { SqlValue = CompanyID };
 				parameters.Add(parameter);
 			}
