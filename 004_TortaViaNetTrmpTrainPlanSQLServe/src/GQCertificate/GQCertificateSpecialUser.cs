@@ -49,7 +49,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
 					new SqlParameter("@Gender",SqlDbType.NVarChar,2){SqlValue=(object)model.Gender??DBNull.Value},
 					new SqlParameter("@IDCard",SqlDbType.VarChar,32){SqlValue=(object)model.IDCard??DBNull.Value},
 					new SqlParameter("@Degree",SqlDbType.NVarChar,8){SqlValue=(object)model.Degree??DBNull.Value},
-					new SqlParameter("@EquipName",SqlDbType.NVarChar,4){SqlValue=(object)model.EquipName??DBNull.Value},
+					new SqlParameter("@EquipName",SqlDbType.NVarChar,64){SqlValue=(object)model.EquipName??DBNull.Value},
 					new SqlParameter("@PeopleType",SqlDbType.NVarChar,4){SqlValue=(object)model.PeopleType??DBNull.Value},
 					new SqlParameter("@CardType",SqlDbType.NVarChar,16){SqlValue=(object)model.CardType??DBNull.Value},
 					new SqlParameter("@DeleteSign",SqlDbType.Int,4){SqlValue=model.DeleteSign},
