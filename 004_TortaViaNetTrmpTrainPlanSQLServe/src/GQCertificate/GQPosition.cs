@@ -258,7 +258,16 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
                 list.Add(parameter);
             }
 
-            // Type is accepted but adds no condition, so results are never narrowed by it.
+            // Type narrows the results only when a value is given.
+            if (Type != null)
+            {
+                strSql.Append(" AND [Type] = @Type ");
+                SqlParameter parameter = new SqlParameter("@Type", SqlDbType.Int, 4)
+                {
+                    SqlValue = Type.Value
+                };
+                list.Add(parameter);
+            }
             var parameters = list.ToArray();
 			// The paged SQL is run with the same parameters, so the paging step must keep the
 			// WHERE clause parameter names unchanged.
