@@ -42,7 +42,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
 					new SqlParameter("@Summary", SqlDbType.VarChar){ SqlValue = model.Summary == null ? DBNull.Value : (object) model.Summary},
 					new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier){ SqlValue = model.ViewFormId },
 					new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier){ SqlValue = model.EditFormId },
-					new SqlParameter("@ExtendData", SqlDbType.Xml){ SqlValue = model.ExtendData },
+					new SqlParameter("@ExtendData", SqlDbType.Xml){ SqlValue = model.ExtendData == null ? DBNull.Value : (object) model.ExtendData},
 					new SqlParameter("@DeleteSign", SqlDbType.Int){ SqlValue = model.DeleteSign },
 					new SqlParameter("@Creator", SqlDbType.VarChar){ SqlValue = model.Creator },
 					new SqlParameter("@CreateTime", SqlDbType.DateTime){ SqlValue = model.CreateTime },
