@@ -335,7 +335,7 @@ WHERE 1=1
                 // other value becomes false.
                 return dt.AsEnumerable().Select(a => (a.Field<Guid>("ImpId"),
                 a.Field<Guid>("PeriodId"), a.Field<Guid>("SatifyTableId"),
-                a.Field<int>("PeriodNum"), a.Field<Guid>("PMID"), a.Field<string>("Username"), a.Field<int>("IsAssess") == 1)).ToList();
+                a.Field<int>("PeriodNum"), a.Field<Guid?>("PMID") ?? Guid.Empty, a.Field<string>("Username"), a.Field<int?>("IsAssess") == 1)).ToList();
             }
             else
             {
@@ -487,6 +487,10 @@ WHERE 1=1
         {
             // Only rows with DeleteSign = 0 and a non-null Username are counted. For ids A and B
             // the list becomes ImpId in ('A','B').
+            if (impIds.Count == 0)
+            {
+                return 0;
+            }
             string sqlStr = @" select count(Username) from tdTraMS_Implement_Student where DeleteSign = 0 and ImpId in ('" + string.Join("','", impIds) + @"')";
             return (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sqlStr);
         }
