@@ -207,9 +207,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
         {
 			StringBuilder strSql=new StringBuilder();
 			List<SqlParameter> parameters = new List<SqlParameter>();
-			// The left join to the quota table can return one sign-up row once per matching quota
-			// row. The Company filter is the only condition that reads from b.
-			strSql.Append("select a.* FROM tdTraMS_StuApply a left join tdTraMS_TrainingNoticeQuota   b  on a.ID=b.TrainingNoticeId where 1=1 ");
+			// Each sign-up row is returned at most once. The Company filter is the only condition
+			// that reads the quota table, through an exists subquery on b.
+			strSql.Append("select a.* FROM tdTraMS_StuApply a where 1=1 ");
 
             if (ID.HasValue)
             {
@@ -470,7 +470,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
                         // table's Company. Otherwise it uses the sign-up's own Company. A stored
                         // value matches when it equals @Company or is a prefix of it followed by a
                         // colon, so "A" matches a @Company of "A" or "A:B".
-                        strSql.Append("  AND ( @Company  like b.[Company]+':%'  OR b.[Company]=@Company ) ");
+                        strSql.Append("  AND exists (select 1 from tdTraMS_TrainingNoticeQuota b where a.ID=b.TrainingNoticeId AND ( @Company  like b.[Company]+':%'  OR b.[Company]=@Company )) ");
                     }
                     else
                     {
