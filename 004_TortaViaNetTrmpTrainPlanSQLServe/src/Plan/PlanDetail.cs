@@ -459,7 +459,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (UndertakeId != null)
             {
                 sb.Append(" AND [UndertakeId] = @UndertakeId ");
-                SqlParameter parameter = new SqlParameter("@UndertakeId", SqlDbType.UniqueIdentifier,16) { SqlValue = UndertakeId };
+                SqlParameter parameter = new SqlParameter("@UndertakeId", SqlDbType.VarChar,32) { SqlValue = UndertakeId };
                 paraList.Add(parameter);
             }
             if (Objective != null)
@@ -821,9 +821,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // then parsed as a number: "0012" gives 13.
             sb.Append(" order by ClassCode   desc ");
             object max = DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb.ToString(), paraList);
-            // No row gives null, which would make ToString throw here. A NULL ClassCode comes back
-            // as DBNull, whose text is empty and which therefore starts numbering at 1.
-            if (string.IsNullOrEmpty(max.ToString()))
+            // No row gives null. A NULL ClassCode comes back as DBNull, whose text is empty. Both
+            // start numbering at 1.
+            if (max == null || string.IsNullOrEmpty(max.ToString()))
             {
                 return 1;
             }
@@ -979,8 +979,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             if (FormTypeProjects != null && FormTypeProjects != -1)
             {
-                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormType ");
-                SqlParameter parameter = new SqlParameter("@FormType", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
+                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormTypeProjects ");
+                SqlParameter parameter = new SqlParameter("@FormTypeProjects", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
                 paraList.Add(parameter);
             }
             if (!string.IsNullOrEmpty(ProfessionalTypes))
@@ -1212,8 +1212,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             if (FormTypeProjects != null && FormTypeProjects != -1)
             {
-                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormType ");
-                SqlParameter parameter = new SqlParameter("@FormType", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
+                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormTypeProjects ");
+                SqlParameter parameter = new SqlParameter("@FormTypeProjects", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
                 paraList.Add(parameter);
             }
             if (!string.IsNullOrEmpty(ProfessionalTypes))
@@ -1525,8 +1525,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // further down is a LIKE on the same element, and both may apply.
             if (professionalTypes != null && !string.IsNullOrEmpty(professionalTypes))
             {
-                sb.Append(" and detail.ExtendData.value(' (/root/ProfessionalTypes)[1] ', ' nvarchar(1024) ') = @professionalTypes");
-                SqlParameter parameter = new SqlParameter("@professionalTypes", SqlDbType.NVarChar);
+                sb.Append(" and detail.ExtendData.value(' (/root/ProfessionalTypes)[1] ', ' nvarchar(1024) ') = @professionalTypesEq");
+                SqlParameter parameter = new SqlParameter("@professionalTypesEq", SqlDbType.NVarChar);
                 parameter.Value = professionalTypes;
                 paraList.Add(parameter);
             }
@@ -1606,8 +1606,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             if (FormTypeProjects != null && FormTypeProjects != -1)
             {
-                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormType ");
-                SqlParameter parameter = new SqlParameter("@FormType", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
+                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormTypeProjects ");
+                SqlParameter parameter = new SqlParameter("@FormTypeProjects", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
                 paraList.Add(parameter);
             }
             if (!string.IsNullOrEmpty(ProfessionalTypes))
@@ -2087,8 +2087,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             if (FormTypeProjects != null && FormTypeProjects != -1)
             {
-                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormType ");
-                SqlParameter parameter = new SqlParameter("@FormType", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
+                sb.Append(" AND detail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') like @FormTypeProjects ");
+                SqlParameter parameter = new SqlParameter("@FormTypeProjects", SqlDbType.NVarChar,64) { SqlValue = FormTypeProjects };
                 paraList.Add(parameter);
             }
             if (!string.IsNullOrEmpty(ProfessionalTypes))
