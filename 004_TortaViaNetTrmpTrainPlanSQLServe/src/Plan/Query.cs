@@ -545,8 +545,8 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
             StringBuilder strSql = new StringBuilder();
             List<SqlParameter> sqlParameters = new List<SqlParameter>();
             strSql.Append($@"
- select CompanyId,CreateTime,ImpId,( SELECT count(1) from tdTraMS_TrainImpStudent  where DeleteSign=0 and ImpId=TrainImpId) as TotalStudent,
- ( SELECT count(1) from tdTraMS_TrainImpStudent  where DeleteSign=0 and ImpId=TrainImpId and AuditState=1 ) as SuessStudent 
+ select CompanyId,CreateTime,ImpId,( SELECT count(1) from tdTraMS_TrainImpStudent  where DelSign=0 and ImpId=TrainImpId) as TotalStudent,
+ ( SELECT count(1) from tdTraMS_TrainImpStudent  where DelSign=0 and ImpId=TrainImpId and AuditState=1 ) as SuessStudent 
  from  tdTraMS_TrainImplement  where 1=1
 ");
             if (!string.IsNullOrEmpty(CompanyID))
@@ -812,7 +812,7 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
                 }
                 strSql.Append(" )");
             }
-            if (formTypeProjects != "" && ProfessionalTypes != "-1")
+            if (formTypeProjects != "" && formTypeProjects != "-1")
             {
                 strSql.Append(" and PlanDetails.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ')=@formTypeProjects");
                 SqlParameter parameter = new SqlParameter("@formTypeProjects", System.Data.SqlDbType.NVarChar);
@@ -827,9 +827,8 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
                 parameter.Value = ProfessionalTypes;
                 sqlParameters.Add(parameter);
             }
-            // The group-by text is appended without a leading space, so the text before it has to
-            // end in whitespace.
-            strSql.Append($@"group by PlanDetails.HostUnitId,Companys.Name 
+            // The group-by text starts with a space, so it stays separate from the text before it.
+            strSql.Append($@" group by PlanDetails.HostUnitId,Companys.Name 
                             order by PlanDetails.HostUnitId");
             var parameters = sqlParameters.ToArray();
             System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
@@ -874,8 +873,8 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
                     sqlParameters.Add(parameter);
                 }
             }
-                // Only "-1" skips this filter; a null FormType still adds the condition.
-                if (FormType != "-1")
+                // A null FormType or "-1" skips this filter.
+                if (FormType != null && FormType != "-1")
             {
                 strSql.Append(" and planDetail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') = @FormType");
                 SqlParameter parameter = new SqlParameter("@FormType", SqlDbType.NVarChar);
@@ -1007,8 +1006,8 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
                     sqlParameters.Add(parameter);
                 }
             }
-            // Only "-1" skips the form-type filter.
-            if (FormType != "-1")
+            // A null FormType or "-1" skips the form-type filter.
+            if (FormType != null && FormType != "-1")
             {
                 strSql.Append(" and planDetail.ExtendData.value(' (/root/FormType)[1] ', ' nvarchar(1024) ') = @FormType");
                 SqlParameter parameter = new SqlParameter("@FormType", SqlDbType.NVarChar);
