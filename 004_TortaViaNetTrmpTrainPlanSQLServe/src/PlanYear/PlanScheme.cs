@@ -131,9 +131,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             if (LevelPlan!=null)
             {
                 strSql.Append(" AND [LevelPlan] like @LevelPlan ");
-                // The parameter is sized 16, so a longer LevelPlan filter is cut to 16 characters
-                // before comparing.
-                SqlParameter p0 = new SqlParameter("@LevelPlan", SqlDbType.VarChar, 16) {SqlValue = LevelPlan};
+                // The parameter size is inferred from the LevelPlan filter, so the whole value is
+                // compared.
+                SqlParameter p0 = new SqlParameter("@LevelPlan", SqlDbType.VarChar) {SqlValue = LevelPlan};
                     list.Add(p0);
             }
             if (MoudleCode!=null)
