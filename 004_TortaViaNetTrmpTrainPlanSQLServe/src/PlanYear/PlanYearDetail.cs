@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
+using System.Linq;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using TortaVia.NetTrmp.TrainPlan.Model.Common;
@@ -588,7 +589,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             // columns. An entry with several publish or run-class rows appears once per joined
             // row.
             strSql.Append(@"select pyd.ExtendData.value(' (/root/PlanChargerID)[1] ', ' nvarchar(1024) ') as PlanChargerID,ExtendData.value('(/root/ClassManagerId)[1] ', ' nvarchar(1024) ') as ClassManagerId ,class.RunClassId,py_publish.PlanYearPublishId PublishId,pyd.* from tdTraMS_PlanYearDetail pyd
-left join tdTraMS_PlanyearPublish py_publish on py_publish.PlanYearDetailId=pyd.PlanYearDetailId 
+left join tdTraMS_PlanyearPublish py_publish on py_publish.PlanYearDetailId=pyd.PlanYearDetailId and py_publish.DelSign=0
 left join tdTraMS_PlanYearRunClass class on pyd.PlanYearDetailId = class.PlanYearDetailId
 and py_publish.DelSign=0 where 1=1 ");
 
@@ -833,7 +834,7 @@ and py_publish.DelSign=0 where 1=1 ");
             // itself is added as a parameter but not compared in the SQL.
             if (sumPublishState.HasValue)
             {
-                strSql.Append(" AND pyd.[PublishID] is not null ");
+                strSql.Append(" AND py_publish.[PlanYearPublishId] is not null ");
 
                 SqlParameter paraUpdatePerson = new SqlParameter("@sumPublishState", SqlDbType.Int, 4);
                 paraUpdatePerson.Value = sumPublishState;
@@ -866,10 +867,10 @@ and py_publish.DelSign=0 where 1=1 ");
             }
             ids = ids.TrimEnd(',');
             // Only rows with a null OrderNum are selected, so running this twice does not
-            // renumber. Numbers are given in the row order of this result.
+            // renumber. Numbers are given in the order of ordered_ids_info.
             var yearCodes = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable("select * from tdTraMS_PlanyearDetail where PlanYearDetailId in ( " + ids + " ) and OrderNum is Null ");
 
-            foreach (DataRow item in yearCodes.Rows)
+            foreach (DataRow item in yearCodes.Rows.Cast<DataRow>().OrderBy(r => ordered_ids_info.IndexOf((Guid)r["PlanYearDetailId"])))
             {
                 iOrderIndex++;//加1
                 string sIndex = iOrderIndex.ToString();
@@ -925,10 +926,10 @@ and py_publish.DelSign=0 where 1=1 ");
 
             foreach (var item in rule_model_list)
             {
-                // Any rule whose CompanyType or LevelPlanId differs from the request adds the
-                // requirement of a live run class in state 1. Several differing rules append the
-                // same condition again, which does not change the result.
-                if (item.CompanyType != CompanyType || item.LevelPlanId != LevelPlan_ID)
+                // When no rule matches the request, any rule whose CompanyType or LevelPlanId
+                // differs from it adds the requirement of a live run class in state 1. Several
+                // differing rules append the same condition again, which does not change the result.
+                if ((item.CompanyType != CompanyType || item.LevelPlanId != LevelPlan_ID) && !rule_model_list.Exists(rule => rule.CompanyType == CompanyType && rule.LevelPlanId == LevelPlan_ID))
                 {
                     strSql.Append(" and EXISTS(select * from tdTraMS_PlanYearRunClass  WHERE [DelSign]=0 AND RunClassState=1  and [PlanYearDetailId]=[tdTraMS_PlanYearDetail].[PlanYearDetailId] )");
                 }
@@ -1030,7 +1031,7 @@ and py_publish.DelSign=0 where 1=1 ");
         {
             var item = py_detail_model;
             // Empty pieces are dropped, so "3||5|" gives two periods.
-            var arr = item.PlanTime.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+            var arr = (item.PlanTime ?? string.Empty).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             // When PlanTime yields no periods nothing is queued, and on update the existing time
             // rows are also kept.
             if (arr.Length != 0)
@@ -1363,9 +1364,8 @@ pyd.ExtendData from [tdTraMS_PlanYearDetail] pyd
             List<SqlParameter> paras = new List<SqlParameter>();
             strSql.Append(@"
 select * from  [tdTraMS_PlanYearDetail]  detail  join  [tdTraMS_PlanyearClear]  clears on detail.SrcId=clears.PlanYearDetailId    
-where  ExtendData.value(' (/root/ChangeType)[1] ', ' nvarchar(1024) ')=0 and clears.AuditState=1 AND clears.DelSign=0   ");
-            // @yearInfo is passed but not compared in the SQL, so entries of every year are
-            // returned.
+where  ExtendData.value(' (/root/ChangeType)[1] ', ' nvarchar(1024) ')=0 and clears.AuditState=1 AND clears.DelSign=0 AND detail.[YearInfo]=@yearInfo   ");
+            // Only entries of the year @yearInfo are returned.
             paras.Add(new SqlParameter("@yearInfo", SqlDbType.Int) { Value = yearinfo });
             if (LevelPlan_ID.HasValue)
             {
