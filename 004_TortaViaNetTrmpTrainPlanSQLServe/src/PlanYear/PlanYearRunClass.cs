@@ -29,7 +29,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
 					new SqlParameter("@PlanYearId", SqlDbType.UniqueIdentifier,16){SqlValue = model.PlanYearId},
 					new SqlParameter("@PlanYearDetailId", SqlDbType.UniqueIdentifier,16){SqlValue = model.PlanYearDetailId},
 					new SqlParameter("@RunClassState", SqlDbType.Int,4){SqlValue = model.RunClassState},
-					new SqlParameter("@Creator", SqlDbType.VarChar,32){SqlValue = model.Creator},
+					new SqlParameter("@Creator", SqlDbType.VarChar,32){SqlValue = (object)model.Creator ?? DBNull.Value},
 					new SqlParameter("@AddTime", SqlDbType.DateTime){SqlValue = model.AddTime},
 					new SqlParameter("@UpdateTime", SqlDbType.DateTime){SqlValue = model.UpdateTime ?? (object)DBNull.Value},
 					new SqlParameter("@UpdatePerson", SqlDbType.VarChar,32){SqlValue = (object)model.UpdatePerson ??DBNull.Value},
