@@ -41,9 +41,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             };
             sqlParams[0].Value = model.ID;
             sqlParams[1].Value = model.SkillID;
-            // Unlike the other tables, no field is turned into DBNull here, so a null Type or Num
-            // is passed through as is.
-            sqlParams[2].Value = model.Type;
+            // A null Type is passed as DBNull.
+            sqlParams[2].Value = (object)model.Type ?? DBNull.Value;
             sqlParams[3].Value = model.Num;
             sqlParams[4].Value = model.OrderNum;
             return sqlParams;
