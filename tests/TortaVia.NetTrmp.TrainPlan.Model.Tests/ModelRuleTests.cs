@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using TortaVia.NetTrmp.Audit.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.PlanYear;
 using TortaVia.NetTrmp.TrainPlan.Model.TrainImplement;
@@ -43,6 +46,41 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Tests
 
             Assert.Equal(160m, plan.SumCost);
             Assert.Equal(370m, imp.SumCost);
+        }
+
+        private static T Back<T>(DataTable table, Func<DataRow, T> read) => read(table.Rows.Cast<DataRow>().Single());
+
+        [Fact]
+        public void ListToTableRowsReadBackWithTheirValues()
+        {
+            Assert.Equal(85.5, Back(Certificate.Info.ListToTable(new[] { new Certificate.Info { Score = 85.5 } }), Certificate.Info.DataRowToModel<Certificate.Info>).Score);
+            Assert.Equal(85.5, Back(GQCertificate.GQCertificateInfo.ListToTable(new[] { new GQCertificate.GQCertificateInfo { Score = 85.5 } }), GQCertificate.GQCertificateInfo.DataRowToModel<GQCertificate.GQCertificateInfo>).Score);
+            Assert.Equal(2, Back(CertificateUser.ListToTable(new[] { new CertificateUser { AuditState = 2 } }), CertificateUser.DataRowToModel<CertificateUser>).AuditState);
+            Assert.Equal(2024, Back(FileEvaluate.FileEvaluate.ListToTable(new[] { new FileEvaluate.FileEvaluate { Year = 2024 } }), FileEvaluate.FileEvaluate.DataRowToModel<FileEvaluate.FileEvaluate>).Year);
+            Assert.Equal("B", Back(GQCertificate.GQPosition.ListToTable(new[] { new GQCertificate.GQPosition { PositionType = "B" } }), GQCertificate.GQPosition.DataRowToModel<GQCertificate.GQPosition>).PositionType);
+            Guid origin = Guid.NewGuid();
+            Assert.Equal(origin, Back(PlanMonth.Detail.ListToTable(new[] { new PlanMonth.Detail { PlanMonthDetailId = Guid.NewGuid(), PlanMonthDetailOriginId = origin } }), PlanMonth.Detail.DataRowToModel<PlanMonth.Detail>).PlanMonthDetailOriginId);
+            Assert.Equal("a.pdf", Back(InterviewRecord.ListToTable(new[] { new InterviewRecord { Appendix = "a.pdf" } }), InterviewRecord.DataRowToModel<InterviewRecord>).Appendix);
+            Assert.Equal(2024, Back(Requirement.RequireSpecialApplication.ListToTable(new[] { new Requirement.RequireSpecialApplication { Year = 2024 } }), Requirement.RequireSpecialApplication.DataRowToModel<Requirement.RequireSpecialApplication>).Year);
+            var teacher = Back(Teacher.Extemal.ListToTable(new[] { new Teacher.Extemal { TeCompayId = "7", ClassHourStandard = 1.5 } }), Teacher.Extemal.DataRowToModel<Teacher.Extemal>);
+            Assert.Equal(("7", (double?)1.5), (teacher.TeCompayId, teacher.ClassHourStandard));
+            Assert.Equal(30m, Back(Teacher.LevelType.ListToTable(new[] { new Teacher.LevelType { OutClassCostStandard = 30m } }), Teacher.LevelType.DataRowToModel<Teacher.LevelType>).OutClassCostStandard);
+            Assert.Equal(3, Back(TrainImpCourse.ListToTable(new[] { new TrainImpCourse { WorkType = 3 } }), TrainImpCourse.DataRowToModel<TrainImpCourse>).WorkType);
+            Assert.Equal(2, Back(TrainOut.TrainOut.ListToTable(new[] { new TrainOut.TrainOut { FiledStatus = 2 } }), TrainOut.TrainOut.DataRowToModel<TrainOut.TrainOut>).FiledStatus);
+            var conversion = Back(TrainOut.TrainOutConversion.ListToTable(new[] { new TrainOut.TrainOutConversion { TrainOutResultId = origin, Qualitative = 1, Evaluation = 2 } }), TrainOut.TrainOutConversion.DataRowToModel<TrainOut.TrainOutConversion>);
+            Assert.Equal((origin, 1, 2), (conversion.TrainOutResultId, conversion.Qualitative, conversion.Evaluation));
+        }
+
+        [Fact]
+        public void PlanDetailReadsBothTeacherSources()
+        {
+            DataTable table = Plan.PlanDetail.ListToTable(new[] { new Plan.PlanDetail() });
+            table.Columns.Add("TeacherSourceA");
+            table.Columns.Add("TeacherSourceB");
+            table.Rows[0]["TeacherSourceA"] = "内部";
+            table.Rows[0]["TeacherSourceB"] = "外部";
+            var detail = Plan.PlanDetail.DataRowToModel<Plan.PlanDetail>(table.Rows[0]);
+            Assert.Equal(("内部", "外部"), (detail.TeacherSourceA, detail.TeacherSourceB));
         }
     }
 }
