@@ -202,15 +202,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
 
                 //上午
                 classroomList.MorningTimeIntervalCount = applicationRoomIDs.Where(p => p.RoomID == room.RoomID && p.Period == "0").Sum(p => p.PeriodCount) + (morningTime == 0 ? 0 : allCount);
-                classroomList.MorningTimeIntervalDays = classroomList.MorningTimeIntervalCount * morningTime + allCount * morningTime;
+                classroomList.MorningTimeIntervalDays = classroomList.MorningTimeIntervalCount * morningTime;
 
                 //下午
                 classroomList.AfternoonTimeIntervalCount = applicationRoomIDs.Where(p => p.RoomID == room.RoomID && p.Period == "1").Sum(p => p.PeriodCount) + (afternoonTime == 0 ? 0 : allCount);
-                classroomList.AfternoonTimeIntervalDays = classroomList.AfternoonTimeIntervalCount * afternoonTime + allCount * afternoonTime;
+                classroomList.AfternoonTimeIntervalDays = classroomList.AfternoonTimeIntervalCount * afternoonTime;
 
                 //晚上
                 classroomList.NightTimeIntervalCount = applicationRoomIDs.Where(p => p.RoomID == room.RoomID && p.Period == "2").Sum(p => p.PeriodCount) + (nightTime == 0 ? 0 : allCount);
-                classroomList.NightTimeIntervalDays = classroomList.NightTimeIntervalCount * nightTime + allCount * nightTime;
+                classroomList.NightTimeIntervalDays = classroomList.NightTimeIntervalCount * nightTime;
 
                 // The totals are the plain sums of the three slots, including slots whose columns
                 // are hidden because they are not configured.
