@@ -169,6 +169,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void FillinImportSavesEveryRowOfTheSheet()
+        {
+            var first = Renewal("cf03");
+            NetTrmp.Common.BLL.People.Add(new PeopleModel { Username = "cf04", Name = "Sun", Company = "CDC", RegTime = DateTime.Now });
+            var second = new Model.CertificateUser { ID = Guid.NewGuid(), ApplyID = first.ApplyID, Name = "Sun(cf04)", ApplyType = 1, AuditState = 0, CreateTime = DateTime.Now };
+            Assert.True(BLL.CertificateUser.Add(C, second));
+            var import = new ApplyUserEmpInfoImportFillinZh { CustomerToken = C, CurUsername = "mgr", PeopleRange = "CDC", PeriodID = first.ApplyID.Value, OpenFilePath = Sheet(FillinHead, FillinRow("cf03", "s.mp4"), FillinRow("cf04", "s.mp4")) };
+            Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
+            Assert.All(new[] { first.ID, second.ID }, id => Assert.NotNull(BLL.CertificateUser.GetModel(C, id).FillinID));
+        }
+
+        [Fact]
         public void RenewalApplicantImportNeedsTheHoldersCertificate()
         {
             foreach (var u in new[] { "az01", "az02" }) NetTrmp.Common.BLL.People.Add(new PeopleModel { Username = u, Name = "Zheng", Company = "AZC", RegTime = DateTime.Now });
@@ -221,6 +233,30 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.False(import.BeginWorkSynchronization());
             Assert.Equal(new[] { "第3行【ae09】的人员信息不存在！", "第3行【身份证号】格式不正确！", "取证【证书编号】列不能填！" }, import.Errors.Select(e => e.ShowMessage));
             Assert.Null(NetTrmpEnvironment.InProcessCache.Get("train_empinfo-mgr2"));
+        }
+
+        [Fact]
+        public void EmployeeImportRejectsUnknownCategoriesAndStagesARepeatedNumberOnce()
+        {
+            NetTrmp.Common.BLL.People.Add(new PeopleModel { Username = "ae03", Name = "Qin", Company = "AEC", RegTime = DateTime.Now });
+            string[] Row(string type) => new[] { "ae03", "Qin", "男", "Welder", "焊工", "", type, "" };
+            var bad = new ApplyUserEmpInfoImport { CustomerToken = C, CurUsername = "mgr4", PeopleRange = "AEC", PeriodID = Guid.NewGuid(), OpenFilePath = EmpWorkbook(Row("复训")) };
+            Assert.False(bad.BeginWorkSynchronization());
+            Assert.Equal("第2行【类别】只能填写取证或验证！", bad.Errors.Single().ShowMessage);
+
+            var twice = new ApplyUserEmpInfoImport { CustomerToken = C, CurUsername = "mgr5", PeopleRange = "AEC", PeriodID = Guid.NewGuid(), OpenFilePath = EmpWorkbook(Row("取证"), Row("取证")) };
+            Assert.True(twice.BeginWorkSynchronization(), string.Join(";", twice.Errors.Select(e => e.ShowMessage)));
+            Assert.Single(twice.certificateUsers);
+        }
+
+        [Fact]
+        public void NewApplicantImportNeedsNoCertificateColumnAndStagesARepeatedNumberOnce()
+        {
+            NetTrmp.Common.BLL.People.Add(new PeopleModel { Username = "az03", Name = "Zheng", Company = "AZC", RegTime = DateTime.Now });
+            string[] head = { "员工号", "姓名", "性别", "身份证号", "岗位", "工种", "操作项目" }, row = { "az03", "Zheng", "男", "", "Fitter", "电工", "低压" };
+            var import = new ApplyUserEmpInfoImportZh { CustomerToken = C, CurUsername = "mgr6", PeopleRange = "AZC", importType = "取证", PeriodID = Guid.NewGuid(), OpenFilePath = Sheet(head, row, row) };
+            Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
+            Assert.Null(import.certificateUsers.Single().CertificateNo);
         }
     }
 }

@@ -245,5 +245,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal("部门级-青苗", ApplicationInfo.GetTypeNameBYID("nettrmp.app.customer.miralix", 3));
             Assert.Equal("未知类型", ApplicationInfo.GetTypeNameBYID("nettrmp.app.customer.miralix", 4));
         }
+
+        [Fact]
+        public void AuditCompletionOfAMissingAgreementIsIgnored()
+        {
+            new ApplicationInfo().OnAuditCompleted(Guid.NewGuid(), Guid.Empty, EnvironmentFixture.DemoCompany());
+        }
     }
 }

@@ -97,5 +97,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(ForecastName.Delete(C, list.ID));
             Assert.Null(ForecastName.GetModel(C, list.ID));
         }
+
+        [Fact]
+        public void ACachedCertificateIsNotReturnedToAnotherUser()
+        {
+            var card = Card("cc01", "C1", DateTime.Today.AddYears(1));
+            Assert.True(Info.Add(C, card));
+            Assert.Equal(card.ID, Info.GetModelByCache(C, card.ID, "cc01").ID);
+            Assert.Null(Info.GetModelByCache(C, card.ID, "cc02"));
+        }
     }
 }

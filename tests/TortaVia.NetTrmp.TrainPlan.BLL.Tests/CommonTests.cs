@@ -124,5 +124,33 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(SalaryReceive.Delete(C, fee.Id));
             Assert.False(SalaryReceive.Exists(C, fee.Id));
         }
+
+        [Fact]
+        public void CachedTrainTypeDetailFollowsUpdatesAndDeletes()
+        {
+            var detail = new DetailModel { ID = Guid.NewGuid(), TypeID = Guid.NewGuid(), Name = "old", OrderNum = 1 };
+            TrainTypeDetail.Add(C, detail);
+            Assert.Equal("old", TrainTypeDetail.GetModelByCache(C, detail.ID).Name);
+            detail.Name = "new";
+            Assert.True(TrainTypeDetail.Update(C, detail));
+            Assert.Equal("new", TrainTypeDetail.GetModelByCache(C, detail.ID).Name);
+            Assert.True(TrainTypeDetail.Delete(C, detail.ID));
+            Assert.Null(TrainTypeDetail.GetModelByCache(C, detail.ID));
+        }
+
+        [Fact]
+        public void AYearPlanIsTrackedWhenAnOlderVersionLostItsPlan()
+        {
+            Guid origin = Guid.NewGuid(), level = Guid.NewGuid();
+            var plan = new Model.PlanYear.PlanYear { PlanYearId = Guid.NewGuid(), LevelPlanId = level, LevelFlowId = Guid.NewGuid(), MoudleCode = "9161", YearInfo = 2054, CompanyID = "PTK", SumPublishState = 0, Creator = "u1", AddTime = DateTime.Now };
+            Model.PlanYear.PlanYearDetail Item(Guid id, Guid planId, int state) => new Model.PlanYear.PlanYearDetail { PlanYearDetailId = id, PlanYearDetailOriginId = origin, PlanYearId = planId, YearInfo = 2054, LevelPlanId = level, ClassName = "Fire", SumPublishState = state, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(PlanYear.PlanYear.Add(C, plan) && PlanYear.PlanYearDetail.Add(C, Item(origin, plan.PlanYearId, 2)) && PlanYear.PlanYearDetail.Add(C, Item(Guid.NewGuid(), Guid.NewGuid(), 0)));
+            Assert.True(PlanYear.PlanYearPublish.InsertBatch(C, new System.Collections.Generic.List<Guid> { origin }, "u1"));
+
+            string title = null;
+            var tracks = PlanTrack.GetPlanYearTrackData(C, "PTK", origin, out string error, ref title);
+
+            Assert.Equal(("", "计划申报"), (error, tracks[0].StepName));
+        }
     }
 }

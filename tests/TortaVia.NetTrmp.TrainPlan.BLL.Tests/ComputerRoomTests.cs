@@ -131,6 +131,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void ImportWithoutAFormForTheTargetSavesNothingAndSaysSo()
+        {
+            XSSFWorkbook book;
+            using (var s = File.OpenRead(Import().OpenFilePath)) book = new XSSFWorkbook(s); // unit CRI is set up, the sheet has only its header
+            var r = book.GetSheetAt(0).CreateRow(1);
+            string[] row = { "Room 501", "CRI", "Training Center", "Bldg 5", "crm1", "Ma", "20", "Lecture", "08:00", "17:00" };
+            for (int j = 0; j < 10; j++) r.CreateCell(j).SetCellValue(row[j]);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            using (var f = File.Create(path)) book.Write(f);
+            var import = new RoomImport { CustomerToken = C, CurUsername = "admin", CompanyIdAt = "CRI", PeopleRange = "CRI", ExtendDataName = "Test.NoForm", OpenFilePath = path };
+            Assert.False(import.BeginWorkSynchronization());
+            Assert.Equal("未找到表单信息，无法导入！", import.Errors.Single().ShowMessage);
+            Assert.Empty(Room.Search<M.Room>(C, RoomName: "Room 501"));
+        }
+
+        [Fact]
         public void BookingPeriodsComeFromTheShippedPlatformSettings()
         {
             var periods = ApplicationNew.ClassroomAppointmentPeriod(C);
@@ -211,6 +227,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var (head, row) = ExportRows(new ExportClassroomViewInfo { customerToken = C, statisticsType = "按天", roomIds = room.RoomID, pageInfo = ByName });
             Assert.Equal(new[] { "序号", "日期" }.Concat(PeriodColumns), head);
             Assert.Equal(new[] { "1", DateTime.Today.ToString("yyyy-MM-dd"), "0", "0.0", "1", "0.5", "0", "0.0", "1", "0.5" }, row);
+        }
+
+        [Fact]
+        public void AWholeDayBookingCountsEachPeriodsDaysOnce()
+        {
+            var room = BookedRoom("10");
+            string[] expected = { "1", "0.5", "1", "0.5", "1", "0.5", "3", "1.5" };
+            Assert.Equal(expected, ExportRows(new ExportClassroomList { customerToken = C, roomIds = room.RoomID, pageInfo = ByName }).Row.Skip(2));
+            Assert.Equal(expected, ExportRows(new ExportRoomCompanyList { customerToken = C, companyId = "CRU", roomIds = room.RoomID, pageInfo = new NetTrmp.Common.Model.PageInfo { SortField1 = "CompanyId" } }).Row.Skip(3));
+            Assert.Equal(expected, ExportRows(new ExportClassroomViewInfo { customerToken = C, statisticsType = "按天", roomIds = room.RoomID, pageInfo = ByName }).Row.Skip(2));
         }
 
         [Fact]
