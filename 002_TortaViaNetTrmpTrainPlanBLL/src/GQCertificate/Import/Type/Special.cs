@@ -278,9 +278,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 if (string.IsNullOrWhiteSpace(authority)) { ShowError(rowIndex - 2, "第" + rowIndex + "行【发证机关】列不能为空！"); }
                 // A duplicate is an existing record with the same account, initial date and
                 // certificate number; if the date failed to parse, InitialDateAt is null and only
-                // records with a null date match. Rows repeated within the same sheet are not
-                // compared against each other.
-                if (gQCertificateInfos.Exists(s => s.UserName == userName && s.InitialDate == InitialDateAt && s.CertificateNo == certificateNo))
+                // records with a null date match. Rows repeated within the same sheet are also
+                // compared against the earlier rows.
+                if (gQCertificateInfos.Exists(s => s.UserName == userName && s.InitialDate == InitialDateAt && s.CertificateNo == certificateNo)
+                    || addCertificateList.Exists(s => s.UserName == userName && s.InitialDate == InitialDateAt && s.CertificateNo == certificateNo))
                 {
                     ShowError(rowIndex - 2, "第" + rowIndex + "行证书数据已存在，请检查！");
                 }
