@@ -281,8 +281,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                     }
                 }
                 // Duplicate key is account, initial date and certificate number against stored
-                // records only; two identical rows in one sheet both pass.
-                if (gQCertificateInfos.Exists(s => s.UserName == userName && s.InitialDate == InitialDateAt && s.CertificateNo == certificateNo))
+                // records and earlier rows of the same sheet.
+                if (gQCertificateInfos.Exists(s => s.UserName == userName && s.InitialDate == InitialDateAt && s.CertificateNo == certificateNo)
+                    || addCertificateList.Exists(s => s.UserName == userName && s.InitialDate == InitialDateAt && s.CertificateNo == certificateNo))
                 {
                     ShowError(rowIndex - 2, "第" + rowIndex + "行证书数据已存在，请检查！");
                 }
