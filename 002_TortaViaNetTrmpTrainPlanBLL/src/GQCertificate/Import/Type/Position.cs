@@ -346,7 +346,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 // A duplicate requires the same account, certificate number and year. If the year
                 // failed to parse, yearInfoConfirmed.HasValue is false and no duplicate is
                 // reported.
-                if (allCertificate.Exists(s => s.UserName == userName && s.CertificateNo == certificateNo && yearInfoConfirmed.HasValue && s.YearInfo == yearInfoConfirmed))
+                if (allCertificate.Exists(s => s.UserName == userName && s.CertificateNo == certificateNo && yearInfoConfirmed.HasValue && s.YearInfo == yearInfoConfirmed)
+                    || this.addCertificateList.Exists(s => s.UserName == userName && s.CertificateNo == certificateNo && yearInfoConfirmed.HasValue && s.YearInfo == yearInfoConfirmed))
                 {
                     ShowError(rowNum - 2, "第" + rowNum + "行" + yearInfo + "年证书编号【" + certificateNo + "】已存在，请检查！");
                 }
