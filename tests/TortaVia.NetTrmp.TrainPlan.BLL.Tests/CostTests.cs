@@ -101,6 +101,28 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void PersonalCostsAreExportedWithUsernameAndNameInTheirColumns()
+        {
+            string path = Path.Combine(env.Root, "cost-user.xlsx");
+            var list = new List<M.QueryInfo> { new M.QueryInfo { UserName = "co01", Name = "费用人", TotalCost = 1 } };
+            Assert.True(new ExportUserCost { ListCost = list, SaveFilePath = path }.BeginWorkSynchronization());
+            using (var stream = File.OpenRead(path))
+            {
+                var row = WorkbookFactory.Create(stream).GetSheetAt(0).GetRow(1);
+                Assert.Equal(("co01", "费用人"), (row.GetCell(1).StringCellValue, row.GetCell(2).StringCellValue));
+            }
+        }
+
+        [Fact]
+        public void ACachedPayeeRecordIsNotServedToAnotherCustomer()
+        {
+            var receive = new M.CostReceive { Id = Guid.NewGuid(), CostID = Guid.NewGuid(), Username = "co01", RealName = "费用人", Cost = 5, CreateTime = DateTime.Now, Year = 2030 };
+            Assert.True(CostReceive.Add(C, receive));
+            Assert.Equal(5m, CostReceive.GetModelByCache(C, receive.Id).Cost);
+            Assert.Null(CostReceive.GetModelByCache("nettrmp.app.customer.miralix.json", receive.Id));
+        }
+
+        [Fact]
         public void PayeeImportRejectsUnknownPeople()
         {
             string Sheet(string name, params string[][] rows)
