@@ -165,6 +165,48 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(new[] { "技师", "高级工" }, GQCertificateInfo.Search<M.GQCertificateInfo>(C, UserName: "gqk1").Select(i => i.Level).OrderBy(l => l));
         }
 
+        [Fact]
+        public void SkillCertificateRepeatedInOneSheetIsRejected()
+        {
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "gqk2", Name = "Wu", Company = "GQK", RegTime = DateTime.Now });
+            Assert.True(BLL.SkillType.Add(C, new TortaVia.NetTrmp.TrainPlan.Model.Common.SkillType { ID = 9203, Name = "高级工" }));
+            string[] head = { "所属年度", "员工账号", "姓名", "所属机构", "取复证日期(获证时间)", "有效日期", "证书编号", "发证单位", "类型", "证书等级" };
+            string[] row = { "2053", "gqk2", "Wu", "", "2053-03-01", "2056-03-01", "GQK-9", "Labour bureau", "取证", "高级工" };
+            var import = new GQCertificate.Import.Type.Skill { CustomerToken = C, CurUsername = "admin", PeopleRange = "GQK", OpenFilePath = Sheet(head, row, row) };
+            Assert.False(import.BeginWorkSynchronization());
+            Assert.Equal("第3行证书数据已存在，请检查！", Assert.Single(import.Errors).ShowMessage);
+        }
+
+        [Fact]
+        public void SkillApplicantWithoutAStaffRecordIsStillExported()
+        {
+            var user = Skill(Guid.NewGuid(), "gqgone");
+            user.ProjID = Guid.NewGuid();
+            Assert.True(GQCertificateSkillLevelUser.Add(C, user));
+            string path = Temp(".xlsx");
+            Assert.True(new ExportSkillLevelApplyPeople { CustomerToken = C, ProjID = user.ProjID.Value, SaveFilePath = path }.BeginWorkSynchronization());
+            Assert.Equal("gqgone", Open(path).GetSheetAt(0).GetRow(1).GetCell(1).StringCellValue);
+        }
+
+        /// <summary>Two technicians' certificates without a due date; the position filter keeps the welder only.</summary>
+        [Fact]
+        public void HighSkillExportKeepsThePositionFilterAndCertificatesWithoutDueDate()
+        {
+            NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "GQD", Name = "GQ Depot", Parent = "0", State = 1 });
+            foreach (var (user, work) in new[] { ("gqd1", "Welder"), ("gqd2", "Fitter") })
+            {
+                NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = user, Name = user, Company = "GQD", RegTime = DateTime.Now });
+                Assert.True(GQCertificateInfo.Add(C, new M.GQCertificateInfo { ID = Guid.NewGuid(), UserName = user, CompanyID = "GQD", Category = 3, Level = "二级(技师)", WorkType = work,
+                    CertificateNo = "GQD-1", InitialDate = new DateTime(2054, 1, 1), CreateTime = DateTime.Now, ObtainType = "0" }));
+            }
+            NetTrmpEnvironment.InProcessCache.Remove("allPeople"); // the certificate list caches the staff once
+            string path = Temp(".xlsx");
+            var day = new DateTime(2054, 1, 1);
+            Assert.True(new ExportData(C, "gqd", "3", DateTime.MinValue, DateTime.MinValue, null, -1, null, -1, "二级(技师)", null, null, null, null, null, "Weld", null, day, day, 0) { SaveFilePath = path }.BeginWorkSynchronization());
+            var sheet = Open(path).GetSheetAt(0);
+            Assert.Equal(("gqd1", 1), (sheet.GetRow(1).GetCell(2).StringCellValue, sheet.LastRowNum));
+        }
+
         /// <summary>The overview lists a company's projects with, as AuditTime, the newest application to each (the later of the top row of each source).</summary>
         [Fact]
         public void OverviewShowsEachProjectWithItsLatestApplication()
