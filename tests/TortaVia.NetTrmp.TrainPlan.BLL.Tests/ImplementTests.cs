@@ -144,6 +144,48 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void StudentImportAddsAUsernameRepeatedInTheSheetOnce()
+        {
+            var (_, p) = Implementation(0);
+            Exam(p, "实操");
+            Assert.True(new StudentImport { CustomerToken = C, PeriodID = p.PeriodId, OpenFilePath = Sheet(new[] { "用户名", "姓名" }, new[] { "im02", "Nim02" }, new[] { "im02", "Nim02" }) }.BeginWorkSynchronization());
+            Assert.Single(Student.Search<M.Student>(C, PeriodId: p.PeriodId));
+        }
+
+        /// <summary>A new username on two rows makes one student (the later grade wins); a student no longer among the staff gets the missing score.</summary>
+        [Fact]
+        public void ScoreImportTakesRepeatedRowsAndStudentsWithoutAStaffRecord()
+        {
+            var (info, p) = Implementation(0, "imgone");
+            Exam(p, "期末");
+            string[] head = { "期末", "用户名", "考勤课时", "最终结果" };
+            Assert.True(new ScoreImport { CustomerToken = C, ImpID = info.ImpId, PeriodID = p.PeriodId, OpenFilePath = Sheet(head, new[] { "90", "im01", "8", "良好" }, new[] { "80", "im01", "8", "良好" }, new[] { "70", "imgone", "8", "合格" }) }.BeginWorkSynchronization());
+            var grades = Student.Search<M.Student>(C, PeriodId: p.PeriodId).OrderBy(s => s.Username).Select(s => ExamScore.Search<M.ExamScore>(C, StudentId: s.StudentId).Single().Grade);
+            Assert.Equal(new decimal[] { 80, 70 }, grades);
+        }
+
+        [Fact]
+        public void CachedExamsAndScoresFollowTheirChanges()
+        {
+            var (info, p) = Implementation(0, "im01");
+            var exam = Exam(p, "缓存");
+            Assert.True(ExamScore.UpdateSocreResult(C, p.PeriodId));
+            var score = ExamScore.Search<M.ExamScore>(C, PeriodId: p.PeriodId).Single();
+            Assert.NotNull(ExamScore.GetModelByCache(C, score.ExamScoreID));
+            score.Grade = 77;
+            Assert.True(ExamScore.UpdateScoreOnly(C, score));
+            Assert.Equal(77m, ExamScore.GetModelByCache(C, score.ExamScoreID).Grade);
+            Assert.NotNull(Implement.Exam.GetModelByCache(C, exam.ExamId));
+            Assert.True(Implement.Exam.DeleteExamALL(C, exam.ExamId, p.PeriodId));
+            Assert.Null(Implement.Exam.GetModelByCache(C, exam.ExamId));
+            var old = new M.AssessScore { Id = Guid.NewGuid(), ImpId = info.ImpId, PeriodId = p.PeriodId, TeacherId = "t1", ResultScore = 60, Creator = "", CreateTime = DateTime.Now };
+            Assert.True(AssessScore.SaveList(C, info.ImpId, new List<M.AssessScore> { old }, p.PeriodId));
+            Assert.NotNull(AssessScore.GetModelByCache(C, old.Id));
+            Assert.True(AssessScore.SaveList(C, info.ImpId, new List<M.AssessScore>(), p.PeriodId));
+            Assert.Null(AssessScore.GetModelByCache(C, old.Id));
+        }
+
+        [Fact]
         public void ScoreTemplateListsTheStudentsAndExams()
         {
             var (_, p) = Implementation(0, "im02");
