@@ -165,6 +165,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void AnEmployeeListedTwiceInTheStudentSheetIsAddedOnce()
+        {
+            Guid program = Guid.NewGuid();
+            string path = Fill(Path.Combine(env.Root, "students-twice.xlsx"), new[] { "员工号", "姓名" }, new[] { "ip01", "Zhang" }, new[] { "ip01", "Zhang" });
+            Assert.True(new TrainingStudentImport { OpenFilePath = path, CustomerToken = C, TrainingProgramId = program, CurUsername = "admin" }.BeginWorkSynchronization());
+            Assert.Single(TrainingStudent.Search<M.TrainingStudent>(C, TrainingProgramId: program));
+        }
+
+        [Fact]
         public void ApplicantsOutsideTheImportersCompaniesAreRejected()
         {
             var import = new ApplyImport { OpenFilePath = Fill(Path.Combine(env.Root, "apply.xlsx"), new[] { "用户名", "姓名" }, new[] { "ip02", "Li" }, new[] { "ip03", "Wang" }), CustomerToken = C, PeopleRange = "IPC" };

@@ -116,5 +116,25 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Single(import.addStudentList); // the good row was built but not saved
             Assert.Empty(Points.Search<IntegralPeople>(C, Year: 2033));
         }
+
+        [Fact]
+        public void ImportReportsABadCategoryOrScoreCellAsAnErrorOfItsRow()
+        {
+            string path = Path.Combine(env.Root, "integral-cells.xlsx");
+            var book = new XSSFWorkbook();
+            var sheet = book.CreateSheet();
+            string[][] rows = {
+                new[] { "用户编码", "姓名", "年份", "月份", "积分类型", "得分", "备注" },
+                new[] { "jf01", "积分人", "2033", "5月", "授课", "3", "" }, // no closing parenthesis
+                new[] { "jf01", "积分人", "2033", "5月", "（一级）培训", "3", "" }, // a top-level category
+                new[] { "jf01", "积分人", "2033", "5月", "（培训）授课", "three", "" } };
+            for (int r = 0; r < rows.Length; r++)
+                for (int c = 0; c < rows[r].Length; c++) (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(c).SetCellValue(rows[r][c]);
+            using (var file = File.Create(path)) book.Write(file);
+
+            var import = new IntegralImport { OpenFilePath = path, CustomerToken = C, CurUsername = "admin", PeopleRange = "100" };
+            Assert.False(import.BeginWorkSynchronization());
+            Assert.Equal(new[] { 1, 2, 3 }, import.Errors.Select(e => e.IntValue));
+        }
     }
 }

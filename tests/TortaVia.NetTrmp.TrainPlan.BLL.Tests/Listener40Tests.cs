@@ -75,6 +75,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
     
         [Fact]
+        public void CompanyAddedUnderAParentWhoseFirstChildWasRemovedTakesAFreeNumber()
+        {
+            NetTrmp.Common.BLL.Company.Add(new CompanyModel { ID = "G40", Name = "Parent", Parent = "0", State = 1, LinkId = "40011" });
+            NetTrmp.Common.BLL.Company.Add(new CompanyModel { ID = "G40:01", Name = "Second", Parent = "G40", State = 1, LinkId = "40012" }); // "G40:00" is gone
+            new CompanyListener().OnApplicationInit();
+
+            Publish(new CompanyMessage { CompanyId = 40013, CompanyName = "Workshop", Parent = 40011, State = CompanyMessage.StateEnum.Normal }, "Add");
+            Assert.Equal("G40:02", ByLink("40013")?.ID);
+        }
+
+        [Fact]
         public void PersonAddedOnThePlatformGetsItsUnitRangeAndUserId()
         {
             NetTrmp.Common.BLL.Company.Add(new CompanyModel { ID = "P40", Name = "People unit", Parent = "0", State = 1, LinkId = "40101" });

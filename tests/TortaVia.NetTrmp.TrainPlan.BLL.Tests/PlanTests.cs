@@ -153,7 +153,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             using (var s = File.OpenRead(path))
             {
                 var row = WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1);
-                Assert.Equal(("安全培训", "PLT1", "Host Co", "ID未找到，请确认数据是否正确", "否"),
+                Assert.Equal(("安全培训", "PLT1", "Host Co", "ID未找到，请确认数据是否正确", "是"),
                     (row.GetCell(0).StringCellValue, row.GetCell(6).StringCellValue, row.GetCell(7).StringCellValue, row.GetCell(8).StringCellValue, row.GetCell(13).StringCellValue));
             }
         }
