@@ -69,6 +69,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void ExportShowsAMonthWithoutApplicationOrImplementationAsNotSubmitted()
+        {
+            Month("MT3", 5);
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            Assert.True(new ExportMonthlyTraining { CustomerToken = C, CompanyIds = "MT3", BeginTimeYear = 2024, BeginTimeMonth = 5, EndTimeYear = 2024, EndTimeMonth = 5, SaveFilePath = path }.BeginWorkSynchronization());
+            using (var s = File.OpenRead(path))
+            {
+                var row = WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1);
+                Assert.Equal(("未提交", "未提交"), (row.GetCell(22).StringCellValue, row.GetCell(24).StringCellValue));
+            }
+        }
+
+        [Fact]
         public void ScoreConfigurationIsKeptPerYear()
         {
             M.TrainingScoreConfiguration Item(string content, int year) => new M.TrainingScoreConfiguration { ScoreConfigurationId = Guid.NewGuid(), Content = content, ScoreConfigurationType = 1, Fraction = 10, IsTurnOn = 1, YearInfo = year, Creator = "admin", AddTime = DateTime.Now };
