@@ -96,5 +96,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal((1, 1, 1, 1, 1, 0), (unit.FocusNumber, unit.NoFocusNumber, unit.Firm, unit.FirmFinish, unit.Department, unit.DepartmentFinish));
             Assert.Equal((2, 1), (rows[2].PlanCount, rows[2].PlannedCompletions));
         }
+
+        [Fact]
+        public void PlanHalfImplementedIsListedAsUncompletedNotCompleted()
+        {
+            var item = new Model.Plan.Query { PlanDetailId = Guid.NewGuid(), ClassName = "Lathe", CompanyID = "QYN", CountTerm = 2 };
+            Assert.True(TrainImplement.TrainImplement.Add(C, new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = Guid.NewGuid(), PlanDetailId = item.PlanDetailId, AuditState = 1, CreateTime = DateTime.Now }));
+            var none = new System.Collections.Generic.List<Model.Plan.Query>();
+
+            Assert.Empty(QueryBll.GetPlanNameIdList(C, "", new[] { item }.ToList(), none, "已完成"));
+            Assert.Equal(50.0, Assert.Single(QueryBll.GetPlanNameIdList(C, "", new[] { item }.ToList(), none, "未完成")).CompletePlanPercent);
+        }
     }
 }
