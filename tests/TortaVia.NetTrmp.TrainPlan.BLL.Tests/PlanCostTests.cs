@@ -98,6 +98,44 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(400m + 60m + 150m, got.SumCost);
         }
 
+        [Fact]
+        public void DeletingCostsPublishesTheReducedTotals()
+        {
+            Guid proj = Guid.NewGuid();
+            SaveCosts(proj);
+            var got = new System.Collections.Concurrent.BlockingCollection<Change>();
+            NetTrmpEnvironment.MessageQueue.SetCustomer(new CustomerSetting<Change>
+            {
+                CustomerQueueId = "test-plancost-" + Guid.NewGuid().ToString("N"), TempCustomer = true, ExchangeType = ExchangeTypeEnum.Direct,
+                RouteKey = Type.ToString(), MessageTypeId = Change.MessageTypeId,
+                Action = (key, msg) => { if (msg.ProjId == proj) got.Add(msg); return true; }
+            });
+            Assert.True(RestsCost.Delete(C, RestsCost.Search<M.RestsCost>(C, ProjId: proj).Single().Id));
+            Assert.True(got.TryTake(out var change, 10000));
+            Assert.Equal(400m + 60m, change.SumCost);
+            Assert.True(Book.Delete(C, Book.Search<M.Book>(C, ProjId: proj).Single().MaterialId));
+            Assert.True(got.TryTake(out change, 10000));
+            Assert.Equal(400m, change.SumCost);
+            Assert.True(Course.Delete(C, Course.Search<M.Course>(C, ProjId: proj).Single().CourseId));
+            Assert.True(got.TryTake(out change, 10000));
+            Assert.Equal(0m, change.SumCost);
+        }
+
+        [Fact]
+        public void CachedCourseFollowsSavedAndUpdatedHours()
+        {
+            Guid proj = Guid.NewGuid();
+            var course = NewCourse(proj, 4, 100);
+            Assert.True(Course.SaveData(C, 2030, Type, proj, new List<M.Course> { course }, new List<M.Teacher>()));
+            Assert.Equal(4m, Course.GetModelByCache(C, course.CourseId).ClassHour);
+            course.ClassHour = 6;
+            Assert.True(Course.SaveData(C, 2030, Type, proj, new List<M.Course> { course }, new List<M.Teacher>()));
+            Assert.Equal(6m, Course.GetModelByCache(C, course.CourseId).ClassHour);
+            course.ClassHour = 8;
+            Assert.True(Course.UpdateTran(C, course, new List<M.Teacher>()));
+            Assert.Equal(8m, Course.GetModelByCache(C, course.CourseId).ClassHour);
+        }
+
         private static ExportCostOne BudgetSheet(int auditState, string path)
         {
             var entry = new Model.PlanMonth.Detail { PlanMonthDetailId = Guid.NewGuid(), YearInfo = 2030, MonthInfo = 5, ClassName = "Budget", AuditState = auditState, DateBegin = new DateTime(2030, 5, 3), DateEnd = new DateTime(2030, 5, 4), AddTime = DateTime.Now };

@@ -167,6 +167,27 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 Assert.DoesNotContain("项目名称调整为", text);
             }
         }
+
+        [Fact]
+        public void CancellationSheetIsExportedWithoutARevision()
+        {
+            var original = NewDetail(Guid.NewGuid(), "Forklift");
+            new CustomerForm.SQLServerDAL.FormInfo().Add(new CustomerForm.Model.FormInfo { FormId = original.EditFormId, Name = "月度计划", State = 1, CreatTime = DateTime.Now, Content =
+                "{\"Title\":\"月度计划\",\"Rules\":[{\"field\":\"Place\",\"title\":\"培训地点\"}]}" });
+            Detail.Add(C, original);
+            var change = NewAMC(original.PlanMonthDetailId, "C", "no trainees");
+            AMCInfo.Add(C, change);
+
+            string file = ExportModifyWordTemplate.ExportModifyWord(C, change.AddModifyCancelId);
+
+            using (var stream = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file + ".docx")))
+            {
+                string text = new XWPFWordExtractor(new XWPFDocument(stream)).Text;
+                Assert.Contains("Forklift", text);
+                Assert.Contains("取消", text);
+            }
+        }
+
         /// <summary>The company whose customer is "demo" (the audit callbacks find the customer by company).</summary>
 
         /// <summary>Two entries of one level and unit in June 2030: the first published, the second a new ("A") entry awaiting approval.</summary>

@@ -75,6 +75,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void ImportsMadeWithTheShortConstructorSaveTheirRows()
+        {
+            Form("Test.OfflineShort", "Username:员工号", "OfflineTrainName:培训名称", "ClassHour:学时", "StartTime:开始时间", "StopTime:结束时间");
+            Assert.True(new OfflineImport("Test.OfflineShort", "os01", "OS", "OS") { CustomerToken = C, OpenFilePath = Sheet(new[] { "员工号", "培训名称", "学时", "开始时间", "结束时间" }, new[] { "os01", "crane", "2", "2024-05-01", "2024-05-01" }) }.BeginWorkSynchronization());
+            Assert.Equal("crane", Offline.Search<OfflineModel>(C, IsSearchUsername: true, Username: "os01").Single().OfflineTrainName);
+
+            Form("Test.CompetitionShort", "Username:员工号", "MatchName:竞赛名称");
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "pc02", Name = "Racer", Company = "CPS", RegTime = DateTime.Now });
+            Assert.True(new CompetitionImport("Test.CompetitionShort", "admin", "CPS", "CPS") { CustomerToken = C, OpenFilePath = Sheet(new[] { "员工号", "竞赛名称" }, new[] { "pc02", "Welding" }) }.BeginWorkSynchronization());
+            Assert.Equal("Welding", TrainCompetition.Search<CompetitionModel>(C, Username: "pc02").Single().MatchName);
+        }
+
+        [Fact]
         public void CompetitionImportSavesTheRowsOnlyWhenEveryoneIsKnown()
         {
             Form("Test.TrainCompetition", "Username:员工号", "MatchName:竞赛名称", "MatchTime:竞赛时间", "Result:成绩");

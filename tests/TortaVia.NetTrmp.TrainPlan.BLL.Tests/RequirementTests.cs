@@ -97,6 +97,27 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void SpecialOperationWithoutProjectsTakesNoRowInTheBudget()
+        {
+            var empty = new M.RequireSpecialOperation { ID = Guid.NewGuid(), Name = "Blasting", Year = 2034, OrderNum = 1 };
+            var op = new M.RequireSpecialOperation { ID = Guid.NewGuid(), Name = "Welding", Year = 2034, OrderNum = 2 };
+            Assert.True(RequireSpecialOperation.Add(C, empty) && RequireSpecialOperation.Add(C, op));
+            foreach (var (name, order) in new[] { ("Arc", 1), ("Gas", 2) })
+                Assert.True(RequireSpecialProject.Add(C, new M.RequireSpecialProject { ID = Guid.NewGuid(), OperationID = op.ID, Name = name, Category = "New", Price = 10m, OrderNum = order }));
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+
+            Assert.True(new SpecialExport { CustomerToken = C, year = 2034, Company = "SPY", SaveFilePath = path }.BeginWorkSynchronization());
+
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                Assert.Equal("Welding", sheet.GetRow(1).GetCell(1).ToString());
+                var merged = sheet.GetMergedRegion(0);
+                Assert.Equal((1, 2), (merged.FirstRow, merged.LastRow));
+            }
+        }
+
+        [Fact]
         public void SpecialProjectsAreMaintainedPerOperation()
         {
             Guid operation = Guid.NewGuid();
@@ -185,6 +206,24 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(25, RequireCompanyClass.GetModel(C, mine.ID).TrainNum);
             Assert.True(RequireCompanyClass.Delete(C, mine.ID));
             Assert.False(RequireCompanyClass.Exists(C, mine.ID));
+        }
+
+        [Fact]
+        public void UpdatedRequestsAreNotServedStaleFromTheCache()
+        {
+            var request = new M.RequireCompanyClass { ID = Guid.NewGuid(), ProjectName = "Forklift class", YearInfo = 2053, Company = "CCS", TrainNum = 20, AuditState = 0, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(RequireCompanyClass.Add(C, request));
+            Assert.Equal(20, RequireCompanyClass.GetModelByCache(C, request.ID).TrainNum);
+            request.TrainNum = 25;
+            Assert.True(RequireCompanyClass.Update(C, request));
+            Assert.Equal(25, RequireCompanyClass.GetModelByCache(C, request.ID).TrainNum);
+
+            var application = new M.JobApplication { ID = Guid.NewGuid(), Company = "JAS", ProjectType = "Operation", AuditState = 0, AddDate = DateTime.Now, Year = 2053, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(JobApplication.Add(C, application));
+            Assert.Equal(0, JobApplication.GetModelByCache(C, application.ID).AuditState);
+            application.AuditState = 1;
+            Assert.True(JobApplication.Update(C, application));
+            Assert.Equal(1, JobApplication.GetModelByCache(C, application.ID).AuditState);
         }
 
         [Fact]

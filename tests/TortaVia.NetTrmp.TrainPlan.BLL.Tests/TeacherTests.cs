@@ -168,5 +168,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(new InnerEmpInfoImport("Test.InnerImport", "admin", "TCS", null, C, 2023, Guid.Empty) { OpenFilePath = Sheet(new[] { head, good }) }.BeginWorkSynchronization());
             Assert.Equal(Level, Inner.Search<M.Inner>(C, Username: "tk04").Single().LevelTypeId);
         }
+
+        [Fact]
+        public void InnerTeacherImportKeepsTheDegreeOfAnExistingTeacher()
+        {
+            var degree = Guid.NewGuid();
+            Assert.True(Common.CostType.Add(C, new Model.Common.CostType { Id = degree, ProjType = 603612, Name = "硕士", add_time = DateTime.Now }));
+            In("tk06", "TCS");
+            Form("Test.InnerDegree", "Username:账号", "Sex:性别", "TypeId:教师类型", "LevelTypeId:级别", "Companyer:单位", "Degree:现学历");
+            string[] head = { "账号", "性别", "教师类型", "级别", "单位", "现学历" }, row = { "tk06", "男", "兼职", "高级", "TCS", "硕士" };
+            Assert.True(new InnerEmpInfoImport("Test.InnerDegree", "admin", "TCS", null, C, 2023, Guid.Empty) { OpenFilePath = Sheet(new[] { head, row }) }.BeginWorkSynchronization());
+            Assert.Equal(degree, Inner.Search<M.Inner>(C, Username: "tk06").Single().Degree);
+        }
     }
 }
