@@ -73,9 +73,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         /// <param name="customerToken">Customer Token</param>
 		public static TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate GetModelByCache(string customerToken, System.Guid ID, int? YearInfo = null, string CompanyId = null)
         {
-            // The key holds only the ID, so YearInfo and CompanyId passed here do not affect the
-            // cache entry or the lookup.
-            string CacheKey = "JobCertificateModel-" + ID;
+            // The key holds the customer token and the ID; YearInfo and CompanyId passed here do not
+            // affect the cache entry or the lookup.
+            string CacheKey = "JobCertificateModel-" + customerToken + "-" + ID;
             var objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate;
             if (objModel == null)
             {
