@@ -78,9 +78,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
         ///<param name="customerToken">Customer Token</param>
         public static TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobPeople GetModelByCache(string customerToken, System.Guid ID)
 		{
-			// The key holds only the ID, not the customer token, so entries are shared across
-			// tenants with the same ID.
-			string CacheKey = "JobPeopleModel-" + ID;
+			// The key holds the customer token and the ID, so each customer has its own entry.
+			string CacheKey = "JobPeopleModel-" + customerToken + "-" + ID;
 			TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobPeople objModel = NetTrmpEnvironment.InProcessCache.Get(CacheKey) as TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobPeople;
 			if (objModel == null)
 			{
