@@ -47,9 +47,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 
 		public static Model.Requirement.RequireJobProject GetModelByCache(string customerToken,Guid ID)
 		{
-			// The key leaves out the customer token, so callers with different tokens share one
-			// entry per ID.
-			string cacheKey = "RequireJobProjectModel-" + ID;
+			// The key holds the customer token and the ID, so each customer has its own entry.
+			string cacheKey = "RequireJobProjectModel-" + customerToken + "-" + ID;
 			var objModel = NetTrmpEnvironment.InProcessCache.Get(cacheKey) as Model.Requirement.RequireJobProject;
 			// Only non-null results are cached, so a missing ID is looked up again on every call.
 			if (objModel == null)
