@@ -52,9 +52,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 
 		public static Model.Requirement.RequireSkillLevel GetModelByCache(string customerToken,Guid ID)
 		{
-			// The key holds only the ID, so customers with different tokens share the cached
-			// entry.
-			string cacheKey = "RequireSkillLevelModel-" + ID;
+			// The key holds the customer token and the ID, so each customer has its own entry.
+			string cacheKey = "RequireSkillLevelModel-" + customerToken + "-" + ID;
 			var objModel = NetTrmpEnvironment.InProcessCache.Get(cacheKey) as Model.Requirement.RequireSkillLevel;
 			// A null lookup is not cached, so a missing ID goes to the database on every call.
 			if (objModel == null)
