@@ -48,8 +48,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 
 		public static Model.Requirement.RequireSkillPeople GetModelByCache(string customerToken,Guid ID)
 		{
-			// The key leaves out the customer token, so every token shares one entry per ID.
-			string cacheKey = "RequireSkillPeopleModel-" + ID;
+			// The key holds the customer token and the ID, so each customer has its own entry.
+			string cacheKey = "RequireSkillPeopleModel-" + customerToken + "-" + ID;
 			var objModel = NetTrmpEnvironment.InProcessCache.Get(cacheKey) as Model.Requirement.RequireSkillPeople;
 			// Misses that return null are not stored and are queried again on every call.
 			if (objModel == null)
