@@ -53,9 +53,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 
 		public static Model.Requirement.RequireSpecialApplication GetModelByCache(string customerToken,Guid ID)
 		{
-			// The key holds only the ID, so customers with different tokens share one cached
-			// model.
-			string cacheKey = "RequireSpecialApplicationModel-" + ID;
+			// The key holds the customer token and the ID, so each customer has its own entry.
+			string cacheKey = "RequireSpecialApplicationModel-" + customerToken + "-" + ID;
 			var objModel = NetTrmpEnvironment.InProcessCache.Get(cacheKey) as Model.Requirement.RequireSpecialApplication;
 			// A null lookup is not cached, so a missing ID goes to the database on every call.
 			if (objModel == null)
