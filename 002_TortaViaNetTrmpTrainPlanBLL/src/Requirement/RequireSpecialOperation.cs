@@ -47,9 +47,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 
 		public static Model.Requirement.RequireSpecialOperation GetModelByCache(string customerToken,Guid ID)
 		{
-			// The key leaves out the customer token, so the cached entry is shared across tokens
-			// for the same ID.
-			string cacheKey = "RequireSpecialOperationModel-" + ID;
+			// The key holds the customer token and the ID, so each customer has its own entry.
+			string cacheKey = "RequireSpecialOperationModel-" + customerToken + "-" + ID;
 			var objModel = NetTrmpEnvironment.InProcessCache.Get(cacheKey) as Model.Requirement.RequireSpecialOperation;
 			// Null results are never cached, so a missing ID is queried again each time.
 			if (objModel == null)
