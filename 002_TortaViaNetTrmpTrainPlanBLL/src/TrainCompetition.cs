@@ -48,7 +48,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>操作是否成功</returns>
         public static bool Update(string customerToken, TrainCompetitionModel model)
         {
-            // Leaves any cached copy under "TrainCompetitionModel-" plus the ID in place, so
+            // Leaves any cached copy under "TrainCompetitionModel-" plus the token and ID in place, so
             // GetModelByCache can return the pre-update record.
             return dal.Update(customerToken, model);
         }
@@ -91,9 +91,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>实体对象</returns>
         public static TrainCompetitionModel GetModelByCache(string customerToken, Guid ID)
         {
-            // The key holds only the ID and not customerToken, so two organisations asking for the
-            // same ID share one cache entry.
-            string CacheKey = "TrainCompetitionModel-" + ID;
+            // The key holds the customer token and the ID, so each customer has its own entry.
+            string CacheKey = "TrainCompetitionModel-" + customerToken + "-" + ID;
             // The loader runs only on a miss; what happens when it returns null depends on
             // GetOrAddCache.
             return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, key => GetModel(customerToken, ID));
