@@ -504,16 +504,16 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             // The date range applies only when both ends are given. Each must be exactly
             // yyyy-MM-dd, or ParseExact throws FormatException. The training must lie wholly
-            // inside the range: it begins on or after the start and ends on or before the end
-            // date's midnight.
+            // inside the range: it begins on or after the start and ends before the day after the
+            // end date, so a training ending at any time on the end date is kept.
             if (!string.IsNullOrWhiteSpace(BeginTrainingTime) && !string.IsNullOrWhiteSpace(EndTrainingTime))
             {
                 DateTime beginTraining = DateTime.ParseExact(BeginTrainingTime, "yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
                 DateTime endTraining = DateTime.ParseExact(EndTrainingTime, "yyyy-MM-dd", System.Globalization.CultureInfo.CurrentCulture);
-                strSql.Append(" AND trainOus.BeginTime >=@beginTraining and trainOus.EndTime<=@endTraining ");
+                strSql.Append(" AND trainOus.BeginTime >=@beginTraining and trainOus.EndTime<@endTraining ");
                 SqlParameter parameter = new SqlParameter("@beginTraining", SqlDbType.DateTime) { SqlValue = beginTraining };
                 paraList.Add(parameter);
-                SqlParameter parameterEnd = new SqlParameter("@endTraining", SqlDbType.DateTime) { SqlValue = endTraining };
+                SqlParameter parameterEnd = new SqlParameter("@endTraining", SqlDbType.DateTime) { SqlValue = endTraining.AddDays(1) };
                 paraList.Add(parameterEnd);
             }
 
