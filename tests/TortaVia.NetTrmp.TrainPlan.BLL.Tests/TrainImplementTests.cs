@@ -33,6 +33,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         private static M.TrainImplement Implementation(decimal hours) => new M.TrainImplement
         { ImpId = Guid.NewGuid(), TrainProgramId = Guid.NewGuid(), PlanDetailId = Guid.NewGuid(), CompanyId = "TI", CountClassHour = hours, AuditState = 1, CreateTime = DateTime.Now, BeginTime = DateTime.Today, EndTime = DateTime.Today.AddDays(2) };
 
+        /// <summary>The change consumer is registered once: two would handle one class's messages at the same time.</summary>
+        private static readonly Lazy<bool> consumer = new Lazy<bool>(() => { new OnClassHourOrCostChange().OnApplicationInit(); return true; });
+
         private static M.TrainImpExam Exam(Guid imp) => new M.TrainImpExam { TrainExamId = Guid.NewGuid(), TrainImpId = imp, ExamName = "安全考试", ExamType = "1", AddTime = DateTime.Now };
 
         [Fact]
@@ -60,7 +63,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         [Fact]
         public void CourseAndCostChangesRecalculateTheImplementation()
         {
-            new OnClassHourOrCostChange().OnApplicationInit();
+            Assert.True(consumer.Value);
             var imp = Implementation(0);
             Assert.True(Imp.Add(C, imp));
             Assert.True(TrainImpCourse.Add(C, new M.TrainImpCourse { TrainCourseId = Guid.NewGuid(), TrainImpId = imp.ImpId, CourseName = "电气安全", CountClassHour = 4, Cost = 50, Year = 2030, AddTime = DateTime.Now }));
@@ -69,6 +72,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             M.TrainImplement saved = null;
             for (int i = 0; i < 100 && (saved = Imp.GetModel(C, imp.ImpId)).Cost != 300m; i++) Thread.Sleep(100);
             Assert.Equal((300m, 4m), (saved.Cost, saved.CountClassHour));
+        }
+
+        [Fact]
+        public void DeletingACourseRecalculatesTheImplementation()
+        {
+            Assert.True(consumer.Value);
+            var imp = Implementation(0);
+            Assert.True(Imp.Add(C, imp));
+            var course = new M.TrainImpCourse { TrainCourseId = Guid.NewGuid(), TrainImpId = imp.ImpId, CourseName = "电气安全", CountClassHour = 4, Cost = 50, Year = 2030, AddTime = DateTime.Now };
+            Assert.True(TrainImpCourse.Add(C, course));
+            for (int i = 0; i < 100 && Imp.GetModel(C, imp.ImpId).CountClassHour != 4m; i++) Thread.Sleep(100);
+            Assert.True(TrainImpCourse.Delete(C, course.TrainCourseId));
+
+            M.TrainImplement saved = null;
+            for (int i = 0; i < 100 && (saved = Imp.GetModel(C, imp.ImpId)).CountClassHour != 0m; i++) Thread.Sleep(100);
+            Assert.Equal((0m, 0m), (saved.Cost, saved.CountClassHour));
         }
 
         /// <summary>Teachers earn 1 point (2 outside working hours), students of an on-the-job class 1 point from 4 hours on.</summary>
@@ -85,6 +104,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
             var points = Integral.Integral.SearchNew<Model.Integral.IntegralPeople>(C, Year: DateTime.Now.Year).Where(p => p.UserName.StartsWith("ti")).OrderBy(p => p.UserName).ToList();
             Assert.Equal(new[] { ("ti01", 11, 2m), ("tis1", 12, 1m) }, points.Select(p => (p.UserName, p.SecondCategoryId, p.Score)));
+        }
+
+        [Fact]
+        public void StudentAtTheYearlyCapEarnsNoMorePoints()
+        {
+            var imp = Implementation(8);
+            Assert.True(ImplementProcess.TrainingProgram.Add(C, new Model.ImplementProcess.TrainingProgram { TrainingProgramId = imp.TrainProgramId, TrainingProgramName = "积分班", AddTime = DateTime.Now, ExtendData = "<root><CourseName>在岗</CourseName></root>" }));
+            Assert.True(Imp.AddTran(C, imp, null, null, new[] { new M.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = "capst", StudentName = "capst", CompanyId = "TI", CountClassHour = 4, AddTime = DateTime.Now } }.ToList(), null, null, null));
+            Assert.True(Integral.Integral.Add(C, new Model.Integral.IntegralPeople { ID = Guid.NewGuid(), UserName = "capst", CompanyId = "TI", FirstCategoryId = 100, SecondCategoryId = 12, Score = 30, ScoreYear = DateTime.Now.Year, ScoreMonth = 1, State = 0 }));
+
+            TrainIntegral_DRANODEX.SvaeIntegral(C, imp.ImpId, imp.TrainProgramId);
+
+            Assert.Equal(30m, Integral.Integral.SearchNew<Model.Integral.IntegralPeople>(C, UserName: "capst", Year: DateTime.Now.Year).Sum(p => p.Score));
         }
 
         [Fact]
@@ -165,6 +197,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 Assert.Equal("90", Row(1)[6].Split('.')[0]);
                 Assert.Null(sheet.GetRow(2));
             }
+        }
+
+        [Fact]
+        public void StudentsImportedWithoutAnExamGetNoScore()
+        {
+            var imp = Implementation(8);
+            Assert.True(Imp.Add(C, imp));
+            for (int run = 0; run < 2; run++)
+            {
+                var import = new StudentImport { CustomerToken = C, ImpId = imp.ImpId, CurUsername = "admin", OpenFilePath = Sheet("students-noexam.xlsx", new[] { "ti01", "学员甲", "6", "", "", "", "" }) };
+                Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
+            }
+            Assert.Single(TrainImpStudent.Search<M.TrainImpStudent>(C, TrainImpId: imp.ImpId, DelSign: 0));
+            Assert.Empty(TrainImpExamScore.Search<M.TrainImpExamScore>(C, TrainImpId: imp.ImpId));
         }
 
         /// <summary>A finished audit sends the class, its students and inner (TeacherType 0) teachers to the 4.0 platform's queue.</summary>

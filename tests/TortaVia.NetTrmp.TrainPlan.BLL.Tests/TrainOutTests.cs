@@ -79,6 +79,23 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void CachedReadsKeepTheirCompanyAndTripFilters()
+        {
+            var trip = Trip("TOC", "Trip cached");
+            var trainee = Trainee("to9");
+            Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, trip, new[] { trainee }.ToList(), new System.Collections.Generic.List<M.TrainOutCertificate>()));
+            var whole = new M.TrainOutWholeResult { WholeResultId = Guid.NewGuid(), TrainOutId = trip.TrainOutId, AuditState = 4, Creator = "toa", AddTime = DateTime.Now };
+            Assert.True(TrainOutWholeResult.Add(C, whole));
+
+            Assert.NotNull(TrainOut.TrainOut.GetModelByCache(C, trip.TrainOutId));
+            Assert.Null(TrainOut.TrainOut.GetModelByCache(C, trip.TrainOutId, "TOX"));
+            Assert.NotNull(TrainOutEmpInfo.GetModelByCache(C, trainee.TrainOutEmpInfoId));
+            Assert.Null(TrainOutEmpInfo.GetModelByCache(C, trainee.TrainOutEmpInfoId, "TOX"));
+            Assert.NotNull(TrainOutWholeResult.GetModelByCache(C, whole.WholeResultId, trip.TrainOutId));
+            Assert.Null(TrainOutWholeResult.GetModelByCache(C, whole.WholeResultId, Guid.NewGuid()));
+        }
+
+        [Fact]
         public void ExportListsEachTripWithItsOpenTrainees()
         {
             foreach (var (user, name) in new[] { ("to3", "Zhou"), ("to4", "Wu"), ("toa", "Admin") })
@@ -126,6 +143,26 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 var row = WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1);
                 Assert.Equal(new[] { "Trip C", "500", "500.5" }, new[] { 1, 9, 10 }.Select(c => row.GetCell(c).ToString()));
             }
+        }
+
+        [Fact]
+        public void ExportsKeepATripEndingLateOnTheLastDay()
+        {
+            foreach (var (user, name) in new[] { ("to7", "Qian"), ("toa", "Admin") })
+                if (NetTrmp.Common.BLL.People.GetModel(user) == null) NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = user, Name = name, RegTime = DateTime.Now });
+            if (NetTrmp.Common.BLL.Company.GetModel("TOG") == null)
+                NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "TOG", Name = "Plant TOG", Parent = "0", State = 1 });
+            var trip = Trip("TOG", "Trip G");
+            trip.EndTime = new DateTime(2031, 3, 4, 17, 0, 0);
+            Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, trip, new[] { Trainee("to7") }.ToList(), new System.Collections.Generic.List<M.TrainOutCertificate>()));
+
+            string byCompany = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx"), list = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            Assert.True(new ExportCompany { CustomerToken = C, CompanyId = "TOG", IsInnerOrOut = -1, BeginTrainingTime = "2031-03-01", EndTrainingTime = "2031-03-04", SortField1s = "CompanyName", SaveFilePath = byCompany }.BeginWorkSynchronization());
+            Assert.True(new ExportTrainOut { CustomerToken = C, CompanyId = "TOG", IsInnerOrOut = -1, TrainOutStatus = -1, BeginTrainingTime = "2031-03-01", EndTrainingTime = "2031-03-04", SaveFilePath = list }.BeginWorkSynchronization());
+            using (var s = File.OpenRead(byCompany))
+                Assert.Equal("1", WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1).GetCell(2).ToString());
+            using (var s = File.OpenRead(list))
+                Assert.Equal("Trip G", WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1)?.GetCell(1).ToString());
         }
     }
 }

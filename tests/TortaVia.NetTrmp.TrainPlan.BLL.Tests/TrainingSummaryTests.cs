@@ -68,5 +68,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(TrainingSummary.Plan.Delete(C, year.PlanId));
             Assert.Null(TrainingSummary.Plan.GetModel(C, year.PlanId));
         }
+
+        [Fact]
+        public void CachedPlanReadKeepsItsFilters()
+        {
+            var plan = new M.Plan { PlanId = Guid.NewGuid(), PlanSourceType = "Year", PlanTypeId = Guid.NewGuid(), YearInfo = 2051, Creator = "admin", AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), ExtendData = "<root/>" };
+            Assert.True(TrainingSummary.Plan.Add(C, plan));
+            Assert.NotNull(TrainingSummary.Plan.GetModelByCache(C, plan.PlanId));
+            Assert.Null(TrainingSummary.Plan.GetModelByCache(C, plan.PlanId, "Month"));
+            Assert.Null(TrainingSummary.Plan.GetModelByCache(C, plan.PlanId, YearInfo: 2052));
+        }
     }
 }

@@ -65,6 +65,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void SoftDeletingATypeAgainOrAnUnknownTypeDoesNotThrow()
+        {
+            var type = new M.YZCertificateType { TypeId = Guid.NewGuid(), Name = "焊工", CompanyId = "YZT", CreateTime = DateTime.Now };
+            Assert.True(YZCertificateType.Add(C, type));
+            Assert.True(YZCertificateType.FalseDelete(C, type.TypeId));
+            YZCertificateType.FalseDelete(C, type.TypeId);
+            YZCertificateType.FalseDelete(C, Guid.NewGuid());
+            Assert.Null(YZCertificateType.GetModel(C, type.TypeId));
+        }
+
+        [Fact]
         public void ExportListsOnlyCertificatesNotYetDue()
         {
             var valid = Apply("YZE", "yze01", DateTime.Today.AddMonths(6));

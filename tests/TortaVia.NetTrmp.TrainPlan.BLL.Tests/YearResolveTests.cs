@@ -51,5 +51,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(Resolve.Delete(C, resolve.PlanResolveId));
             Assert.False(Resolve.Exists(C, resolve.PlanResolveId));
         }
+
+        [Fact]
+        public void CachedBreakdownIsReadPerPlanDetail()
+        {
+            var resolve = new ResolveModel { PlanResolveId = Guid.NewGuid(), PlanDetailId = Guid.NewGuid(), AddTime = DateTime.Now, PeriodNum = 4 };
+            Assert.True(Resolve.Add(C, resolve));
+            Assert.NotNull(Resolve.GetModelByCache(C, resolve.PlanResolveId, resolve.PlanDetailId));
+            Assert.Null(Resolve.GetModelByCache(C, resolve.PlanResolveId, Guid.NewGuid()));
+        }
     }
 }
