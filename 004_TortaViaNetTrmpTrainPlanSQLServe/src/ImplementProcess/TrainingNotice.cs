@@ -59,7 +59,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 			new SqlParameter("@DelSign",SqlDbType.Int,4){ SqlValue=model.DelSign},
 			new SqlParameter("@ViewFormId",SqlDbType.UniqueIdentifier,16){ SqlValue=model.ViewFormId},
 		    new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier, 16) { SqlValue = model.EditFormId },
-			new SqlParameter("@ExtendData",SqlDbType.Xml,-1){ SqlValue=model.ExtendData} };
+			new SqlParameter("@ExtendData",SqlDbType.Xml,-1){ SqlValue=(object)model.ExtendData??DBNull.Value} };
         }
 
         #endregion
@@ -252,15 +252,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 			}
 			if (AddTime != null)
 			{
-				// The AddTime argument's value is never read; any non-null AddTime narrows rows to
-				// those whose AddTime falls in the current calendar year of the server clock
-				// running this code. The clause also has no leading space, so it relies on the
+				// Only the year of the AddTime argument is read; a non-null AddTime narrows rows to
+				// those whose AddTime falls in that calendar year. The clause also has no leading space, so it relies on the
 				// previous fragment ending in a space, which every appended fragment here does.
 				strSql.Append("AND  YEAR(AddTime)= @AddTime");
 				SqlParameter p_AddTime = new SqlParameter("@AddTime", System.Data.SqlDbType.Int);
-				// DateTime.Now.Year is an int, matching the Int parameter type; passing the
+				// AddTime.Value.Year is an int, matching the Int parameter type; passing the
 				// DateTime itself would not compare with YEAR(), which returns an int.
-				p_AddTime.SqlValue =  System.DateTime.Now.Year;
+				p_AddTime.SqlValue =  AddTime.Value.Year;
 				pars.Add(p_AddTime);
 			}
 			if (UpdatePerson != null)
