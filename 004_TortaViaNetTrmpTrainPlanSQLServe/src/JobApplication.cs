@@ -58,8 +58,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
                    new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier,16)};
 
             parameters[0].Value =model.ID;
-            // Company, CompanyName, DelSign, ExtendData, ViewFormId and EditFormId are passed
-            // unchanged; the optional text, int and date fields turn into NULL when blank or
+            // Company, CompanyName, DelSign, ViewFormId and EditFormId are passed unchanged; the
+            // optional text, int and date fields and ExtendData turn into NULL when blank or
             // unset.
             parameters[1].Value =model.Company;
             parameters[2].Value =model.CompanyName;
@@ -86,7 +86,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             else
                 parameters[7].Value = DBNull.Value;
             parameters[8].Value =model.DelSign;
-            parameters[9].Value =model.ExtendData;
+            parameters[9].Value =(object)model.ExtendData ?? DBNull.Value;
             if (model.Year!=null)
                 parameters[10].Value =model.Year;
             else
@@ -273,9 +273,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             }
             if (IsSearchExtendData)
             {
-                // Unlike the other flagged fields, this branch is taken when ExtendData is blank,
-                // and the "is null" clause is taken when it has content.
-                if (string.IsNullOrWhiteSpace(ExtendData))
+                // Like the other flagged fields, a blank ExtendData matches NULL; xml cannot be
+                // compared directly, so the column is compared as text.
+                if (!string.IsNullOrWhiteSpace(ExtendData))
                 {
                     strSql.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
                     var p = new SqlParameter("@ExtendData", SqlDbType.Xml, -1);
