@@ -181,7 +181,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
                 parameters[43].Value = model.UpdatePerson;
             parameters[44].Value = model.ViewFormId;
 			parameters[45].Value = model.EditFormId;
-			parameters[46].Value = model.ExtendData;
+			parameters[46].Value = (object)model.ExtendData ?? DBNull.Value;
 			parameters[47].Value = model.SumPublishState;
 			parameters[48].Value = model.RecitifyState;
 			parameters[49].Value = model.PlanLife;
@@ -1207,12 +1207,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 				strin = strin + "'" + ordered_id_info.ToString() + "',";
 			}
 			strin = strin.TrimEnd(',');
-			// Rows come back in the order the server returns them, not in the order of
-			// ordered_ids_info. Numbers are handed out in row order, so that order decides which
+			// Rows are numbered in the order of ordered_ids_info, so that order decides which
 			// plan gets which code. Ids with no matching row are skipped and use up no number.
 			DataTable dt_detail = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(("select * from tdTraMS_PlanMonthDetail where PlanMonthDetailId in ( " + strin + " ) "), null);
 
-			foreach (DataRow dr in dt_detail.Rows)
+			foreach (DataRow dr in dt_detail.Rows.Cast<DataRow>().OrderBy(r => ordered_ids_info.IndexOf((Guid)r["PlanMonthDetailId"])))
 			{
 
 				#region 构建列表
@@ -1502,10 +1501,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 		/// <returns></returns>
 		public DataTable GetValidPlanByDate(string customerToken, DateTime Begin, DateTime End)
 		{
-			// Uses strict comparisons, so a plan whose start or end falls exactly on Begin or End
-			// is not picked up. A plan that starts before Begin and ends after End is not returned
-			// either, since neither of its dates falls inside the range.
-			string strSql = "select * from tdTraMS_PlanMonthDetail where ((DateEnd>@Begin and DateEnd<@End) Or (DateBegin<@End and DateBegin>@Begin)) and DelSign=0";
+			// Returns plans whose date range overlaps Begin to End, boundaries included.
+			string strSql = "select * from tdTraMS_PlanMonthDetail where (DateBegin<=@End and DateEnd>=@Begin) and DelSign=0";
 			SqlParameter[] parameters = new SqlParameter[] {
 				new SqlParameter("@Begin",SqlDbType.DateTime),
 				new SqlParameter("@End",SqlDbType.DateTime)
