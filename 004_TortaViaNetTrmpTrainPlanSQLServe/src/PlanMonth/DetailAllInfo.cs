@@ -1741,7 +1741,7 @@ DateTime? dateBegin, DateTime? dateEnd, int? isAnalysis,
             strSql.Append(@" FROM [viTraMS_PlanMonth_DetailAllInfo] [ALLINFO] ");
             strSql.Append(@" LEFT JOIN [tdTraMS_Implement_Info] [IMPINFO] ON [ALLINFO].[OldPMDID] = [IMPINFO].[PID] AND [IMPINFO].[del_sign]=0 ");
             // The count groups rows from periods and their students by ImpId.
-            strSql.Append(@"LEFT JOIN  (select period.ImpId,COUNT(*) StudentSum  from tdTraMS_Implement_Period period left join tdTraMS_Implement_Student student on period.PeriodID=student.PeriodID group by period.ImpId) impstudentsum on impstudentsum.ImpId=[IMPINFO].ImpID ");
+            strSql.Append(@"LEFT JOIN  (select period.ImpId,COUNT(student.PeriodID) StudentSum  from tdTraMS_Implement_Period period left join tdTraMS_Implement_Student student on period.PeriodID=student.PeriodID group by period.ImpId) impstudentsum on impstudentsum.ImpId=[IMPINFO].ImpID ");
             strSql.Append(@" WHERE [ALLINFO].DelSign=0 ");
             var parameters = new List<SqlParameter>();
 
