@@ -177,11 +177,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Profile
             {
                 parameters[10].Value = model.Updater;
             }
-            // EditFormId, ViewFormId and ExtendData are assigned as they are, with no DBNull
-            // substitution like the fields above.
+            // EditFormId and ViewFormId are assigned as they are; a null ExtendData is stored as
+            // NULL.
             parameters[11].Value = model.EditFormId;
             parameters[12].Value = model.ViewFormId;
-            parameters[13].Value = model.ExtendData;
+            parameters[13].Value = (object)model.ExtendData ?? DBNull.Value;
             if (string.IsNullOrWhiteSpace(model.Creator))
             {
                 parameters[14].Value = DBNull.Value;
