@@ -58,13 +58,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             sqlParams[5].Value = model.DelSign;
             if (string.IsNullOrWhiteSpace(model.Name)) sqlParams[6].Value = DBNull.Value;
             else sqlParams[6].Value = model.Name;
-            // ViewFormId, EditFormId, ExtendData and AuditState are passed straight through, with
-            // no DBNull mapping for null values.
+            // ExtendData is stored as NULL when not set; ViewFormId, EditFormId and AuditState are
+            // passed straight through.
             sqlParams[7].Value = model.ViewFormId;
 
             sqlParams[8].Value = model.EditFormId;
 
-            sqlParams[9].Value = model.ExtendData;
+            sqlParams[9].Value = (object)model.ExtendData ?? DBNull.Value;
 
             sqlParams[10].Value = model.AuditState;
             return sqlParams;
