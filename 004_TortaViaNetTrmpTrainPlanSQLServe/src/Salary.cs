@@ -64,7 +64,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         new SqlParameter("@ProjName",SqlDbType.NVarChar,64) ,
         new SqlParameter("@Year",SqlDbType.Int,4) 
              };
-            // ID, RegistTime, Creator, AddTime, DelSign, ViewFormId, EditFormId and ExtendData are
+            // ID, RegistTime, Creator, AddTime, DelSign, ViewFormId and EditFormId are
             // assigned directly with no DBNull mapping, unlike the optional fields below.
             parameters[0].Value = model.ID;
             parameters[1].Value = model.ProjType;
@@ -112,7 +112,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             parameters[15].Value = model.DelSign;
             parameters[16].Value = model.ViewFormId;
             parameters[17].Value = model.EditFormId;
-            parameters[18].Value = model.ExtendData;
+            parameters[18].Value = (object)model.ExtendData ?? DBNull.Value;
             // ProjName and Year follow the same null mapping as the earlier optional fields; for
             // example a Year of null is written as NULL, not 0.
             if (string.IsNullOrWhiteSpace(model.ProjName))
