@@ -83,7 +83,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             spv[0].Value = model.ApplyID;
             spv[1].Value = model.ViewFormId;
             spv[2].Value = model.EditFormId;
-            spv[3].Value = model.ExtendData;
+            spv[3].Value = (object)model.ExtendData ?? DBNull.Value;
             // Blank or whitespace-only strings are stored as NULL rather than as empty text. The
             // same rule applies to the other optional strings below.
             if (string.IsNullOrWhiteSpace(model.Remark))
