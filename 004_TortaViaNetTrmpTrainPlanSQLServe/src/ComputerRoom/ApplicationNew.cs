@@ -316,7 +316,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 		/// </summary>
 		public static SqlParameter[] GetModelPara(ApplicationNewModel model)
 		{
-			// Only ApplicationNewName, Phone, Remark, UpdateUser, UpdateTime and AuditState map
+			// Only ApplicationNewName, Phone, Remark, UpdateUser, UpdateTime, AuditState and ExtendData map
 			// null to DBNull. The other values are passed as they stand from the model.
 			return new SqlParameter[]{
 					new SqlParameter("@ApplicationNewID", SqlDbType.UniqueIdentifier,16){SqlValue = model.ApplicationNewID},
@@ -336,7 +336,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 					new SqlParameter("@DeleteSign", SqlDbType.Int,4){SqlValue = model.DeleteSign},
 					new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier,16){SqlValue = model.ViewFormId},
 					new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier,16){SqlValue = model.EditFormId},
-					new SqlParameter("@ExtendData", SqlDbType.Xml,-1){SqlValue = model.ExtendData}};
+					new SqlParameter("@ExtendData", SqlDbType.Xml,-1){SqlValue = model.ExtendData??(object)DBNull.Value}};
 		}
 		/// <summary>
 		/// 插入语句;
