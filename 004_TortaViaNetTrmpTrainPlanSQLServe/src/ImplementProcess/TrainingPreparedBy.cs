@@ -36,7 +36,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 		/// <returns>转换之后的SqlParameter[]数组</returns>
 		public static SqlParameter[] GetModelPara(Model.ImplementProcess.TrainingPreparedBy model)
 		{
-			// Only UpdatePerson and UpdateTime turn a missing value into DBNull; every other field
+			// Only UpdatePerson, UpdateTime and ExtendData turn a missing value into DBNull; every other field
 			// goes to the database exactly as the model holds it.
 			SqlParameter[] modelParameters = {
 				new SqlParameter("@PreparedById", SqlDbType.UniqueIdentifier,16){SqlValue= model.PreparedById},
@@ -49,7 +49,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 				new SqlParameter("@DelSign", SqlDbType.Int,4){SqlValue= model.DelSign},
 				new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier,16){SqlValue= model.ViewFormId},
 				new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier,16){SqlValue= model.EditFormId},
-				new SqlParameter("@ExtendData", SqlDbType.Xml,-1){SqlValue= model.ExtendData}
+				new SqlParameter("@ExtendData", SqlDbType.Xml,-1){SqlValue= (object)model.ExtendData??System.DBNull.Value}
 			};
 			return modelParameters;
 		}
