@@ -79,7 +79,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.MonthlyTraining
 		 new SqlParameter("@DelSign", SqlDbType.Int, 4) {SqlValue = model.DelSign},
 		 new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier, 16) {SqlValue = model.ViewFormId},
 		 new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier, 16) {SqlValue = model.EditFormId},
-		 new SqlParameter("@ExtendData", SqlDbType.Xml, -1) {SqlValue = model.ExtendData}
+		 new SqlParameter("@ExtendData", SqlDbType.Xml, -1) {SqlValue = model.ExtendData ?? (object)DBNull.Value}
                
             };
 
