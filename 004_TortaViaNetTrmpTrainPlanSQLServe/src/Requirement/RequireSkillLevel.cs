@@ -66,7 +66,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
 					new SqlParameter("@Year", SqlDbType.Int,4)
 					};
 
-            // ID, Company, CompanyName, DelSign, ViewFormId, EditFormId, ExtendData and Year are
+            // ID, Company, CompanyName, DelSign, ViewFormId, EditFormId and Year are
             // assigned without a DBNull fallback, so callers must fill them as the columns
             // require.
             parameters[0].Value = model.ID;
@@ -107,7 +107,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
             parameters[10].Value = model.EditFormId;
             // ExtendData is bound as Xml, so a non-null value must be well-formed XML or the
             // statement fails.
-            parameters[11].Value = model.ExtendData;
+            parameters[11].Value = (object)model.ExtendData ?? DBNull.Value;
             parameters[12].Value = model.Year;
 
             return parameters;
