@@ -54,7 +54,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Certificate
                     ,new SqlParameter("@DueDate", SqlDbType.DateTime){ SqlValue = model.DueDate ?? (object)DBNull.Value } //结束日期
                     ,new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier){ SqlValue = model.ViewFormId } //查看表单主键
                     ,new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier){ SqlValue = model.EditFormId } //编辑表单主键
-                    ,new SqlParameter("@ExtendData", SqlDbType.Text){ SqlValue = model.ExtendData } //扩展数据
+                    ,new SqlParameter("@ExtendData", SqlDbType.Text){ SqlValue = model.ExtendData ?? (object)DBNull.Value } //扩展数据
                     ,new SqlParameter("@Remark", SqlDbType.NVarChar){ SqlValue = model.Remark ?? (object)DBNull.Value } //备注
                     ,new SqlParameter("@DeleteSign", SqlDbType.Int){ SqlValue = model.DeleteSign } //0：正常 -1：删除
                     ,new SqlParameter("@Creator", SqlDbType.VarChar){ SqlValue = model.Creator ?? (object)DBNull.Value } //创建者
