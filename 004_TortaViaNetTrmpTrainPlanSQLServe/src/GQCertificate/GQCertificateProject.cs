@@ -56,7 +56,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
    new SqlParameter("@AuditState", SqlDbType.Int,4){SqlValue=model.AuditState==null?(object)DBNull.Value:model.AuditState},
    new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier,16){SqlValue=model.ViewFormId},
    new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier,16){SqlValue=model.EditFormId},
-   new SqlParameter("@ExtendData", SqlDbType.Text){SqlValue=model.ExtendData},
+   new SqlParameter("@ExtendData", SqlDbType.Text){SqlValue=model.ExtendData==null?(object)DBNull.Value:model.ExtendData},
    new SqlParameter("@Creator", SqlDbType.VarChar,32){SqlValue=model.Creator==null?(object)DBNull.Value:model.Creator},
    new SqlParameter("@CreateTime", SqlDbType.DateTime){SqlValue=model.CreateTime},
    new SqlParameter("@UpdateUser", SqlDbType.VarChar,32){SqlValue=model.UpdateUser==null?(object)DBNull.Value:model.UpdateUser},
