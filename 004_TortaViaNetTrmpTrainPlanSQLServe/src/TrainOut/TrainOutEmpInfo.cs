@@ -58,7 +58,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             para[12] = new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier, 16) { SqlValue = model.ViewFormId };
             para[13] = new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier, 16) { SqlValue = model.EditFormId };
             // Size -1 lets the XML value have any length.
-            para[14] = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = model.ExtendData };
+            para[14] = new SqlParameter("@ExtendData", SqlDbType.Xml, -1) { SqlValue = model.ExtendData ?? (object)System.DBNull.Value };
             return para;
         }
         /// <summary>
