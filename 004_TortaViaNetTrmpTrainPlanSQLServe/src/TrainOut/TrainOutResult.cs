@@ -56,7 +56,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut{
 				new SqlParameter("@IsConfirmed", SqlDbType.Int, 4) {SqlValue = (object)model.IsConfirmed??DBNull.Value},
 				new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier, 16) {SqlValue = model.ViewFormId},
 				new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier, 16) {SqlValue = model.EditFormId},
-				new SqlParameter("@ExtendData", SqlDbType.Xml, -1) {SqlValue = model.ExtendData},
+				new SqlParameter("@ExtendData", SqlDbType.Xml, -1) {SqlValue = (object)model.ExtendData??DBNull.Value},
 				new SqlParameter("@Remarks", SqlDbType.NVarChar, 512) {SqlValue = model.Remarks}};
             return spList;
         }
