@@ -27,7 +27,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
         public static readonly String updatesql = "update [tdTraMS_TrainOuUserInfo] set [ProgrammeId]=@ProgrammeId,[Username]=@Username,[CompanyId]=@CompanyId,[JobTitle]=@JobTitle,[Phone]=@Phone,[Creator]=@Creator,[AddTime]=@AddTime,[UpdatePerson]=@UpdatePerson,[UpdateTime]=@UpdateTime,[DelSign]=@DelSign,[ViewFormId]=@ViewFormId,[EditFormId]=@EditFormId,[ExtendData]=@ExtendData WHERE [TrainOutEmpInfoId]=@TrainOutEmpInfoId";
 
         /// <summary>
-        /// Shared by Add and Update; only JobTitle, Phone, UpdatePerson and UpdateTime are turned
+        /// Shared by Add and Update; only JobTitle, Phone, UpdatePerson, UpdateTime and ExtendData are turned
         /// into DBNull when null.
         /// </summary>
         public static SqlParameter[] GetModelPara(TrainOuUserInfoModel model)
@@ -47,7 +47,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
                     new SqlParameter("@DelSign",SqlDbType.Int){SqlValue=model.DelSign},
                     new SqlParameter("@ViewFormId",SqlDbType.UniqueIdentifier){SqlValue=model.ViewFormId},
                     new SqlParameter("@EditFormId",SqlDbType.UniqueIdentifier){SqlValue=model.EditFormId},
-                    new SqlParameter("@ExtendData",SqlDbType.VarChar){SqlValue=model.ExtendData}
+                    new SqlParameter("@ExtendData",SqlDbType.VarChar){SqlValue=model.ExtendData??(Object)DBNull.Value}
             };
 
             return sqlParams;
