@@ -53,7 +53,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
 				new SqlParameter("@DelSign", SqlDbType.Int){SqlValue=model.DelSign},
 				new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier){SqlValue=model.ViewFormId},
 				new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier){SqlValue=model.EditFormId},
-				new SqlParameter("@ExtendData", SqlDbType.VarChar){SqlValue=model.ExtendData}
+				new SqlParameter("@ExtendData", SqlDbType.VarChar){SqlValue=model.ExtendData??(object)DBNull.Value}
 			};
 			return parameters;
 		}
