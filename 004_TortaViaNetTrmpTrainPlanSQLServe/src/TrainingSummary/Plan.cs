@@ -25,7 +25,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainingSummary
         /// <returns></returns>
         public static SqlParameter[] GetModelPara(TortaVia.NetTrmp.TrainPlan.Model.TrainingSummary.Plan model)
         {
-            // Only PlanTypeId, Remark, UpdatePerson and UpdateTime are mapped to DBNull when null.
+            // Only PlanTypeId, Remark, UpdatePerson, UpdateTime and ExtendData are mapped to DBNull when null.
             // The other values are passed as they are, so the insert and update statements rely on
             // the model filling them.
             SqlParameter[] parameters = {
@@ -41,7 +41,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainingSummary
 					new SqlParameter("@DelSign", SqlDbType.Int){ SqlValue =model.DelSign},
 					new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier){ SqlValue =model.ViewFormId},
 					new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier){ SqlValue =model.EditFormId},
-					new SqlParameter("@ExtendData", SqlDbType.Xml){ SqlValue =model.ExtendData}};
+					new SqlParameter("@ExtendData", SqlDbType.Xml){ SqlValue =(object)model.ExtendData ?? DBNull.Value}};
             return parameters;
         }
         #endregion
