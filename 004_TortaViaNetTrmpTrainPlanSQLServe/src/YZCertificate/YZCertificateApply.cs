@@ -29,8 +29,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YZCertificate
 		#region 公共方法
         /// <summary>
         /// Builds the parameter set shared by insert and update, so both statements must use
-        /// exactly these names. Nullable fields are sent as DBNull when null. ViewFormId,
-        /// EditFormId, ExtendData, DeleteSign and CreateTime are passed as they are.
+        /// exactly these names. Nullable fields and ExtendData are sent as DBNull when null. ViewFormId,
+        /// EditFormId, DeleteSign and CreateTime are passed as they are.
         /// </summary>
         public static SqlParameter[] GetModelPara(YZCertificateApplyModel model)
         {
@@ -54,7 +54,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YZCertificate
 					new SqlParameter("@Remark", SqlDbType.NVarChar){ SqlValue=model.Remark==null?DBNull.Value:(object)model.Remark},
 					new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier){ SqlValue=model.ViewFormId},
 					new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier){ SqlValue=model.EditFormId},
-					new SqlParameter("@ExtendData", SqlDbType.Xml,-1){ SqlValue=model.ExtendData},
+					new SqlParameter("@ExtendData", SqlDbType.Xml,-1){ SqlValue=model.ExtendData==null?DBNull.Value:(object)model.ExtendData},
 				    new SqlParameter("@DeleteSign", SqlDbType.Int){ SqlValue=model.DeleteSign},
 					new SqlParameter("@Creator", SqlDbType.VarChar){ SqlValue=model.Creator==null?DBNull.Value:(object)model.Creator},
 					new SqlParameter("@CreateTime", SqlDbType.DateTime){ SqlValue=model.CreateTime},
