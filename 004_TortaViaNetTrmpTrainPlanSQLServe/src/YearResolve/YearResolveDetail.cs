@@ -38,8 +38,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YearResolve
 
         /// <summary>
         /// Builds the 22 parameters shared by insertsql and updatesql. UpdateTime, UpdatePerson,
-        /// AuditState, StartDate, EndDate, PeriodNum and the string fields map null to DBNull.
-        /// AddTime, DelSign, ViewFormId, EditFormId and ExtendData are passed as they are.
+        /// AuditState, StartDate, EndDate, PeriodNum, ExtendData and the string fields map null to DBNull.
+        /// AddTime, DelSign, ViewFormId and EditFormId are passed as they are.
         /// </summary>
         public static SqlParameter[] GetModelPara(TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolveDetail model)
         {
@@ -65,7 +65,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YearResolve
                     new SqlParameter("@PeriodNum",SqlDbType.Int,4){SqlValue=model.PeriodNum ?? (object)DBNull.Value},            
                     new SqlParameter("@ViewFormId",SqlDbType.UniqueIdentifier, 16) { SqlValue = model.ViewFormId},                  
                     new SqlParameter("@EditFormId",SqlDbType.UniqueIdentifier, 16) { SqlValue = model.EditFormId},                  
-                    new SqlParameter("@ExtendData",SqlDbType.Xml, -1) { SqlValue = model.ExtendData}, 
+                    new SqlParameter("@ExtendData",SqlDbType.Xml, -1) { SqlValue = model.ExtendData ?? (object)DBNull.Value}, 
                 new SqlParameter("@PlanNumber",SqlDbType.VarChar,32){SqlValue= model.PlanNumber?? (object)DBNull.Value}            
 };
 
