@@ -331,6 +331,28 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void YearStatisticCountsDaysOfProjectsThatAreNotFullTime()
+        {
+            Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "ys03", Name = "统计人三", WorkType = "管理", LaborCategory = 0, RegTime = DateTime.Now }));
+            foreach (DateTime? end in new DateTime?[] { new DateTime(2022, 4, 4), null })
+            {
+                var program = new Model.ImplementProcess.TrainingProgram { TrainingProgramId = Guid.NewGuid(), YearInfo = 2022, BeginTime = new DateTime(2022, 4, 1), EndTime = end, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+                Assert.True(ImplementProcess.TrainingProgram.Add(C, program));
+                var imp = new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = program.TrainingProgramId, CompanyId = company, AuditState = 1, CreateTime = DateTime.Now };
+                Assert.True(TrainImplement.TrainImplement.Add(C, imp));
+                Assert.True(TrainImplement.TrainImpStudent.Add(C, new Model.TrainImplement.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = "ys03", AddTime = DateTime.Now }));
+            }
+            string path = Path.Combine(env.Root, "year-statistic-other.xlsx");
+            Assert.True(new ExportYearStatistic { CustomerToken = C, SaveFilePath = path }.BeginWorkSynchronization());
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                var manage = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r.GetCell(1)?.ToString() == "管理人员");
+                Assert.True(int.Parse(manage.GetCell(12).ToString()) >= 3);  // 非脱岗总培训量: the 3-day project
+            }
+        }
+
+        [Fact]
         public void DranodexYearStatisticCountsAuditedContractStaff()
         {
             Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "yd01", Name = "统计人二", WorkType = "经营管理", LaborCategory = 1, Audited = "1", RegTime = DateTime.Now }));
