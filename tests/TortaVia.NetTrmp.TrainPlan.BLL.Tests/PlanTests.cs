@@ -153,7 +153,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             using (var s = File.OpenRead(path))
             {
                 var row = WorkbookFactory.Create(s).GetSheetAt(0).GetRow(1);
-                Assert.Equal(("安全培训", "PLT1", "Host Co", "ID未找到，请确认数据是否正确", "否"),
+                Assert.Equal(("安全培训", "PLT1", "Host Co", "ID未找到，请确认数据是否正确", "是"),
                     (row.GetCell(0).StringCellValue, row.GetCell(6).StringCellValue, row.GetCell(7).StringCellValue, row.GetCell(8).StringCellValue, row.GetCell(13).StringCellValue));
             }
         }
@@ -327,6 +327,28 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 var manage = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r.GetCell(1)?.ToString() == "管理人员");
                 Assert.True(int.Parse(manage.GetCell(3).ToString()) >= 1);  // 期末人数
                 Assert.True(int.Parse(manage.GetCell(10).ToString()) >= 4);  // 总培训量（人·天）: the trip's 4 days
+            }
+        }
+
+        [Fact]
+        public void YearStatisticCountsDaysOfProjectsThatAreNotFullTime()
+        {
+            Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "ys03", Name = "统计人三", WorkType = "管理", LaborCategory = 0, RegTime = DateTime.Now }));
+            foreach (DateTime? end in new DateTime?[] { new DateTime(2022, 4, 4), null })
+            {
+                var program = new Model.ImplementProcess.TrainingProgram { TrainingProgramId = Guid.NewGuid(), YearInfo = 2022, BeginTime = new DateTime(2022, 4, 1), EndTime = end, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+                Assert.True(ImplementProcess.TrainingProgram.Add(C, program));
+                var imp = new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = program.TrainingProgramId, CompanyId = company, AuditState = 1, CreateTime = DateTime.Now };
+                Assert.True(TrainImplement.TrainImplement.Add(C, imp));
+                Assert.True(TrainImplement.TrainImpStudent.Add(C, new Model.TrainImplement.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = "ys03", AddTime = DateTime.Now }));
+            }
+            string path = Path.Combine(env.Root, "year-statistic-other.xlsx");
+            Assert.True(new ExportYearStatistic { CustomerToken = C, SaveFilePath = path }.BeginWorkSynchronization());
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                var manage = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r.GetCell(1)?.ToString() == "管理人员");
+                Assert.True(int.Parse(manage.GetCell(12).ToString()) >= 3);  // 非脱岗总培训量: the 3-day project
             }
         }
 
