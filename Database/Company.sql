@@ -1,4 +1,4 @@
--- 单位（ID 形如 上级ID:序号）（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 单位（ID 形如 上级ID:序号）（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.Company', N'U') IS NULL
 CREATE TABLE [dbo].[Company] (
     [ID]      varchar(128) NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 自定义表单（主库，part 014 TortaVia.NetTrmp.CustomerForm.SQLServerDAL.FormInfo；State -1 为已删除）
+-- 自定义表单（主库，TortaVia.NetTrmp.CustomerForm.SQLServerDAL.FormInfo；State -1 为已删除）
 IF OBJECT_ID(N'dbo.CustomerForm_FormInfo', N'U') IS NULL
 CREATE TABLE [dbo].[CustomerForm_FormInfo] (
     [FormId]     uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 表单使用规则：目标（TargetName）在共享范围（DirectShareId）内用哪张编辑/查看表单（主库，part 014 TortaVia.NetTrmp.CustomerForm.SQLServerDAL.UseInfo；DelSign 1 为已删除）
+-- 表单使用规则：目标（TargetName）在共享范围（DirectShareId）内用哪张编辑/查看表单（主库，TortaVia.NetTrmp.CustomerForm.SQLServerDAL.UseInfo；DelSign 1 为已删除）
 IF OBJECT_ID(N'dbo.CustomerForm_UseInfo', N'U') IS NULL
 CREATE TABLE [dbo].[CustomerForm_UseInfo] (
     [UseId]          uniqueidentifier NOT NULL PRIMARY KEY,

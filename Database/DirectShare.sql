@@ -1,4 +1,4 @@
--- 定向分享（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 定向分享（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.DirectShare', N'U') IS NULL
 CREATE TABLE [dbo].[DirectShare] (
     [ID]              uniqueidentifier NOT NULL PRIMARY KEY,

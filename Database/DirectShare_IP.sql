@@ -1,4 +1,4 @@
--- 定向分享的 IP 段（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 定向分享的 IP 段（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.DirectShare_IP', N'U') IS NULL
 CREATE TABLE [dbo].[DirectShare_IP] (
     [SelfID]     uniqueidentifier NOT NULL PRIMARY KEY,

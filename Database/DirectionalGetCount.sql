@@ -1,4 +1,4 @@
--- 定向分享的授权人数，与 DirectShare.GetDirectSharePeople 所列人员相同（part 001 TortaVia.NetTrmp.Common.SQLServerDAL, DirectShare/DirectShare.GetUserCount）
+-- 定向分享的授权人数，与 DirectShare.GetDirectSharePeople 所列人员相同（TortaVia.NetTrmp.Common.SQLServerDAL, DirectShare/DirectShare.GetUserCount）
 -- 分享类型 DirectionalType：2 公用为全部人员，0 企业、5 当前所属企业按 DirectShare_com（含下级机构），1 人员按 DirectShare_User，
 -- 6 角色组按 DirectShare_role → tdcom_RoleUser；其他类型为 0
 DROP FUNCTION IF EXISTS [dbo].[DirectionalGetCount]

@@ -1,4 +1,4 @@
--- 定向分享：用户/机构（或数值 IP）是否在分享范围内，是为 1（part 001 TortaVia.NetTrmp.Common.SQLServerDAL, DirectShare/DirectShare.IsInShareExIP; part 014 UseInfo.Search）
+-- 定向分享：用户/机构（或数值 IP）是否在分享范围内，是为 1（TortaVia.NetTrmp.Common.SQLServerDAL, DirectShare/DirectShare.IsInShareExIP; TortaVia.NetTrmp.CustomerForm.SQLServerDAL UseInfo.Search）
 -- 分享类型 DirectionalType：0 企业、5 当前所属企业（DirectShare_com，含下级机构 上级ID:序号），1 人员（DirectShare_User），
 -- 2 公用，4 IP 段（DirectShare_IP），6 角色组（DirectShare_role → tdcom_RoleUser）；其他类型及不存在的分享为 0
 DROP FUNCTION IF EXISTS [dbo].[IsInShareExIP]

@@ -1,4 +1,4 @@
--- 人员（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 人员（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.People', N'U') IS NULL
 CREATE TABLE [dbo].[People] (
     [Username]          varchar(20) NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 删除人员时的备份（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 删除人员时的备份（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.PeopleBackup', N'U') IS NULL
 CREATE TABLE [dbo].[PeopleBackup] (
     [Username]          varchar(20) NOT NULL,

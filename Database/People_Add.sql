@@ -1,4 +1,4 @@
--- 人员附加信息（积分、登录）（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 人员附加信息（积分、登录）（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.People_Add', N'U') IS NULL
 CREATE TABLE [dbo].[People_Add] (
     [Username]       varchar(20) NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 导师带徒：新员工考试成绩（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/EmployeeScore）
+-- 导师带徒：新员工考试成绩（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/EmployeeScore）
 IF OBJECT_ID(N'dbo.tdTraMS_ApprenticeEmployeeScore', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_ApprenticeEmployeeScore] (
     [ScoreId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 导师带徒：导入成绩的新员工（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/EmployeeInfo）
+-- 导师带徒：导入成绩的新员工（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/EmployeeInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_ApprenticeNewEmployee', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_ApprenticeNewEmployee] (
     [EmployeeId] uniqueidentifier NOT NULL PRIMARY KEY,

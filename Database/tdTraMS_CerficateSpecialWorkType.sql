@@ -1,4 +1,4 @@
--- tdTraMS_CerficateSpecialWorkType（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/CerficateSpecialWorkType；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_CerficateSpecialWorkType（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/CerficateSpecialWorkType；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_CerficateSpecialWorkType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CerficateSpecialWorkType] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertApply）
+-- 证书申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertApply）
 IF OBJECT_ID(N'dbo.tdTraMS_CertApply', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CertApply] (
     [Id]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书申请记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertApplyRecord）
+-- 证书申请记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertApplyRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_CertApplyRecord', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CertApplyRecord] (
     [Id]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书申请人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertApplyUser）
+-- 证书申请人员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertApplyUser）
 IF OBJECT_ID(N'dbo.tdTraMS_CertApplyUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CertApplyUser] (
     [Id]          uniqueidentifier NOT NULL PRIMARY KEY,

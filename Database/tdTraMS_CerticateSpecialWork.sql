@@ -1,4 +1,4 @@
--- tdTraMS_CerticateSpecialWork（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/CerticateSpecialWork；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_CerticateSpecialWork（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/CerticateSpecialWork；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_CerticateSpecialWork', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CerticateSpecialWork] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

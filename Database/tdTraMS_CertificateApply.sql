@@ -1,4 +1,4 @@
--- 取证/复证申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CertificateApply）
+-- 取证/复证申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CertificateApply）
 IF OBJECT_ID(N'dbo.tdTraMS_CertificateApply', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CertificateApply] (
     [ApplyID]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书录入（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertificatefillinInfo）
+-- 证书录入（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apply/CertificatefillinInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_CertificateFillin_Info', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CertificateFillin_Info] (
     [FillinID]         uniqueidentifier NOT NULL PRIMARY KEY,

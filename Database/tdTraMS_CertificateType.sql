@@ -1,4 +1,4 @@
--- 证书类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CertificateType）
+-- 证书类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CertificateType）
 IF OBJECT_ID(N'dbo.tdTraMS_CertificateType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CertificateType] (
     [ID]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书员工名单（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CertificateUser）
+-- 证书员工名单（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CertificateUser）
 IF OBJECT_ID(N'dbo.tdTraMS_CertificateUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CertificateUser] (
     [ID]             uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书信息（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Certificate/Info）
+-- 证书信息（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Certificate/Info）
 IF OBJECT_ID(N'dbo.tdTraMS_Certificate_Info', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Certificate_Info] (
     [ID]              uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 费用领取记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Cost/CollectionRecord）
+-- 费用领取记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Cost/CollectionRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_CollectionRecord', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CollectionRecord] (
     [Id]         uniqueidentifier NOT NULL PRIMARY KEY,

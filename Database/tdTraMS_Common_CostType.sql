@@ -1,4 +1,4 @@
--- 费用项类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/CostType）
+-- 费用项类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/CostType）
 IF OBJECT_ID(N'dbo.tdTraMS_Common_CostType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Common_CostType] (
     [TypeID]         uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 操作记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/OperationRecord）
+-- 操作记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/OperationRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_Common_OperationRecord', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Common_OperationRecord] (
     [Id]            uniqueidentifier NOT NULL PRIMARY KEY,

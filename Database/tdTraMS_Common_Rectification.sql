@@ -1,4 +1,4 @@
--- 整改意见（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/Rectification）
+-- 整改意见（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/Rectification）
 IF OBJECT_ID(N'dbo.tdTraMS_Common_Rectification', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Common_Rectification] (
     [RecitifiedId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 单位类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/CompanyType）
+-- 单位类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/CompanyType）
 IF OBJECT_ID(N'dbo.tdTraMS_CompanyType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CompanyType] (
     [CompanyTypeId]    uniqueidentifier NOT NULL PRIMARY KEY,

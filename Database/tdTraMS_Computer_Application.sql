@@ -1,4 +1,4 @@
--- 机房/教室使用申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/Application）
+-- 机房/教室使用申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/Application）
 IF OBJECT_ID(N'dbo.tdTraMS_Computer_Application', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Computer_Application] (
     [ApplicationID]     uniqueidentifier NOT NULL PRIMARY KEY,

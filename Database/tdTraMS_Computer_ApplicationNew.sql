@@ -1,4 +1,4 @@
--- 机房/教室预约申请单（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/ApplicationNew）
+-- 机房/教室预约申请单（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/ApplicationNew）
 IF OBJECT_ID(N'dbo.tdTraMS_Computer_ApplicationNew', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Computer_ApplicationNew] (
     [ApplicationNewID]    uniqueidentifier NOT NULL,

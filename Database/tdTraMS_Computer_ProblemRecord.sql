@@ -1,4 +1,4 @@
--- 机房问题记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/ProblemRecord）
+-- 机房问题记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/ProblemRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_Computer_ProblemRecord', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Computer_ProblemRecord] (
     [ID]          uniqueidentifier NOT NULL PRIMARY KEY,

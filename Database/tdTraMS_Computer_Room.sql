@@ -1,4 +1,4 @@
--- 机房/教室（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/Room）
+-- 机房/教室（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/Room）
 IF OBJECT_ID(N'dbo.tdTraMS_Computer_Room', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Computer_Room] (
     [RoomID]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 机房/教室占用记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/RoomRecord）
+-- 机房/教室占用记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/RoomRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_Computer_RoomRecord', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Computer_RoomRecord] (
     [RoomRecordID]   uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 机房/教室类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/RoomType）
+-- 机房/教室类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/RoomType）
 IF OBJECT_ID(N'dbo.tdTraMS_Computer_RoomType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Computer_RoomType] (
     [RoomTypeID]    uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 机房座位（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/Seat）
+-- 机房座位（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ComputerRoom/Seat）
 IF OBJECT_ID(N'dbo.tdTraMS_Computer_Seat', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Computer_Seat] (
     [SeatID]         uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 费用申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Cost/CostInfo）
+-- 费用申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Cost/CostInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_CostInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CostInfo] (
     [ID]            uniqueidentifier NOT NULL PRIMARY KEY,

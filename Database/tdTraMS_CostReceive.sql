@@ -1,4 +1,4 @@
--- 费用领取人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CostReceive）
+-- 费用领取人员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, CostReceive）
 IF OBJECT_ID(N'dbo.tdTraMS_CostReceive', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_CostReceive] (
     [Id]         uniqueidentifier NOT NULL PRIMARY KEY,

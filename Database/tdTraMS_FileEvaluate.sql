@@ -1,4 +1,4 @@
--- 文档评价（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, FileEvaluate/FileEvaluate）
+-- 文档评价（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, FileEvaluate/FileEvaluate）
 IF OBJECT_ID(N'dbo.tdTraMS_FileEvaluate', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_FileEvaluate] (
     [Id]            uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 取证预测名单（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Prediction/ForecastName）
+-- 取证预测名单（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Prediction/ForecastName）
 IF OBJECT_ID(N'dbo.tdTraMS_ForecastName', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_ForecastName] (
     [ID]                 uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateApply（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateApply；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateApply（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateApply；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateApply', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateApply] (
     [ApplyId]              uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateImp（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateImp；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateImp（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateImp；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateImp', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateImp] (
     [ImpId]                uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateInfo（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateInfo；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateInfo（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateInfo；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateInfo] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

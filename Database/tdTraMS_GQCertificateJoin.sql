@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateJoin（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateJoin；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateJoin（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateJoin；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateJoin', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateJoin] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

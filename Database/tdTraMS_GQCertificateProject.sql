@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateProject（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateProject；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateProject（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateProject；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateProject', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateProject] (
     [ProjectId]            uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateSkillLevelUser（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateSkillLevelUser；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateSkillLevelUser（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateSkillLevelUser；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateSkillLevelUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateSkillLevelUser] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

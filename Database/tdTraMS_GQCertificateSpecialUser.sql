@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateSpecialUser（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateSpecialUser；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateSpecialUser（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateSpecialUser；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateSpecialUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateSpecialUser] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

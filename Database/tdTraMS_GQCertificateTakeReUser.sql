@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateTakeReUser（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateTakeReUser；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateTakeReUser（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateTakeReUser；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateTakeReUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateTakeReUser] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateThreeMajorUser（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateThreeMajorUser；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateThreeMajorUser（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateThreeMajorUser；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateThreeMajorUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateThreeMajorUser] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- tdTraMS_GQCertificateType（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateType；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQCertificateType（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQCertificateType；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQCertificateType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQCertificateType] (
     [TypeId]               uniqueidentifier NOT NULL PRIMARY KEY,

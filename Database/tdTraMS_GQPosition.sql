@@ -1,4 +1,4 @@
--- tdTraMS_GQPosition（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQPosition；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQPosition（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQPosition；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQPosition', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQPosition] (
     [PositionId]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- tdTraMS_GQPostUser（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQPostUser；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQPostUser（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQPostUser；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQPostUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQPostUser] (
     [ID]                   uniqueidentifier NOT NULL PRIMARY KEY,

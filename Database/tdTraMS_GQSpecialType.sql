@@ -1,4 +1,4 @@
--- tdTraMS_GQSpecialType（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQSpecialType；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQSpecialType（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQSpecialType；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQSpecialType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQSpecialType] (
     [TypeId]               uniqueidentifier NOT NULL PRIMARY KEY,

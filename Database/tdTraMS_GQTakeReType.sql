@@ -1,4 +1,4 @@
--- tdTraMS_GQTakeReType（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQTakeReType；列取自其 SQL 与参数，及模型读取的列）
+-- tdTraMS_GQTakeReType（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, GQCertificate/GQTakeReType；列取自其 SQL 与参数，及模型读取的列）
 IF OBJECT_ID(N'dbo.tdTraMS_GQTakeReType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_GQTakeReType] (
     [TypeId]               uniqueidentifier NOT NULL PRIMARY KEY,

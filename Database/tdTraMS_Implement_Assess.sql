@@ -1,4 +1,4 @@
--- 实施评估（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Assess）
+-- 实施评估（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Assess）
 IF OBJECT_ID(N'dbo.tdTraMS_Implement_Assess', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Implement_Assess] (
     [AssessId]     uniqueidentifier NOT NULL PRIMARY KEY,

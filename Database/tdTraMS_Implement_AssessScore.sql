@@ -1,4 +1,4 @@
--- 实施满意度结果（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/AssessScore）
+-- 实施满意度结果（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/AssessScore）
 IF OBJECT_ID(N'dbo.tdTraMS_Implement_AssessScore', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Implement_AssessScore] (
     [Id]            uniqueidentifier NOT NULL PRIMARY KEY,

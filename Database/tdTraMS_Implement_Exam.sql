@@ -1,4 +1,4 @@
--- 实施考试（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Exam）
+-- 实施考试（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Exam）
 IF OBJECT_ID(N'dbo.tdTraMS_Implement_Exam', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Implement_Exam] (
     [ExamId]         uniqueidentifier NOT NULL PRIMARY KEY,

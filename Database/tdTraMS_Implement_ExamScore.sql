@@ -1,4 +1,4 @@
--- 实施考试成绩（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/ExamScore）
+-- 实施考试成绩（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/ExamScore）
 IF OBJECT_ID(N'dbo.tdTraMS_Implement_ExamScore', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Implement_ExamScore] (
     [ExamScoreID] uniqueidentifier NOT NULL PRIMARY KEY,

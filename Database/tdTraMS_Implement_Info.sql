@@ -1,4 +1,4 @@
--- 实施方案（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Info）
+-- 实施方案（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Info）
 IF OBJECT_ID(N'dbo.tdTraMS_Implement_Info', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Implement_Info] (
     [ImpId]          uniqueidentifier NOT NULL PRIMARY KEY,

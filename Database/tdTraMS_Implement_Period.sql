@@ -1,4 +1,4 @@
--- 实施期次（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Period）
+-- 实施期次（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Period）
 IF OBJECT_ID(N'dbo.tdTraMS_Implement_Period', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Implement_Period] (
     [PeriodId]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 实施学员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Student）
+-- 实施学员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Implement/Student）
 IF OBJECT_ID(N'dbo.tdTraMS_Implement_Student', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Implement_Student] (
     [StudentId]      uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 积分类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Integral/IntegralCategory）
+-- 积分类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Integral/IntegralCategory）
 IF OBJECT_ID(N'dbo.tdTraMS_IntegralCategory', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_IntegralCategory] (
     [ID]        int NOT NULL PRIMARY KEY,

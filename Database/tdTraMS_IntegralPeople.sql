@@ -1,4 +1,4 @@
--- 人员积分（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Integral/IntegralPeople）
+-- 人员积分（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Integral/IntegralPeople）
 IF OBJECT_ID(N'dbo.tdTraMS_IntegralPeople', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_IntegralPeople] (
     [ID]                uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划的调研记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/InterviewRecord）
+-- 年度计划的调研记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/InterviewRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_InterviewRecord', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_InterviewRecord] (
     [InterviewId]       uniqueidentifier NOT NULL PRIMARY KEY,

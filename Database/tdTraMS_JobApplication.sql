@@ -1,4 +1,4 @@
--- 岗位需求申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, JobApplication）
+-- 岗位需求申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, JobApplication）
 IF OBJECT_ID(N'dbo.tdTraMS_JobApplication', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_JobApplication] (
     [ID]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 岗位需求的设备与人数（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, JobPeople）
+-- 岗位需求的设备与人数（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, JobPeople）
 IF OBJECT_ID(N'dbo.tdTraMS_JobPeople', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_JobPeople] (
     [ID]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 计划层级类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/LevelType）
+-- 计划层级类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/LevelType）
 IF OBJECT_ID(N'dbo.tdTraMS_LevelType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_LevelType] (
     [LevelTypeId]    uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 模块和业务类型、可选单位类型关联（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/MTC_Association）
+-- 模块和业务类型、可选单位类型关联（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/MTC_Association）
 IF OBJECT_ID(N'dbo.tdTraMS_MTC_Association', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_MTC_Association] (
     [MTCAssociationId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 模块类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/ModuleType）
+-- 模块类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/ModuleType）
 IF OBJECT_ID(N'dbo.tdTraMS_ModuleType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_ModuleType] (
     [MoudleId]           uniqueidentifier NOT NULL PRIMARY KEY,

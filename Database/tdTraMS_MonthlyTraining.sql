@@ -1,4 +1,4 @@
--- 月月练兵主表（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/MonthlyTraining）
+-- 月月练兵主表（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/MonthlyTraining）
 IF OBJECT_ID(N'dbo.tdTraMS_MonthlyTraining', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_MonthlyTraining] (
     [MonthlyTrainingId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 线下培训（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Profile/OfflineTrain）
+-- 线下培训（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Profile/OfflineTrain）
 IF OBJECT_ID(N'dbo.tdTraMS_OfflineTrain', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_OfflineTrain] (
     [ID]                uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外送培训（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/Outsidetraining）
+-- 外送培训（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/Outsidetraining）
 IF OBJECT_ID(N'dbo.tdTraMS_Outsidetraining', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Outsidetraining] (
     [ID]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训计划信息表（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/Plan）
+-- 培训计划信息表（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/Plan）
 IF OBJECT_ID(N'dbo.tdTraMS_Plan', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Plan] (
     [PlanId]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 计划撤销记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanClear）
+-- 计划撤销记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanClear）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanClear', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanClear] (
     [PlanClearId]   uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 计划费用-教材 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/Book)
+-- 计划费用-教材 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/Book)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanCost_Book', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanCost_Book] (
     [MaterialId]             uniqueidentifier NOT NULL PRIMARY KEY,

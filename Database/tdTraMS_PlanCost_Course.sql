@@ -1,4 +1,4 @@
--- 计划费用-课程安排 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/Course)
+-- 计划费用-课程安排 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/Course)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanCost_Course', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanCost_Course] (
     [CourseId]               uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 计划费用-外聘教师使用 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/ExTeacherUse)
+-- 计划费用-外聘教师使用 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/ExTeacherUse)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanCost_ExTeacherUse', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanCost_ExTeacherUse] (
     [Id]                     uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 计划费用-其它费用 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/RestsCost)
+-- 计划费用-其它费用 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/RestsCost)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanCost_RestsCost', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanCost_RestsCost] (
     [Id]                     uniqueidentifier NOT NULL PRIMARY KEY,

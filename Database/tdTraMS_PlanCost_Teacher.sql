@@ -1,4 +1,4 @@
--- 计划费用-课程的授课老师 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/Teacher)
+-- 计划费用-课程的授课老师 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanCost/Teacher)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanCost_Teacher', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanCost_Teacher] (
     [Id]                     uniqueidentifier NOT NULL PRIMARY KEY,

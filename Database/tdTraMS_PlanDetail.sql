@@ -1,4 +1,4 @@
--- 培训计划明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanDetail）
+-- 培训计划明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanDetail）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanDetail', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanDetail] (
     [PlanDetailId]        uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 计划单（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanId）
+-- 计划单（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanId）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanId', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanId] (
     [PlanYearId]       uniqueidentifier NOT NULL PRIMARY KEY,

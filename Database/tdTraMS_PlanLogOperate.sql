@@ -1,4 +1,4 @@
--- 计划日志-操作日志（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanLog/Operate）
+-- 计划日志-操作日志（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanLog/Operate）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanLogOperate', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanLogOperate] (
     [RecordId]     uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 计划调整记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanModify）
+-- 计划调整记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanModify）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanModify', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanModify] (
     [PlanModifyId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 月度计划增删改撤 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/AMCInfo)
+-- 月度计划增删改撤 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/AMCInfo)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanMonthAMCInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanMonthAMCInfo] (
     [AddModifyCancelId]      uniqueidentifier NOT NULL PRIMARY KEY,

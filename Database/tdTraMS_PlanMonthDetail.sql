@@ -1,4 +1,4 @@
--- 月度计划明细 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/Detail)
+-- 月度计划明细 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/Detail)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanMonthDetail', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanMonthDetail] (
     [PlanMonthDetailId]      uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 月度计划 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/Info)
+-- 月度计划 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/Info)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanMonthInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanMonthInfo] (
     [PlanMonthID]            uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 月度计划发布 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/Publish)
+-- 月度计划发布 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/Publish)
 IF OBJECT_ID(N'dbo.tdTraMS_PlanMonthPublish', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanMonthPublish] (
     [PublishID]              uniqueidentifier NOT NULL PRIMARY KEY,

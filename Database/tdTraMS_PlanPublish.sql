@@ -1,4 +1,4 @@
--- 年度计划发布（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanPublish）
+-- 年度计划发布（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/PlanPublish）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanPublish', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanPublish] (
     [ID]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划方案（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanScheme）
+-- 年度计划方案（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanScheme）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanScheme', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanScheme] (
     [PlanSchemeId]      uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划方案明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanSchemeDetail）
+-- 年度计划方案明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanSchemeDetail）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanSchemeDetail', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanSchemeDetail] (
     [PlanSchemeDetailId] uniqueidentifier NOT NULL PRIMARY KEY,

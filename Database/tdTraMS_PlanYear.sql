@@ -1,4 +1,4 @@
--- 年度计划（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYear）
+-- 年度计划（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYear）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanYear', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanYear] (
     [PlanYearId]       uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划明细的清除申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearClear）
+-- 年度计划明细的清除申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearClear）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanYearClear', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanYearClear] (
     [PlanYearClearId]   uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearDetail）
+-- 年度计划明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearDetail）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanYearDetail', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanYearDetail] (
     [PlanYearDetailId]        uniqueidentifier NOT NULL PRIMARY KEY,

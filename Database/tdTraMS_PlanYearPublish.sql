@@ -1,4 +1,4 @@
--- 年度计划明细的发布（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearPublish）
+-- 年度计划明细的发布（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearPublish）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanYearPublish', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanYearPublish] (
     [PlanYearPublishId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划明细的开班（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearRunClass）
+-- 年度计划明细的开班（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearRunClass）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanYearRunClass', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanYearRunClass] (
     [RunClassId]        uniqueidentifier NOT NULL PRIMARY KEY,

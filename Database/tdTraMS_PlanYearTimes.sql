@@ -1,4 +1,4 @@
--- 年度计划明细的计划时间段（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearTimes）
+-- 年度计划明细的计划时间段（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/PlanYearTimes）
 IF OBJECT_ID(N'dbo.tdTraMS_PlanYearTimes', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_PlanYearTimes] (
     [PlanYearTimeId]    uniqueidentifier NOT NULL PRIMARY KEY,

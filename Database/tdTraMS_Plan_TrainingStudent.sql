@@ -1,4 +1,4 @@
--- 培训计划学员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/TrainingStudent）
+-- 培训计划学员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Plan/TrainingStudent）
 IF OBJECT_ID(N'dbo.tdTraMS_Plan_TrainingStudent', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Plan_TrainingStudent] (
     [StudentId]  uniqueidentifier NOT NULL,

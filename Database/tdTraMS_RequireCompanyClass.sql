@@ -1,4 +1,4 @@
--- 单位办班需求（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireCompanyClass）
+-- 单位办班需求（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireCompanyClass）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireCompanyClass', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireCompanyClass] (
     [ID]             uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 岗位需求项目（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireJobProject）
+-- 岗位需求项目（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireJobProject）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireJobProject', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireJobProject] (
     [ID]       uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 技能等级培训需求（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/RequireSkillLevel）
+-- 技能等级培训需求（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/RequireSkillLevel）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireSkillLevel', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireSkillLevel] (
     [ID]           uniqueidentifier NOT NULL PRIMARY KEY,

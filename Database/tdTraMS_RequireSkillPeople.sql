@@ -1,4 +1,4 @@
--- 技能等级培训需求的人数（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSkillPeople）
+-- 技能等级培训需求的人数（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSkillPeople）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireSkillPeople', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireSkillPeople] (
     [ID]        uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 特种作业培训需求申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSpecialApplication）
+-- 特种作业培训需求申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSpecialApplication）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireSpecialApplication', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireSpecialApplication] (
     [ID]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 特种作业目录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSpecialOperation）
+-- 特种作业目录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSpecialOperation）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireSpecialOperation', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireSpecialOperation] (
     [ID]        uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 特种作业培训需求人数（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSpecialPeople）
+-- 特种作业培训需求人数（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, RequireSpecialPeople）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireSpecialPeople', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireSpecialPeople] (
     [ID]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 特种作业项目（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/RequireSpecialProject）
+-- 特种作业项目（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/RequireSpecialProject）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireSpecialProject', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireSpecialProject] (
     [ID]           uniqueidentifier NOT NULL PRIMARY KEY,

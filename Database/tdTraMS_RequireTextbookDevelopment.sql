@@ -1,4 +1,4 @@
--- 教材开发需求（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/RequireTextbookDevelopment）
+-- 教材开发需求（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/RequireTextbookDevelopment）
 IF OBJECT_ID(N'dbo.tdTraMS_RequireTextbookDevelopment', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_RequireTextbookDevelopment] (
     [ID]                 uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 送外培训需求（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/DeliveryTrain）
+-- 送外培训需求（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/DeliveryTrain）
 IF OBJECT_ID(N'dbo.tdTraMS_Require_DeliveryTrain', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Require_DeliveryTrain] (
     [ID]            uniqueidentifier NOT NULL PRIMARY KEY,

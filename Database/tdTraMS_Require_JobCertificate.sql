@@ -1,4 +1,4 @@
--- 岗位持证需求（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/JobCertificate）
+-- 岗位持证需求（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Requirement/JobCertificate）
 IF OBJECT_ID(N'dbo.tdTraMS_Require_JobCertificate', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Require_JobCertificate] (
     [ID]            uniqueidentifier NOT NULL PRIMARY KEY,

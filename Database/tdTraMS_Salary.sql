@@ -1,4 +1,4 @@
--- 工资（课酬）申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Salary）
+-- 工资（课酬）申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Salary）
 IF OBJECT_ID(N'dbo.tdTraMS_Salary', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Salary] (
     [ID]            uniqueidentifier NOT NULL PRIMARY KEY,

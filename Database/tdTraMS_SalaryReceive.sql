@@ -1,4 +1,4 @@
--- 课酬领取（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, SalaryReceive）
+-- 课酬领取（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, SalaryReceive）
 IF OBJECT_ID(N'dbo.tdTraMS_SalaryReceive', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_SalaryReceive] (
     [Id]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 技能等级（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, SkillType）
+-- 技能等级（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, SkillType）
 IF OBJECT_ID(N'dbo.tdTraMS_SkillType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_SkillType] (
     [ID]       int          NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 短信发送记录（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Sms/SmsSendRecord）
+-- 短信发送记录（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Sms/SmsSendRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_SmsSendRecord', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_SmsSendRecord] (
     [RecordId]    uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 报名申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/StuApply）
+-- 报名申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/StuApply）
 IF OBJECT_ID(N'dbo.tdTraMS_StuApply', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_StuApply] (
     [ID] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 报名人员明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, StuApplyDetail）
+-- 报名人员明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, StuApplyDetail）
 IF OBJECT_ID(N'dbo.tdTraMS_StuApplyDetail', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_StuApplyDetail] (
     [ID] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 报名表单（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, StuForm）
+-- 报名表单（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, StuForm）
 IF OBJECT_ID(N'dbo.tdTraMS_StuForm', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_StuForm] (
     [ID] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外送培训学员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/Studentinfo）
+-- 外送培训学员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/Studentinfo）
 IF OBJECT_ID(N'dbo.tdTraMS_StudentInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_StudentInfo] (
     [ID]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 汇总节点的单位（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryCompany, SummaryNode）
+-- 汇总节点的单位（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryCompany, SummaryNode）
 IF OBJECT_ID(N'dbo.tdTraMS_SummaryCompany', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_SummaryCompany] (
     [SummaryCompanyId]  uniqueidentifier NOT NULL PRIMARY KEY,

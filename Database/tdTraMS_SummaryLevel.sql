@@ -1,4 +1,4 @@
--- 汇总节点的层级（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryLevel）
+-- 汇总节点的层级（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryLevel）
 IF OBJECT_ID(N'dbo.tdTraMS_SummaryLevel', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_SummaryLevel] (
     [SummaryLevelId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 汇总层级的管理人及其单位（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryManager）
+-- 汇总层级的管理人及其单位（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryManager）
 IF OBJECT_ID(N'dbo.tdTraMS_SummaryManager', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_SummaryManager] (
     [SummaryManagerId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 汇总节点（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryNode）
+-- 汇总节点（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Summary/SummaryNode）
 IF OBJECT_ID(N'dbo.tdTraMS_SummaryNode', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_SummaryNode] (
     [SummaryNodeId]     uniqueidentifier NOT NULL PRIMARY KEY,

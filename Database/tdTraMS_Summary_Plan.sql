@@ -1,4 +1,4 @@
--- 培训总结的计划（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainingSummary/Plan）
+-- 培训总结的计划（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainingSummary/Plan）
 IF OBJECT_ID(N'dbo.tdTraMS_Summary_Plan', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Summary_Plan] (
     [PlanId]          uniqueidentifier NOT NULL PRIMARY KEY,

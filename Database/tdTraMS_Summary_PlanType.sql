@@ -1,4 +1,4 @@
--- 培训总结的计划类型（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainingSummary/PlanType）
+-- 培训总结的计划类型（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainingSummary/PlanType）
 IF OBJECT_ID(N'dbo.tdTraMS_Summary_PlanType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Summary_PlanType] (
     [PlanTypeId]    uniqueidentifier NOT NULL PRIMARY KEY,

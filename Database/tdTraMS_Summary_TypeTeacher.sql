@@ -1,4 +1,4 @@
--- 培训总结计划类型的教师（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainingSummary/TypeTeacher）
+-- 培训总结计划类型的教师（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainingSummary/TypeTeacher）
 IF OBJECT_ID(N'dbo.tdTraMS_Summary_TypeTeacher', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Summary_TypeTeacher] (
     [TypeTeacherId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外部教师（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/Extemal）
+-- 外部教师（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/Extemal）
 IF OBJECT_ID(N'dbo.tdTraMS_Teacher_Extemal', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Teacher_Extemal] (
     [ExTeacherID]       uniqueidentifier NOT NULL PRIMARY KEY,

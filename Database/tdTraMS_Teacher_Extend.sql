@@ -1,4 +1,4 @@
--- 内部教师的类型与级别（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/TeacherExtend）
+-- 内部教师的类型与级别（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/TeacherExtend）
 IF OBJECT_ID(N'dbo.tdTraMS_Teacher_Extend', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Teacher_Extend] (
     [ExtendId]     uniqueidentifier NULL,

@@ -1,4 +1,4 @@
--- 内部教师（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/Inner）
+-- 内部教师（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/Inner）
 IF OBJECT_ID(N'dbo.tdTraMS_Teacher_Inner', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Teacher_Inner] (
     [InTeacherId]    uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 教师级别（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/LevelType）
+-- 教师级别（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Teacher/LevelType）
 IF OBJECT_ID(N'dbo.tdTraMS_Teacher_LevelType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_Teacher_LevelType] (
     [LevelTypeId]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 导师带徒：申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/ApplicationInfo）
+-- 导师带徒：申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/ApplicationInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainApperntice_ApplicationInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainApperntice_ApplicationInfo] (
     [ApplicationID] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 导师带徒：总评（师傅评语、单位评价）（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/Appraise）
+-- 导师带徒：总评（师傅评语、单位评价）（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/Appraise）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainApperntice_Appraise', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainApperntice_Appraise] (
     [AppraiseID] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 导师带徒：徒弟信息（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/Apprentice）
+-- 导师带徒：徒弟信息（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/Apprentice）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainApperntice_Apprentice', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainApperntice_Apprentice] (
     [AppernticeID] uniqueidentifier NOT NULL PRIMARY KEY,

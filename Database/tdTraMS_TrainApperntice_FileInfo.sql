@@ -1,4 +1,4 @@
--- 导师带徒：附件（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/FileInfo）
+-- 导师带徒：附件（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/FileInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainApperntice_FileInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainApperntice_FileInfo] (
     [ID] uniqueidentifier NOT NULL PRIMARY KEY,

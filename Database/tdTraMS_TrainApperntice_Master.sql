@@ -1,4 +1,4 @@
--- 导师带徒：师傅信息（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/Master）
+-- 导师带徒：师傅信息（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/Master）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainApperntice_Master', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainApperntice_Master] (
     [MasterID] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 导师带徒：培养计划阶段（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/PlanInfo）
+-- 导师带徒：培养计划阶段（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/PlanInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainApperntice_PlanInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainApperntice_PlanInfo] (
     [ID] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 导师带徒：打分记录（TdTraMSRecord）（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/TdTraMSRecord）
+-- 导师带徒：打分记录（TdTraMSRecord）（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Apprentice/TdTraMSRecord）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainApperntice_Record', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainApperntice_Record] (
     [ID] uniqueidentifier NOT NULL PRIMARY KEY,

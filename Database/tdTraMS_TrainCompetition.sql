@@ -1,4 +1,4 @@
--- 培训竞赛档案（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Profile/TrainCompetition）
+-- 培训竞赛档案（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Profile/TrainCompetition）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainCompetition', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainCompetition] (
     [ID]             uniqueidentifier NOT NULL PRIMARY KEY,

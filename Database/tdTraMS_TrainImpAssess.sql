@@ -1,4 +1,4 @@
--- 培训实施评估表（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpAssess）
+-- 培训实施评估表（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpAssess）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainImpAssess', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainImpAssess] (
     [AssessId]     uniqueidentifier NOT NULL PRIMARY KEY,

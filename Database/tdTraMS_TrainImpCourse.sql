@@ -1,4 +1,4 @@
--- 培训班课程（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpCourse）
+-- 培训班课程（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpCourse）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainImpCourse', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainImpCourse] (
     [TrainCourseId]      uniqueidentifier NOT NULL PRIMARY KEY,

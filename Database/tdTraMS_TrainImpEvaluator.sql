@@ -1,4 +1,4 @@
--- 实施班评估人（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpEvaluator）
+-- 实施班评估人（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpEvaluator）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainImpEvaluator', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainImpEvaluator] (
     [TrainEvaluatorId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训班考试（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpExam）
+-- 培训班考试（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpExam）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainImpExam', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainImpExam] (
     [TrainExamId]  uniqueidentifier NOT NULL PRIMARY KEY,

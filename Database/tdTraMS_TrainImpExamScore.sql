@@ -1,4 +1,4 @@
--- 培训班考试成绩（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpExamScore）
+-- 培训班考试成绩（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpExamScore）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainImpExamScore', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainImpExamScore] (
     [TrainExamScoreId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 实施班学员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpStudent）
+-- 实施班学员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImpStudent）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainImpStudent', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainImpStudent] (
     [TrainStudentId] uniqueidentifier NOT NULL PRIMARY KEY,

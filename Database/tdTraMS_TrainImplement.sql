@@ -1,4 +1,4 @@
--- 培训实施（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImplement）
+-- 培训实施（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainImplement）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainImplement', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainImplement] (
     [ImpId]             uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外出培训方案人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOuUserInfo）
+-- 外出培训方案人员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOuUserInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOuUserInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOuUserInfo] (
     [TrainOutEmpInfoId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外出培训（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOut）
+-- 外出培训（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOut）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOut', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOut] (
     [TrainOutId] uniqueidentifier NOT NULL PRIMARY KEY,

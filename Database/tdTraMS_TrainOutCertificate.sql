@@ -1,4 +1,4 @@
--- 外出培训证书（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutCertificate）
+-- 外出培训证书（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutCertificate）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutCertificate', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutCertificate] (
     [TrainOutCertificateId] uniqueidentifier NOT NULL PRIMARY KEY,

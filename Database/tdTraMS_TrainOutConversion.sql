@@ -1,4 +1,4 @@
--- 外出培训转化（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutConversion）
+-- 外出培训转化（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutConversion）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutConversion', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutConversion] (
     [ConversionId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外训费用明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutCost）
+-- 外训费用明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutCost）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutCost', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutCost] (
     [TrainOutCostId]    uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外出培训方案费用（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutCostNew）
+-- 外出培训方案费用（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutCostNew）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutCostNew', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutCostNew] (
     [TrainOutCostId]    uniqueidentifier NOT NULL PRIMARY KEY,

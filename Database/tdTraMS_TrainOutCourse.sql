@@ -1,4 +1,4 @@
--- 外训课程（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutCourse）
+-- 外训课程（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutCourse）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutCourse', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutCourse] (
     [TrainOutCourseId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外出培训人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutEmpInfo）
+-- 外出培训人员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutEmpInfo）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutEmpInfo', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutEmpInfo] (
     [TrainOutEmpInfoId] uniqueidentifier NOT NULL PRIMARY KEY,

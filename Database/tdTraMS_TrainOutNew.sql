@@ -1,4 +1,4 @@
--- 培训外出申请（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutNew）
+-- 培训外出申请（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutNew）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutNew', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutNew] (
     [TrainOutId]     uniqueidentifier NOT NULL PRIMARY KEY,

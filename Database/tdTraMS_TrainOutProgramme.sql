@@ -1,4 +1,4 @@
--- 外出培训方案（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutProgramme）
+-- 外出培训方案（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutProgramme）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutProgramme', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutProgramme] (
     [ProgrammeId]   uniqueidentifier NOT NULL PRIMARY KEY,

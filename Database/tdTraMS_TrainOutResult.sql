@@ -1,4 +1,4 @@
--- 外出培训结业（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutResult）
+-- 外出培训结业（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutResult）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutResult', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutResult] (
     [TrainOutResultId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训外出结业（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutResultNew）
+-- 培训外出结业（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOutNew/TrainOutResultNew）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutResultNew', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutResultNew] (
     [TrainOutResultId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 外出培训整体结业（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutWholeResult）
+-- 外出培训整体结业（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainOut/TrainOutWholeResult）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainOutWholeResult', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainOutWholeResult] (
     [WholeResultId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训类型表（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/TrainType）
+-- 培训类型表（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/TrainType）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainType] (
     [ID]          uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训类型明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/TrainTypeDetail）
+-- 培训类型明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Common/TrainTypeDetail）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainTypeDetail', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainTypeDetail] (
     [ID]        uniqueidentifier NOT NULL PRIMARY KEY,

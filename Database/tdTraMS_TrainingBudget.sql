@@ -1,4 +1,4 @@
--- 培训预算（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingBudget）
+-- 培训预算（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingBudget）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingBudget', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingBudget] (
     [TrainingBudgetId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 课程安排（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingCourseArrangement）
+-- 课程安排（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingCourseArrangement）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingCourseArrangement', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingCourseArrangement] (
     [TrainingCourseId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 月月练兵申请明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingDetails）
+-- 月月练兵申请明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingDetails）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingDetails', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingDetails] (
     [TrainingId]           uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 月月练兵装置（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingDevice）
+-- 月月练兵装置（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingDevice）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingDevice', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingDevice] (
     [DeviceId]     uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 方案评估（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingEvaluate）
+-- 方案评估（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingEvaluate）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingEvaluate', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingEvaluate] (
     [TrainingEvaluateId] uniqueidentifier NOT NULL PRIMARY KEY,

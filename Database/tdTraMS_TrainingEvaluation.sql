@@ -1,4 +1,4 @@
--- 月月练兵评价（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingEvaluation）
+-- 月月练兵评价（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingEvaluation）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingEvaluation', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingEvaluation] (
     [EvaluationId]      uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 方案考试（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingExam）
+-- 方案考试（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingExam）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingExam', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingExam] (
     [TrainingExamId] uniqueidentifier NOT NULL PRIMARY KEY,

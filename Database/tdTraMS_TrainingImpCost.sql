@@ -1,4 +1,4 @@
--- 培训班费用（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainingImpCost）
+-- 培训班费用（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainingImpCost）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingImpCost', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingImpCost] (
     [TrainingCostId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训班评估（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainingImpEvaluate）
+-- 培训班评估（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, TrainImplement/TrainingImpEvaluate）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingImpEvaluate', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingImpEvaluate] (
     [TrainEvaluateId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 月月练兵实施情况（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingImplementation）
+-- 月月练兵实施情况（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingImplementation）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingImplementation', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingImplementation] (
     [ImplementationId]         uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训通知（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNotice）
+-- 培训通知（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNotice）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingNotice', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingNotice] (
     [TrainingNoticeId] uniqueidentifier NOT NULL PRIMARY KEY,

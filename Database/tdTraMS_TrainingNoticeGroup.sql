@@ -1,4 +1,4 @@
--- 通知分组（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeGroup）
+-- 通知分组（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeGroup）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingNoticeGroup', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingNoticeGroup] (
     [GroupId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 通知分组人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeGroupUser）
+-- 通知分组人员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeGroupUser）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingNoticeGroupUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingNoticeGroupUser] (
     [GroupUserId] uniqueidentifier NOT NULL PRIMARY KEY,

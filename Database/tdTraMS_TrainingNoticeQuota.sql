@@ -1,4 +1,4 @@
--- 通知名额分配（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeQuota）
+-- 通知名额分配（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeQuota）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingNoticeQuota', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingNoticeQuota] (
     [NoticeQuotaId] uniqueidentifier NOT NULL PRIMARY KEY,

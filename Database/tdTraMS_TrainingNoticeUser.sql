@@ -1,4 +1,4 @@
--- 通知人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeUser）
+-- 通知人员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingNoticeUser）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingNoticeUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingNoticeUser] (
     [NoticeUser] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 月月练兵参培人员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingParticipants）
+-- 月月练兵参培人员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingParticipants）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingParticipants', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingParticipants] (
     [ParticipantsId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 方案编制人（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingPreparedBy）
+-- 方案编制人（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingPreparedBy）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingPreparedBy', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingPreparedBy] (
     [PreparedById] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训方案（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingProgram）
+-- 培训方案（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingProgram）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingProgram', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingProgram] (
     [TrainingProgramId]   uniqueidentifier NOT NULL PRIMARY KEY,

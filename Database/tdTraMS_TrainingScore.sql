@@ -1,4 +1,4 @@
--- 月月练兵评分项（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingScore）
+-- 月月练兵评分项（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingScore）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingScore', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingScore] (
     [ScoreId]                uniqueidentifier NOT NULL PRIMARY KEY,

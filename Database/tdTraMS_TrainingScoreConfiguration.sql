@@ -1,4 +1,4 @@
--- 月月练兵评分配置（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingScoreConfiguration）
+-- 月月练兵评分配置（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, MonthlyTraining/TrainingScoreConfiguration）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingScoreConfiguration', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingScoreConfiguration] (
     [ScoreConfigurationId]   uniqueidentifier NOT NULL PRIMARY KEY,

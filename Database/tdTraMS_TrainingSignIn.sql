@@ -1,4 +1,4 @@
--- 方案签到（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/SignIn/TrainingSignIn）
+-- 方案签到（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/SignIn/TrainingSignIn）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingSignIn', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingSignIn] (
     [TrainingSignInId] uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 培训学员（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingStudent）
+-- 培训学员（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, ImplementProcess/TrainingStudent）
 IF OBJECT_ID(N'dbo.tdTraMS_TrainingStudent', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_TrainingStudent] (
     [TrainingStudentId] uniqueidentifier NOT NULL PRIMARY KEY,

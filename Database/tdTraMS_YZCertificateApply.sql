@@ -1,4 +1,4 @@
--- 取证档案-证书申请 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificateApply)
+-- 取证档案-证书申请 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificateApply)
 IF OBJECT_ID(N'dbo.tdTraMS_YZCertificateApply', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_YZCertificateApply] (
     [ApplyID]                uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书类型 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificateType)
+-- 证书类型 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificateType)
 IF OBJECT_ID(N'dbo.tdTraMS_YZCertificateType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_YZCertificateType] (
     [TypeId]                 uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 证书设置 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificateTypeConfig)
+-- 证书设置 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificateTypeConfig)
 IF OBJECT_ID(N'dbo.tdTraMS_YZCertificateTypeConfig', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_YZCertificateTypeConfig] (
     [ID]                     uniqueidentifier NOT NULL PRIMARY KEY,

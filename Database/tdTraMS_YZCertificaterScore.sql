@@ -1,4 +1,4 @@
--- 取证档案-证书扣分 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificaterScore)
+-- 取证档案-证书扣分 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificaterScore)
 IF OBJECT_ID(N'dbo.tdTraMS_YZCertificaterScore', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_YZCertificaterScore] (
     [ID]                     uniqueidentifier NOT NULL PRIMARY KEY,

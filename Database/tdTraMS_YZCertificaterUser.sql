@@ -1,4 +1,4 @@
--- 证书类型的人员 (part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificaterUser)
+-- 证书类型的人员 (TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YZCertificate/YZCertificaterUser)
 IF OBJECT_ID(N'dbo.tdTraMS_YZCertificaterUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_YZCertificaterUser] (
     [ID]                     uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划分解（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YearResolve/YearResolve）
+-- 年度计划分解（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YearResolve/YearResolve）
 IF OBJECT_ID(N'dbo.tdTraMS_YearResolve', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_YearResolve] (
     [PlanResolveId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 年度计划分解明细（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YearResolve/YearResolveDetail）
+-- 年度计划分解明细（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, YearResolve/YearResolveDetail）
 IF OBJECT_ID(N'dbo.tdTraMS_YearResolveDetail', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_YearResolveDetail] (
     [ResolveDetailId]  uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 取证类型（树）（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Certificate/Prediction/ZhCertificateType）
+-- 取证类型（树）（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, Certificate/Prediction/ZhCertificateType）
 IF OBJECT_ID(N'dbo.tdTraMS_ZhCertificateType', N'U') IS NULL
 CREATE TABLE [dbo].[tdTraMS_ZhCertificateType] (
     [ID]      uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 扩展属性（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 扩展属性（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_ExtendedProperties', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_ExtendedProperties] (
     [PropertyId]         uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 扩展属性的取值（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 扩展属性的取值（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_ExtendedPropertyContext', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_ExtendedPropertyContext] (
     [ContextId]      uniqueidentifier NOT NULL PRIMARY KEY,

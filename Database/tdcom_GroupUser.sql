@@ -1,4 +1,4 @@
--- 群组成员（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 群组成员（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_GroupUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_GroupUser] (
     [UserId]      varchar(20) NOT NULL,

@@ -1,4 +1,4 @@
--- 管理技能类型（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 管理技能类型（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_ManageSkillType', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_ManageSkillType] (
     [MSId]            uniqueidentifier NOT NULL PRIMARY KEY,

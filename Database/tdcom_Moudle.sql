@@ -1,4 +1,4 @@
--- 模块（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 模块（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_Moudle', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_Moudle] (
     [ID]           int NOT NULL PRIMARY KEY,

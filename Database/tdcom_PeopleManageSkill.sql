@@ -1,4 +1,4 @@
--- 人员管理技能类别（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 人员管理技能类别（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_PeopleManageSkill', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_PeopleManageSkill] (
     [ID]               int NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 岗位（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 岗位（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_Position', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_Position] (
     [PositionId]    uniqueidentifier NOT NULL PRIMARY KEY,

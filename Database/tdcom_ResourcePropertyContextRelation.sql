@@ -1,4 +1,4 @@
--- 资源与扩展属性值的关联（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 资源与扩展属性值的关联（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_ResourcePropertyContextRelation', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_ResourcePropertyContextRelation] (
     [RelationId]        uniqueidentifier NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 角色组（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 角色组（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_RoleGroup', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_RoleGroup] (
     [RoleID]    int NOT NULL PRIMARY KEY,

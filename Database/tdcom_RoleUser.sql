@@ -1,4 +1,4 @@
--- 角色成员（part 001 TortaVia.NetTrmp.Common.SQLServerDAL）
+-- 角色成员（TortaVia.NetTrmp.Common.SQLServerDAL）
 IF OBJECT_ID(N'dbo.tdcom_RoleUser', N'U') IS NULL
 CREATE TABLE [dbo].[tdcom_RoleUser] (
     [Username]  varchar(20) NOT NULL,

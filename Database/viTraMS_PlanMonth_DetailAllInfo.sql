@@ -1,4 +1,4 @@
--- 月度计划明细及其发布、增改撤信息视图（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/DetailAllInfo）
+-- 月度计划明细及其发布、增改撤信息视图（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanMonth/DetailAllInfo）
 IF OBJECT_ID(N'dbo.viTraMS_PlanMonth_DetailAllInfo', N'V') IS NOT NULL DROP VIEW [dbo].[viTraMS_PlanMonth_DetailAllInfo]
 GO
 CREATE VIEW [dbo].[viTraMS_PlanMonth_DetailAllInfo] AS

@@ -1,4 +1,4 @@
--- 已发布年度计划明细及其月度计划、增改撤、实施和清除信息视图（part 004 TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/ComplementInfo）
+-- 已发布年度计划明细及其月度计划、增改撤、实施和清除信息视图（TortaVia.NetTrmp.TrainPlan.SQLServerDAL, PlanYear/ComplementInfo）
 IF OBJECT_ID(N'dbo.viTraMS_PlanYear_ComplementInfo', N'V') IS NOT NULL DROP VIEW [dbo].[viTraMS_PlanYear_ComplementInfo]
 GO
 CREATE VIEW [dbo].[viTraMS_PlanYear_ComplementInfo] AS

@@ -1,4 +1,4 @@
-// Stand-in for the EnyimMemcached client (not served): the members part 023 calls, speaking
+// Stand-in for the EnyimMemcached client (not served): the members TortaVia.Cache.Memcached calls, speaking
 // memcached's text protocol to the real server. A key goes to one server chosen by its hash; a
 // server that fails is skipped until DeadTimeout has passed. Strings are stored as UTF-8 (flag 0),
 // other values with the BinaryFormatter (flag 1).

@@ -1,4 +1,4 @@
-// Stand-in for the EnyimMemcached client (not served): the socket settings part 023 sets.
+// Stand-in for the EnyimMemcached client (not served): the socket settings TortaVia.Cache.Memcached sets.
 using System;
 
 namespace Enyim.Caching.Configuration

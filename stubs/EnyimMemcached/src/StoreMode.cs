@@ -1,4 +1,4 @@
-// Stand-in for the EnyimMemcached client (not served): the store modes that part 023 uses.
+// Stand-in for the EnyimMemcached client (not served): the store modes that TortaVia.Cache.Memcached uses.
 namespace Enyim.Caching.Memcached
 {
     public enum StoreMode

@@ -1,5 +1,5 @@
 // Stand-in for iText 7's iText.IO.Font.PdfEncodings (iText 7 is not served): the one encoding name
-// part 009 passes, which the served iTextSharp port understands under the same name.
+// TortaVia.Office passes, which the served iTextSharp port understands under the same name.
 namespace iText.IO.Font
 {
     public static class PdfEncodings

@@ -1,5 +1,5 @@
 // Stand-in for iText 7's iText.Kernel.Pdf.PdfAConformanceLevel (iText 7 is not served): the level
-// part 009 asks for.
+// TortaVia.Office asks for.
 namespace iText.Kernel.Pdf
 {
     public enum PdfAConformanceLevel
