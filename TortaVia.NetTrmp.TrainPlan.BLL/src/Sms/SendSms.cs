@@ -97,7 +97,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
 
                 // The error is logged and rethrown; since Send is async void, the rethrown
                 // exception cannot be awaited by the caller.
-                NetTrmpEnvironment.Logger.Error("短信错误信息结果返回：" + e.Message.ToString());
+                NetTrmpEnvironment.Logger.Error("短信错误信息结果返回：" + e.Message);
                 throw;
             }
         }

@@ -85,8 +85,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 // Remark.
                 if (ss != null && ss.Length > 0)
                 {
-                    NetTrmpEnvironment.Logger.Error("aaaa4" + ss[0].ToString());
-                    message.TagName = ss[0].ToString();
+                    NetTrmpEnvironment.Logger.Error("aaaa4" + ss[0]);
+                    message.TagName = ss[0];
                 }
                 else
                 {
@@ -187,7 +187,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 var ss = PlanDetail.Remark?.Split('|');
                 if (ss != null && ss.Length > 0)
                 {
-                    message.TagName = ss[0].ToString();
+                    message.TagName = ss[0];
                 }
                 else
                 {

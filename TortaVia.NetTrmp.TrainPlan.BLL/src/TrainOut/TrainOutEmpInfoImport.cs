@@ -80,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                     var emp = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(empUserName);
                     if (emp is null)
                     {
-                        this.ShowError(errRow - 2, $"第{errRow.ToString()}行【{empUserName.ToString()}】的人员信息不存在！");
+                        this.ShowError(errRow - 2, $"第{errRow.ToString()}行【{empUserName}】的人员信息不存在！");
                     }
                     else
                     {
@@ -114,7 +114,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                 // Matching ignores case, so a staff number already in the course under different
                 // casing is not added again. Rows repeated inside the same file are not compared
                 // with each other, so each copy is queued.
-                var dbmodel = this.old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase) && p.TrainOutId == TrainOutId);
+                var dbmodel = this.old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase) && p.TrainOutId == TrainOutId);
                 var empComapanyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(empUserName);
                 if (dbmodel == null)
                 {

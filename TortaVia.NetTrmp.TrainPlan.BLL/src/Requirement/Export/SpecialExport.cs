@@ -49,7 +49,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             {
                 // Unit names become column names, so two units with the same name would make
                 // Columns.Add throw a duplicate-name exception.
-                this.TableValue.Columns.Add(item.CompanyName.ToString());
+                this.TableValue.Columns.Add(item.CompanyName);
             }
             this.TableValue.Columns.Add("合计");
             this.TableValue.Columns.Add("单价");
@@ -102,7 +102,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                            // budget is that total times the unit price, 8 × 120 = 960.
                            total += nh;
                            j++;
-                           dr.SetField(company.CompanyName.ToString(), nh);
+                           dr.SetField(company.CompanyName, nh);
                        }
                        j++;
                        dr.SetField("合计", total);

@@ -58,7 +58,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Import.Extemal
                 teacher.addOrUpdateNodeValue<Model.Teacher.Extemal>(nodeValues);
                 // Unlike Age above, Sex is read without a null check, so this line expects
                 // GetBirthdayAgeSex to return a value for every row.
-                teacher.Sex = birthdayAgeSex.Sex.ToString();
+                teacher.Sex = birthdayAgeSex.Sex;
                 teacher.ExtendData = teacher.ExtendData.Replace("<CompanyIder></CompanyIder>", companyXml);
             });
 
