@@ -30,11 +30,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
         private TortaVia.Office.Excel.NPOI.Helper NpoiHelper { get; set; }
         protected override bool PrepareData()
         {
-            var sk = this.CustomerToken;
             // Only approved applications (AuditState 1) are counted here, the same ones GetCompany
             // takes its unit list from; a unit column can still show zero for a project.
             var modelSpecial = RequireSpecialApplication.Search<Model.Requirement.RequireSpecialApplication>( 
-                customerToken: sk, Company: Company, AuditState: 1, DelSign: 0, Year: year);
+                customerToken: this.CustomerToken, Company: Company, AuditState: 1, DelSign: 0, Year: year);
             var modelSpecialPeple = RequireSpecialPeople.Search<Model.Requirement.RequireSpecialPeople>(
                 customerToken: CustomerToken, DelSign: 0);
             // Unit columns are ordered by unit ID, not by name, and the same query in WriteData

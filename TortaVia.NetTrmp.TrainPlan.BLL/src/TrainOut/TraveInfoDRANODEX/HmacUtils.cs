@@ -84,9 +84,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
             hexString = hexString.Replace("-", "").ToLower();
 
             byte[] change = Encoding.Default.GetBytes(hexString);
-            var base64str = Convert.ToBase64String(change);
-
-            return base64str;
+            return Convert.ToBase64String(change);
         }
 
         /// <summary>
@@ -99,8 +97,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
             // in base64, which is 28 characters.
             hmac.Key = System.Text.Encoding.UTF8.GetBytes(key);
             byte[] hashReturn = hmac.ComputeHash(System.Text.Encoding.UTF8.GetBytes(data));
-            string resultBase64 = Convert.ToBase64String(hashReturn);
-            return resultBase64;
+            return Convert.ToBase64String(hashReturn);
         }
     }
 
