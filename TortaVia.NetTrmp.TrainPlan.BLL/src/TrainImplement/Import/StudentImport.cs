@@ -260,7 +260,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
 
                 this.addImpExamScore.Add(trainImportExamScore);
 
-                TortaVia.NetTrmp.Common.Model.People dgiObject = TortaVia.NetTrmp.Common.BLL.People.GetModel(empUserName);
+                TortaVia.NetTrmp.Common.Model.People people = TortaVia.NetTrmp.Common.BLL.People.GetModel(empUserName);
 
                 TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent trainImportStudent = new TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent();
                 // Looked up again even though the identity check above used the same call. It may
@@ -270,8 +270,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 trainImportStudent.TrainImpId = ImpId;//培训教室ID
                 trainImportStudent.StudentId = empUserName;//员工ID
                 trainImportStudent.StudentName = empName;//员工姓名
-                trainImportStudent.CompanyId = dgiObject?.Company; //导入人单位Id
-                trainImportStudent.CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(dgiObject?.Username, false);//导入人单位名称
+                trainImportStudent.CompanyId = people?.Company; //导入人单位Id
+                trainImportStudent.CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(people?.Username, false);//导入人单位名称
                 trainImportStudent.CountClassHour = classHour; //导入学时                
                 trainImportStudent.Source = 0;//导入人数的时候手动flag为0
                 if (peopleObject != null)
