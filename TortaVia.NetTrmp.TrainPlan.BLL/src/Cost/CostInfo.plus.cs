@@ -138,7 +138,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 // The fee is the hourly rate times class hours, rounded to 2 decimals with .NET's
                 // default banker's rounding. For example, 120.005 × 1 gives 120.00, and 80 × 1.5
                 // gives 120.00. Missing hours count as 0, which gives a fee of 0.
-                tm.Cost = Math.Round(x.Cost * Convert.ToDecimal(x.CountClassHour), 2);
+                tm.Cost = Math.Round(x.Cost * x.CountClassHour, 2);
                 tm.CountClassHour = x.CountClassHour;
                 tm.TeacherId = x.TeacherId;
                 tm.TeacherName = x.TeacherName;

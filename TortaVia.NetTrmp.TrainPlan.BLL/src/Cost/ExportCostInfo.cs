@@ -142,7 +142,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 
                 // Type 0 is booked as same-equipment off-site training and type 1, below, as
                 // notice training.
-                var trainOutNewA = TrainOutNew.Where(a => (int)a.Field<Int32>("OutTrainType") == 0 && (a.Field<string>("CompanyId").StartsWith(company.Id + ":") || a.Field<string>("CompanyId") == company.Id));
+                var trainOutNewA = TrainOutNew.Where(a => a.Field<Int32>("OutTrainType") == 0 && (a.Field<string>("CompanyId").StartsWith(company.Id + ":") || a.Field<string>("CompanyId") == company.Id));
                 decimal trainOutNewCostA = 0;
                 foreach (var model in trainOutNewA)
                 {
@@ -157,7 +157,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 }
                 dr.SameEquipment = trainOutNewCostA;
 
-                var trainOutNewB = TrainOutNew.Where(a => (int)a.Field<Int32>("OutTrainType") == 1 && (a.Field<string>("CompanyId").StartsWith(company.Id + ":") || a.Field<string>("CompanyId") == company.Id));
+                var trainOutNewB = TrainOutNew.Where(a => a.Field<Int32>("OutTrainType") == 1 && (a.Field<string>("CompanyId").StartsWith(company.Id + ":") || a.Field<string>("CompanyId") == company.Id));
                 decimal trainOutNewCostB = 0;
                 foreach (var model in trainOutNewB)
                 {
