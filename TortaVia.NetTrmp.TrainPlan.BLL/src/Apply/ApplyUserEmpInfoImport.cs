@@ -190,7 +190,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                     //2. 不可重复记录
                     var oldPydetail =
                         old_pydetail_list.FirstOrDefault(p =>
-                            string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase))
+                            string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase))
                         ?? certificateUsers.FirstOrDefault(p =>
                             string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase));
 

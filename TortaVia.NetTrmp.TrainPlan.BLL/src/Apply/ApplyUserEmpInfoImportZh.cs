@@ -193,7 +193,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
 
                         #region 将数据json后传到后续步骤
                         //已有此员工的数据则不再添加
-                        TortaVia.NetTrmp.TrainPlan.Model.CertificateUser old_pydetail = old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName.ToString(), StringComparison.OrdinalIgnoreCase))
+                        TortaVia.NetTrmp.TrainPlan.Model.CertificateUser old_pydetail = old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase))
                             ?? certificateUsers.FirstOrDefault(p => string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase));
                         // An employee already in the period list, matched by number ignoring case,
                         // is skipped, so importing the same sheet again adds nothing.

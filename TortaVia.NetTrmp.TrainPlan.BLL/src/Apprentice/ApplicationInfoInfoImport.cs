@@ -819,7 +819,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
 
             DateTime dTime;
             // 尝试将字符串转换为DateTime类型
-            if (System.DateTime.TryParse(time.ToString(), out dTime))
+            if (System.DateTime.TryParse(time, out dTime))
             {
                 TimeInfo = dTime;
                 // The text comes from ToString in the current culture and is later read back with
@@ -830,7 +830,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             {
                 double d;
                 // 尝试将字符串转换为double类型
-                bool converted = double.TryParse(time.ToString(), out d);
+                bool converted = double.TryParse(time, out d);
                 if (converted)
                 {
                     TimeInfo = DateTime.FromOADate(d);

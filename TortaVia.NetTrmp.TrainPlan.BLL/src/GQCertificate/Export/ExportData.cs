@@ -192,7 +192,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
             // The high-skill branch works on the list filtered by SPosition and SPeopleType above.
             if (Highlevel != "全部" && !string.IsNullOrEmpty(Highlevel))
             {
-                 int levelValue = levelDict[Highlevel.ToString()];
+                 int levelValue = levelDict[Highlevel];
                  // Per user, picks the first certificate holding the highest rank. Labels not in
                  // levelDict count as rank 0. The user is kept only if that top rank equals the
                  // chosen level; e.g. a user with ranks 1 and 3 is kept for "二级(技师)" only.
