@@ -244,8 +244,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		public IAuditBase GetAuditModel(Guid proj_id, string companyId)
 		{
 			string customerToken = Customer.GetRelatedCustomer(companyId)?.CustomerToken;
-			TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.ApplicationNew model = GetModel(customerToken, proj_id);
-			return model;
+			return GetModel(customerToken, proj_id);
 		}
 
 		/// <summary>

@@ -107,8 +107,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
                 }
             }
 
-            bool flag = true;
-            return flag;
+            return true;
         }
     }
 }
