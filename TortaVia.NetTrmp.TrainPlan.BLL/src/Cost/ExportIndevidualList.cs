@@ -110,7 +110,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                             // Only approved costs (AuditState 1) registered within the range, both
                             // ends inclusive, are added. Example: payouts of 100 and 50, where the
                             // 50 is unapproved, give Extra 100.
-                            if (costinfo.AuditState==1&&costinfo.RegistTime<=this.EndTrainingTime&&costinfo.RegistTime>=this.BeginTrainingTime)
+                            if (costinfo.AuditState==(int)Model.Enums.AuditState.AuditStateAlready&&costinfo.RegistTime<=this.EndTrainingTime&&costinfo.RegistTime>=this.BeginTrainingTime)
                             {
                                 extra = extra + costReceive.Cost.Value;
                             }
@@ -140,7 +140,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                     {
                         // The course fee counts only when its plan is approved (AuditState 1); a
                         // course whose plan is not found adds nothing.
-                        if (trainImpModel.AuditState==1)
+                        if (trainImpModel.AuditState==(int)Model.Enums.AuditState.AuditStateAlready)
                         {
                             courseFee = courseFee + impCourse.Cost;
                         }
