@@ -149,7 +149,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 // must then parse as a Guid or the constructor throws. An external teacher that is
                 // not found leaves CompayId null, which later makes the StartsWith filter in
                 // GetCostInfo throw.
-                tm.CompayId = x.TeacherType == 0 ? TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(tm.TeacherId)?.Company ?? "0" : TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Extemal.GetModelByCache(customerToken, new Guid(tm.TeacherId))?.TeCompayId;
+                tm.CompayId = x.TeacherType == (int)Model.Enums.TrainTeacherType.公司内教师 ? TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(tm.TeacherId)?.Company ?? "0" : TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Extemal.GetModelByCache(customerToken, new Guid(tm.TeacherId))?.TeCompayId;
                 tm.TeacherType = x.TeacherType;
                 tm.TrainingProgramName = x.TrainingProgramName;
                 tm.ID = x.ID;
@@ -232,12 +232,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             foreach (var x in teaches)
             {
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
-                data.Name = x.TeacherType==0? x.TeacherName:$"{x.TeacherName}[外聘教师]";
-                data.UserName = x.TeacherType == 0 ? x.TeacherId : x.TeacherName;
+                data.Name = x.TeacherType==(int)Model.Enums.TrainTeacherType.公司内教师? x.TeacherName:$"{x.TeacherName}[外聘教师]";
+                data.UserName = x.TeacherType == (int)Model.Enums.TrainTeacherType.公司内教师 ? x.TeacherId : x.TeacherName;
                 data.RecordId = x.RecordId;
                 data.TeachingFee = x.Cost;
                 data.ID = x.ID;
-                if (x.TeacherType == 0)
+                if (x.TeacherType == (int)Model.Enums.TrainTeacherType.公司内教师)
                 {
                     data.NameType = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(x.TeacherId)?.WorkType;
                 }
@@ -488,11 +488,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             foreach (var x in teaches)
             {
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
-                data.Name = x.TeacherType==0? x.TeacherName:$"{x.TeacherName}[外聘教师]";
-                data.UserName = x.TeacherType == 0 ? x.TeacherId : x.TeacherName;
+                data.Name = x.TeacherType==(int)Model.Enums.TrainTeacherType.公司内教师? x.TeacherName:$"{x.TeacherName}[外聘教师]";
+                data.UserName = x.TeacherType == (int)Model.Enums.TrainTeacherType.公司内教师 ? x.TeacherId : x.TeacherName;
                 data.ID = x.ID;
                 data.TeachingFee = x.Cost;
-                if (x.TeacherType == 0)
+                if (x.TeacherType == (int)Model.Enums.TrainTeacherType.公司内教师)
                 {
                     data.NameType = TortaVia.NetTrmp.Common.BLL.People.GetModel(x.TeacherId)?.WorkType;
                 }
