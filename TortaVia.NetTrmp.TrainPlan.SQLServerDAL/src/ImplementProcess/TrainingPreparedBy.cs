@@ -169,7 +169,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 				// them it matches like equality. An empty string is still applied as a filter,
 				// because only null is skipped.
 				sbSearch.Append(" AND [Creator] like @Creator ");
-				SqlParameter sqlParameter = new SqlParameter("@Creator",SqlDbType.VarChar,32){SqlValue= (string)Creator};
+				SqlParameter sqlParameter = new SqlParameter("@Creator",SqlDbType.VarChar,32){SqlValue= Creator};
 				parameters.Add(sqlParameter);
 			}
 			if (AddTime != null) {
@@ -181,7 +181,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 			if (UpdatePerson != null) {
 				// As with Creator, wildcards come from the caller and only null skips this filter.
 				sbSearch.Append(" AND [UpdatePerson] like @UpdatePerson ");
-				SqlParameter sqlParameter = new SqlParameter("@UpdatePerson",SqlDbType.VarChar,32){SqlValue= (string)UpdatePerson};
+				SqlParameter sqlParameter = new SqlParameter("@UpdatePerson",SqlDbType.VarChar,32){SqlValue= UpdatePerson};
 				parameters.Add(sqlParameter);
 			}
 			if (UpdateTime != null) {
@@ -206,7 +206,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 			}
 			if (!string.IsNullOrWhiteSpace(ExtendData)) {
 				sbSearch.Append(" AND CAST([ExtendData] AS NVARCHAR(MAX)) = CAST(@ExtendData AS NVARCHAR(MAX)) ");
-				SqlParameter sqlParameter = new SqlParameter("@ExtendData",SqlDbType.Xml,-1){SqlValue= (string)ExtendData};
+				SqlParameter sqlParameter = new SqlParameter("@ExtendData",SqlDbType.Xml,-1){SqlValue= ExtendData};
 				parameters.Add(sqlParameter);
 			}
 
