@@ -146,7 +146,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             // method returns false when no row has this ApplyID.
             string deletesql = "update [tdTraMS_CertificateApply] set DeleteSign = 1 WHERE  [ApplyID]=@ApplyID ";
             SqlParameter[] spvs = new SqlParameter[1] { new SqlParameter("@ApplyID", SqlDbType.UniqueIdentifier) { SqlValue=ApplyID} };
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteNonQuery(deletesql.ToString(),spvs, CommandType.Text) > 0;
+            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteNonQuery(deletesql,spvs, CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
 
             return DBConnection
                     .GetSqlHelper(customerToken)
-                    .ExecuteNonQuery(strSql.ToString(), parameters, CommandType.Text) > 0;
+                    .ExecuteNonQuery(strSql, parameters, CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apprentice
             {
 				new SqlParameter("@ID", System.Data.SqlDbType.UniqueIdentifier){SqlValue = ID}
             };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameter, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameter, CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -77,7 +77,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apprentice
             {
 				new SqlParameter("@MasterID", System.Data.SqlDbType.UniqueIdentifier){SqlValue = MasterID}
             };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameter, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameter, CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Common
                new SqlParameter("@Id",SqlDbType.UniqueIdentifier){SqlValue=Id}
             };
             // This is a physical delete and ignores DelSign.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters,CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters,CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -139,7 +139,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Common
 					new SqlParameter("@RecitifiedId",SqlDbType.UniqueIdentifier){SqlValue=RecitifiedId}
 };
             // Returns false when no row matched the id, including when it was already deleted.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters) > 0;
 
         }
 

@@ -93,7 +93,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 
 			SqlParameter[] parameters = {
 					new SqlParameter("@RoomID", SqlDbType.UniqueIdentifier){ SqlValue = RoomID}};
-			return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), parameters, CommandType.Text) > 0;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql, parameters, CommandType.Text) > 0;
 		}
 
 		/// <summary>

@@ -87,7 +87,7 @@ new SqlParameter("@UpdateTime",SqlDbType.DateTime){SqlValue=model.UpdateTime??(o
             SqlParameter[] para = {
                         new SqlParameter("@RoomRecordID",SqlDbType.UniqueIdentifier){SqlValue=RoomRecordID}
             };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), para, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, para, CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -87,7 +87,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
             SqlParameter[] parameters = new SqlParameter[]{
 					new SqlParameter("@SeatID", SqlDbType.UniqueIdentifier) {SqlValue=SeatID},
 			};
-            int rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sqlStr.ToString(), parameters, CommandType.Text);
+            int rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sqlStr, parameters, CommandType.Text);
             return rows > 0;
         }
         #endregion

@@ -68,7 +68,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Cost
             var paras = new List<SqlParameter>{
                new SqlParameter("@Id", SqlDbType.UniqueIdentifier){SqlValue = Id},
             }.ToArray();
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deletesql.ToString(), paras, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deletesql, paras, CommandType.Text) > 0;
         }
         /// <summary>
         /// Each non-null argument adds one AND condition; null leaves that column unfiltered.

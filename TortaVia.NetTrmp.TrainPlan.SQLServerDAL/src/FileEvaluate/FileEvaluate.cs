@@ -82,7 +82,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.FileEvaluate
             var paras = new List<SqlParameter>{
                new SqlParameter("@Id", SqlDbType.UniqueIdentifier){SqlValue = Id},
             }.ToArray();
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deletesql.ToString(), paras, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deletesql, paras, CommandType.Text) > 0;
         }
         /// <summary>
         /// A null argument means no filter on that column. Paging is applied to the assembled query

@@ -126,7 +126,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
 		    };
 
             // This returns false when the ID does not exist.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), paras, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, paras, CommandType.Text) > 0;
         }
 
         /// <summary>

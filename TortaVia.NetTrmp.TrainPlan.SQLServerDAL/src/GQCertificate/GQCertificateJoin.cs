@@ -60,7 +60,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
 			SqlParameter[] parameters = {
 					new SqlParameter("@ID", SqlDbType.UniqueIdentifier,16){SqlValue = ID}					};
 			
-			return (DBConnection.GetSqlHelper(customerToken) ).ExecuteNonQuery(sqlstring.ToString(), parameters, CommandType.Text) > 0;
+			return (DBConnection.GetSqlHelper(customerToken) ).ExecuteNonQuery(sqlstring, parameters, CommandType.Text) > 0;
 
         }
          public List<T> Search<T>(string customerToken, System.Guid? ID ,System.Guid? ProjectId ,System.Int32? ApplyType ,System.Int32? AuditState ,string Creator ,System.DateTime? CreateTime ,string UpdateUser ,System.DateTime? UpdateTime ,System.Int32? DeleteSign, PageInfo pageInfo ) where T : TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateJoin, new()

@@ -122,7 +122,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             SqlParameter[] para = new SqlParameter[] {
               new SqlParameter("@ProjectId", SqlDbType.UniqueIdentifier,16){SqlValue =ProjectId }
             };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), para, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, para, CommandType.Text) > 0;
         }
 
         #endregion
@@ -327,7 +327,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             // DoPageInfo turns the filter SQL into the paged statement for pageInfo. It receives
             // the same filters, so it works on the same rows as the final query.
             string SqlOrder = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sql, paras, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(SqlOrder.ToString(), paras, CommandType.Text);
+            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(SqlOrder, paras, CommandType.Text);
             // Rows are mapped into T, which must derive from the project model and have a
             // parameterless constructor.
             return Model.GQCertificate.GQCertificateProject.DataTableToList<T>(dt);
@@ -404,7 +404,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             // filters keep the same names.
             string sqlOrder = SqlHelper_Extend.DoPageInfo(
                 DBConnection.GetSqlHelper(customerToken), sql, paras, pageInfo);
-            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlOrder.ToString(),
+            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlOrder,
                 paras,
                 CommandType.Text);
             return dataTable;
@@ -477,7 +477,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             SqlParameter[] paras = p.ToArray();
             string sqlOrder = SqlHelper_Extend.DoPageInfo(
                 DBConnection.GetSqlHelper(customerToken), sql, paras, pageInfo);
-            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlOrder.ToString(),
+            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlOrder,
                 paras,
                 CommandType.Text);
             return dataTable;

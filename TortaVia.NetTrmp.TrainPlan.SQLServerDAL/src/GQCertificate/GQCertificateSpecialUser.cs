@@ -98,7 +98,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             SqlParameter[] sqlPara = new SqlParameter[]{
                         new SqlParameter("@ID", SqlDbType.UniqueIdentifier,16){SqlValue=ID}
                     };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(mySql.ToString(), sqlPara, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(mySql, sqlPara, CommandType.Text) > 0;
         }
 
         /// <summary>

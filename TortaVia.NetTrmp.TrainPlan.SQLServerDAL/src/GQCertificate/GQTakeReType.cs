@@ -76,7 +76,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
 							" [TypeId]=@TypeId ";
 			SqlParameter[] parameters = {
 					new SqlParameter("@TypeId", SqlDbType.UniqueIdentifier,16){ SqlValue = TypeId}};
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters, CommandType.Text) > 0;
 		}
 
 

@@ -80,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
             var sql = @"DELETE FROM [tdTraMS_Implement_Assess] WHERE  [AssessId]=@AssessId ";
             SqlParameter[] parameters = { new SqlParameter("@AssessId", SqlDbType.UniqueIdentifier) { SqlValue = AssessId }
 							 };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters, CommandType.Text) > 0;
         }
         
         /// <summary>

@@ -74,7 +74,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
             var sql = @"DELETE FROM [tdTraMS_Implement_AssessScore] WHERE  [Id]=@Id ";
             SqlParameter[] parameters = { new SqlParameter("@Id", SqlDbType.UniqueIdentifier) { SqlValue = Id }
 							 };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters, CommandType.Text) > 0;
         }
         
         /// <summary>

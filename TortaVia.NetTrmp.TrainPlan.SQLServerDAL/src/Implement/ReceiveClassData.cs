@@ -82,7 +82,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Implement
 
 			// Returns false when no row matched, so deleting an already removed id is not
 			// distinguished from other zero-row outcomes.
-			return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deletesql.ToString(), para, CommandType.Text) > 0;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deletesql, para, CommandType.Text) > 0;
 		}
 
 

@@ -89,7 +89,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Integral
             var paras = new SqlParameter[]{
 					new SqlParameter("@ID", SqlDbType.UniqueIdentifier) { SqlValue =ID }        };
             // False means no row with this ID existed. Nothing else is removed.
-            var hasRow = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), paras.ToArray(), CommandType.Text);
+            var hasRow = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql, paras.ToArray(), CommandType.Text);
 
             return hasRow > 0 ? true : false;
         }

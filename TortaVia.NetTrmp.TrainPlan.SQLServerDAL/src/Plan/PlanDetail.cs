@@ -1073,7 +1073,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage.ToString(), parameters, CommandType.Text);
+            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
             return dt;
         }
         public DataTable GetPlanTable(string customerToken, int? AuditState, string CompanyID, int? YearInfo, string ClassName, string MoudleCode, Guid? LevelPlanId, string HostUnitId, int? PlanType, string CourseName, string CoursewareType, string TrainType, string FormType, string BusinessType, bool DelState, string jobTransfers, int? FormTypeProjects, string ProfessionalTypes, string planTime, string remark, string teacherSource, int planTypeEdit, string trainingCategorys)
@@ -1678,7 +1678,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage.ToString(), parameters, CommandType.Text);
+            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
             return dt;
         }
 

@@ -82,7 +82,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanLog
                 new SqlParameter("@RecordId", System.Data.SqlDbType.UniqueIdentifier){SqlValue=RecordId},
                 };
             // Returns false when no record has this RecordId.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), paras, System.Data.CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, paras, System.Data.CommandType.Text) > 0;
         }
         /// <summary>
         /// 获取列表(无IsView)

@@ -1222,7 +1222,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 				string ordnum_info = ordnum.ToString();
 				// Pads the number to at least three digits: 8 becomes "008" and 42 becomes "042".
 				// From 100 on it is used as is, so 1000 stays "1000" and the code grows longer.
-				switch (ordnum_info.ToString().Length)
+				switch (ordnum_info.Length)
 				{
 					case 1:
 						{

@@ -92,7 +92,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
 					new SqlParameter("@PlanSchemeId", SqlDbType.UniqueIdentifier){SqlValue = PlanSchemeId},
 			};
 
-            int rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), list, System.Data.CommandType.Text);
+            int rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql, list, System.Data.CommandType.Text);
             // False when no row matched, including a second delete of the same id.
             return rows > 0;
         }

@@ -87,7 +87,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
                       new SqlParameter("@PlanSchemeDetailId",SqlDbType.UniqueIdentifier){SqlValue=PlanSchemeDetailId}
                                   };
             // False when no row had this id.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strsql.ToString(), parameters) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strsql, parameters) > 0;
         }
 
 

@@ -876,7 +876,7 @@ and py_publish.DelSign=0 where 1=1 ");
                 string sIndex = iOrderIndex.ToString();
                 // Pads the number to three digits: 7 becomes "007" and 42 becomes "042". From 1000
                 // on it is used as is ("1000"), so codes grow longer rather than wrap.
-                switch (sIndex.ToString().Length)
+                switch (sIndex.Length)
                 {
                     case 1: sIndex = String.Format("00{0}", sIndex); break;
                     case 2: sIndex = String.Format("0{0}", sIndex); break;

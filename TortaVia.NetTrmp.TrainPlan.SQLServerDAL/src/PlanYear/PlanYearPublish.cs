@@ -55,7 +55,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             var strSql = "DELETE FROM [tdTraMS_PlanYearPublish] WHERE  [PlanYearPublishId]=@PlanYearPublishId ";
             SqlParameter[] paras = {
 					new SqlParameter("@PlanYearPublishId",SqlDbType.UniqueIdentifier){SqlValue = PlanYearPublishId}			};
-            int rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), paras, CommandType.Text);
+            int rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql, paras, CommandType.Text);
             return rows > 0;
         }
 

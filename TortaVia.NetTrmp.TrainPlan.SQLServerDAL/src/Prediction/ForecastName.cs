@@ -142,7 +142,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Prediction
 					new SqlParameter("@ID",SqlDbType.UniqueIdentifier){SqlValue=ID}
 };
             // Returns false when no row matched the ID.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters) > 0;
 
         }
 

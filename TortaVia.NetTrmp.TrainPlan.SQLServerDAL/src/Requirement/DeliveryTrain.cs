@@ -82,7 +82,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
 			};
 				// Deletes the row physically. DelSign is not used for this, so it cannot be undone
 				// here.
-				return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(delsql.ToString(),parameters)>0;
+				return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(delsql,parameters)>0;
         }
         
 

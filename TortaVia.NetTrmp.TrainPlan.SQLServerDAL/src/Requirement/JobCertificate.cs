@@ -104,7 +104,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
             SqlParameter[] parameters = new SqlParameter[]{
 					new SqlParameter("@ID", SqlDbType.UniqueIdentifier,16){SqlValue=ID}			};
 
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strsql.ToString(), parameters, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strsql, parameters, CommandType.Text) > 0;
         }
 
         #endregion

@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
             };
 
             // Returns false when no row had this id.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), sp, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, sp, CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -65,7 +65,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
         {
             string sql = @"DELETE FROM [tdTraMS_SummaryCompany] WHERE  [SummaryCompanyId]=@SummaryCompanyId ";
             SqlParameter[] parameters = { new SqlParameter("@SummaryCompanyId", SqlDbType.UniqueIdentifier){SqlValue=SummaryCompanyId} };
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters, CommandType.Text) > 0;
         }
 
         /// <summary>

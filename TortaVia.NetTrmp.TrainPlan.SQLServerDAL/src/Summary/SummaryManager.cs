@@ -102,7 +102,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
             sps[0] = new SqlParameter("@SummaryManagerId", SqlDbType.UniqueIdentifier) { SqlValue = SummaryManagerId };
             // Returns false when no row has this id; the row is removed outright, whatever DelSign
             // holds.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), sps, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql, sps, CommandType.Text) > 0;
         }
         #endregion
         #region 搜索

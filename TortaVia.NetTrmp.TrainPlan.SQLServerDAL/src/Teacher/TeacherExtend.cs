@@ -95,7 +95,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Teacher
 					new SqlParameter("@InTeacherId", SqlDbType.UniqueIdentifier){SqlValue=InTeacherId}			};
 
             // False when the teacher had no rows.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameters, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, parameters, CommandType.Text) > 0;
 
         }
 

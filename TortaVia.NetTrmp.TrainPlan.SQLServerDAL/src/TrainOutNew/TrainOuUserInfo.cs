@@ -93,7 +93,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
               new SqlParameter("@TrainOutEmpInfoId",SqlDbType.UniqueIdentifier){SqlValue=TrainOutEmpInfoId},
             };
             // False when no row matched, so the id was unknown or already removed.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deleteSql.ToString(), param, System.Data.CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deleteSql, param, System.Data.CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
                 new SqlParameter("@TrainOutCostId", SqlDbType.UniqueIdentifier){SqlValue= TrainOutCostId} 
             };
 
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), parameters) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql, parameters) > 0;
         }
 
         #endregion  Delete

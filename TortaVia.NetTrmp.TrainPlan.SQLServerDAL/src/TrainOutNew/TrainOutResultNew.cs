@@ -102,7 +102,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
             };
             // False when no row matches the id; calling it again on an already flagged row still
             // returns true.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deleteSql.ToString(), param, System.Data.CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deleteSql, param, System.Data.CommandType.Text) > 0;
         }
 
         /// <summary>

@@ -97,7 +97,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.YZCertificate
 					   new SqlParameter("@ApplyID", SqlDbType.UniqueIdentifier){ SqlValue=ApplyID}
 			};
 
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), parameters, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql, parameters, CommandType.Text) > 0;
         }
 
         /// <summary>

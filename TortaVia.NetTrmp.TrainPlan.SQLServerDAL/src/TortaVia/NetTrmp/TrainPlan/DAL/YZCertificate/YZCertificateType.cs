@@ -76,7 +76,7 @@ namespace TortaVia.NetTrmp.TrainPlan.DAL.YZCertificate
 " [TypeId]=@TypeId ";
             SqlParameter paraTypeId = new SqlParameter("@TypeId", SqlDbType.UniqueIdentifier) { SqlValue = TypeId };
 
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), new SqlParameter[] { paraTypeId }, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, new SqlParameter[] { paraTypeId }, CommandType.Text) > 0;
         }
         #endregion
 
@@ -186,7 +186,7 @@ namespace TortaVia.NetTrmp.TrainPlan.DAL.YZCertificate
             // for the rewritten statement.
             string Str = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sqlStr, paras, pageInfo);
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(Str.ToString(), paras, CommandType.Text);
+            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(Str, paras, CommandType.Text);
             return TortaVia.NetTrmp.TrainPlan.Model.YZCertificate.YZCertificateType.DataTableToList<T>(dt);
 
         }

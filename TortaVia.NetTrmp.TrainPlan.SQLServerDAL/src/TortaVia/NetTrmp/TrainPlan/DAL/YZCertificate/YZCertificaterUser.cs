@@ -81,7 +81,7 @@ namespace TortaVia.NetTrmp.TrainPlan.DAL.YZCertificate
 " [TypeId]=@ID ";
             SqlParameter paraID = new SqlParameter("@ID", SqlDbType.UniqueIdentifier) { SqlValue = ID };
 
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), new SqlParameter[] { paraID }, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql, new SqlParameter[] { paraID }, CommandType.Text) > 0;
         }
         #endregion
 
@@ -156,7 +156,7 @@ namespace TortaVia.NetTrmp.TrainPlan.DAL.YZCertificate
             // above.
             string Str = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sqlStr, paras, pageInfo);
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(Str.ToString(), paras, CommandType.Text);
+            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(Str, paras, CommandType.Text);
             return TortaVia.NetTrmp.TrainPlan.Model.YZCertificate.YZCertificaterUser.DataTableToList<T>(dt);
         }
         #endregion
