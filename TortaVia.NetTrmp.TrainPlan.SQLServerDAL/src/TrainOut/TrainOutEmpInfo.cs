@@ -406,7 +406,7 @@ where emp.DelSign=0  ");
                 SqlParameter para = new SqlParameter("@AuditState", SqlDbType.Int, 4) { SqlValue = (int)ProjInfoAusitState.审核通过 };
                 lstpara.Add(para);
             }
-            if (AuditState == 0)
+            if (AuditState == (int)ProjInfoAusitState.未提交)
             {
                 // The IS NULL test is needed because the left join leaves result.AuditState NULL
                 // for attendees who have never created a result.
@@ -414,7 +414,7 @@ where emp.DelSign=0  ");
                 SqlParameter para = new SqlParameter("@AuditState", SqlDbType.Int, 4) { SqlValue = (int)ProjInfoAusitState.未提交 };
                 lstpara.Add(para);
             }
-            if (AuditState == 4 || AuditState == 5)//待审核
+            if (AuditState == (int)ProjInfoAusitState.审核中 || AuditState == (int)ProjInfoAusitState.待审核)//待审核
             { 
                 strSql.Append(" and (result.AuditState=@AuditStateToAudit or result.AuditState=@AuditStateAuditing)");
                 SqlParameter para = new SqlParameter("@AuditStateToAudit", SqlDbType.Int, 4) { SqlValue = (int)ProjInfoAusitState.待审核 };
@@ -422,7 +422,7 @@ where emp.DelSign=0  ");
                 para = new SqlParameter("@AuditStateAuditing", SqlDbType.Int, 4) { SqlValue = (int)ProjInfoAusitState.审核中 };
                 lstpara.Add(para);
             }
-            if (AuditState == 3)//驳回
+            if (AuditState == (int)ProjInfoAusitState.审核不通过)//驳回
             {
                 strSql.Append(" and result.AuditState=@AuditState");
                 SqlParameter para = new SqlParameter("@AuditState", SqlDbType.Int, 4) { SqlValue = (int)ProjInfoAusitState.审核不通过 };
