@@ -96,7 +96,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var types = ExamSetup("emp1");
             Assert.True(EmployeeScore.Add(C, new M.EmployeeScore { ScoreId = Guid.NewGuid(), Username = "emp1", ExamTypeId = types[1].Id, Score = 77, AddTime = DateTime.Now }));
             var emp = EmployeeInfo.GetEmployeeList(C, 2022, "EMP", -1, 0).Single(e => e.Username == "emp1");
-            Assert.Equal(new[] { -1d, 77d }, emp.Scores.Select(s => (double)s.Score));
+            Assert.Equal(new[] { -1d, 77d }, emp.Scores.Select(s => s.Score));
             Assert.Equal("ExamType2", emp.Scores[1].FieldName);
             Assert.Equal("未绑定", emp.ApprenticeState);
         }
@@ -122,7 +122,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             ExamSetup("emp2");
             var import = new ImportEmployeeScore(C, "mgr", "EMP") { OpenFilePath = ScoreWorkbook(new[] { "emp2", "Zhao", "Emp Co", "EMP", "81", "92" }) };
             Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
-            Assert.Equal(new[] { 81d, 92d }, EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp2").Select(s => (double)s.Score).OrderBy(s => s));
+            Assert.Equal(new[] { 81d, 92d }, EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp2").Select(s => s.Score).OrderBy(s => s));
             Assert.Equal(1, EmployeeInfo.GetModel(C, "emp2").IsExam);
         }
 
