@@ -158,8 +158,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             // When the platform's default-encoding setting is on, the code is always CompanyType,
             // then the current year, then the order with no padding. For example, "X", 2025 and 5
             // give "X20255". A null order adds nothing.
-            bool initMaxIndex_returnDefault = NetTrmpEnvironment.Setting.Platform[customerToken].CustomConfigurationSetting.BasicSettingsSetting.IsDefaultEncoding;
-            if (initMaxIndex_returnDefault)
+            bool isDefaultEncoding = NetTrmpEnvironment.Setting.Platform[customerToken].CustomConfigurationSetting.BasicSettingsSetting.IsDefaultEncoding;
+            if (isDefaultEncoding)
             {
                 return CompanyType + $"{DateTime.Now.Year}" + order;
             }

@@ -29,7 +29,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             string Temp = "YZModify.docx";
             string TempletPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WordTemplate/" + Temp);
 
-            string[] md_rslt = new string[] { "项目名称", "原计划实施时间", "变更性质", "变更原因", "计划变更情况" };
+            string[] fieldNames = new string[] { "项目名称", "原计划实施时间", "变更性质", "变更原因", "计划变更情况" };
 
 
 
@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
 
 
 
-            // The values must stay in the same order as the field names in md_rslt, since
+            // The values must stay in the same order as the field names in fieldNames, since
             // Executefield pairs them by position.
             string[] valuesField = new string[] { classname, fabuTime, editType, modify_Reson,editInfo };
 
@@ -128,7 +128,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
 
             var asposeWordHelper = new AsposeWordHelper();
             asposeWordHelper.OpenTempelte(TempletPath);
-            asposeWordHelper.Executefield(md_rslt, valuesField);
+            asposeWordHelper.Executefield(fieldNames, valuesField);
 
             asposeWordHelper.SaveDoc(path);
 

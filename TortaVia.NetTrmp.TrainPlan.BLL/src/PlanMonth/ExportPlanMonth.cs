@@ -116,14 +116,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             TableValue.Columns.Add("实际费用数");
             TableValue.Columns.Add("项目来源");
             TableValue.Columns.Add("完成状态");
-            string dcz = CustomerToken;
-            int? dda = Yearinfo;
-            int? ddb = null; string ddc = CompanyId;
-            Guid? ddd = null;
-            int? dde = null; int? ddf = null; DateTime? ddg = null; DateTime? ddh = null; int? ddi = null;
+            string customerToken = CustomerToken;
+            int? yearInfo = Yearinfo;
+            int? monthInfo = null; string companyId = CompanyId;
+            Guid? levelPlanId = null;
+            int? moduleType = null; int? auditState = null; DateTime? dateBegin = null; DateTime? dateEnd = null; int? isAnalysis = null;
             var result = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(
-                dcz, dda, null, ddb, ddc, ddd, dde, ddf, ddg, ddh,
-                ddi);
+                customerToken, yearInfo, null, monthInfo, companyId, levelPlanId, moduleType, auditState, dateBegin, dateEnd,
+                isAnalysis);
             var searchList = result.ToList();
             if (!String.IsNullOrWhiteSpace(SrchText))
             {

@@ -27,9 +27,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral.Export
             var customerToken = CustomerToken;
 
             // The category lists fetched here are not read further on in this method.
-            var candidate = IntegralCategory.Search<TortaVia.NetTrmp.TrainPlan.Model.Integral.IntegralCategory>(customerToken, null, null, null, null, null);
-            var parentId = candidate.Where(s => !s.ParentId.HasValue).ToList();
-            var notnullId = candidate.Where(s => s.ParentId.HasValue).OrderBy(d => d.ID).ToList();
+            var category = IntegralCategory.Search<TortaVia.NetTrmp.TrainPlan.Model.Integral.IntegralCategory>(customerToken, null, null, null, null, null);
+            var parentId = category.Where(s => !s.ParentId.HasValue).ToList();
+            var notnullId = category.Where(s => s.ParentId.HasValue).OrderBy(d => d.ID).ToList();
             TableValue = new DataTable();
             // The first column's name doubles as the sheet title; the 15 further columns take the
             // same name plus a suffix 0 to 14, so 16 columns in all, A to P.
