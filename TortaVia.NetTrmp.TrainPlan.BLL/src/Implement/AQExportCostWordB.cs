@@ -86,8 +86,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 TableValue = GetCostTable(++Number, TableValue, CustomerToken, item.Field<string>("ClassCode"), item.Field<string>("ClassName"), listb, cost);
             }
 
-            string fileName = Export(TemplateName, TableValue);
-            return fileName;
+            return Export(TemplateName, TableValue);
         }
 
         /// <summary>

@@ -75,9 +75,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         public static Model.ImplementProcess.StuApply GetModel(string customerToken, Guid ID)
         {
             // Returns null when no row has this ID and the first row if several do.
-            var model = Search<Model.ImplementProcess.StuApply>(customerToken, ID: ID).FirstOrDefault();
-
-            return model;
+            return Search<Model.ImplementProcess.StuApply>(customerToken, ID: ID).FirstOrDefault();
         }
 
         /// <summary>

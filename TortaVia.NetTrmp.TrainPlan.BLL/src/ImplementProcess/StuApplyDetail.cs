@@ -69,9 +69,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         public static Model.ImplementProcess.StuApplyDetail GetModel(string customerToken, Guid ID)
         {
             // Returns null when no row has this ID and the first row if several do.
-            var model = Search<Model.ImplementProcess.StuApplyDetail>(customerToken, ID: ID).FirstOrDefault();
-
-            return model;
+            return Search<Model.ImplementProcess.StuApplyDetail>(customerToken, ID: ID).FirstOrDefault();
         }
         /// <summary>
         /// Only found details are cached, so an ID with no row is queried again on every call.

@@ -71,9 +71,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         /// <param name="ID">报名ID labelInfo: ID 【SearchType:Equal】 sortInfo: Sortety</param>
         public static Model.ImplementProcess.StuForm GetModel(string customerToken, Guid ID)
         {
-            var model = Search<Model.ImplementProcess.StuForm>(customerToken, ID: ID).FirstOrDefault();
-
-            return model;
+            return Search<Model.ImplementProcess.StuForm>(customerToken, ID: ID).FirstOrDefault();
         }
         public static Model.ImplementProcess.StuForm GetModelByCache(string customerToken, Guid ID)
         {
