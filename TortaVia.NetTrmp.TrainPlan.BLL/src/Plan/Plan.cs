@@ -146,9 +146,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             if (PlanInfo != null)
             {
 
-                int Convert_ToInt32 = Convert.ToInt32(PlanInfo.MoudleCode);
+                int moudleCode = Convert.ToInt32(PlanInfo.MoudleCode);
                 //为计划添加层级
-                var summaryModel = TortaVia.NetTrmp.TrainPlan.BLL.Summary.SummaryNode.Search<TortaVia.NetTrmp.TrainPlan.Model.Summary.SummaryNode>(customerToken, null, null, null, null, Convert_ToInt32)?.FirstOrDefault();
+                var summaryModel = TortaVia.NetTrmp.TrainPlan.BLL.Summary.SummaryNode.Search<TortaVia.NetTrmp.TrainPlan.Model.Summary.SummaryNode>(customerToken, null, null, null, null, moudleCode)?.FirstOrDefault();
                 if (summaryModel != null)
                 {
                     PlanInfo.LevelFlowId = summaryModel.SummaryNodeId;
