@@ -55,7 +55,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining
                 // Null results are not cached, so a missing record is looked up again on every
                 // call.
                 if (model != null)
-                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, (object)model);
+                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, model);
             }
             return model;
         }

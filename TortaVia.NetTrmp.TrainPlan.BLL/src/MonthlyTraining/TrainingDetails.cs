@@ -57,7 +57,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining
                 model = GetModel(customerToken, TrainingId, MonthlyTrainingId, DeviceId, Company, YearInfo);
                 // Nothing is cached for a missing record, and updates do not refresh the entry.
                 if (model != null)
-                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, (object)model);
+                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, model);
             }
             return model;
         }

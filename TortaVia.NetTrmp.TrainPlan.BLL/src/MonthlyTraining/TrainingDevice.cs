@@ -52,7 +52,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining
                 // Missing devices are not cached, and Update or Delete leave any cached entry in
                 // place.
                 if (model != null)
-                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, (object)model);
+                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, model);
             }
             return model;
         }

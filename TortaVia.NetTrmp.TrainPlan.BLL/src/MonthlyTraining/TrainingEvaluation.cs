@@ -58,7 +58,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.MonthlyTraining
                 // Nulls are not cached, and changes made through Update are not reflected in a
                 // cached entry.
                 if (model != null)
-                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, (object)model);
+                    NetTrmpEnvironment.InProcessCache.Insert(cacheKey, model);
             }
             return model;
         }

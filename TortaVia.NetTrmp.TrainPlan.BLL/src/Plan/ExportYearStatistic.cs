@@ -474,7 +474,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             this.Helper.SetColWidth("E", 256 * 15);
             this.Helper.SetColWidth("F", 256 * 20);
             this.Helper.SetColWidth("G", 256 * 20);
-            this.Helper.SetColWidth("H", (int)(256 * 22));
+            this.Helper.SetColWidth("H", 256 * 22);
             this.Helper.SetColWidth("I", 256 * 25);
             this.Helper.SetColWidth("J", 256 * 25);
             this.Helper.SetColWidth("K", 256 * 25);
