@@ -72,7 +72,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     decimal fen1 = fen.Where(a => a.UserName == stu.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.Username).Sum(a => a.Score);
 
 
-                    decimal money = Convert.ToDecimal(fen1 + banFen);
+                    decimal money = fen1 + banFen;
                     // Cap example: fen1 28.5 plus 1.5 reaches 30, so only 30 - 28.5 = 1.5 is
                     // added. fen1 27 plus 4 gives 3.
                     if (money >= score)
@@ -109,9 +109,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                             CompanyId = people.Company,
                             FirstCategoryId = 100,
                             SecondCategoryId = 13,
-                            Score = Convert.ToDecimal(banFen),
-                            ScoreYear = Convert.ToInt32(date.Year),
-                            ScoreMonth = Convert.ToInt32(date.Month),
+                            Score = banFen,
+                            ScoreYear = date.Year,
+                            ScoreMonth = date.Month,
                             Remark = remark,
                             CreateTime = DateTime.Now,
                             Creator = stu.Username,
@@ -147,7 +147,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     // Like the first pass, this sums the records loaded at the start and those built during this run.
                     decimal fen1 = fen.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score);
 
-                    decimal money = Convert.ToDecimal(fen1 + banFen);
+                    decimal money = fen1 + banFen;
                     if (money >= score)
                     {
                         if (fen1 >= score)
@@ -181,9 +181,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                             CompanyId = people.Company,
                             FirstCategoryId = 100,
                             SecondCategoryId = 13,
-                            Score = Convert.ToDecimal(banFen),
-                            ScoreYear = Convert.ToInt32(date.Year),
-                            ScoreMonth = Convert.ToInt32(date.Month),
+                            Score = banFen,
+                            ScoreYear = date.Year,
+                            ScoreMonth = date.Month,
                             Remark = remark,
                             CreateTime = DateTime.Now,
                             Creator = stu.User.Username,

@@ -213,7 +213,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             {
                 PlanIdinfo.PlanYearId = Guid.NewGuid();
                 PlanIdinfo.MoudleCode = this.ModelCodes;
-                PlanIdinfo.YearInfo = Convert.ToInt32(this.Year);
+                PlanIdinfo.YearInfo = this.Year;
                 PlanIdinfo.CompanyID = this.CompanyID;
                 PlanIdinfo.Creator = this.CurUsername;
                 PlanIdinfo.AddTime = System.DateTime.Now;
@@ -247,7 +247,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             planModel.LevelPlanId = levelTypeModel.LevelTypeId;
             planModel.LevelPlan = levelTypeModel.LevelTypeName;
             planModel.MoudleCode = this.ModelCodes;
-            planModel.YearInfo = Convert.ToInt32(this.Year);
+            planModel.YearInfo = this.Year;
             planModel.CompanyID = this.CompanyID;
             planModel.AuditState = 0;
             planModel.SumPublishState = 0;
@@ -265,7 +265,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             planDetailModel.PlanDetailId = Guid.NewGuid();
             planDetailModel.PlanDetailOriginId = Guid.NewGuid();
             planDetailModel.PlanId = planId;
-            planDetailModel.YearInfo = Convert.ToInt32(this.Year);
+            planDetailModel.YearInfo = this.Year;
             planDetailModel.LevelPlanId = levelTypeModel.LevelTypeId;
             planDetailModel.LevelPlan = levelTypeModel.LevelTypeName;
             planDetailModel.SurveyId = Guid.Empty;

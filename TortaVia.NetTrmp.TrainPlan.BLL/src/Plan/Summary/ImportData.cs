@@ -127,7 +127,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan.Summary
                 {
                     lvobj.PlanYearId = Guid.NewGuid();
                     lvobj.MoudleCode = ModelCodes;
-                    lvobj.YearInfo = Convert.ToInt32(Year);
+                    lvobj.YearInfo = Year;
                     lvobj.CompanyID = ((CustomerFormBase)j).GetValueByXmlNodeName("CompanyID");
                     lvobj.Creator = CurUsername;
                     lvobj.AddTime = System.DateTime.Now;
@@ -143,7 +143,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan.Summary
                 plan.LevelPlanId = level.LevelTypeId;
                 plan.LevelPlan = level.LevelTypeName;
                 plan.MoudleCode = ModelCodes;
-                plan.YearInfo = Convert.ToInt32(Year);
+                plan.YearInfo = Year;
                 plan.CompanyID = ((CustomerFormBase)j).GetValueByXmlNodeName("CompanyID");
                 plan.AuditState = 1;
                 plan.SumPublishState = 0;
@@ -165,7 +165,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan.Summary
                 plando.PlanDetailId = Guid.NewGuid();
                 plando.PlanDetailOriginId = Guid.NewGuid();
                 plando.PlanId = plan.PlanId;
-                plando.YearInfo = Convert.ToInt32(Year);
+                plando.YearInfo = Year;
                 plando.LevelPlanId = level.LevelTypeId;
                 plando.LevelPlan = level.LevelTypeName;
                 plando.SurveyId = Guid.Empty;
