@@ -26,7 +26,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 Action = UpdateHour,
                 CustomerQueueId = InitId,
                 ExchangeType = MessageQueue.ExchangeTypeEnum.Direct,
-                RouteKey = 602600.ToString()
+                RouteKey = ((int)Model.Enums.MoudleId.Implement).ToString()
             });
         }
 

@@ -28,7 +28,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 Action = Calculate,
                 CustomerQueueId = InitId,
                 ExchangeType = MessageQueue.ExchangeTypeEnum.Direct,
-                RouteKey = 602600.ToString()
+                RouteKey = ((int)Model.Enums.MoudleId.Implement).ToString()
             });
         }
         /// <summary>

@@ -532,7 +532,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                     var restsCost = PlanCost.RestsCost.Search<RestsCost>(CustomerToken,
                        null,
                        Yearinfo,
-                       602400,
+                       (int)Model.Enums.MoudleId.PlanMonth,
                        item1.SrcID,
                        null,
                        null,

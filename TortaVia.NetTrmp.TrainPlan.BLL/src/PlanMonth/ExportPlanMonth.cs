@@ -247,7 +247,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                               PracticalTrainingNum = ImplementNumList.Where(p => p.ImpId == t.ImpId).Sum(p => p.PlanNum),
                               PlanClassHoursNum = t.CountClassHour * t.CountTerm,
                               ActualClassHours = ImplementNumList.Where(p => p.ImpId == t.ImpId).Sum(p => p.CountClassHour),
-                              PlanningCostsNum = (decimal?)TortaVia.NetTrmp.TrainPlan.BLL.PlanCost.RestsCost.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanCost.RestsCost>(CustomerToken, null, Yearinfo, 602400, t.SrcID, null, null, null, null, 0, null, null, null, null, null).ToList().Sum(p => p.OneCost),
+                              PlanningCostsNum = (decimal?)TortaVia.NetTrmp.TrainPlan.BLL.PlanCost.RestsCost.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanCost.RestsCost>(CustomerToken, null, Yearinfo, (int)Model.Enums.MoudleId.PlanMonth, t.SrcID, null, null, null, null, 0, null, null, null, null, null).ToList().Sum(p => p.OneCost),
                               ActualCost = ImplementNumList.Where(p => p.ImpId == t.ImpId).Sum(p => p.Cost),
                               AMCType = t.AMCType,
                               ImpAuditState = t.ImpAuditState,
