@@ -145,7 +145,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
         {
             // Only plans in these audit states block filling or submitting at a node. Plans in any
             // other state are ignored.
-            int[] typelist = { 4, 5, (int)Audit.Model.Constants.StepResult.Pass };
+            int[] typelist = { (int)Audit.Model.Constants.StepResult.Audit, (int)Audit.Model.Constants.StepResult.Submitted, (int)Audit.Model.Constants.StepResult.Pass };
             SummaryNode summaryNode;
             // For a published plan the check starts at the node above sumaryid. Otherwise it
             // starts at sumaryid itself.
