@@ -100,7 +100,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                             // no rule is not listed at all.
                             foreach (var rule in rules)
                             {
-                                if (rule.field.ToString() == one.Key.ToString())
+                                if (rule.field.ToString() == one.Key)
                                 {
                                     editInfo += rule.title + "调整为:" + one.Value?.ToString() + "\r\n";
                                 }
