@@ -203,12 +203,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
         {
             EnumerableRowCollection<DataRow> dataRows = dal.GetCostImpTable(customerToken, PlanDetailId).AsEnumerable();
             // Actual1 (lecture pay) comes from a separate query, and the total starts from it.
-            decimal num = dal.GetImpCourse(customerToken, PlanDetailId);
+            decimal courseCost = dal.GetImpCourse(customerToken, PlanDetailId);
             ExportWord exportWord = new ExportWord
             {
-                Actual1 = num
+                Actual1 = courseCost
             };
-            decimal num2 = num;
+            decimal totalActual = courseCost;
             foreach (DataRow item in dataRows)
             {
                 switch (item.Field<string>("TypeName"))
@@ -217,45 +217,45 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                         // The compound assignment adds the row's cost to its category, then adds
                         // the category's new running value to the total. With two 教材 rows of 10
                         // and 5, Actual2 ends at 15 but the total gains 10 + 15 = 25.
-                        num2 += (exportWord.Actual2 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual2 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "评审":
-                        num2 += (exportWord.Actual3 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual3 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "命题审卷":
-                        num2 += (exportWord.Actual4 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual4 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "阅卷":
-                        num2 += (exportWord.Actual5 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual5 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "监考":
-                        num2 += (exportWord.Actual6 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual6 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "讲义编印":
-                        num2 += (exportWord.Actual7 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual7 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "会务费":
-                        num2 += (exportWord.Actual8 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual8 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "办班用品":
-                        num2 += (exportWord.Actual9 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalActual += (exportWord.Actual9 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         // Rows whose TypeName matches no case are left out of both the categories
                         // and the total.
                         break;
                 }
             }
-            exportWord.TotalActual = num2;
+            exportWord.TotalActual = totalActual;
             return exportWord;
         }
 
         public static ExportWord GetProgramCost(string customerToken, Guid[] PlanDetailId)
         {
             EnumerableRowCollection<DataRow> dataRows = dal.GetCostProgramTable(customerToken, PlanDetailId).AsEnumerable();
-            decimal num = dal.GetProgramCourse(customerToken, PlanDetailId);
+            decimal courseCost = dal.GetProgramCourse(customerToken, PlanDetailId);
             ExportWord exportWord = new ExportWord();
             // Budget1 comes from a separate query and is also the starting value of TotalBudget.
-            exportWord.Budget1 = num;
-            decimal num2 = num;
+            exportWord.Budget1 = courseCost;
+            decimal totalBudget = courseCost;
             foreach (DataRow item in dataRows)
             {
                 switch (item.Field<string>("TypeName"))
@@ -264,32 +264,32 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                     case "耗材":
                         // As with actual costs, the total gains the category's running value.
                         // Budget costs of 10 then 5 add 25 to TotalBudget.
-                        num2 += (exportWord.Budget2 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget2 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "评审":
-                        num2 += (exportWord.Budget3 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget3 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "命题审卷":
-                        num2 += (exportWord.Budget4 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget4 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "阅卷":
-                        num2 += (exportWord.Budget5 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget5 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "监考":
-                        num2 += (exportWord.Budget6 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget6 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "讲义编印":
-                        num2 += (exportWord.Budget7 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget7 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "会务费":
-                        num2 += (exportWord.Budget8 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget8 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                     case "办班用品":
-                        num2 += (exportWord.Budget9 += item.Field<decimal?>("Cost").GetValueOrDefault());
+                        totalBudget += (exportWord.Budget9 += item.Field<decimal?>("Cost").GetValueOrDefault());
                         break;
                 }
             }
-            exportWord.TotalBudget = num2;
+            exportWord.TotalBudget = totalBudget;
             return exportWord;
         }
 

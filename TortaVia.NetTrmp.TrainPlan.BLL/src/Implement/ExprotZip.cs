@@ -142,13 +142,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                     {
                             '\\'
                     });//将文件的绝对路径以\分割
-                    string text2 = directoryInfo.ToString().Split(new char[]
+                    string itemFileName = directoryInfo.ToString().Split(new char[]
                     {
                             '\\'
                     })[array.Length - 1];//获取文件的名字
-                    if (text2.Contains(fileName))//判断名字是否相同
+                    if (itemFileName.Contains(fileName))//判断名字是否相同
                     {
-                        fileNames.Add(text2);
+                        fileNames.Add(itemFileName);
                     }
                 }
             }
