@@ -71,7 +71,7 @@ namespace TortaVia.NetTrmp40.Api
                 RequestUri = new Uri(client.BaseAddress, url)
             };
             message.Headers.Add("Authorization", "TortaVia " + token);
-            message.Headers.Add("ESRequestTime", time.ToString());
+            message.Headers.Add("ESRequestTime", time);
 
             var json = default(string);
             // Send request
@@ -108,7 +108,7 @@ namespace TortaVia.NetTrmp40.Api
         private static Aes CreatAes(Guid token, string time)
         {
 
-            var str = token.ToString().ToLower() + "|" + time.ToString();
+            var str = token.ToString().ToLower() + "|" + time;
             var key = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(str));
             var iv = MD5.Create().ComputeHash(key);
             var aes = Aes.Create();

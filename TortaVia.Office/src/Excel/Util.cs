@@ -110,7 +110,7 @@ namespace TortaVia.Office.Excel {
 				if (temp == 0) { letter = 'Z'; index = (index / 26) - 1; } else { letter = (char)((temp - 1) + 65); index = index / 26; }
 				result = letter.ToString() + result;
 			}
-			return result.ToString();
+			return result;
 		}
 	}
 }
