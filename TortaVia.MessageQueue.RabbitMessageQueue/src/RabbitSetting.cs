@@ -46,7 +46,7 @@ namespace TortaVia.MessageQueue.RabbitMessageQueue
         {
             // AutomaticRecoveryEnabled lets the client reconnect and restore channels after a
             // connection drops.
-            var result = new ConnectionFactory()
+            return new ConnectionFactory()
             {
                 UserName = UserName,
                 Password = Password,
@@ -55,7 +55,6 @@ namespace TortaVia.MessageQueue.RabbitMessageQueue
                 VirtualHost = VirtualHost,
                 AutomaticRecoveryEnabled = true,
             };
-            return result;
         }
 
         /// <summary>

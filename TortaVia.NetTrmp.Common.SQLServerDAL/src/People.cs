@@ -384,9 +384,7 @@ insert into PeopleAddBackup(
             strSql.Add(string.Format("delete from [People_Add] where [Username]=@Username", Username));
             strSql.Add(string.Format("delete from [People] where [Username]=@Username", Username));
 
-            bool ret = SqlHelper.ExeMulitSqlWithTrans(strSql, new SqlParameter[][] { delpars, delpars, delpars, delpars, delpars, delpars });
-
-            return ret;
+            return SqlHelper.ExeMulitSqlWithTrans(strSql, new SqlParameter[][] { delpars, delpars, delpars, delpars, delpars, delpars });
         }
 
         /// <summary>
@@ -718,8 +716,7 @@ insert into PeopleAddBackup(
             SqlParameter[] ps = psl.ToArray();
             if (pageInfo != null)
                 sql = SqlHelper.DoPageInfo(sql, ps, pageInfo);
-            DataTable dt = SqlHelper.ExecuteDataTable(sql, ps, CommandType.Text, null);
-            return dt;
+            return SqlHelper.ExecuteDataTable(sql, ps, CommandType.Text, null);
         }
 
         /// <summary>
@@ -927,8 +924,7 @@ where ([tdcom_UserPermission].RoleID <=0 or tdcom_RoleGroup.IsActive = 1) and td
             {
                 ps[1].Value = '1';//通过
             }
-            int i = SqlHelper.ExecuteNonQuery(strSql, ps);
-            return i;
+            return SqlHelper.ExecuteNonQuery(strSql, ps);
         }
         /// <summary>
         /// 获取用户列表
@@ -951,8 +947,7 @@ where ([tdcom_UserPermission].RoleID <=0 or tdcom_RoleGroup.IsActive = 1) and td
                 sb.Append(" and (Company=@CompanyID or Company like @CompanyID+':%')");
                 ps.Add(new SqlParameter("@CompanyID", System.Data.SqlDbType.VarChar, 32) { SqlValue = sCompanyID });
             }
-            DataTable dt = SqlHelper.ExecuteDataTable(sb.ToString(), ps.ToArray());
-            return dt;
+            return SqlHelper.ExecuteDataTable(sb.ToString(), ps.ToArray());
         }
 
         public DataTable GetPeopleInfos(List<string> Usernames)
@@ -975,8 +970,7 @@ where ([tdcom_UserPermission].RoleID <=0 or tdcom_RoleGroup.IsActive = 1) and td
                 sb.Append("null");
             }
             sb.Append(")");
-            DataTable dt = SqlHelper.ExecuteDataTable(sb.ToString(), ps.ToArray());
-            return dt;
+            return SqlHelper.ExecuteDataTable(sb.ToString(), ps.ToArray());
         }
 
         /// <summary>

@@ -92,9 +92,7 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
 					new SqlParameter("@ID", SqlDbType.UniqueIdentifier,16)};
 			parameters[0].Value = directId;
 
-			int rowsAffected=SqlHelper.ExecuteNonQuery(strSql.ToString(),parameters);
-
-            return rowsAffected;
+			return SqlHelper.ExecuteNonQuery(strSql.ToString(),parameters);
 		}
        
         #region  BasicMethod

@@ -61,9 +61,7 @@ namespace TortaVia.NetTrmp40.Api
             {
                 var data = new sendDataNoPassword();
                 data.UserId = Username;
-                var response = NetTrmpClient.SendRequest<LoginInfo>(Guid.Empty, "Api/Common/Login/LoginNoPassword", data).Result;
-                
-                return response;
+                return NetTrmpClient.SendRequest<LoginInfo>(Guid.Empty, "Api/Common/Login/LoginNoPassword", data).Result;
 
             }, DateTime.Now.AddMinutes(3));
             return result;

@@ -92,7 +92,7 @@ namespace TortaVia.NetTrmp40.BLL.MessageQueue
         /// <returns></returns>
         protected virtual CustomerSetting<DataHoldler<T>> CreatSetting()
         {
-            var setting = new CustomerSetting<DataHoldler<T>>
+            return new CustomerSetting<DataHoldler<T>>
             {
                 MessageTypeId = MessageTypeId,
                 CustomerQueueId = GetType().FullName,
@@ -100,7 +100,6 @@ namespace TortaVia.NetTrmp40.BLL.MessageQueue
                 ExchangeType = ExchangeType,
                 RouteKey = RouteKey
             };
-            return setting;
         }
 
         /// <summary>

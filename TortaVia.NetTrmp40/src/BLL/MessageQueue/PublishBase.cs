@@ -65,12 +65,11 @@ namespace TortaVia.NetTrmp40.BLL.MessageQueue
         /// <returns></returns>
         protected virtual PublishSetting<DataHoldler<T>> CreatSetting()
         {
-            var setting = new PublishSetting<DataHoldler<T>>
+            return new PublishSetting<DataHoldler<T>>
             {
                 MessageTypeId = "TortaVia.NetTrmp.DataCenter.Model.Archives.SyncMessage",
                 ExchangeType = ExchangeType
             };
-            return setting;
         }
         #endregion
     }
