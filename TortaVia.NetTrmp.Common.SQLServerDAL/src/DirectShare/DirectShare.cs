@@ -186,7 +186,6 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
         /// </summary>
         public DataTable GetDirectSharePeople(Guid DirectID, PageInfo pageInfo, string RootCompany, string PeopleName)
         {
-            // 查询经 SqlHelper，与其余数据访问同用 DbProviderFactories 的提供程序
             {
                 #region 查询定向分享的类型
 
