@@ -26,19 +26,19 @@ namespace TortaVia.Office.PDF.IText {
 		protected PdfWriter PdfWriter { get; set; }
 
 		public Helper(string filePath, PageSize pageSize) {
-			iText.Kernel.Geom.PageSize pageSizeA4 = null;
+			iText.Kernel.Geom.PageSize documentPageSize = null;
 			switch (pageSize) {
 				case PageSize.A4:
-					pageSizeA4 = iText.Kernel.Geom.PageSize.A4;
+					documentPageSize = iText.Kernel.Geom.PageSize.A4;
 					break;
 				case PageSize.A3:
-					pageSizeA4 = iText.Kernel.Geom.PageSize.A3;
+					documentPageSize = iText.Kernel.Geom.PageSize.A3;
 					break;
 				case PageSize.A4_ROTATE:
-					pageSizeA4 = iText.Kernel.Geom.PageSize.A4.Rotate();
+					documentPageSize = iText.Kernel.Geom.PageSize.A4.Rotate();
 					break;
 				case PageSize.A3_ROTATE:
-					pageSizeA4 = iText.Kernel.Geom.PageSize.A3.Rotate();
+					documentPageSize = iText.Kernel.Geom.PageSize.A3.Rotate();
 					break;
 				default:
 					throw new NotSupportedException();
@@ -52,7 +52,7 @@ namespace TortaVia.Office.PDF.IText {
 			// The page size is not set until the Document is built on the next line; PageSize
 			// values outside the four handled cases throw first.
 			this.PdfDocument = new PdfADocument(PdfWriter, PdfAConformanceLevel.PDF_A_3U, intent1);
-			CurrentDocument = new Document(PdfDocument, pageSizeA4);
+			CurrentDocument = new Document(PdfDocument, documentPageSize);
 		}
 
 		/// <summary>
