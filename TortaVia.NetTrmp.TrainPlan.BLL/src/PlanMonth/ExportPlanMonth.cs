@@ -116,14 +116,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             TableValue.Columns.Add("实际费用数");
             TableValue.Columns.Add("项目来源");
             TableValue.Columns.Add("完成状态");
-            string dcz = CustomerToken;
-            int? dda = Yearinfo;
-            int? ddb = null; string ddc = CompanyId;
-            Guid? ddd = null;
-            int? dde = null; int? ddf = null; DateTime? ddg = null; DateTime? ddh = null; int? ddi = null;
+            string customerToken = CustomerToken;
+            int? yearInfo = Yearinfo;
+            int? monthInfo = null; string companyId = CompanyId;
+            Guid? levelPlanId = null;
+            int? moduleType = null; int? auditState = null; DateTime? dateBegin = null; DateTime? dateEnd = null; int? isAnalysis = null;
             var result = DetailAllInfo.GetImpList<DetailAllInfo.DetailAllInfoWithImp>(
-                dcz, dda, null, ddb, ddc, ddd, dde, ddf, ddg, ddh,
-                ddi);
+                customerToken, yearInfo, null, monthInfo, companyId, levelPlanId, moduleType, auditState, dateBegin, dateEnd,
+                isAnalysis);
             var searchList = result.ToList();
             if (!String.IsNullOrWhiteSpace(SrchText))
             {
@@ -247,7 +247,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                               PracticalTrainingNum = ImplementNumList.Where(p => p.ImpId == t.ImpId).Sum(p => p.PlanNum),
                               PlanClassHoursNum = t.CountClassHour * t.CountTerm,
                               ActualClassHours = ImplementNumList.Where(p => p.ImpId == t.ImpId).Sum(p => p.CountClassHour),
-                              PlanningCostsNum = (decimal?)TortaVia.NetTrmp.TrainPlan.BLL.PlanCost.RestsCost.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanCost.RestsCost>(CustomerToken, null, Yearinfo, 602400, t.SrcID, null, null, null, null, 0, null, null, null, null, null).ToList().Sum(p => p.OneCost),
+                              PlanningCostsNum = (decimal?)TortaVia.NetTrmp.TrainPlan.BLL.PlanCost.RestsCost.Search<TortaVia.NetTrmp.TrainPlan.Model.PlanCost.RestsCost>(CustomerToken, null, Yearinfo, (int)Model.Enums.MoudleId.PlanMonth, t.SrcID, null, null, null, null, 0, null, null, null, null, null).ToList().Sum(p => p.OneCost),
                               ActualCost = ImplementNumList.Where(p => p.ImpId == t.ImpId).Sum(p => p.Cost),
                               AMCType = t.AMCType,
                               ImpAuditState = t.ImpAuditState,

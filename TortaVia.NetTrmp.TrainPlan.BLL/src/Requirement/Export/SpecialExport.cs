@@ -30,11 +30,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
         private TortaVia.Office.Excel.NPOI.Helper NpoiHelper { get; set; }
         protected override bool PrepareData()
         {
-            var sk = this.CustomerToken;
             // Only approved applications (AuditState 1) are counted here, the same ones GetCompany
             // takes its unit list from; a unit column can still show zero for a project.
             var modelSpecial = RequireSpecialApplication.Search<Model.Requirement.RequireSpecialApplication>( 
-                customerToken: sk, Company: Company, AuditState: 1, DelSign: 0, Year: year);
+                customerToken: this.CustomerToken, Company: Company, AuditState: 1, DelSign: 0, Year: year);
             var modelSpecialPeple = RequireSpecialPeople.Search<Model.Requirement.RequireSpecialPeople>(
                 customerToken: CustomerToken, DelSign: 0);
             // Unit columns are ordered by unit ID, not by name, and the same query in WriteData
@@ -49,7 +48,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             {
                 // Unit names become column names, so two units with the same name would make
                 // Columns.Add throw a duplicate-name exception.
-                this.TableValue.Columns.Add(item.CompanyName.ToString());
+                this.TableValue.Columns.Add(item.CompanyName);
             }
             this.TableValue.Columns.Add("合计");
             this.TableValue.Columns.Add("单价");
@@ -102,7 +101,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                            // budget is that total times the unit price, 8 × 120 = 960.
                            total += nh;
                            j++;
-                           dr.SetField(company.CompanyName.ToString(), nh);
+                           dr.SetField(company.CompanyName, nh);
                        }
                        j++;
                        dr.SetField("合计", total);
