@@ -164,15 +164,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
 
 
             // A second read of the same project. If it returns null, the enrollment step is
-            // skipped, but the implementation step below still dereferences model1.
-            var model1 = GetModel(tokenCustomer, proj_id);
+            // skipped, but the implementation step below still dereferences project.
+            var project = GetModel(tokenCustomer, proj_id);
             // Enrollment records are only written when IsSign is 1.
-            if (model1 != null && model1.IsSign == 1) //如果是报名审核
+            if (project != null && project.IsSign == 1) //如果是报名审核
             {
                 // ApplyType maps to ProjType: 1 becomes 2, 2 becomes 3, 3 becomes 4, and 4 becomes
                 // 6. Any other value leaves ProjType at 0.
                 int type = 0;
-                switch (model1.ApplyType)
+                switch (project.ApplyType)
                 {
                     case 1:
                         type = 2; //获证
@@ -187,7 +187,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                         type = 6; //证件注销
                         // For cancellation, the enrollment belongs to ApplyCompany instead of the
                         // project's company.
-                        projCompany = model1.ApplyCompany;
+                        projCompany = project.ApplyCompany;
                         break;
                     default:
                         break;
@@ -195,7 +195,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
 
                 // Only enrollments not marked deleted are found, so if the earlier one was
                 // deleted, a new one is added instead of reusing it.
-                var list = ImplementProcess.StuApply.Search<StuApply>(tokenCustomer, ProjID: model1.ProjectId, DelSign: 0).ToList();
+                var list = ImplementProcess.StuApply.Search<StuApply>(tokenCustomer, ProjID: project.ProjectId, DelSign: 0).ToList();
                 var guid = Guid.NewGuid();
                 if (list.Count > 0)
                 {
@@ -209,26 +209,26 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
                 var stuModel = new StuApply
                 {
                     ID =guid ,
-                    ProjID = model1.ProjectId,
+                    ProjID = project.ProjectId,
                     ProjType = type,
-                    Name = model1.TrainName,
-                    CourseTime = (int)model1.ClassHour.GetValueOrDefault(),
-                    TrainObject = model1.TrainObject,
-                    TrainSTime = model1.TrainStartDate,
-                    TrainETime = model1.TrainEndDate,
-                    Place = model1.TrainAddress,
-                    ChargerId = model1.ApplyChargerID,
-                    ChargerPhone = model1.ApplyChargerPhone,
+                    Name = project.TrainName,
+                    CourseTime = (int)project.ClassHour.GetValueOrDefault(),
+                    TrainObject = project.TrainObject,
+                    TrainSTime = project.TrainStartDate,
+                    TrainETime = project.TrainEndDate,
+                    Place = project.TrainAddress,
+                    ChargerId = project.ApplyChargerID,
+                    ChargerPhone = project.ApplyChargerPhone,
                     State = 0,
-                    Creator = model1.ApplyChargerID,
-                    AddTime = model1.CreateTime,
-                    TrainInfo = model1.Remark,
+                    Creator = project.ApplyChargerID,
+                    AddTime = project.CreateTime,
+                    TrainInfo = project.Remark,
                     Company = projCompany,
                     LevelPlanId = Guid.Empty,
-                    EndTime = model1.ApplyDeadline.Value,
-                    IsApplyNum = model1.IsApplyNum.GetValueOrDefault(),
-                    ApplyNum = model1.ApplyNum.GetValueOrDefault(),
-                    StartTme = model1.ApplyStartTime.Value,
+                    EndTime = project.ApplyDeadline.Value,
+                    IsApplyNum = project.IsApplyNum.GetValueOrDefault(),
+                    ApplyNum = project.ApplyNum.GetValueOrDefault(),
+                    StartTme = project.ApplyStartTime.Value,
                     MoudleCode = "",
                     DelSign = 0
                 };
@@ -245,7 +245,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
             }
 
             // This step runs for every completed audit, sign-up or not.
-            var listImp = GQCertificateImp.Search<Model.GQCertificate.GQCertificateImp>(tokenCustomer, ProjectID: model1.ProjectId, DeleteSign: 0).ToList();
+            var listImp = GQCertificateImp.Search<Model.GQCertificate.GQCertificateImp>(tokenCustomer, ProjectID: project.ProjectId, DeleteSign: 0).ToList();
             var impId = Guid.NewGuid();
             if (listImp.Count > 0)
             {
@@ -258,14 +258,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate
             var modelImp = new Model.GQCertificate.GQCertificateImp
             {
                 ImpId = impId,
-                ProjectID = model1.ProjectId,
-                CompanyId = model1.CompanyId,
+                ProjectID = project.ProjectId,
+                CompanyId = project.CompanyId,
                 AuditState = 0,
                 CreateTime = DateTime.Now,
-                Creator = model1.Creator,
+                Creator = project.Creator,
                 DeleteSign = 0,
-                ApplyType =model1.ApplyType,
-                ProjectName=model1.TrainName
+                ApplyType =project.ApplyType,
+                ProjectName=project.TrainName
             };
 
             // Update is used when a non-deleted implementation record already exists, and Add

@@ -230,8 +230,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                     // 创建一个单独的字典来存储Name和Level
                     Dictionary<string, int> nameLevelDictionary = new Dictionary<string, int>();
 
-                    string name1 = Company.GetFullName(g.Key);
-                    nameLevelDictionary.Add(name1, name1.Split(':').Length);
+                    string fullName = Company.GetFullName(g.Key);
+                    nameLevelDictionary.Add(fullName, fullName.Split(':').Length);
 
                     return nameLevelDictionary;
                 });

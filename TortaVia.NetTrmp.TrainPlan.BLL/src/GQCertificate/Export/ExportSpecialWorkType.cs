@@ -146,8 +146,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                 int end = 0;
                 for (int i = 0; i < base.TableValue.Rows.Count; i++)
                 {
-                    string name1 = base.TableValue.Rows[i]["特种作业名称"].ToString();
-                    if (name1 == name)
+                    string rowName = base.TableValue.Rows[i]["特种作业名称"].ToString();
+                    if (rowName == name)
                     {
                         end++;
                     }

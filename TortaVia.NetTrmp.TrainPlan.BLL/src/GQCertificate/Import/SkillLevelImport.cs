@@ -142,10 +142,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                             }
                             // DateTime.MinValue stands for "no valid date". It is only kept when
                             // an error has already been recorded.
-                            DateTime d1 = DateTime.MinValue;
+                            DateTime cardGetDateValue = DateTime.MinValue;
                             if (!IsNullResult(CardGetDate, i, "取复证日期"))
                             {
-                                d1 = IsDateResult(CardGetDate, i, "取复证日期");
+                                cardGetDateValue = IsDateResult(CardGetDate, i, "取复证日期");
                             }
                             string Statu = "";
 
@@ -232,7 +232,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                             model.ExamStatu = Statu;
                             model.ApplyLevelName = ApplyLevelName;
                             model.ApplyLevel = ApplyLevel;
-                            model.CardGetDate = d1;
+                            model.CardGetDate = cardGetDateValue;
                             model.CertificateNo = CertificateNo;
                             model.Authority = Authority;
                             model.CreditType = profea;

@@ -132,15 +132,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                             }
                             // DateTime.MinValue marks a missing or bad date, and always comes with
                             // a recorded error.
-                            DateTime d1 = DateTime.MinValue;
-                            DateTime d2 = DateTime.MinValue;
+                            DateTime cardGetDateValue = DateTime.MinValue;
+                            DateTime validDateValue = DateTime.MinValue;
                             if (!IsNullResult(CardGetDate, i, "取复证日期"))
                             {
-                                d1 = IsDateResult(CardGetDate, i, "取复证日期");
+                                cardGetDateValue = IsDateResult(CardGetDate, i, "取复证日期");
                             }
                             if (!IsNullResult(ValidDate, i, "有效日期"))
                             {
-                                d2 = IsDateResult(ValidDate, i, "有效日期");
+                                validDateValue = IsDateResult(ValidDate, i, "有效日期");
                             }
                             string Statu = "";
 
@@ -208,13 +208,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                             }
                             string CardType = "";
                             // The project record is fetched again for every accepted row.
-                            TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateProject model1 = GQCertificateProject.GetModel(CustomerToken, ApplyId);
+                            TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateProject project = GQCertificateProject.GetModel(CustomerToken, ApplyId);
                             // The card type is the last two characters of the project's special
                             // name. For example, a six-character name gives characters 5–6. Names
                             // shorter than two characters leave it empty.
-                            if(model1.SpecialProjectName.Length > 1)
+                            if(project.SpecialProjectName.Length > 1)
                             {
-                                CardType = model1.SpecialProjectName.Substring(model1.SpecialProjectName.Length - 2, 2);
+                                CardType = project.SpecialProjectName.Substring(project.SpecialProjectName.Length - 2, 2);
 
                             }                            
                            
@@ -228,8 +228,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                             // and stamps are overwritten.
                             model.Username = Username;
                             model.ExamStatu = Statu;
-                            model.CardGetDate = d1;
-                            model.ValidDate = d2;
+                            model.CardGetDate = cardGetDateValue;
+                            model.ValidDate = validDateValue;
                             model.CardType = CardType;
                             model.CertificateNo = CertificateNo;
                             model.Authority = Authority;

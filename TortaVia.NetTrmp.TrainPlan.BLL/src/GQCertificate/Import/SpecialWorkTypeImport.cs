@@ -102,17 +102,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 // is present. A row with all three blank adds only the operation.
                 if (!(string.IsNullOrWhiteSpace(Category) && string.IsNullOrWhiteSpace(Catego)) || !string.IsNullOrWhiteSpace(Remark))
                 {
-                    TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType specialWork1 = new TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType();
-                    specialWork1.ID = Guid.NewGuid();
-                    specialWork1.OperationID = ID;
-                    specialWork1.Name = Category;
+                    TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType specialType = new TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.CerficateSpecialWorkType();
+                    specialType.ID = Guid.NewGuid();
+                    specialType.OperationID = ID;
+                    specialType.Name = Category;
                     // The sub-item order is the row's position in the whole sheet, not its
                     // position within the operation.
-                    specialWork1.OrderNum = i + 1;
-                    specialWork1.Remark = Remark;
-                    specialWork1.Category = Catego;
+                    specialType.OrderNum = i + 1;
+                    specialType.Remark = Remark;
+                    specialType.Category = Catego;
                     //添加列表
-                    specialTypes.Add(specialWork1);
+                    specialTypes.Add(specialType);
                 }
             }
             return Errors.Count == 0;
@@ -128,14 +128,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
         protected override bool SavaData()
         {
             bool ret = true;
-            bool ret1 = true;
+            bool worksSaved = true;
             foreach (var item in specialWorks)
             {
                 // The && short-circuits, so once one insert fails, the remaining operations are
                 // not attempted.
-                ret1 = ret1 && CerticateSpecialWork.Add(CustomerToken, item);
+                worksSaved = worksSaved && CerticateSpecialWork.Add(CustomerToken, item);
             }
-            if (ret1)
+            if (worksSaved)
             {
                 foreach (var item in specialTypes)
                 {
@@ -146,7 +146,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                     }
                 }
             }
-            if (ret1 & ret)
+            if (worksSaved & ret)
             {
                 return true;
             }

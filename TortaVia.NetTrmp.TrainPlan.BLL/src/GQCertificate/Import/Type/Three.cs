@@ -108,9 +108,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 if (string.IsNullOrWhiteSpace(YearInfoObj)) { ShowError(rowIndex - 2, "第" + rowIndex + "行【所属年度】列不能为空！"); }
                 else
                 {
-                    if (int.TryParse(YearInfoObj, out int year1))
+                    if (int.TryParse(YearInfoObj, out int parsedYear))
                     {
-                        year = year1;
+                        year = parsedYear;
                     }
                     else
                     {
@@ -225,9 +225,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 if (string.IsNullOrWhiteSpace(InitialDate)) { ShowError(rowIndex - 2, "第" + rowIndex + "行【取复证日期(获证时间)】列不能为空！"); }
                 else
                 {
-                    if (DateTime.TryParse(InitialDate, out DateTime initialDateAt1))
+                    if (DateTime.TryParse(InitialDate, out DateTime parsedInitialDate))
                     {
-                        InitialDateAt = initialDateAt1;
+                        InitialDateAt = parsedInitialDate;
                     }
                     else
                     {
@@ -237,9 +237,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import.Type
                 if (string.IsNullOrWhiteSpace(DueDate)) { ShowError(rowIndex - 2, "第" + rowIndex + "行【有效日期】列不能为空！"); }
                 else
                 {
-                    if (DateTime.TryParse(DueDate, out DateTime dueDateAt1))
+                    if (DateTime.TryParse(DueDate, out DateTime parsedDueDate))
                     {
-                        dueDateAt = dueDateAt1;
+                        dueDateAt = parsedDueDate;
                     }
                     else
                     {
