@@ -60,11 +60,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                     // Replaces the creator ID with the person's name, or null when no person is
                     // found, so the column may be empty.
                     info.Creator = TortaVia.NetTrmp.Common.BLL.People.GetModel(info.Creator)?.Name;
-                    string customerToken1 = this.CustomerToken;
                     Guid? specialWorkTypeId = info.ID;
 
                     // One query per entry, so an export of N entries makes N + 1 searches.
-                    projectList = CerficateSpecialWorkType.Search<Model.GQCertificate.CerficateSpecialWorkType>(customerToken1, null, specialWorkTypeId, null, null, null, null, null);
+                    projectList = CerficateSpecialWorkType.Search<Model.GQCertificate.CerficateSpecialWorkType>(customerToken, null, specialWorkTypeId, null, null, null, null, null);
 
                     // Rows of one entry are added together, which keeps equal names adjacent for
                     // the merge in WriteData.

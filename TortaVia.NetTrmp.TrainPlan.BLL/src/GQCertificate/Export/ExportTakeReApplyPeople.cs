@@ -54,10 +54,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
             var list = GQCertificateTakeReUser.Search<Model.GQCertificate.GQCertificateTakeReUser>(customerToken, null, null, null, ProjID, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, PageInfo);
             if (list != null)
             {
-                string token1 = this.CustomerToken;
                 // All positions are loaded once and matched in memory rather than queried per
                 // user.
-                var positionList = GQPosition.Search<Model.GQCertificate.GQPosition>(token1, null, null, null, null, null, null);
+                var positionList = GQPosition.Search<Model.GQCertificate.GQPosition>(customerToken, null, null, null, null, null, null);
                 foreach (var info in list)
                 {
                     var user = People.GetModel(info.Username);
