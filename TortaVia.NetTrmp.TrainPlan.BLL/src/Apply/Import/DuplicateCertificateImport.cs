@@ -86,16 +86,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 string userName = row["员工号"].ToString().Trim();
                 string name = row["姓名"].ToString().Trim();
                 string level = row["证书等级"].ToString().Trim();
-                string date1 = row["取证时间"].ToString().Trim();
-                string date2 = row["到期时间"].ToString().Trim();
+                string initialDateText = row["取证时间"].ToString().Trim();
+                string dueDateText = row["到期时间"].ToString().Trim();
                 string authority = row["发证机关"].ToString().Trim();
                 string score = row["考核成绩"].ToString().Trim();
                 string category = row["类别"].ToString().Trim();
                 string noName = row["证书编号"].ToString().Trim();
                 string certificateName = row["证书名称"].ToString().Trim();
-                DateTime? date3 = null;
-                DateTime? date4 = null;
-                double? score1 = null;
+                DateTime? initialDate = null;
+                DateTime? dueDate = null;
+                double? scoreValue = null;
                 #region 核对
                 // When the number or name is blank, the person lookup is skipped, but the other
                 // columns are still checked.
@@ -123,7 +123,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 {
                     this.ShowError(i - 2, "第" + i + "行【证书等级】列不能为空！");
                 }
-                if (string.IsNullOrWhiteSpace(date1))
+                if (string.IsNullOrWhiteSpace(initialDateText))
                 {
                     this.ShowError(i - 2, "第" + i + "行【取证时间】列不能为空！");
                 }
@@ -131,24 +131,24 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 {
                     // DateTime.TryParse follows the current culture, so the yyyy-MM-dd in the
                     // message is the safe form but not the only one accepted.
-                    if (DateTime.TryParse(date1, out var d))
+                    if (DateTime.TryParse(initialDateText, out var d))
                     {
-                        date3 = d;
+                        initialDate = d;
                     }
                     else
                     {
                         this.ShowError(i - 2, "第" + i + "行【取证时间】时间格式错误,格式：yyyy-MM-dd,例如：2022-01-01！");
                     }
                 }
-                if (string.IsNullOrWhiteSpace(date2))
+                if (string.IsNullOrWhiteSpace(dueDateText))
                 {
                     this.ShowError(i - 2, "第" + i + "行【到期时间】列不能为空！");
                 }
                 else
                 {
-                    if (DateTime.TryParse(date2, out var dd))
+                    if (DateTime.TryParse(dueDateText, out var dd))
                     {
-                        date4 = dd;
+                        dueDate = dd;
                     }
                     else
                     {
@@ -167,7 +167,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 {
                     if (Double.TryParse(score, out var ddd))
                     {
-                        score1 = ddd;
+                        scoreValue = ddd;
                     }
                     else
                     {
@@ -230,10 +230,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                         ObtainType = category,   //变更类型为取证或复证
                         Level = level,
                         Category = "1", //默认为资质
-                        Score = score1,
+                        Score = scoreValue,
                         CertificateID = null,
-                        InitialDate = date3,
-                        DueDate = date4.GetValueOrDefault(),
+                        InitialDate = initialDate,
+                        DueDate = dueDate.GetValueOrDefault(),
                         ImpChargerID = model.ImpChargerID,
                         ImpChargerPhone = model.ImpChargerPhone,
                         PlanChargerID = model.PlanChargerID,
@@ -300,11 +300,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 {
                     var modelSet = dr[0];
                     //判断正式表是否填报过,最新的填报表
-                    var modelSet2 = dataUpdate.Where(p => p.ID == modelSet.ID).ToList();
-                    if (modelSet2.Count > 0)
+                    var certificateUsers = dataUpdate.Where(p => p.ID == modelSet.ID).ToList();
+                    if (certificateUsers.Count > 0)
                     {
                         //用于添加或修改的model
-                        var model = modelSet2[0];
+                        var model = certificateUsers[0];
                         //修改正式表
                         model.FillinID = item.FillinID;
                         if (!CertificateUser.Update(CustomerToken, model))
