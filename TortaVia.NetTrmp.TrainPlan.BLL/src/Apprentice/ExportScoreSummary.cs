@@ -261,15 +261,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                     }
                     //计算无评分阶段
 
-                    for (int i2 = ei+1; i2 < 21; i2++)
+                    for (int stageNumber = ei+1; stageNumber < 21; stageNumber++)
                     {
                         if (this.UserType == (int)TrainPlanUserType.Master)
                         {
-                            dataRow.SetField("第" + i2.ToString() + "阶段师傅对徒弟的评价(满分100分)", "无此阶段");
+                            dataRow.SetField("第" + stageNumber.ToString() + "阶段师傅对徒弟的评价(满分100分)", "无此阶段");
                         }
                         else
                         {
-                            dataRow.SetField("第" + i2.ToString() + "阶段徒弟对师傅的评价(满分25分)","无此阶段");
+                            dataRow.SetField("第" + stageNumber.ToString() + "阶段徒弟对师傅的评价(满分25分)","无此阶段");
                         }
                     }
                     // The average is over stages that have a plan, e.g. totals 80 and 90 over two
