@@ -144,45 +144,45 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
             //审批通过之后，相应变更人员证书状态为 “在岗”
             UpdateIsImplement(customerToken, proj_id);
             //添加证书信息
-            var model2 = new Model.Certificate.Info();
-            var _certificateNo2 = string.Empty;
+            var certificateInfo = new Model.Certificate.Info();
+            var certificateUserName = string.Empty;
             if (!string.IsNullOrEmpty(ceModel.Name))
             {
                 // Takes the text inside the first "(...)" pair of Name as the user name, e.g.
                 // "Zhang San(zs01)" gives "zs01"; without parentheses the whole name is kept.
-                _certificateNo2 = Regex.Replace(ceModel.Name, @"(.*\()(.*)(\).*)", "$2");
+                certificateUserName = Regex.Replace(ceModel.Name, @"(.*\()(.*)(\).*)", "$2");
             }
             // Split is not guarded by the IsNullOrEmpty check above, so a null Name throws here,
             // and the real name is the text before the first "(".
             var certName = ceModel.Name.Split('(');
-            model2.ID = Guid.NewGuid();
-            model2.UserName = _certificateNo2;
-            model2.RealName = certName[0].ToString();
-            model2.CompanyID = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(fillin.UserName);
-            model2.CompanyName = NetTrmp.Common.BLL.People.GetCompanyNameByUsername(fillin.UserName, false);
+            certificateInfo.ID = Guid.NewGuid();
+            certificateInfo.UserName = certificateUserName;
+            certificateInfo.RealName = certName[0].ToString();
+            certificateInfo.CompanyID = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(fillin.UserName);
+            certificateInfo.CompanyName = NetTrmp.Common.BLL.People.GetCompanyNameByUsername(fillin.UserName, false);
             // Sources is set to 1 for every certificate created through approval.
-            model2.Sources = 1;
+            certificateInfo.Sources = 1;
 
-            model2.CertificateNo = fillin.CertificateNo;
-            model2.CertificeteName = fillin.CertificeteName;
-            model2.Authority = fillin.Authority;
-            model2.ObtainType = fillin.ObtainType;
-            model2.Level = fillin.Level;
-            model2.Category = fillin.TypeID.ToString();
-            model2.Score = fillin.Score;
-            model2.InitialDate = fillin.InitialDate;
-            model2.DueDate = fillin.DueDate;
+            certificateInfo.CertificateNo = fillin.CertificateNo;
+            certificateInfo.CertificeteName = fillin.CertificeteName;
+            certificateInfo.Authority = fillin.Authority;
+            certificateInfo.ObtainType = fillin.ObtainType;
+            certificateInfo.Level = fillin.Level;
+            certificateInfo.Category = fillin.TypeID.ToString();
+            certificateInfo.Score = fillin.Score;
+            certificateInfo.InitialDate = fillin.InitialDate;
+            certificateInfo.DueDate = fillin.DueDate;
 
-            model2.ViewFormId = new Guid("9ABACDD4-F2FB-40F3-A8D7-F2F82F161467");
-            model2.EditFormId = new Guid("9ABACDD4-F2FB-40F3-A8D7-F2F82F161467");
-            model2.CreateTime = DateTime.Now;
-            model2.Creator = fillin.Creator;
+            certificateInfo.ViewFormId = new Guid("9ABACDD4-F2FB-40F3-A8D7-F2F82F161467");
+            certificateInfo.EditFormId = new Guid("9ABACDD4-F2FB-40F3-A8D7-F2F82F161467");
+            certificateInfo.CreateTime = DateTime.Now;
+            certificateInfo.Creator = fillin.Creator;
             //业务扩展字段，（通用扩展字段则直接查询【培训计划人员证书工种作业】表的值即可）
-            var memStream = JsonConvert.DeserializeXmlNode(JsonConvert.SerializeObject(model2), "root");
-            model2.ExtendData = memStream.OuterXml;
+            var extendDataXml = JsonConvert.DeserializeXmlNode(JsonConvert.SerializeObject(certificateInfo), "root");
+            certificateInfo.ExtendData = extendDataXml.OuterXml;
             // The result of the insert is not checked, so the message is published even when the
             // insert fails.
-            var res = Certificate.Info.Add(customerToken, model2);
+            var res = Certificate.Info.Add(customerToken, certificateInfo);
 
             #endregion
 
