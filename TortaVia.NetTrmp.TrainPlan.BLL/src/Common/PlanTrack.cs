@@ -389,21 +389,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
 
                     // Sub-step numbers restart at 0 for each summary node. The audit steps
                     // continue from the operation-record count, so they sort after those records.
-                    int orderNumber2 = 0;
+                    int subOrderNumber = 0;
                     if (operationRecords != null)
                     {
-                        var auditTypeId2 = operationRecords.Where(m => m.StepId == node.SummaryNodeId);
-                        foreach (var item in auditTypeId2)
+                        var nodeRecords = operationRecords.Where(m => m.StepId == node.SummaryNodeId);
+                        foreach (var item in nodeRecords)
                         {
                             track.SubTracks.Add(new PlanTrackModel
                             {
-                                OrderNumber = orderNumber2,
+                                OrderNumber = subOrderNumber,
                                 StepName = item.Msg,
                                 IsFinish = true,
                                 FinishTime = item.AddTime,
                                 People = GetPeopleBaseInfo(TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(item.Creator))
                             });
-                            orderNumber2++;
+                            subOrderNumber++;
                         }
                     }
 
@@ -413,7 +413,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
                     var auditTypeId = BLL.Summary.SummaryLevel.GetAuditTypeID(customerToken, node.SummaryNodeId, levelTypeId);
                     if (auditTypeId != Guid.Empty)//有设置审核，则查询配置的审核步骤和当前情况
                     {
-                        track.SubTracks.AddRange(GetAuditTrackData(customerToken, auditTypeId, yearInfo, firstPlan?.PlanId, operationRecords, orderNumber2));
+                        track.SubTracks.AddRange(GetAuditTrackData(customerToken, auditTypeId, yearInfo, firstPlan?.PlanId, operationRecords, subOrderNumber));
                     }
                     listPlanTracks.Add(track);
                     orderNumber = orderNumber + 1;
