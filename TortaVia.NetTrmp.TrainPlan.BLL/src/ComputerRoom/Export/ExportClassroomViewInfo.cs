@@ -150,16 +150,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Export
                 monthTimeList = monthTimeList.Where(p =>p.MonthTimes.Contains(srchText)).ToList();
             }
             //预约时段相应的预约天数
-            var queryList2 = ApplicationNew.ClassroomAppointmentPeriod(customerToken);
+            var appointmentPeriods = ApplicationNew.ClassroomAppointmentPeriod(customerToken);
             // Day value per period comes from timeNumber. A period missing from the list keeps 0,
             // which zeroes its days and keeps period "10" counts out of it. If an id repeats, the
             // last entry wins.
             decimal M_TimeIntervalDays = 0;
             decimal A_TimeIntervalDays = 0;
             decimal N_TimeIntervalDays = 0;
-            if (queryList2.Count > 0)
+            if (appointmentPeriods.Count > 0)
             {
-                foreach (var t in queryList2)
+                foreach (var t in appointmentPeriods)
                 {
                     switch (t.id)
                     {

@@ -313,8 +313,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom.Import
                     // A JSON round trip through CustomerFormBase.Parse makes the queued object the
                     // form-aware Room built from the set fields.
                     string strJson = JsonConvert.SerializeObject(model);
-                    Model.ComputerRoom.Room item2 = CustomerFormBase.Parse<Model.ComputerRoom.Room>(strJson);
-                    addRoomList.Add(item2);
+                    Model.ComputerRoom.Room room = CustomerFormBase.Parse<Model.ComputerRoom.Room>(strJson);
+                    addRoomList.Add(room);
                 }
             }
             if (userInfo == null)
