@@ -249,8 +249,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 }
                 all.Add(data);
             }
-            var rows1 = outCost.AsEnumerable().Where(a => a.Field<string>("CompanyId").StartsWith($"{companyId}:") || a.Field<string>("CompanyId") == companyId);
-            foreach (var x in rows1)
+            var outCostRows = outCost.AsEnumerable().Where(a => a.Field<string>("CompanyId").StartsWith($"{companyId}:") || a.Field<string>("CompanyId") == companyId);
+            foreach (var x in outCostRows)
             {
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
                 var model = TortaVia.NetTrmp.Common.BLL.People.GetModel(x.Field<string>("Username"));
@@ -281,9 +281,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 }
                 all.Add(data);
             }
-            var rows2 = feeApplication.AsEnumerable().Where(a => a.Field<string>("Company").StartsWith($"{companyId}:") || a.Field<string>("Company") == companyId);
+            var feeApplicationRows = feeApplication.AsEnumerable().Where(a => a.Field<string>("Company").StartsWith($"{companyId}:") || a.Field<string>("Company") == companyId);
 
-            foreach (var x in rows2)
+            foreach (var x in feeApplicationRows)
             {
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
                 var model = TortaVia.NetTrmp.Common.BLL.People.GetModel(x.Field<string>("Username"));
@@ -319,8 +319,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             // Only here the company match uses a bare prefix with no ":" separator, so an id that
             // merely begins with companyId (for example "12" matching "123") is also kept, unlike
             // the other sources.
-            var rows3 = convert.AsEnumerable().Where(a => a.Field<string>("CompanyId").StartsWith(companyId) || a.Field<string>("CompanyId") == companyId);
-            foreach (var x in rows3)
+            var convertRows = convert.AsEnumerable().Where(a => a.Field<string>("CompanyId").StartsWith(companyId) || a.Field<string>("CompanyId") == companyId);
+            foreach (var x in convertRows)
             {
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
                 var model = TortaVia.NetTrmp.Common.BLL.People.GetModel(x.Field<string>("Username"));
@@ -354,8 +354,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
                 // GetModel must find the payee here, or reading Company throws. The later
                 // null-conditional reads never see null because of this.
-                var companyId2 = TortaVia.NetTrmp.Common.BLL.People.GetModel(f.Payee).Company;
-                if (companyId2.StartsWith($"{companyId}:") || companyId2 == companyId)
+                var payeeCompanyId = TortaVia.NetTrmp.Common.BLL.People.GetModel(f.Payee).Company;
+                if (payeeCompanyId.StartsWith($"{companyId}:") || payeeCompanyId == companyId)
                 {
                     var model = TortaVia.NetTrmp.Common.BLL.People.GetModel(f.Payee);
                     data.Name = model?.Name;

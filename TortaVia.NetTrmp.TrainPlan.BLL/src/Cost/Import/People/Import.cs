@@ -148,10 +148,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost.Import.People
         private decimal IsNumResult(string val, int line, string lineName)
         {
             decimal result = 0;
-            decimal value1 = 0;
-            if (decimal.TryParse(val, out value1))
+            decimal parsedValue = 0;
+            if (decimal.TryParse(val, out parsedValue))
             {
-                result = value1;
+                result = parsedValue;
             }
             else
             {
