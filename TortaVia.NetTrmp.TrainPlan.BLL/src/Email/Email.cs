@@ -33,45 +33,45 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Email
             NetTrmpEnvironment.Logger.Info("开始1.1"+ JsonConvert.SerializeObject(list));
             // Plans come back for every applicant; only rows whose TrainingProgramId is the empty
             // Guid are treated as unfilled, counted per ApplyId as type 1.
-            var list1 = ImplementProcess.TrainingProgram.TrainingProgramData(customerCode, null, false, null, null, null, null, null, false, null, null, 0, null, null, null, null, null, null, null, null, null).AsEnumerable().Select(t => new { ApplyId = t.Field<string>("ApplyId"), TrainingProgramId = t.Field<Guid>("TrainingProgramId") }).ToList();
-            list1 = list1.Where(a => a.TrainingProgramId == new Guid()).ToList();
-            var audtlist1 = list1.GroupBy(p => new { p.ApplyId })
+            var programList = ImplementProcess.TrainingProgram.TrainingProgramData(customerCode, null, false, null, null, null, null, null, false, null, null, 0, null, null, null, null, null, null, null, null, null).AsEnumerable().Select(t => new { ApplyId = t.Field<string>("ApplyId"), TrainingProgramId = t.Field<Guid>("TrainingProgramId") }).ToList();
+            programList = programList.Where(a => a.TrainingProgramId == new Guid()).ToList();
+            var programCounts = programList.GroupBy(p => new { p.ApplyId })
        .Select(grp => new EmailModel { user = grp.Key.ApplyId, count = grp.Count(), type = 1 })
        .ToList();
-            list.AddRange(audtlist1);
+            list.AddRange(programCounts);
 
             NetTrmpEnvironment.Logger.Info("开始1.2");
-            var list2 = TrainImplement.TrainImplement.GetList(customerCode).AsEnumerable().Select(g => new { ImpId = g.Field<Guid?>("ImpId"), ClassManagerId = g.Field<string>("ClassManagerId") }).ToList();
+            var implementList = TrainImplement.TrainImplement.GetList(customerCode).AsEnumerable().Select(g => new { ImpId = g.Field<Guid?>("ImpId"), ClassManagerId = g.Field<string>("ClassManagerId") }).ToList();
             // An implementation record is unfilled when ImpId is null or the empty Guid; counts
             // are keyed by ClassManagerId as type 2.
-            list2 = list2.Where(a => a.ImpId == new Guid() ||a.ImpId == null).ToList();
-            var audtlist2 = list2.GroupBy(p => new { p.ClassManagerId })
+            implementList = implementList.Where(a => a.ImpId == new Guid() ||a.ImpId == null).ToList();
+            var implementCounts = implementList.GroupBy(p => new { p.ClassManagerId })
                         .Select(grp => new EmailModel { user = grp.Key.ClassManagerId, count = grp.Count(), type = 2 })
                         .ToList();
-            list.AddRange(audtlist2);
+            list.AddRange(implementCounts);
 
 
             NetTrmpEnvironment.Logger.Info("开始1.3");
-            var list3 = TrainOut.TrainOutEmpInfo.GetMyJoinedTrainoutInfo(customerCode, null, null, 0, true, null, null)
+            var trainOutList = TrainOut.TrainOutEmpInfo.GetMyJoinedTrainoutInfo(customerCode, null, null, 0, true, null, null)
           .AsEnumerable()
           .Select(t => new { Username = t.Field<string>("Username"), TrainOutResultId = t.Field<Guid>("TrainOutResultId") })
           .ToList();
             // TrainOutResultId is read as a non-nullable Guid, so only the empty-Guid test can
             // match here; counts are keyed by Username as type 3.
-            list3 = list3.Where(a => a.TrainOutResultId == new Guid() || a.TrainOutResultId == null).ToList();
-            var audtlist3 = list3.GroupBy(p => new { p.Username })
+            trainOutList = trainOutList.Where(a => a.TrainOutResultId == new Guid() || a.TrainOutResultId == null).ToList();
+            var trainOutCounts = trainOutList.GroupBy(p => new { p.Username })
         .Select(grp => new EmailModel { user = grp.Key.Username, count = grp.Count(), type = 3 })
         .ToList();
-            list.AddRange(audtlist3);
+            list.AddRange(trainOutCounts);
             NetTrmpEnvironment.Logger.Info("开始1.4");
 
             // The lookup copy holds only types 1 to 3, so the fill-in counts come from it while
             // approvals come from the loop item itself.
             var data = list.Where(a => a.type != 0);
             NetTrmpEnvironment.Logger.Info("开始2"+JsonConvert.SerializeObject(data));
-            List<EmailModel> data728 = new List<EmailModel>(data);
+            List<EmailModel> fillInCounts = new List<EmailModel>(data);
             string subject = "示例企业培训平台待办提醒";
-            NetTrmpEnvironment.Logger.Info("数据data728——1" + Newtonsoft.Json.JsonConvert.SerializeObject(data728.Where(a => a.type == 0)));
+            NetTrmpEnvironment.Logger.Info("数据data728——1" + Newtonsoft.Json.JsonConvert.SerializeObject(fillInCounts.Where(a => a.type == 0)));
             // The loop walks every entry, so a person with several types gets one email per entry,
             // each repeating the fill-in totals; a person with 2 approvals and 3 plans gets two
             // emails.
@@ -84,11 +84,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Email
                 if (!string.IsNullOrEmpty(email))
                 {
                     body += "您好：<br>";
-                  int fangan = data728.Where(a => a.user == item.user && a.type == 1)?.FirstOrDefault()?.count ?? 0;
-                    int shishi = data728.Where(a => a.user == item.user && a.type == 2)?.FirstOrDefault()?.count ?? 0;
+                  int fangan = fillInCounts.Where(a => a.user == item.user && a.type == 1)?.FirstOrDefault()?.count ?? 0;
+                    int shishi = fillInCounts.Where(a => a.user == item.user && a.type == 2)?.FirstOrDefault()?.count ?? 0;
                     // Off-site results are read from their own grouped list rather than the lookup
                     // copy; both hold the same type 3 counts.
-                    int waichu = audtlist3.Where(a => a.user == item.user && a.type == 3)?.FirstOrDefault()?.count ?? 0;
+                    int waichu = trainOutCounts.Where(a => a.user == item.user && a.type == 3)?.FirstOrDefault()?.count ?? 0;
 
 
                     int niidaishenhe = 0;
@@ -133,14 +133,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Email
                         NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(email, subject, body, true);
                         // Sent entries are taken out of the lookup copy so the closing log shows
                         // what was not mailed; approval entries were never in it.
-                        data728.Remove(item);
+                        fillInCounts.Remove(item);
                     }
 
 
 
                 }
             }
-            NetTrmpEnvironment.Logger.Info("数据data728——2"+Newtonsoft.Json.JsonConvert.SerializeObject(data728));
+            NetTrmpEnvironment.Logger.Info("数据data728——2"+Newtonsoft.Json.JsonConvert.SerializeObject(fillInCounts));
 
 
 
