@@ -313,8 +313,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                             break;
                         }
                     }
-                    // The choice between add and update mirrors line 201: a null or empty FillinID
-                    // means the Guid was newly made, so the record is added.
+                    // The choice between add and update mirrors the FillinID set in CheckData: a null or
+                    // empty FillinID means the Guid was newly made, so the record is added.
                     if (modelSet.FillinID == null || modelSet.FillinID == Guid.Empty)
                     {
                         if (!CertificateFillin_Info.Add(CustomerToken, item))
