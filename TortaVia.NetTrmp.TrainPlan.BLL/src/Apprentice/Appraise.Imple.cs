@@ -65,8 +65,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         public static Model.Apprentice.Appraise GetModel(string customerToken, System.Guid AppraiseID)
         {
             // Returns null when no row matches the id.
-            var ret = Search<Model.Apprentice.Appraise>(customerToken, AppraiseID: AppraiseID)?.FirstOrDefault();
-            return ret;
+            return Search<Model.Apprentice.Appraise>(customerToken, AppraiseID: AppraiseID)?.FirstOrDefault();
         }
 
         /// <summary>
@@ -99,8 +98,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// <returns>强类型的实体类列表</returns>
         public static List<T> Search<T>(string customerToken, System.Nullable<System.Guid> AppraiseID = null,System.Nullable<System.Guid> ApplicationID = null,string MasterAppraise = null,System.Nullable<decimal> MasterAppraiseScore = null,string CompanyrAppraise = null,System.Nullable<decimal> CompanyrAppraiseScore = null,System.Nullable<int> AuditState = null,string Remark = null,string Creator = null,System.Nullable<System.DateTime> AddTime = null,System.Nullable<System.DateTime> UpdateTime = null,string UpdatePerson = null,System.Nullable<int> DelSign = null, PageInfo pageInfo = null) where T : Model.Apprentice.Appraise, new()
         {
-            var ret = dal.Search<T>(customerToken, AppraiseID,ApplicationID,MasterAppraise,MasterAppraiseScore,CompanyrAppraise,CompanyrAppraiseScore,AuditState,Remark,Creator,AddTime,UpdateTime,UpdatePerson,DelSign, pageInfo);
-            return ret;
+            return dal.Search<T>(customerToken, AppraiseID,ApplicationID,MasterAppraise,MasterAppraiseScore,CompanyrAppraise,CompanyrAppraiseScore,AuditState,Remark,Creator,AddTime,UpdateTime,UpdatePerson,DelSign, pageInfo);
         }
         #region 对审核接口的实现
         /// <summary>

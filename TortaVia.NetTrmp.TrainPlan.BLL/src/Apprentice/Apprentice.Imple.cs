@@ -60,8 +60,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         {
             // AppernticeID is passed positionally. ApplicationID and UserName narrow the match
             // further, and null leaves them unfiltered. Returns null when nothing matches.
-            var ret = Search<Model.Apprentice.Apprentice>(customerToken, AppernticeID ,ApplicationID, UserName)?.FirstOrDefault();
-            return ret;
+            return Search<Model.Apprentice.Apprentice>(customerToken, AppernticeID ,ApplicationID, UserName)?.FirstOrDefault();
         }
 
         /// <summary>
@@ -94,8 +93,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// <returns>强类型的实体类列表</returns>
         public static List<T> Search<T>(string customerToken, System.Nullable<System.Guid> AppernticeID = null,System.Nullable<System.Guid> ApplicationID = null,string UserName = null,string Name = null,string CompanyID = null,string Sex = null,System.Nullable<System.DateTime> BornTime = null,System.Nullable<System.DateTime> JoinTime = null,string Degree = null,string Political = null,string Job = null,string JLV = null,string Post = null,string Remark = null,System.Nullable<System.Guid> ExamApplicationID = null,string Creator = null,System.Nullable<System.DateTime> AddTime = null,System.Nullable<System.DateTime> UpdateTime = null,string UpdatePerson = null,System.Nullable<int> DelSign = null,System.Nullable<System.Guid> ViewFormId = null,System.Nullable<System.Guid> EditFormId = null,string ExtendData = null, PageInfo pageInfo = null) where T : Model.Apprentice.Apprentice, new()
         {
-            var ret = dal.Search<T>(customerToken, AppernticeID,ApplicationID,UserName,Name,CompanyID,Sex,BornTime,JoinTime,Degree,Political,Job,JLV,Post,Remark,ExamApplicationID,Creator,AddTime,UpdateTime,UpdatePerson,DelSign,ViewFormId,EditFormId,ExtendData, pageInfo);
-            return ret;
+            return dal.Search<T>(customerToken, AppernticeID,ApplicationID,UserName,Name,CompanyID,Sex,BornTime,JoinTime,Degree,Political,Job,JLV,Post,Remark,ExamApplicationID,Creator,AddTime,UpdateTime,UpdatePerson,DelSign,ViewFormId,EditFormId,ExtendData, pageInfo);
         }
 
         /// <summary>

@@ -59,8 +59,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         {
             // Returns the EmployeeData subclass, so callers also get CompanyName and
             // ApprenticeState. Scores stays null here because only GetEmployeeList fills it.
-            var ret = Search<EmployeeData>(customerToken, EmployeeId, IsApprenticed: IsApprenticed, YearInfo: YearInfo)?.FirstOrDefault();
-            return ret;
+            return Search<EmployeeData>(customerToken, EmployeeId, IsApprenticed: IsApprenticed, YearInfo: YearInfo)?.FirstOrDefault();
         }
 
         /// <summary>
@@ -68,8 +67,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// </summary>
         public static Model.Apprentice.EmployeeInfo GetModel(string customerToken, string username)
         {
-            var ret = Search<Model.Apprentice.EmployeeInfo>(customerToken, Username: username)?.FirstOrDefault();
-            return ret;
+            return Search<Model.Apprentice.EmployeeInfo>(customerToken, Username: username)?.FirstOrDefault();
         }
 
         /// <summary>
@@ -112,8 +110,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// <returns>强类型的实体类列表</returns>
         public static List<T> Search<T>(string customerToken, System.Nullable<System.Guid> EmployeeId = null, string Username = null, System.Nullable<int> IsApprenticed = null, System.Nullable<System.Guid> ApprenticeId = null, string RealName = null, string CompanyId = null, System.Nullable<int> YearInfo = null, System.Nullable<int> MonthInfo = null, System.Nullable<int> IsExam = null, string Creator = null, System.Nullable<System.DateTime> AddTime = null, System.Nullable<System.DateTime> UpdateTime = null, string UpdatePerson = null, System.Nullable<int> DelSign = null, PageInfo pageInfo = null) where T : Model.Apprentice.EmployeeInfo, new()
         {
-            var ret = dal.Search<T>(customerToken, EmployeeId,Username,IsApprenticed,ApprenticeId,RealName,CompanyId,YearInfo,MonthInfo,IsExam,Creator,AddTime,UpdateTime,UpdatePerson,DelSign, pageInfo);
-            return ret;
+            return dal.Search<T>(customerToken, EmployeeId,Username,IsApprenticed,ApprenticeId,RealName,CompanyId,YearInfo,MonthInfo,IsExam,Creator,AddTime,UpdateTime,UpdatePerson,DelSign, pageInfo);
         }
 
         /// <summary>

@@ -70,8 +70,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         {
             // ScoreId is always a filter. Username and ExamTypeId add further conditions when not
             // null.
-            var ret = Search<Model.Apprentice.EmployeeScore>(customerToken, ScoreId, Username: Username, ExamTypeId: ExamTypeId)?.FirstOrDefault();
-            return ret;
+            return Search<Model.Apprentice.EmployeeScore>(customerToken, ScoreId, Username: Username, ExamTypeId: ExamTypeId)?.FirstOrDefault();
         }
 
         /// <summary>
@@ -104,8 +103,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
         /// <returns>强类型的实体类列表</returns>
         public static List<T> Search<T>(string customerToken, System.Nullable<System.Guid> ScoreId = null, string Username = null, System.Nullable<System.Guid> ExamTypeId = null, System.Nullable<decimal> Score = null, System.Nullable<int> ScoreSource = null, System.Nullable<System.Guid> ScoreSourceId = null, string Creator = null, System.Nullable<System.DateTime> AddTime = null, System.Nullable<System.DateTime> UpdateTime = null, string UpdatePerson = null, System.Nullable<int> DelSign = null, PageInfo pageInfo = null) where T : Model.Apprentice.EmployeeScore, new()
         {
-            var ret = dal.Search<T>(customerToken, ScoreId,Username,ExamTypeId,Score,ScoreSource,ScoreSourceId,Creator,AddTime,UpdateTime,UpdatePerson,DelSign, pageInfo);
-            return ret;
+            return dal.Search<T>(customerToken, ScoreId,Username,ExamTypeId,Score,ScoreSource,ScoreSourceId,Creator,AddTime,UpdateTime,UpdatePerson,DelSign, pageInfo);
         }
 
         /// <summary>
