@@ -157,7 +157,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
             var certName = ceModel.Name.Split('(');
             certificateInfo.ID = Guid.NewGuid();
             certificateInfo.UserName = certificateUserName;
-            certificateInfo.RealName = certName[0].ToString();
+            certificateInfo.RealName = certName[0];
             certificateInfo.CompanyID = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(fillin.UserName);
             certificateInfo.CompanyName = NetTrmp.Common.BLL.People.GetCompanyNameByUsername(fillin.UserName, false);
             // Sources is set to 1 for every certificate created through approval.
