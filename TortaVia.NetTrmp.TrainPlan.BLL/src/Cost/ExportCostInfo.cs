@@ -71,10 +71,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 
             // This query is deferred; the date filter runs again each time it is enumerated, once
             // per organisation below.
-            var CostList = TortaVia.NetTrmp.TrainPlan.BLL.Cost.CostInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(this.CustomerToken, DelSign: 0, IsSearchAuditState: true, AuditState: 1)
+            var CostList = TortaVia.NetTrmp.TrainPlan.BLL.Cost.CostInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(this.CustomerToken, DelSign: 0, IsSearchAuditState: true, AuditState: (int)Model.Enums.AuditState.AuditStateAlready)
            .Where(a => a.RegistTime >= this.BeginTrainingTime && a.RegistTime <= this.EndTrainingTime);
 
-            var newTrainOutResultList = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutResultNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>(this.CustomerToken, DelSign: 0, AuditState: 1).ToList();
+            var newTrainOutResultList = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutResultNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>(this.CustomerToken, DelSign: 0, AuditState: (int)Model.Enums.AuditState.AuditStateAlready).ToList();
 
             // Deferred projection over the materialised list; passes the IDs of every live result
             // with state 1.
@@ -87,7 +87,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 || b.Field<DateTime>("EndTime") <= this.EndTrainingTime && b.Field<DateTime>("EndTime") >= this.BeginTrainingTime);
 
             // Same begin-or-end overlap rule as off-site trainings, applied to central training.
-            List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement> TrainImplementEntityLista = BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(this.CustomerToken, DeleteSign: 0, AuditState: 1)
+            List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement> TrainImplementEntityLista = BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(this.CustomerToken, DeleteSign: 0, AuditState: (int)Model.Enums.AuditState.AuditStateAlready)
                  .Where(a => { return ((a.BeginTime >= this.BeginTrainingTime && a.BeginTime <= this.EndTrainingTime) || (a.EndTime >= this.BeginTrainingTime && a.EndTime <= this.EndTrainingTime)); }).ToList();
 
             var companyList = TortaVia.NetTrmp.Common.BLL.Company.GetActiveSubCompanys(this.CompanyId).Select(t => new { Id = t.ID, Name = t.Name }).ToList();
