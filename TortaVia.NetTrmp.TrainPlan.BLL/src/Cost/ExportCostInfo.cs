@@ -170,11 +170,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 }
                 dr.NoticeTrain = trainOutNewCostB;
 
-                // det and dr are the same object, so ExtraCost is set on dr.
-                var det = dr;
                 // Sum over nullable decimals skips nulls and gives 0 for no matches, so Value does
                 // not throw here.
-                det.ExtraCost = CostList.Where(a => a.Company == company.Id || a.Company.StartsWith(company.Id + ":")).Sum(a => a.Cost).Value;
+                dr.ExtraCost = CostList.Where(a => a.Company == company.Id || a.Company.StartsWith(company.Id + ":")).Sum(a => a.Cost).Value;
 
                 // The total is the sum of the four categories, so each cost is counted once per
                 // organisation row, though parent rows also include sub-organisation costs.
