@@ -56,11 +56,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
             //订阅了某个数据表审核状态的变更，
             //需要将数据表项目ID的审核状态更新为审核进行中
-            var haveSetAuditResult = Utility.SetProjAuditResult(
+            return Utility.SetProjAuditResult(
                 arg.CstomerToken, arg.TableName, arg.KeyColumnName, 
                 arg.ProjId, arg.AuditStateColumnName, arg.Result);
-
-            return haveSetAuditResult;
         }
     }
 }

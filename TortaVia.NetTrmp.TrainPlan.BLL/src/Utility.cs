@@ -277,15 +277,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
             // Permissions are grouped by class order and name, so one module code with two names
             // gives two entries.
-            var moudleLevelTypes = GetUserPermission(customerToken, isAdmin, username, modeid)
+            return GetUserPermission(customerToken, isAdmin, username, modeid)
             .Select(a => new Tuple<int, string, LevelTypeModel>(a.Item1, a.Item2, levelTypes.FirstOrDefault(b => b.Remark == a.Item3))).GroupBy(a => new Tuple<int, string>(a.Item1, a.Item2)).Select(a => new MoudleLevelType()
             {
                 ModelName = a.Key.Item2,
                 ModelCode = a.Key.Item1,
                 LevelType = a.Select(b => new LevelType() { LevelTypeId = b.Item3?.LevelTypeId, LevelTypeName = b.Item3?.LevelTypeName, OrderNumber = b.Item3?.OrderNumber }).OrderBy(b => b.OrderNumber).ToArray()
             }).ToArray();
-
-            return moudleLevelTypes;
         }
 
         /// <summary>
