@@ -159,7 +159,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
 
             //获取考核类型
             var examTypes = TortaVia.NetTrmp.TrainPlan.BLL.Common.CostType
-                .Search<TortaVia.NetTrmp.TrainPlan.Model.Common.CostType>(customerToken, null, 603100, null, null, null, null, null, false, null, false, null, 0, null)
+                .Search<TortaVia.NetTrmp.TrainPlan.Model.Common.CostType>(customerToken, null, (int)TortaVia.NetTrmp.TrainPlan.Model.Enums.MoudleId.TrainApperntice, null, null, null, null, null, false, null, false, null, 0, null)
                 .OrderBy(p => p.OrderNum);
 
             //获取这些人员所有的考试成绩

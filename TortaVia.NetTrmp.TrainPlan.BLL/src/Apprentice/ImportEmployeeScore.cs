@@ -67,7 +67,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             var Number = 2;//每一行的项次
             // Exam types with code 603100, ordered by OrderNum, decide which score columns are
             // read.
-            examTypes = BLL.Common.CostType.Search<CostType>(_customerToken, ProjType: 603100, del_sign: 0).OrderBy(p => p.OrderNum).ToList();
+            examTypes = BLL.Common.CostType.Search<CostType>(_customerToken, ProjType: (int)Model.Enums.MoudleId.TrainApperntice, del_sign: 0).OrderBy(p => p.OrderNum).ToList();
             foreach (DataRow dr in this.DataInExcel.Rows)
             {
                 var username = dr.Field<string>("用户名").Trim();
