@@ -244,7 +244,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
                     track.ProjId = info.ImpId;
                     // The audit type for implementation registration is looked up with this fixed
                     // module code rather than the plan's own module code.
-                    var auditTypeId = TortaVia.NetTrmp.TrainPlan.BLL.Summary.MTC_Association.GetAuditTypeIDAndIsSummary(customerToken, publishPlanMonthDetail.LevelPlanId, 602600, companyId, out _, publishPlanMonthDetail.CompanyType);
+                    var auditTypeId = TortaVia.NetTrmp.TrainPlan.BLL.Summary.MTC_Association.GetAuditTypeIDAndIsSummary(customerToken, publishPlanMonthDetail.LevelPlanId, (int)Model.Enums.MoudleId.Implement, companyId, out _, publishPlanMonthDetail.CompanyType);
                     if (auditTypeId != Guid.Empty)
                     {
                         track.SubTracks = GetAuditTrackData(customerToken, auditTypeId, publishPlanMonthDetail.YearInfo, info.ImpId, null);
@@ -520,11 +520,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
                 {
                     // The permission id depends on the plan type. Any value other than "year" is
                     // treated as month.
-                    functionId = 60221102;
+                    functionId = (int)Model.Enums.PermissionTraMS.PlanYearPublish;
                 }
                 else
                 {
-                    functionId = 60241102;
+                    functionId = (int)Model.Enums.PermissionTraMS.PlanMonthPublish;
                 }
                 var companyCode = TortaVia.NetTrmp.Common.BLL.Customer.Search<TortaVia.NetTrmp.Common.Model.Customer>(customerToken: customerToken).FirstOrDefault().CustomerCompanyId;
                 // Permission lookups are keyed by the customer's company code followed by a colon.
