@@ -83,7 +83,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                 foreach (DataRow dataRow in DataInExcel.Rows)
                 {
                     row++;
-                    var empTrainInfo = new TrainOutEmpInfo();
                     //员工号
                     var empUserName = dataRow["员工号"].ToString().Trim();
                     //姓名

@@ -100,7 +100,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                         // is its row number in the sheet under the header; e.g. the third data row
                         // reports "第4行" and index 2.
                         i += 1;
-                        TrainOutEmpInfo tmpOutItem = new TrainOutEmpInfo();
 
                         //都要检查的内容
                         string empUserName = row["员工号"].ToString().Trim();

@@ -101,7 +101,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply
                     foreach (DataRow row in DataInExcel.Rows)
                     {
                         i += 1;
-                        TrainOutEmpInfo tmpOutItem = new TrainOutEmpInfo();
 
                         //都要检查的内容
                         string empUserName = row["员工号"].ToString().Trim();

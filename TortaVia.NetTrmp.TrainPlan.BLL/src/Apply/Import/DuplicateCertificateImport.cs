@@ -82,7 +82,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
             foreach (DataRow row in DataInExcel.Rows)
             {
                 i++;
-                var trainOutEmpInfo = new TrainOutEmpInfo();
                 string userName = row["员工号"].ToString().Trim();
                 string name = row["姓名"].ToString().Trim();
                 string level = row["证书等级"].ToString().Trim();

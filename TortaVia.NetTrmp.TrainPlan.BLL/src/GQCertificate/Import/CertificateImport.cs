@@ -69,7 +69,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 // The company list is not filtered here, so the row is added whenever any company
                 // exists, even if the row had errors.
                 var companyInfoList = companyList;
-                TrainOutEmpInfo trainOutEmpInfo = new TrainOutEmpInfo();
                 var userName = row["员工账号"].ToString().Trim();
                 var realname = row["姓名"].ToString().Trim();
                 var certicateType = row["证书类型"].ToString().Trim();

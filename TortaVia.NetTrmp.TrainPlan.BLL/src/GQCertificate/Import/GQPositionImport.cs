@@ -50,7 +50,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                 #region 获取列值
 
                 var com = companyList;
-                TrainOutEmpInfo trainOutEmpInfo = new TrainOutEmpInfo();
                 // This column holds the company id; the name column is only checked for blank and
                 // used in messages.
                 var companys = row["生产单位Id"].ToString().Trim();
