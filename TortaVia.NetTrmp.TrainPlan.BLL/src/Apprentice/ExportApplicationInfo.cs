@@ -119,7 +119,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             // Builds the month filter from a comma list: "0" or an empty string means no filter,
             // non-numeric parts and -1 are skipped, so "3,x,-1,5" gives [3,5].
             List<int> yueList = new List<int>();
-            string username = Usernames;
             if (this.MonthValue != "0" && this.MonthValue != "")
             {
                 string[] monthAttr = MonthValue.Trim().Split(',');

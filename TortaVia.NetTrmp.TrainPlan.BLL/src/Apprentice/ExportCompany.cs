@@ -97,7 +97,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
 
 
             List<int> yueList = new List<int>();
-            string username = Usernames;
             // Parses the month filter the same way as the agreement export: "0" or an empty string
             // means all months, and -1 and non-numbers are dropped.
             if (this.MonthValue != "0" && this.MonthValue != "")

@@ -50,7 +50,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                 r.SetField("合同类型", row["RelationTypeText"]);
 
                 //审核状态
-                var status = row["AuditState"];
                 // A null AuditState is treated as 0, not submitted, and unknown states give an
                 // empty cell.
                 switch (row["AuditState"]== DBNull.Value ? 0 : row.Field<int>("AuditState"))

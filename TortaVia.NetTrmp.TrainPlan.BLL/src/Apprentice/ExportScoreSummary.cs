@@ -82,7 +82,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                 }
             }
             
-            string trainType = this.Usernames;
             // isAudited is already false, so the export never takes the audited branch below.
             if (this.RadioGroupCount == "3")
             {

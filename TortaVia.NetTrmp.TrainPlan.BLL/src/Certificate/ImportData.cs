@@ -46,7 +46,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Certificate
 
         protected override bool GetData()
         {
-            var filePath = this.OpenFilePath;
             //基本信息
             this.DataInExcel = this.Helper.GetSheetData(true);
 

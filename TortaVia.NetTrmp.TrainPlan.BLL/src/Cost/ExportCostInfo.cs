@@ -67,8 +67,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             this.TableValue.Columns.Add("额外培训费用(元)");
             this.TableValue.Columns.Add("费用总计(元)");
 
-            var sortField1s = SortField1s;
-
             // This query is deferred; the date filter runs again each time it is enumerated, once
             // per organisation below.
             var CostList = TortaVia.NetTrmp.TrainPlan.BLL.Cost.CostInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(this.CustomerToken, DelSign: 0, IsSearchAuditState: true, AuditState: (int)Model.Enums.AuditState.AuditStateAlready)
