@@ -200,10 +200,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 // A row is matched only to a pending application (AuditState 0) of the same user.
                 // A row with no match is skipped without an error and is not saved. With several
                 // matches, only the first is used.
-                var dr = dataList.Where(p => p.Username == userName && p.AuditState == 0).ToList();
-                if (dr.Count > 0)
+                var pendingApplies = dataList.Where(p => p.Username == userName && p.AuditState == 0).ToList();
+                if (pendingApplies.Count > 0)
                 {
-                    var modelSet = dr[0];
+                    var modelSet = pendingApplies[0];
                     // The category in the sheet must equal the type of the pending application.
                     if (modelSet.ApplyType != category)
                     {
@@ -294,10 +294,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
             foreach (var item in certificateFillinInfo)
             {
                 //判断是不是填报表是否已填报
-                var dr = dataList.Where(p => p.Username == item.UserName && p.AuditState == 0).ToList();
-                if (dr.Count > 0)
+                var pendingApplies = dataList.Where(p => p.Username == item.UserName && p.AuditState == 0).ToList();
+                if (pendingApplies.Count > 0)
                 {
-                    var modelSet = dr[0];
+                    var modelSet = pendingApplies[0];
                     //判断正式表是否填报过,最新的填报表
                     var certificateUsers = dataUpdate.Where(p => p.ID == modelSet.ID).ToList();
                     if (certificateUsers.Count > 0)
