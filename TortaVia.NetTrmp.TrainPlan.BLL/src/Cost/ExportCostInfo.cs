@@ -126,17 +126,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 companys = companys.Where(p => p.Name.Contains(SrchText)).ToList();
             }
 
-            List<CostModel> dataTable = new List<CostModel>();
+            List<CostModel> companyCosts = new List<CostModel>();
 
             foreach (var company in companys)
             {
-                var dr = new CostModel();
-                dr.CompanyName = company.Name;
-                dr.CompanyID = company.Id;
+                var companyCost = new CostModel();
+                companyCost.CompanyName = company.Name;
+                companyCost.CompanyID = company.Id;
 
                 // Matches the organisation itself or any ID under it with a colon separator. For
                 // example, with Id "A", both "A" and "A:B" count, but "AB" does not.
-                dr.InnerTraining = TrainImplementEntityLista.Where(a => a.CompanyId == company.Id || a.CompanyId.StartsWith(company.Id + ":")).Sum(a => a.Cost);
+                companyCost.InnerTraining = TrainImplementEntityLista.Where(a => a.CompanyId == company.Id || a.CompanyId.StartsWith(company.Id + ":")).Sum(a => a.Cost);
 
                 // Type 0 is booked as same-equipment off-site training and type 1, below, as
                 // notice training.
@@ -153,7 +153,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 
                     }
                 }
-                dr.SameEquipment = trainOutNewCostA;
+                companyCost.SameEquipment = trainOutNewCostA;
 
                 var trainOutNewB = TrainOutNew.Where(a => a.Field<Int32>("OutTrainType") == 1 && (a.Field<string>("CompanyId").StartsWith(company.Id + ":") || a.Field<string>("CompanyId") == company.Id));
                 decimal trainOutNewCostB = 0;
@@ -166,22 +166,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                         trainOutNewCostB += result.ActualCost;
                     }
                 }
-                dr.NoticeTrain = trainOutNewCostB;
+                companyCost.NoticeTrain = trainOutNewCostB;
 
                 // Sum over nullable decimals skips nulls and gives 0 for no matches, so Value does
                 // not throw here.
-                dr.ExtraCost = CostList.Where(a => a.Company == company.Id || a.Company.StartsWith(company.Id + ":")).Sum(a => a.Cost).Value;
+                companyCost.ExtraCost = CostList.Where(a => a.Company == company.Id || a.Company.StartsWith(company.Id + ":")).Sum(a => a.Cost).Value;
 
                 // The total is the sum of the four categories, so each cost is counted once per
                 // organisation row, though parent rows also include sub-organisation costs.
-                dr.TotalCost = dr.InnerTraining + dr.SameEquipment + dr.NoticeTrain + dr.ExtraCost;
-                dataTable.Add(dr);
+                companyCost.TotalCost = companyCost.InnerTraining + companyCost.SameEquipment + companyCost.NoticeTrain + companyCost.ExtraCost;
+                companyCosts.Add(companyCost);
             }
 
-            if (dataTable != null)
+            if (companyCosts != null)
                 {
                     int num = 0;
-                    foreach (var model in dataTable)
+                    foreach (var model in companyCosts)
                     {
                         DataRow dr = this.TableValue.NewRow();
                         // Row numbers start at 1 and follow the organisation order above.
