@@ -520,10 +520,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                     // null == 0, which is false, so it adds 0.
                     planCount += items.FirstOrDefault()?.CountTerm== items.Count()?1:0;
 
-                    foreach (var data1 in items)
+                    foreach (var countRow in items)
                     {
-                        countStudent += data1.StudentCount;
-                        countClassHour += data1.CountClassHour;                       
+                        countStudent += countRow.StudentCount;
+                        countClassHour += countRow.CountClassHour;                       
                     }
                 }
 
@@ -558,11 +558,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                             CountTerm = a.Field<int>("CountTerm")
                         });
 
-                        foreach (var data1 in items)
+                        foreach (var countRow in items)
                         {
-                            countStudent += data1.StudentCount;
+                            countStudent += countRow.StudentCount;
                             planCount++;
-                            countClassHour += data1.CountClassHour;
+                            countClassHour += countRow.CountClassHour;
                         }
                     }
                 }
@@ -1376,17 +1376,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                 planModel.CompanyName = item.Name;
                 planModel.PlanCount = Querys.Count(a => a.ClearState != 1);
                 var Quers = Querys.Where(a => a.ClearState != 1).ToList();
-                List<Querys> list2 = new List<Querys>();
-                foreach (var item2 in Quers)
+                List<Querys> completedPlans = new List<Querys>();
+                foreach (var plan in Quers)
                 {
                     // The resolve record is looked up by this detail. If none is found, the detail
                     // is reloaded and the lookup is tried once more with the reloaded Id.
-                    var detail = YearResolve.YearResolve.GetModel(customerToken, null, item2.PlanDetailId);
+                    var detail = YearResolve.YearResolve.GetModel(customerToken, null, plan.PlanDetailId);
                     if (detail == null)
                     {
                         var models = PlanDetail.Search<PlanDetailModel>(customerToken,
                                 null, null, null, null, null, null, null, null, null, null, null,
-                                item2.PlanDetailId,
+                                plan.PlanDetailId,
                                 null, null, null, null, null, null, null, null,
                                 null, null, null, null, null, null, null, null,
                                 null, null, null, null, null, null, null, null,
@@ -1403,23 +1403,23 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                         var yearResolveDetail = YearResolveDetail.Search<TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolveDetail>(customerToken, null, detail.PlanResolveId, null, null, null, null, 0, null, null, null, null, null, null, null, null, null, null, null, null).ToList();
                         int count = 0;
                         bool isTrue = false;
-                        foreach (var item3 in yearResolveDetail)
+                        foreach (var resolveDetail in yearResolveDetail)
                         {
                             isTrue = true;
-                            count += implementModels.Where(n => n.ResolveDetailId == item3.ResolveDetailId).Count();
+                            count += implementModels.Where(n => n.ResolveDetailId == resolveDetail.ResolveDetailId).Count();
                         }
 
                         // A plan is complete only when it has resolve rows, each term has one
                         // implementation (total equals row count), and the resolve row count
                         // equals CountTerm. Example: CountTerm 3, 3 rows, 3 implementations:
                         // complete.
-                        if (count == yearResolveDetail.Count && isTrue && item2.CountTerm == yearResolveDetail.Count)
+                        if (count == yearResolveDetail.Count && isTrue && plan.CountTerm == yearResolveDetail.Count)
                         {
-                            list2.Add(item2);
+                            completedPlans.Add(plan);
                         }
                     }
                 }
-                planModel.PlannedCompletions = list2.Count();   // 已完成
+                planModel.PlannedCompletions = completedPlans.Count();   // 已完成
 
                 var PlanCounts = planModel.PlanCount;
                 // A zero plan count is replaced by 1 only as the divisor, so the rate is 0 instead
@@ -1436,17 +1436,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                 planModel.NoFocusNumber = PlanImpDetails.Where(a => a.ClearState != 1).ToList().Sum(n => n.NoFocusNumber); // 非重点计划
 
                 
-                planModel.FocusNumberFinish = list2.Where(a => a.ClearState != 1 && a.FormType == "0" && a.DelSign == 0).Count(); // 重点计划完成数
+                planModel.FocusNumberFinish = completedPlans.Where(a => a.ClearState != 1 && a.FormType == "0" && a.DelSign == 0).Count(); // 重点计划完成数
 
-                planModel.NOFocusNumberFinish = list2.Where(a => a.ClearState != 1 && a.FormType == "1" && a.DelSign == 0).Count();// 非重点计划完成数
+                planModel.NOFocusNumberFinish = completedPlans.Where(a => a.ClearState != 1 && a.FormType == "1" && a.DelSign == 0).Count();// 非重点计划完成数
 
                 planModel.Firm = PlanImpDetails.Where(a => a.ClearState != 1).ToList().Sum(n => n.Firm);       // 公司级
 
-                planModel.FirmFinish = list2.Where(n => n.LevelPlan == "公司级" && n.ClearState != 1).ToList().Count();// 完成公司级
+                planModel.FirmFinish = completedPlans.Where(n => n.LevelPlan == "公司级" && n.ClearState != 1).ToList().Count();// 完成公司级
 
                 planModel.Department = PlanImpDetails.Where(a => a.ClearState != 1).ToList().Sum(n => n.Department); // 部门级
 
-                planModel.DepartmentFinish = list2.Where(n => n.LevelPlan == "部门级" && n.ClearState != 1).ToList().Count();// 部门级完成数
+                planModel.DepartmentFinish = completedPlans.Where(n => n.LevelPlan == "部门级" && n.ClearState != 1).ToList().Count();// 部门级完成数
 
                 allTerm += planModel.PlannedCompletions;    //机构完成数总和
                 // doneTerm adds the divisor, at least 1 per company. Since the own-organisation
@@ -1457,24 +1457,24 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             // The total row leaves out the requesting organisation, whose figures already include
             // its subsidiaries. Its rate still uses allTerm and doneTerm, which include that
             // organisation.
-            var list1 = list.Where(b => b.CompanyID != CompanyId).ToList();
+            var otherCompanies = list.Where(b => b.CompanyID != CompanyId).ToList();
             // The total row is marked with CompanyID "-1" and is always appended last.
             list.Add(new GetImplementations
             {
                 CompanyID = "-1",
                 CompanyName = "合计",
-                Department = list1.Sum(n => n.Department),
-                DepartmentFinish = list1.Sum(n => n.DepartmentFinish),
+                Department = otherCompanies.Sum(n => n.Department),
+                DepartmentFinish = otherCompanies.Sum(n => n.DepartmentFinish),
                 ImplementrRate = (Convert.ToDecimal(allTerm) / Convert.ToDecimal(doneTerm) * 100),
-                Firm = list1.Sum(n => n.Firm),
-                FirmFinish = list1.Sum(n => n.FirmFinish),
-                FocusNumber = list1.Sum(n => n.FocusNumber),
-                FocusNumberFinish = list1.Sum(n => n.FocusNumberFinish),
-                NoFocusNumber = list1.Sum(n => n.NoFocusNumber),
-                NOFocusNumberFinish = list1.Sum(n => n.NOFocusNumberFinish),
-                PlanCount = list1.Sum(n => n.PlanCount),
-                PlannedCompletions = list1.Sum(n => n.PlannedCompletions),
-                UnfinishedNumber = list1.Sum(n => n.UnfinishedNumber),
+                Firm = otherCompanies.Sum(n => n.Firm),
+                FirmFinish = otherCompanies.Sum(n => n.FirmFinish),
+                FocusNumber = otherCompanies.Sum(n => n.FocusNumber),
+                FocusNumberFinish = otherCompanies.Sum(n => n.FocusNumberFinish),
+                NoFocusNumber = otherCompanies.Sum(n => n.NoFocusNumber),
+                NOFocusNumberFinish = otherCompanies.Sum(n => n.NOFocusNumberFinish),
+                PlanCount = otherCompanies.Sum(n => n.PlanCount),
+                PlannedCompletions = otherCompanies.Sum(n => n.PlannedCompletions),
+                UnfinishedNumber = otherCompanies.Sum(n => n.UnfinishedNumber),
             });
             return list;
         }
@@ -1578,8 +1578,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                  professionalTypes, FormType, jobTransfers);
 
 
-            List<PlanDetailsDetails> list2 = new List<PlanDetailsDetails>();
-            List<PlanDetailsDetails> list3 = new List<PlanDetailsDetails>();
+            List<PlanDetailsDetails> plans = new List<PlanDetailsDetails>();
+            List<PlanDetailsDetails> filteredPlans = new List<PlanDetailsDetails>();
             foreach (DataRow row in QueryPlans.Rows)
             {
                 PlanDetailsDetails planDetails = new PlanDetailsDetails();
@@ -1658,29 +1658,29 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 
                 // Deduplication runs before each add, so the last row added is never included in
                 // it. A repeated Id on the final row stays in the list.
-                list2 = list2.GroupBy(o => o.PlanDetailId).Select(o => o.First()).ToList(); //列表去重
+                plans = plans.GroupBy(o => o.PlanDetailId).Select(o => o.First()).ToList(); //列表去重
 
-                list2.Add(planDetails);
+                plans.Add(planDetails);
             }
             // Cancelled plans (ClearState 1) are removed before any type filter.
-            list2 = list2.Where(a=>a.ClearState !=1).ToList();
+            plans = plans.Where(a=>a.ClearState !=1).ToList();
 
             //根据查询增补计划期数 
             if (planTime != "全部" && !string.IsNullOrEmpty(planTime) && planTime != "0")
             {
                 string[] planTimeArry = planTime.Split(',');
-                list2 = list2.Where(a => a.PlanTime.Split('|').Any(c => planTimeArry.Any(p => p == c)))
+                plans = plans.Where(a => a.PlanTime.Split('|').Any(c => planTimeArry.Any(p => p == c)))
                     .ToList();
             }
             
             // A null searchText skips the name filter. An empty string keeps every row.
-            if (searchText != null) list2 = list2.Where(n => n.ClassName.Contains(searchText)).ToList();//如果有计划名称就根据计划名称匹配
+            if (searchText != null) plans = plans.Where(n => n.ClassName.Contains(searchText)).ToList();//如果有计划名称就根据计划名称匹配
 
             // "完成计划" uses the same completion rule as GetImplementations. "未完成数量" is the rest of
-            // list2, and any other type returns list2 unchanged.
+            // plans, and any other type returns plans unchanged.
             if (type == "完成计划") 
             {
-                foreach (PlanDetailsDetails item in list2)
+                foreach (PlanDetailsDetails item in plans)
                 {
                     var detail = YearResolve.YearResolve.GetModel(customerToken, null, item.PlanDetailId);
                     if (detail == null)
@@ -1705,17 +1705,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                             null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                         int count = 0;
                         bool isTrue = false;
-                        foreach (var item3 in yearResolveDetail)
+                        foreach (var resolveDetail in yearResolveDetail)
                         {
                             isTrue = true;
-                            count += implementModels.Where(n => n.ResolveDetailId == item3.ResolveDetailId).Count();
+                            count += implementModels.Where(n => n.ResolveDetailId == resolveDetail.ResolveDetailId).Count();
                         }
 
                         // Complete only when every resolve row has an implementation and the row
                         // count equals CountTerm.
                         if (count == yearResolveDetail.Count && isTrue && item.CountTerm == yearResolveDetail.Count)
                         {
-                            list3.Add(item);
+                            filteredPlans.Add(item);
                         }
                     }
                 }
@@ -1724,7 +1724,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             else if (type == "未完成数量")
             {
                 List<PlanDetails> listDetailFinish = new List<PlanDetails>();
-                foreach (PlanDetailsDetails item in list2)
+                foreach (PlanDetailsDetails item in plans)
                 {
                     var detail = YearResolve.YearResolve.GetModel(customerToken, null, item.PlanDetailId);
                     if (detail == null)
@@ -1749,10 +1749,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                             null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
                         int count = 0;
                         bool isTrue = false;
-                        foreach (var item3 in yearResolveDetail)
+                        foreach (var resolveDetail in yearResolveDetail)
                         {
                             isTrue = true;
-                            count += implementModels.Where(n => n.ResolveDetailId == item3.ResolveDetailId).Count();
+                            count += implementModels.Where(n => n.ResolveDetailId == resolveDetail.ResolveDetailId).Count();
                         }
 
                         if (count == yearResolveDetail.Count && isTrue && item.CountTerm == yearResolveDetail.Count)
@@ -1764,24 +1764,24 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 
                 // Unfinished = every remaining plan not in the finished list, including plans with
                 // no resolve record.
-                list3 = list2.Where(n => !(listDetailFinish.Any(a => a.PlanDetailId == n.PlanDetailId))).ToList();
+                filteredPlans = plans.Where(n => !(listDetailFinish.Any(a => a.PlanDetailId == n.PlanDetailId))).ToList();
 
 
             }
             else if (type == "公司级")
             {
-                list3 = list2.Where(n => n.LevelPlan == "公司级").ToList();// 公司级
+                filteredPlans = plans.Where(n => n.LevelPlan == "公司级").ToList();// 公司级
             }
             else if (type == "部门级")
             {
-                list3 = list2.Where(n => n.LevelPlan == "部门级").ToList(); // 部门级
+                filteredPlans = plans.Where(n => n.LevelPlan == "部门级").ToList(); // 部门级
             }
             else
             {
-                list3 = list2;
+                filteredPlans = plans;
             }
 
-            return list3;
+            return filteredPlans;
         }
 
 
