@@ -23,13 +23,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         /// <returns></returns>
         public static string ExportNotice(string CustomerToken, Guid TrainingNoticeId)
         {
-            string customerToken = CustomerToken;
-            Guid TrainingNoticeId1 = TrainingNoticeId;
-            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNotice model = TrainingNotice.GetModel(customerToken, TrainingNoticeId1);
+            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNotice model = TrainingNotice.GetModel(CustomerToken, TrainingNoticeId);
 
-            string customerToken1 = CustomerToken;
-            Guid? TrainingProgramId1 = model.TrainingProgramId;
-            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram model1 = TrainingProgram.GetModel(customerToken1, TrainingProgramId1, null);
+            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram model1 = TrainingProgram.GetModel(CustomerToken, model.TrainingProgramId, null);
 
             // Only this customer token gets the YZNotice layout, with plain merge fields and no
             // tables. Every other customer gets the ZHNotice layout with quota and trainee tables.
@@ -83,26 +79,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                     model.NoticeTime.Value.ToString("D")
                 };
 
-                string customerToken2 = CustomerToken;
-                Guid? TrainingNoticeId2 = TrainingNoticeId;
-                int? DelSign1 = 0;
-
-                int? view = null;
-                DateTime? Ttime = null;
-
                 //***按计划分配人数
                 var TrainingNoticeQuotaList = TrainingNoticeQuota.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNoticeQuota>(
-                    customerToken2,
+                    CustomerToken,
                     null,
-                    TrainingNoticeId2,
+                    TrainingNoticeId,
                     null,
                     null,
-                    view,
                     null,
-                    Ttime,
                     null,
-                    Ttime,
-                    DelSign1,
+                    null,
+                    null,
+                    null,
+                    0,
                     null);
 
                 // The table name "Table" and the column names are what the template's table
@@ -140,7 +129,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 {
                     //获取培训学生
                     var TrainingStudentList = TrainingStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingStudent>(
-                        customerToken2, null, model1.TrainingProgramId, null, null, null, null, null, null, null,
+                        CustomerToken, null, model1.TrainingProgramId, null, null, null, null, null, null, null,
                         null, null, null, null, null, null, 0, null, null);
 
                     var index = 0;
