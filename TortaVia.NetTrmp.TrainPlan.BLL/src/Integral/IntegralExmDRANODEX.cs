@@ -67,24 +67,24 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     {
                         banFen += Convert.ToDecimal((Convert.ToInt32(stu.MaxScore) - Convert.ToInt32(goodScore)) * 0.05);
                     }
-                    // fen1 is the user's total for the year as loaded at the start, plus records
+                    // yearScore is the user's total for the year as loaded at the start, plus records
                     // built earlier during this run.
-                    decimal fen1 = fen.Where(a => a.UserName == stu.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.Username).Sum(a => a.Score);
+                    decimal yearScore = fen.Where(a => a.UserName == stu.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.Username).Sum(a => a.Score);
 
 
-                    decimal money = fen1 + banFen;
-                    // Cap example: fen1 28.5 plus 1.5 reaches 30, so only 30 - 28.5 = 1.5 is
-                    // added. fen1 27 plus 4 gives 3.
+                    decimal money = yearScore + banFen;
+                    // Cap example: yearScore 28.5 plus 1.5 reaches 30, so only 30 - 28.5 = 1.5 is
+                    // added. yearScore 27 plus 4 gives 3.
                     if (money >= score)
                     {
-                        if (fen1 >= score)
+                        if (yearScore >= score)
                         {
                             banFen = 0;
                             remark = "已达上限，不再累加";
                         }
-                        else if (fen1 < score)
+                        else if (yearScore < score)
                         {
-                            banFen = score - fen1;
+                            banFen = score - yearScore;
                             remark = $"已达上限，只累加{banFen}分";
                         }
                     }
@@ -145,19 +145,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                         banFen += Convert.ToDecimal((Convert.ToInt32(stu.MaxScore) - 60) * 0.05);
                     }
                     // Like the first pass, this sums the records loaded at the start and those built during this run.
-                    decimal fen1 = fen.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score);
+                    decimal yearScore = fen.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score);
 
-                    decimal money = fen1 + banFen;
+                    decimal money = yearScore + banFen;
                     if (money >= score)
                     {
-                        if (fen1 >= score)
+                        if (yearScore >= score)
                         {
                             banFen = 0;
                             remark = "已达上限，不再累加";
                         }
-                        else if (fen1 < score)
+                        else if (yearScore < score)
                         {
-                            banFen = score - fen1;
+                            banFen = score - yearScore;
                             remark = $"已达上限，只累加{banFen}分";
                         }
                     }

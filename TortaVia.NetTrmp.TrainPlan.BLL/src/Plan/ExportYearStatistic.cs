@@ -115,7 +115,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var fullDayStudents = new List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent>();
             var impStudents = tempStudents.Where(s => impProjects.Exists(o => o.ImpId == s.TrainImpId)).ToList();
             var impOtherStudents = new List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent>();
-            var impOtherStudents2 = tempStudents.Where(s => otherProjects.Exists(o => o.ImpId == s.TrainImpId)).ToList();
+            var otherProjectStudents = tempStudents.Where(s => otherProjects.Exists(o => o.ImpId == s.TrainImpId)).ToList();
 
             //脱岗总培训量
             int? manageDays = 0, professionalDays = 0, skillDays = 0, dispatchDays = 0;
@@ -182,7 +182,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                             // Attendees of non-full-time projects are matched here against the
                             // current project's ImpId and add to the "other" person-days using
                             // this project's day count.
-                            var proOtherModel = impOtherStudents2.Where(s => pro.ImpId == s.TrainImpId).ToList();
+                            var proOtherModel = otherProjectStudents.Where(s => pro.ImpId == s.TrainImpId).ToList();
                             var otherManageCount = managePeoples.Where(c => proOtherModel.Exists(p => p.StudentId == c.Username)).Count();
                             otherManageDays += otherManageCount * dayIntInfo;
                             var otherProfessionalCount = professionalPeoples.Where(c => proOtherModel.Exists(p => p.StudentId == c.Username)).Count();
@@ -197,7 +197,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             }
             // The two "other" lists are combined only after the loop, so the loop's own list holds
             // nothing but short-project attendees while the day totals are being built.
-            impOtherStudents.AddRange(impOtherStudents2);
+            impOtherStudents.AddRange(otherProjectStudents);
 
             var trainOutGraduaResults = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutResultNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>(CustomerToken);
             var trainDatasTable = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutNew>(CustomerToken);

@@ -143,21 +143,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var impStuLis = TrainImplement.TrainImpStudent.Search<TrainImpStudentModel>(CustomerToken, null, null, null, null, null, null, null, null, null, null, null, 0, null);
 
 
-            var impLis1 = TrainImplement.TrainImplement.Search<TrainImplementModel>(CustomerToken, null, null, null, null, null, null, null, null, null, 1, 0, null, null, null, null, null, null, null, null, null);
+            var impLis = TrainImplement.TrainImplement.Search<TrainImplementModel>(CustomerToken, null, null, null, null, null, null, null, null, null, 1, 0, null, null, null, null, null, null, null, null, null);
             // The next two lists split the implementations by program membership. Every
             // implementation lands in exactly one of them.
-            List<TrainImplementModel> impProjects = impLis1.Where(t=>outPrograms.Exists(o=>o.TrainingProgramId==t.TrainProgramId)).ToList();
-            List<TrainImplementModel> otherProjects = impLis1.Where(t => !outPrograms.Exists(o => o.TrainingProgramId == t.TrainProgramId)).ToList();
+            List<TrainImplementModel> impProjects = impLis.Where(t=>outPrograms.Exists(o=>o.TrainingProgramId==t.TrainProgramId)).ToList();
+            List<TrainImplementModel> otherProjects = impLis.Where(t => !outPrograms.Exists(o => o.TrainingProgramId == t.TrainProgramId)).ToList();
 
             List<TrainImpStudentModel> impStuProjects = new List<TrainImpStudentModel>();
             // These are built before impStuLis is narrowed. Each is already limited to students of
             // a listed implementation, so the narrowing below does not change them.
-            List<TrainImpStudentModel> impStuProjects1 = impStuLis.Where(s=>impProjects.Exists(o=>o.ImpId==s.TrainImpId)).ToList();
+            List<TrainImpStudentModel> impStuProjectsUnfiltered = impStuLis.Where(s=>impProjects.Exists(o=>o.ImpId==s.TrainImpId)).ToList();
             List<TrainImpStudentModel> impStuOtherProjects = new List<TrainImpStudentModel>();
             impStuOtherProjects = impStuLis.Where(s => otherProjects.Exists(o => o.ImpId == s.TrainImpId)).ToList();
             // From here on impStuLis holds only students of listed implementations. It feeds the
             // "实施" columns.
-            impStuLis = impStuLis.Where(s => impLis1.Exists(o => o.ImpId == s.TrainImpId)).ToList();
+            impStuLis = impStuLis.Where(s => impLis.Exists(o => o.ImpId == s.TrainImpId)).ToList();
 
             #endregion
             #region 变量
@@ -173,7 +173,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             // to impStuProjects.
             foreach (var item in impProjects)
             {
-                var proModel = impStuProjects1.Where(s => item.ImpId == s.TrainImpId && s.CountClassHour >= dayHour).ToList();
+                var proModel = impStuProjectsUnfiltered.Where(s => item.ImpId == s.TrainImpId && s.CountClassHour >= dayHour).ToList();
                 impStuProjects.AddRange(proModel);
                 s2D4 = s2D4 + managePeoples.Where(c => proModel.Exists(p => p.StudentId == c.Username)).Count();
                 s2D5 = s2D5 + professionalPeoples.Where(c => proModel.Exists(p => p.StudentId == c.Username)).Count();
@@ -238,9 +238,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var e4I4 = impStuOtherProjects.Where(o => professionalPeoples.Exists(c => c.Username == o.StudentId));
             var professionalOtherTimes = e4I4.Count();
             var professionalOtherDays = Math.Round(Convert.ToDecimal(e4I4.ToList().Sum(a => a.CountClassHour) / dayHour), 2);
-            var manageProStu = impStuLis.Where(p => professionalPeoples.Exists(a => a.Username == p.StudentId)).ToList();
-            var professionalImpTimes = manageProStu.Count;
-            var professionalImpNum = manageProStu.GroupBy(a => a.StudentId).Count();
+            var professionalImpStu = impStuLis.Where(p => professionalPeoples.Exists(a => a.Username == p.StudentId)).ToList();
+            var professionalImpTimes = professionalImpStu.Count;
+            var professionalImpNum = professionalImpStu.GroupBy(a => a.StudentId).Count();
             #endregion
             #region 技能操作
             // Same calculation as the management block, applied to the skilled-operation group.
@@ -255,9 +255,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var e5I4 = impStuOtherProjects.Where(o => skillPeoples.Exists(c => c.Username == o.StudentId));
             var skillOtherTimes = e5I4.Count();
             var skillOtherDays = Math.Round(Convert.ToDecimal(e5I4.ToList().Sum(a => a.CountClassHour) / dayHour), 2);
-            var manageProStu1 = impStuLis.Where(p => skillPeoples.Exists(a => a.Username == p.StudentId)).ToList();
-            var skillImpTimes = manageProStu1.Count;
-            var skillImpNum = manageProStu1.GroupBy(a => a.StudentId).Count();
+            var skillImpStu = impStuLis.Where(p => skillPeoples.Exists(a => a.Username == p.StudentId)).ToList();
+            var skillImpTimes = skillImpStu.Count;
+            var skillImpNum = skillImpStu.GroupBy(a => a.StudentId).Count();
             #endregion
             // The Id values fix both the output row order and the "编号" column. Ids 1 to 4 fill
             // sheet rows 4 to 7, and Id 5 fills row 8.
