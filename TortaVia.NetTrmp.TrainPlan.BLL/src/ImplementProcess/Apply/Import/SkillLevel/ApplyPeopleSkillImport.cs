@@ -82,7 +82,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Apply.Import.SkillLeve
             }
 
             //获取等级表分类
-            var costTypesDegree = Common.CostType.Search<CostType>(CustomerToken, null, 603612, null, null, null, null, null, false, null, false, null, 0);
+            var costTypesDegree = Common.CostType.Search<CostType>(CustomerToken, null, (int)Model.Enums.MoudleId.Qualifications_Type, null, null, null, null, null, false, null, false, null, 0);
             // Both the original grade and the applied grade are matched against this catalogue.
             var costTypes = Common.CostType.Search<CostType>(CustomerToken, null, 603901, null, null, null, null, null, false, null, false, null, 0);
             for (int i = 0; i < this.DataInExcel.Rows.Count; i++)

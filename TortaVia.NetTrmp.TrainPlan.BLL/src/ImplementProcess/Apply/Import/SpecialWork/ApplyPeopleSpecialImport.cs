@@ -58,7 +58,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Apply.Import.SpecialWo
             }
             // Education levels are loaded once before the loop. Each row's 文化程度 is checked against
             // their names.
-            var degrees = Common.CostType.Search<CostType>(CustomerToken, default, 603612,null, default, default, null,default, false,null,false,null, 0, null);
+            var degrees = Common.CostType.Search<CostType>(CustomerToken, default, (int)Model.Enums.MoudleId.Qualifications_Type,null, default, default, null,default, false,null,false,null, 0, null);
 
             // Row i is reported as line i + 2, because line 1 is the header.
             for (int i = 0; i < DataInExcel.Rows.Count; i++)
