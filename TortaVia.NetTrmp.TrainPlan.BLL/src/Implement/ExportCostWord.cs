@@ -154,13 +154,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
             // The name holds year, month and day without zero padding, followed by a unique suffix
             // so each export writes its own file.
             string fileAddrConfig = "WordTemplate/temp/示例企业培训项目（A）费用审批表" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day + Guid.NewGuid().ToString("N");
-            string text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileAddrConfig + ".doc");
+            string savePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileAddrConfig + ".doc");
             AsposeWordHelper asposeWordHelper = new AsposeWordHelper();
             asposeWordHelper.OpenTempelte(path);
             // The course table is written before the merge fields are filled.
             asposeWordHelper.WriteTable(table);
             asposeWordHelper.Executefield(fieldNames, fieldValues);
-            asposeWordHelper.SaveDoc(text);
+            asposeWordHelper.SaveDoc(savePath);
             return fileAddrConfig;
         }
 
@@ -298,40 +298,40 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
             EnumerableRowCollection<DataRow> dataRows = dal.GetImpCourseTable(customerToken, PlanDetailId).AsEnumerable();
             // The table name "TB" and these column names must match what the Word template's table
             // expects.
-            DataTable dataTable = new DataTable("TB");
-            dataTable.Columns.Add("Number");
-            dataTable.Columns.Add("Course");
-            dataTable.Columns.Add("Lecturer");
-            dataTable.Columns.Add("Job");
-            dataTable.Columns.Add("Compay");
-            dataTable.Columns.Add("ClassHour");
-            int num = 0;
+            DataTable courseTable = new DataTable("TB");
+            courseTable.Columns.Add("Number");
+            courseTable.Columns.Add("Course");
+            courseTable.Columns.Add("Lecturer");
+            courseTable.Columns.Add("Job");
+            courseTable.Columns.Add("Compay");
+            courseTable.Columns.Add("ClassHour");
+            int rowNumber = 0;
             foreach (DataRow item in dataRows)
             {
-                string text = string.Empty;
+                string lecturer = string.Empty;
                 TortaVia.NetTrmp.Common.Model.People people = new TortaVia.NetTrmp.Common.Model.People();
                 // TeacherType 0 marks an internal lecturer, looked up through People by its
                 // TeacherId string. Any other value is treated as external.
                 if (item.Field<int>("TeacherType") == 0)
                 {
-                    text = item.Field<string>("TeacherName") + "【" + item.Field<string>("TeacherId") + "】(内部)";
+                    lecturer = item.Field<string>("TeacherName") + "【" + item.Field<string>("TeacherId") + "】(内部)";
                     people = TortaVia.NetTrmp.Common.BLL.People.GetModel(item.Field<string>("TeacherId"));
                     // Number is a running count starting at 1.
-                    dataTable.Rows.Add(++num, item.Field<string>("CourseName"), text, people.Job, Company.GetCompanyNameWithParent(people.Company), item.Field<decimal?>("CountClassHour").GetValueOrDefault());
+                    courseTable.Rows.Add(++rowNumber, item.Field<string>("CourseName"), lecturer, people.Job, Company.GetCompanyNameWithParent(people.Company), item.Field<decimal?>("CountClassHour").GetValueOrDefault());
                     continue;
                 }
-                text = item.Field<string>("TeacherName") + "(外部)";
+                lecturer = item.Field<string>("TeacherName") + "(外部)";
                 // An external TeacherId that isn't a valid Guid string throws FormatException.
                 Guid teacherId = new Guid(item.Field<string>("TeacherId"));
                 Extemal extemal = TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Extemal.GetModel(customerToken, teacherId);
-                dataTable.Rows.Add(++num, item.Field<string>("CourseName"), text, extemal.Job, extemal.CompanyName, item.Field<decimal?>("CountClassHour").GetValueOrDefault());
+                courseTable.Rows.Add(++rowNumber, item.Field<string>("CourseName"), lecturer, extemal.Job, extemal.CompanyName, item.Field<decimal?>("CountClassHour").GetValueOrDefault());
             }
             // An empty result still gets one blank row, so the template table keeps a row.
             if (dataRows.Count() == 0)
             {
-                dataTable.Rows.Add("", "", "", "", "", "");
+                courseTable.Rows.Add("", "", "", "", "", "");
             }
-            return dataTable;
+            return courseTable;
         }
     }
 }

@@ -79,7 +79,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
             string deri = Path.ChangeExtension(SaveFilePath, null);
             Directory.CreateDirectory(deri);
             List<string> fileName = new List<string>();
-            int num = 0;
+            int batchIndex = 0;
             // Each batch gets the full list with count as its start offset. With 60 items, batches
             // start at 0, 25 and 50, and the files are numbered 1 to 3.
             for (int i = 0; i < list.Count; i += 25)
@@ -88,7 +88,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 {
                     Year = Year,
                     list = list,
-                    numbers = num,
+                    numbers = batchIndex,
                     count = i,
                     PlanTime = PlanTime,
                     SrchText = SrchText,
@@ -99,7 +99,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                     CustomerToken = CustomerToken,
                     TempleteFilePath = base.TempleteFilePath,
                     //导出的文件的路径
-                    SaveFilePath = Path.Combine(deri, "B类计划费用表" + ++num + ".xls")
+                    SaveFilePath = Path.Combine(deri, "B类计划费用表" + ++batchIndex + ".xls")
                 };
                 // This runs synchronously, so each file exists before its path is recorded and
                 // before zipping starts.
@@ -138,14 +138,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement
                 foreach (string item in FileName)//循环遍历获取到的文件名
                 {
                     DirectoryInfo directoryInfo = new DirectoryInfo(item);
-                    string[] array = directoryInfo.ToString().Split(new char[]
+                    string[] pathParts = directoryInfo.ToString().Split(new char[]
                     {
                             '\\'
                     });//将文件的绝对路径以\分割
                     string itemFileName = directoryInfo.ToString().Split(new char[]
                     {
                             '\\'
-                    })[array.Length - 1];//获取文件的名字
+                    })[pathParts.Length - 1];//获取文件的名字
                     if (itemFileName.Contains(fileName))//判断名字是否相同
                     {
                         fileNames.Add(itemFileName);

@@ -25,7 +25,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         {
             TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNotice model = TrainingNotice.GetModel(CustomerToken, TrainingNoticeId);
 
-            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram model1 = TrainingProgram.GetModel(CustomerToken, model.TrainingProgramId, null);
+            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram program = TrainingProgram.GetModel(CustomerToken, model.TrainingProgramId, null);
 
             // Only this customer token gets the YZNotice layout, with plain merge fields and no
             // tables. Every other customer gets the ZHNotice layout with quota and trainee tables.
@@ -36,9 +36,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 // order and length when a field is added.
                 string[] names = new string[] { "年份", "部门", "项目", "目的", "培训内容", "对象1", "对象2", "培训教师", "培训时间", "培训地点", "报名须知", "通知时间", "单位" };
                 string[] fieldValues = {
-                    model1.YearInfo.ToString(),
-                    Company.GetCompanyNameByID(model1.PlanCompany),
-                    model1.TrainingProgramName,
+                    program.YearInfo.ToString(),
+                    Company.GetCompanyNameByID(program.PlanCompany),
+                    program.TrainingProgramName,
                     model.TrainingPurpose,
                     model.TrainingContent,
                     model.TrainingObjectHead,
@@ -65,9 +65,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 // from the other layout, and 培训对象 is filled from TrainingPurpose.
                 string[] name = new string[] { "年份", "序号", "项目", "培训时间", "培训内容", "培训地点", "培训形式", "培训教师", "培训对象", "注意事项", "所属单位", "通知时间" };
                 string[] values = {
-                    model1.YearInfo.ToString(),
+                    program.YearInfo.ToString(),
                     Sortnumber.ToString("00"),
-                    model1.TrainingProgramName,
+                    program.TrainingProgramName,
                     model.TrainingTime,
                     model.TrainingContent,
                     model.TrainingLocation,
@@ -110,7 +110,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 // Only the first application's ID is used, as a flag that the program has any
                 // application at all. The trainee search below does not filter by it.
                 var stuApplyId = StuApply.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.StuApply>(
-                    CustomerToken, null, model1.TrainingProgramId, null, false, null, false, null, false, null,
+                    CustomerToken, null, program.TrainingProgramId, null, false, null, false, null, false, null,
                     null, null, false, null, null, null, false, null, null, null,
                     null, false, null, false, null, 0, false, null, null, null,
                     null, null, null, null, null
@@ -129,7 +129,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 {
                     //获取培训学生
                     var TrainingStudentList = TrainingStudent.Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingStudent>(
-                        CustomerToken, null, model1.TrainingProgramId, null, null, null, null, null, null, null,
+                        CustomerToken, null, program.TrainingProgramId, null, null, null, null, null, null, null,
                         null, null, null, null, null, null, 0, null, null);
 
                     var index = 0;
@@ -137,18 +137,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                     {
                         // A trainee with no ID card keeps a default BirthdayAgeSex, so its Age is
                         // printed at that default value.
-                        CostType.BirthdayAgeSex model2 = new CostType.BirthdayAgeSex();
+                        CostType.BirthdayAgeSex birthdayAgeSex = new CostType.BirthdayAgeSex();
                         //获取信息
                         if (!string.IsNullOrEmpty(item.RealIDCard))
                         {
-                            model2 = CostType.GetBirthdayAgeSex(item.RealIDCard);
+                            birthdayAgeSex = CostType.GetBirthdayAgeSex(item.RealIDCard);
                         }
 
                         StudentData.Rows.Add
                             (
                             ++index,
                             item.StudentName,
-                            model2.Age.ToString(),
+                            birthdayAgeSex.Age.ToString(),
                             item.StudentId,
                             item.CompanyName
                             );
@@ -166,19 +166,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
         public static string ExportWord(string CustomerToken, string TemplateName, Guid TrainingNoticeId, string[] fieldNames, string[] fieldValues, DataTable table, DataTable table1)
         {
 
-            string NewPath2 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WordTemplate/" + TemplateName);
+            string templatePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WordTemplate/" + TemplateName);
             System.Collections.Generic.Dictionary<string, string> dic = new System.Collections.Generic.Dictionary<string, string>();
             TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNotice model = TrainingNotice.GetModel(CustomerToken, TrainingNoticeId, null);
-            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram model1 = TrainingProgram.GetModel(CustomerToken, model.TrainingProgramId);
+            TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingProgram program = TrainingProgram.GetModel(CustomerToken, model.TrainingProgramId);
 
             // The file name is the sanitized program name plus an unpadded date. For 2024-03-05
             // the date part is "202435", which can collide with another date, such as 2024-11-1 →
             // "2024111" against 2024-1-11. A unique suffix keeps each export in its own file.
-            var strPath = "WordTemplate/temp/" + ToFileName(model1.TrainingProgramName) + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + "_" + Guid.NewGuid().ToString("N");
+            var strPath = "WordTemplate/temp/" + ToFileName(program.TrainingProgramName) + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + "_" + Guid.NewGuid().ToString("N");
             string savePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strPath + ".docx");
 
             AsposeWordHelper aw = new AsposeWordHelper();
-            aw.OpenTempelte(NewPath2);
+            aw.OpenTempelte(templatePath);
             if (table != null)
             {
                 // Tables are filled before the merge fields are executed. Keep this order unless

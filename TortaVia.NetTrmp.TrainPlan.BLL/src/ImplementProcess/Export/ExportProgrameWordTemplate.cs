@@ -92,7 +92,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
             foreach (var item in tra)
             {
                 index++;
-                List<string> traKeys1 = new List<string> { "课程", "学时", "日期", "教师", "职称", "文化程度", "年龄", "单位" };
+                List<string> fieldKeys = new List<string> { "课程", "学时", "日期", "教师", "职称", "文化程度", "年龄", "单位" };
                 var teacherJob = "";
                 var teacherDegree = "";
                 // teacherYear is never assigned, so the age column is always written empty.
@@ -119,16 +119,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
                         teacherDegree = res.Degree;
                     }
                 }
-                List<string> tableValues1 = new List<string> { item.CourseTitle,item.CountClassHour.ToString(),item.BeginTime.ToString("D")+"/"+ item.EndTime.ToString("D") ,
+                List<string> courseValues = new List<string> { item.CourseTitle,item.CountClassHour.ToString(),item.BeginTime.ToString("D")+"/"+ item.EndTime.ToString("D") ,
                     item.TeacherName, teacherJob,teacherDegree, teacherYear,teacherCompanyName};
-                int ii = 0;
+                int keyIndex = 0;
                 // Field names are the key plus the 1-based course index, e.g. "课程3" for the third
                 // course; the template must contain matching merge fields.
-                foreach (var item1 in traKeys1)
+                foreach (var key in fieldKeys)
                 {
-                    ii++;
-                    tableNames.Add(item1 + index.ToString());
-                    tableValues.Add(tableValues1[ii-1]);
+                    keyIndex++;
+                    tableNames.Add(key + index.ToString());
+                    tableValues.Add(courseValues[keyIndex-1]);
                 }
                 // After the last course, the rest of the rows up to 8 are filled with empty
                 // strings so unused template rows do not show their field placeholders. With 3
@@ -138,14 +138,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export
                 {
                     for(int i = index; i < 8; i++)
                     {
-                        List<string> tableValues2 = new List<string> { "", "", "", "",
+                        List<string> blankValues = new List<string> { "", "", "", "",
                         "", "","", ""};                            
-                        int ii1 = 0;
-                        foreach (var item1 in traKeys1)
+                        int blankKeyIndex = 0;
+                        foreach (var key in fieldKeys)
                         {
-                            ii1++;
-                            tableNames.Add(item1 + (i+1).ToString());
-                            tableValues.Add(tableValues2[ii1 - 1]);
+                            blankKeyIndex++;
+                            tableNames.Add(key + (i+1).ToString());
+                            tableValues.Add(blankValues[blankKeyIndex - 1]);
                         }
                     }
                 }

@@ -41,13 +41,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.SignIn
                     var people = People.GetModel(item.StudentId);
                     if (people != null)
                     {
-                        var temp = TableValue.NewRow();
-                        temp.SetField("序号", index + 1);
-                        temp.SetField("姓名", people.Name);
-                        temp.SetField("工号", people.WorkNo);
-                        temp.SetField("单位", item.CompanyName);
+                        var row = TableValue.NewRow();
+                        row.SetField("序号", index + 1);
+                        row.SetField("姓名", people.Name);
+                        row.SetField("工号", people.WorkNo);
+                        row.SetField("单位", item.CompanyName);
                         index++;
-                        TableValue.Rows.Add(temp);
+                        TableValue.Rows.Add(row);
                     }
                 }
             }
