@@ -171,44 +171,44 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 {
                     // The form ID is the third positional filter here, and the second in the
                     // special-equipment search below. Moving it changes which column is matched.
-                    var array = GQCertificate.GQCertificateTakeReUser.Search<Model.GQCertificate.GQCertificateTakeReUser>(customerToken, null, null, stuform.ID,
+                    var certificateUsers = GQCertificate.GQCertificateTakeReUser.Search<Model.GQCertificate.GQCertificateTakeReUser>(customerToken, null, null, stuform.ID,
                         null, null, null, null, null, null, null, null, null, null,
                         null, null, null, null, null, null, null, null, null);
-                    foreach (var am in array)
+                    foreach (var certificateUser in certificateUsers)
                     {
-                        am.ProjID = stuApply.ProjID;
-                        am.UpdateTime = DateTime.Now;
+                        certificateUser.ProjID = stuApply.ProjID;
+                        certificateUser.UpdateTime = DateTime.Now;
                         // The callback carries no acting user, so each record's creator is written
                         // as its updater.
-                        am.UpdateUser = am.Creator;
-                        GQCertificate.GQCertificateTakeReUser.Update(customerToken, am);
+                        certificateUser.UpdateUser = certificateUser.Creator;
+                        GQCertificate.GQCertificateTakeReUser.Update(customerToken, certificateUser);
                     }
                 }
                 else if (stuform.ProjType == 3) //三、保存员工档案证书信息
                 {
-                    var array = GQCertificate.GQCertificateSpecialUser.Search<Model.GQCertificate.GQCertificateSpecialUser>(customerToken, null, stuform.ID,
+                    var certificateUsers = GQCertificate.GQCertificateSpecialUser.Search<Model.GQCertificate.GQCertificateSpecialUser>(customerToken, null, stuform.ID,
                         null, null, null, null, null, null, null, null, null, null,
                         null, null, null, null, null, null, null);
-                    foreach (var am in array)
+                    foreach (var certificateUser in certificateUsers)
                     {
-                        am.ProjID = stuApply.ProjID;
-                        am.UpdateTime = DateTime.Now;
-                        am.UpdateUser = am.Creator;
-                        GQCertificate.GQCertificateSpecialUser.Update(customerToken, am);
+                        certificateUser.ProjID = stuApply.ProjID;
+                        certificateUser.UpdateTime = DateTime.Now;
+                        certificateUser.UpdateUser = certificateUser.Creator;
+                        GQCertificate.GQCertificateSpecialUser.Update(customerToken, certificateUser);
                     }
                 }
                 else if (stuform.ProjType == 4)  //四、保存员工档案证书信息
                 {
-                    var array = GQCertificate.GQCertificateSkillLevelUser.Search<Model.GQCertificate.GQCertificateSkillLevelUser>(customerToken, null, null, stuform.ID,
+                    var certificateUsers = GQCertificate.GQCertificateSkillLevelUser.Search<Model.GQCertificate.GQCertificateSkillLevelUser>(customerToken, null, null, stuform.ID,
                         null, null, null, null, null, null, null, null, null, null,
                         null, null, null, null, null, null, null, null, null, null,
                         null);
-                    foreach (var am in array)
+                    foreach (var certificateUser in certificateUsers)
                     {
-                        am.ProjID = stuApply.ProjID;
-                        am.UpdateTime = DateTime.Now;
-                        am.UpdateUser = am.Creator;
-                        GQCertificate.GQCertificateSkillLevelUser.Update(customerToken, am);
+                        certificateUser.ProjID = stuApply.ProjID;
+                        certificateUser.UpdateTime = DateTime.Now;
+                        certificateUser.UpdateUser = certificateUser.Creator;
+                        GQCertificate.GQCertificateSkillLevelUser.Update(customerToken, certificateUser);
                     }
                 }
             }

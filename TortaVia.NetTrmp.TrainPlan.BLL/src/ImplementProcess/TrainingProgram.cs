@@ -209,14 +209,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
 
         public static DataTable TrainingCourseOpeningReport(string customerToken, string applyId = null, string searchText = null, string moudleCode = null, System.Guid? levelPlanId = null, DateTime? currentTime = null, int? yearInfo = null, System.Guid? planDetailIds = null, int? auditState = null, int? delSign = null, System.Guid? planMonthDetailId = null, Guid? trainingProgramIds = null, PageInfo pageInfo = null)
         {
-            Nullable<Guid> planDetailIds1 = null;
+            Nullable<Guid> planYearDetailId = null;
             if (planDetailIds != null && planDetailIds != Guid.Empty)
             {
                 var planModel = PlanMonth.Detail.GetModel(customerToken, (Guid)planDetailIds, null, null, null, null, null, null, null);
-                planDetailIds1 = planModel?.PlanYearDetailId;
+                planYearDetailId = planModel?.PlanYearDetailId;
             }
 
-            DataTable dt = dal.TrainingCourseOpeningReport(customerToken, applyId, searchText, moudleCode, levelPlanId, currentTime, yearInfo, planDetailIds1, auditState, delSign, planMonthDetailId, trainingProgramIds, pageInfo);
+            DataTable dt = dal.TrainingCourseOpeningReport(customerToken, applyId, searchText, moudleCode, levelPlanId, currentTime, yearInfo, planYearDetailId, auditState, delSign, planMonthDetailId, trainingProgramIds, pageInfo);
 
             string tempFilter = "";
             if (!string.IsNullOrWhiteSpace(applyId))

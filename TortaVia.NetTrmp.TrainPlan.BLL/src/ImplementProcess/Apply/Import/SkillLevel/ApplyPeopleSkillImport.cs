@@ -295,11 +295,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Apply.Import.SkillLeve
             // 赋初始值为0
             decimal years = 0;
             // 判断是否为 小数
-            decimal val2;
+            decimal parsed;
             // Parsing uses the current culture, so decimal separators follow the server's locale.
-            if (decimal.TryParse(val, out val2))
+            if (decimal.TryParse(val, out parsed))
             {
-                years = val2;
+                years = parsed;
             }
             else
             {
@@ -319,10 +319,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Apply.Import.SkillLeve
             // 赋初始值为0
             int shift =  0;
             // 判断是否为 整数
-            int val2;
-            if (int.TryParse(val, out val2))
+            int parsed;
+            if (int.TryParse(val, out parsed))
             {
-                shift = val2;
+                shift = parsed;
             }
             else
             {
@@ -343,12 +343,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Apply.Import.SkillLeve
             // 赋初始值为MinValue
             DateTime originalLevelTime = DateTime.MinValue;
             // 判断是否为 日期
-            DateTime val2;
+            DateTime parsed;
             // Accepts any format the current culture parses, not only the yyyy-MM-dd shown in the
             // message.
-            if (DateTime.TryParse(val, out val2))
+            if (DateTime.TryParse(val, out parsed))
             {
-                originalLevelTime = val2;
+                originalLevelTime = parsed;
 
             }
             else
