@@ -132,11 +132,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 					}
 					else
 					{
-						CompanyModel hostUnit2 = Company.GetModel(HostUnitId);
-						if (hostUnit2 != null)
+						CompanyModel hostUnitById = Company.GetModel(HostUnitId);
+						if (hostUnitById != null)
 						{
-							HostUnitId = hostUnit2.ID;
-							HostUnitName = hostUnit2.Name;
+							HostUnitId = hostUnitById.ID;
+							HostUnitName = hostUnitById.Name;
 						}
 						else
 						{
@@ -161,11 +161,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 					}
 					else
 					{
-						CompanyModel undertakeUnit2 = Company.GetModel(UndertakeId);
-						if (undertakeUnit2 != null)
+						CompanyModel undertakeUnitById = Company.GetModel(UndertakeId);
+						if (undertakeUnitById != null)
 						{
-							UndertakeId = undertakeUnit2.ID;
-							UndertakeName = undertakeUnit2.Name;
+							UndertakeId = undertakeUnitById.ID;
+							UndertakeName = undertakeUnitById.Name;
 						}
 						else
 						{

@@ -527,13 +527,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                 // Planned cost is the sum of OneCost over all rest-cost records for each plan's
                 // SrcID in the selected year. This runs one search per plan.
                 decimal countRestFees = 0;
-                foreach (var item1 in tCompanydata)
+                foreach (var plan in tCompanydata)
                 {
                     var restsCost = PlanCost.RestsCost.Search<RestsCost>(CustomerToken,
                        null,
                        Yearinfo,
                        (int)Model.Enums.MoudleId.PlanMonth,
-                       item1.SrcID,
+                       plan.SrcID,
                        null,
                        null,
                        null,

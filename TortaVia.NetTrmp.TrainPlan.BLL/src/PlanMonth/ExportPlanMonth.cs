@@ -233,7 +233,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             // The projection is lazy until a later ToList; each enumeration reruns the per-row
             // lookups (cost search, exam search, people-name lookups), so the code materialises it
             // once a filter applies, and the count below enumerates it again.
-            var result1 = from t in searchList
+            var exportRows = from t in searchList
                           select new
 
                           {
@@ -281,52 +281,52 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
             {
                 // The form-field filters run after projection because these values come from the
                 // XML form fields read per row, and they compare exact text.
-                result1 = result1.Where(p => p.MajorType == MajorType).ToList();
+                exportRows = exportRows.Where(p => p.MajorType == MajorType).ToList();
             }
 
             //授课形式
             if (!string.IsNullOrWhiteSpace(TeachForm))
             {
-                result1 = result1.Where(p => p.TeachForm == TeachForm).ToList();
+                exportRows = exportRows.Where(p => p.TeachForm == TeachForm).ToList();
             }
 
             //培训形式
             if (!string.IsNullOrWhiteSpace(TrainForm))
             {
-                result1 = result1.Where(p => p.TrainForm == TrainForm).ToList();
+                exportRows = exportRows.Where(p => p.TrainForm == TrainForm).ToList();
             }
 
             //培训类别
             if (!string.IsNullOrWhiteSpace(TrainType))
             {
-                result1 = result1.Where(p => p.TrainType == TrainType).ToList();
+                exportRows = exportRows.Where(p => p.TrainType == TrainType).ToList();
             }
 
             //考核方式
             if (!string.IsNullOrWhiteSpace(EvaluationMode))
             {
-                result1 = result1.Where(p => p.EvaluationMode == EvaluationMode).ToList();
+                exportRows = exportRows.Where(p => p.EvaluationMode == EvaluationMode).ToList();
 
             }
 
             // The filtered count is taken before sorting; it does not limit the export, which has
             // no paging.
-            int pages = result1.ToList().Count;
+            int pages = exportRows.ToList().Count;
             // Any SortType other than "descend" sorts ascending; the sort key is the property
             // named by SortField1s, read by name on each row.
             if (SortType == "descend")
             {
-                result1 = result1.OrderByDescending(r => r.GetPropertyValue(SortField1s)).ToList();
+                exportRows = exportRows.OrderByDescending(r => r.GetPropertyValue(SortField1s)).ToList();
             }
             else
             {
-                result1 = result1.OrderBy(r => r.GetPropertyValue(SortField1s)).ToList();
+                exportRows = exportRows.OrderBy(r => r.GetPropertyValue(SortField1s)).ToList();
             }
-            if (result1 != null)
+            if (exportRows != null)
             {
                 // The row number follows the sorted order and starts at 1.
                 int i = 0;
-                foreach (var item in result1)
+                foreach (var item in exportRows)
                 {
                     i++;
                     var row = TableValue.NewRow();

@@ -217,11 +217,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
                 gPrevSummaryID = snL.First().SummaryNodeId;
             }
             // Second rule: a plan submitted to the first found node is still not approved.
-            IEnumerable<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Info> list2 = list.Where(pm => (pm.LevelFlowID.Equals(gPrevSummaryID) && pm.SumPublishState.Equals((int)Model.Enums.SumPublishState.SumePublished)));
-            if (list2.Any())
+            IEnumerable<TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Info> submittedPlans = list.Where(pm => (pm.LevelFlowID.Equals(gPrevSummaryID) && pm.SumPublishState.Equals((int)Model.Enums.SumPublishState.SumePublished)));
+            if (submittedPlans.Any())
             {
                 StringBuilder sb = new StringBuilder();
-                foreach (TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Info planMonth in list2)
+                foreach (TortaVia.NetTrmp.TrainPlan.Model.PlanMonth.Info planMonth in submittedPlans)
                 {
                     sb.AppendFormat("“{0}”、", Company.GetCompanyNameByID(planMonth.CompanyID));
                 }

@@ -190,12 +190,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
             // The plan's own unit and every unit whose id contains "<id>:" are matched, as long as
             // the plan is not yet approved (Submitted).
             IEnumerable<NetTrmp.TrainPlan.Model.PlanYear.PlanYear> result = listpycNextSummaryNodeForHadPlanYear.Where(py => (py.CompanyID.Contains(modelPY.CompanyID + ":") || py.CompanyID.Equals(modelPY.CompanyID)) && py.AuditState != (int)StepResult.Submitted);
-            IEnumerable<NetTrmp.TrainPlan.Model.PlanYear.PlanYear> result1 = result.Where(py => py.SumPublishState.Equals(0));
+            IEnumerable<NetTrmp.TrainPlan.Model.PlanYear.PlanYear> unsubmittedPlans = result.Where(py => py.SumPublishState.Equals(0));
             // Any such unit still holding an unapproved fill-in plan (state 0) blocks the submit.
-            if (result1.Count() > 0)
+            if (unsubmittedPlans.Count() > 0)
             {
                 StringBuilder sb = new StringBuilder();
-                foreach (NetTrmp.TrainPlan.Model.PlanYear.PlanYear py in result1)
+                foreach (NetTrmp.TrainPlan.Model.PlanYear.PlanYear py in unsubmittedPlans)
                 {
                     sb.AppendFormat("“{0}”、", TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameByID(py.CompanyID));
                 }
@@ -217,12 +217,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
                     gPrevSummaryID = listsn.First().SummaryNodeId;
 
                 //条件:上一个概要的Id、已提交(1)
-                IEnumerable<NetTrmp.TrainPlan.Model.PlanYear.PlanYear> result2 = result.Where(py => py.LevelFlowId.Equals(gPrevSummaryID) && py.SumPublishState.Equals(1));
+                IEnumerable<NetTrmp.TrainPlan.Model.PlanYear.PlanYear> submittedPlans = result.Where(py => py.LevelFlowId.Equals(gPrevSummaryID) && py.SumPublishState.Equals(1));
                 // Submitted but unapproved plans at that previous summary also block the submit.
-                if (result2.Count() > 0)
+                if (submittedPlans.Count() > 0)
                 {
                     StringBuilder sb = new StringBuilder();
-                    foreach (NetTrmp.TrainPlan.Model.PlanYear.PlanYear py in result2)
+                    foreach (NetTrmp.TrainPlan.Model.PlanYear.PlanYear py in submittedPlans)
                     {
                         sb.AppendFormat("“{0}”、", TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameByID(py.CompanyID));
                     }
