@@ -57,12 +57,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     string remark = string.Empty;
                     // Pass mark is 60% of the exam total, rounded with decimal Math.Round
                     // (banker's rounding), e.g. 62.5 becomes 62.
-                    decimal goodScore = Math.Round(totleScore * Convert.ToDecimal(0.6));
+                    decimal goodScore = Math.Round(totleScore * 0.6m);
 
                     // Every scorer earns a base 0.5 plus 0.05 for each whole point above the pass
                     // mark. Example: total 100 gives a pass mark of 60, and max 80 earns 0.5 +
                     // 20*0.05 = 1.5.
-                    var banFen = Convert.ToDecimal(0.5);
+                    var banFen = 0.5m;
                     if (goodScore < stu.MaxScore)
                     {
                         banFen += Convert.ToDecimal((Convert.ToInt32(stu.MaxScore) - Convert.ToInt32(goodScore)) * 0.05);
@@ -87,10 +87,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                             banFen = score - yearScore;
                             remark = $"已达上限，只累加{banFen}分";
                         }
-                    }
-                    else
-                    {
-                        banFen = Convert.ToDecimal(banFen);
                     }
 
                     // Users with no People record get no points record.
@@ -137,7 +133,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                 {
                     string remark = string.Empty;
                     //根据模考分数换算
-                    decimal banFen = Convert.ToDecimal(0.5);
+                    decimal banFen = 0.5m;
                     // Example: max 72 earns 0.5 + 12*0.05 = 1.1. A max at or below 60 earns only
                     // the base 0.5.
                     if (60 < stu.MaxScore)
@@ -160,10 +156,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                             banFen = score - yearScore;
                             remark = $"已达上限，只累加{banFen}分";
                         }
-                    }
-                    else
-                    {
-                        banFen = Convert.ToDecimal(banFen);
                     }
 
                     var people = NetTrmp.Common.BLL.People.GetModelByCache(stu.User.Username);
