@@ -1677,7 +1677,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             if (searchText != null) plans = plans.Where(n => n.ClassName.Contains(searchText)).ToList();//如果有计划名称就根据计划名称匹配
 
             // "完成计划" uses the same completion rule as GetImplementations. "未完成数量" is the rest of
-            // plans, and any other type returns plans unchanged.
+            // plans, "公司级" and "部门级" keep plans of that LevelPlan, and any other type returns
+            // plans unchanged.
             if (type == "完成计划") 
             {
                 foreach (PlanDetailsDetails item in plans)
