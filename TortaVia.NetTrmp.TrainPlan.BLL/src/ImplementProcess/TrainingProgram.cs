@@ -235,12 +235,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
 
             for (int i = 0; i < dataTable.Rows.Count; i++)
             {
-                var pa = infos.Where(p => p.PlanMonthDetailId == Guid.Parse(dataTable.Rows[i]["PlanMonthDetailId"].ToString())).ToList();
-                if (pa.Count > 0)
+                var matchingDetails = infos.Where(p => p.PlanMonthDetailId == Guid.Parse(dataTable.Rows[i]["PlanMonthDetailId"].ToString())).ToList();
+                if (matchingDetails.Count > 0)
                 {
-                    dataTable.Rows[i]["AMCType"] = pa[0].AMCType;
-                    dataTable.Rows[i]["ChargerPhone"] = pa[0].GetValueByXmlNodeName("ChargerPhone");
-                    dataTable.Rows[i]["PlanTime"] = pa[0].GetValueByXmlNodeName("PlanTime");
+                    dataTable.Rows[i]["AMCType"] = matchingDetails[0].AMCType;
+                    dataTable.Rows[i]["ChargerPhone"] = matchingDetails[0].GetValueByXmlNodeName("ChargerPhone");
+                    dataTable.Rows[i]["PlanTime"] = matchingDetails[0].GetValueByXmlNodeName("PlanTime");
 
                     dataTable.Rows[i]["ImpId"] = TrainImplement.TrainImplement.Search<Model.TrainImplement.TrainImplement>(customerToken, null, new Guid(dataTable.Rows[i]["TrainingProgramId"].ToString()))?.FirstOrDefault()?.ImpId ?? Guid.Empty;
 
@@ -289,14 +289,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
 
             for (int i = 0; i < dataTable.Rows.Count; i++)
             {
-                var pa = infos.Where(p => p.PlanMonthDetailId == Guid.Parse(dataTable.Rows[i]["PlanMonthDetailId"].ToString())).ToList();
-                if (pa.Count > 0)
+                var matchingDetails = infos.Where(p => p.PlanMonthDetailId == Guid.Parse(dataTable.Rows[i]["PlanMonthDetailId"].ToString())).ToList();
+                if (matchingDetails.Count > 0)
                 {
-                    dataTable.Rows[i]["AMCType"] = pa[0].AMCType;
-                    dataTable.Rows[i]["ThreeTeams"] = pa[0].GetValueByXmlNodeName("Three_Teams");
-                    dataTable.Rows[i]["TrainingCategory"] = pa[0].GetValueByXmlNodeName("TrainingCategory");
-                    dataTable.Rows[i]["TrainingClass"] = pa[0].GetValueByXmlNodeName("Training_Class");
-                    dataTable.Rows[i]["TrainingMethods"] = pa[0].GetValueByXmlNodeName("TrainingMethods");
+                    dataTable.Rows[i]["AMCType"] = matchingDetails[0].AMCType;
+                    dataTable.Rows[i]["ThreeTeams"] = matchingDetails[0].GetValueByXmlNodeName("Three_Teams");
+                    dataTable.Rows[i]["TrainingCategory"] = matchingDetails[0].GetValueByXmlNodeName("TrainingCategory");
+                    dataTable.Rows[i]["TrainingClass"] = matchingDetails[0].GetValueByXmlNodeName("Training_Class");
+                    dataTable.Rows[i]["TrainingMethods"] = matchingDetails[0].GetValueByXmlNodeName("TrainingMethods");
                 }
                 else
                 {
@@ -442,8 +442,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
             if (customerToken != "nettrmp.app.customer.evralix")
             {
                 EmailUrlSetting emailUrlModel = NetTrmpEnvironment.Setting.Connection.EmailUrlSetting;
-                var ee = emailUrlModel.Setting.Get<Setting>();
-                if (ee.Start)
+                var emailSetting = emailUrlModel.Setting.Get<Setting>();
+                if (emailSetting.Start)
                 {
                     SendEmail(customerToken, projModel);
                     SendEmailHeadmaster(customerToken, projModel);
@@ -461,16 +461,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
             {
                 if (customerToken.Contains("miralix"))
                 {
-                    var TrainingName = NetTrmp.Common.BLL.People.GetModel(student.StudentId);
+                    var recipient = NetTrmp.Common.BLL.People.GetModel(student.StudentId);
                     string strContent = string.Format("{0},您好，您参加的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "");
-                    NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                    NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                 }
                 else
                 {
-                    var TrainingName = NetTrmp.Common.BLL.People.GetModel(student.StudentId);
-                    string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + TrainingName.Username + "\"";
+                    var recipient = NetTrmp.Common.BLL.People.GetModel(student.StudentId);
+                    string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + recipient.Username + "\"";
                     string strContent = string.Format("{0},您好，您参加的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
-                    NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                    NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                 }
 
             }
@@ -482,7 +482,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
 
             var dt = TrainingProgramData(customerToken, trainingProgramIds: programModel.TrainingProgramId, istrainingProgramId: true, delSign: 0);
 
-            var dd = dt.AsEnumerable().Select(t => new
+            var programRows = dt.AsEnumerable().Select(t => new
             {
                 PlanDetailId = t.Field<Guid>("PlanDetailId"),
                 ClassName = t.Field<string>("ClassName"),
@@ -499,9 +499,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
             }).ToList();
 
 
-            if (dd.Count > 0)
+            if (programRows.Count > 0)
             {
-                var ddd = dd[0];
+                var program = programRows[0];
 
                 for (int i = 0; i < 2; i++)
                 {
@@ -511,16 +511,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                         if (i == 0)
                         {
                             string strSubject = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ApplyId);
+                            var recipient = NetTrmp.Common.BLL.People.GetModel(program.ApplyId);
                             string strContent = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "");
-                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                         }
                         else
                         {
                             string strSubject = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ClassManagerId);
+                            var recipient = NetTrmp.Common.BLL.People.GetModel(program.ClassManagerId);
                             string strContent = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "");
-                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                         }
                     }
                     else
@@ -528,18 +528,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                         if (i == 0)
                         {
                             string strSubject = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ApplyId);
-                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + TrainingName.Username + "\"";
+                            var recipient = NetTrmp.Common.BLL.People.GetModel(program.ApplyId);
+                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + recipient.Username + "\"";
                             string strContent = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
-                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                         }
                         else
                         {
                             string strSubject = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
-                            var TrainingName = NetTrmp.Common.BLL.People.GetModel(ddd.ClassManagerId);
-                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + TrainingName.Username + "\"";
+                            var recipient = NetTrmp.Common.BLL.People.GetModel(program.ClassManagerId);
+                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + recipient.Username + "\"";
                             string strContent = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
-                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(TrainingName.Email, strSubject, strContent, false);
+                            NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                         }
                     }
                 }
