@@ -107,16 +107,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Profile
         /// </summary>
         protected override bool SavaData()
         {
-            // f is the 1-based row number reported on failure; rows before it are already stored,
-            // because each row is added on its own.
-            int f = 0;
+            // rowNumber is the 1-based row number reported on failure; rows before it are already
+            // stored, because each row is added on its own.
+            int rowNumber = 0;
             foreach (Model.Profile.TrainCompetition item in addList)
             {
-                f++;
+                rowNumber++;
                 // Saving stops at the first failed add, so later rows are never attempted.
                 if (TrainCompetition.Add(CustomerToken, item) == false)
                 {
-                    ShowError(-2, "保存数据失败" + f);
+                    ShowError(-2, "保存数据失败" + rowNumber);
                     return false;
                 }
             }

@@ -96,16 +96,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Profile
         /// </summary>
         protected override bool SavaData()
         {
-            // f is the 1-based number of the row that failed to save.
-            int f=0;
+            // rowNumber is the 1-based number of the row that failed to save.
+            int rowNumber=0;
             foreach (Model.Profile.OfflineTrain item in addList)
             {
-                f++;
+                rowNumber++;
                 // Unlike the competition import, a failed add is reported but the loop carries on
                 // and the method still returns true.
                 if (OfflineTrain.Add(CustomerToken, item) == false)
                 {
-                    ShowError(-2, $"保存数据失败{f}");
+                    ShowError(-2, $"保存数据失败{rowNumber}");
                 }
             }
             return true;

@@ -58,16 +58,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Import.Course
             var train = TrainingProgram.GetModel(CustomerToken, TrainingProgramId: this.TrainingProgramId);
             if (train != null)
             {
-                var hav = TrainingCourseArrangement.Search<Model.ImplementProcess.TrainingCourseArrangement>(CustomerToken, TrainingProgramId: TrainingProgramId, DelSign: 0);
+                var existingCourses = TrainingCourseArrangement.Search<Model.ImplementProcess.TrainingCourseArrangement>(CustomerToken, TrainingProgramId: TrainingProgramId, DelSign: 0);
                 // Internal teachers are limited to the importer's people range and the programme's
                 // year; external ones only to the year.
-                var ins = Teacher.Inner.Search<Model.Teacher.Inner>(CustomerToken, null, null, null, null, null, null, null, null, null, null, null, null, null, this.PeopleRange, null, train.YearInfo, null, null, null, null, null, 0, null, null, null, null);
-                var ex = Teacher.Extemal.Search<Model.Teacher.Extemal>(CustomerToken, null, null, null, null, null, null, null, null, null, null, null, null, null, null, train.YearInfo, null, null, null, null, null, null, 0, null, null, null, null, 10, null, null);
+                var innerTeachers = Teacher.Inner.Search<Model.Teacher.Inner>(CustomerToken, null, null, null, null, null, null, null, null, null, null, null, null, null, this.PeopleRange, null, train.YearInfo, null, null, null, null, null, 0, null, null, null, null);
+                var externalTeachers = Teacher.Extemal.Search<Model.Teacher.Extemal>(CustomerToken, null, null, null, null, null, null, null, null, null, null, null, null, null, null, train.YearInfo, null, null, null, null, null, null, 0, null, null, null, null, 10, null, null);
                 int orders = 0;
                 // New courses are numbered after the highest existing order, e.g. existing orders
                 // 0..4 make the first imported course 5.
-                if (hav.Count > 0)
-                    orders = hav.Max(p => p.Orders) + 1;
+                if (existingCourses.Count > 0)
+                    orders = existingCourses.Max(p => p.Orders) + 1;
                 for (int i = 0; i < DataInExcel.Rows.Count; i++)
                 {
                     #region 必填项
@@ -142,8 +142,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Import.Course
                     {
                         // The same identifier is tried first as an internal username, then as an
                         // external teacher's ID card; internal wins if both match.
-                        var innerTeacher = ins.Where(s => s.Username == teacherId).FirstOrDefault();
-                        var exTeacher = ex.Where(e => e.IDCard == teacherId).FirstOrDefault();
+                        var innerTeacher = innerTeachers.Where(s => s.Username == teacherId).FirstOrDefault();
+                        var exTeacher = externalTeachers.Where(e => e.IDCard == teacherId).FirstOrDefault();
                         if (innerTeacher != null)
                         {
                             teacherName = TortaVia.NetTrmp.Common.BLL.People.GetModel(innerTeacher.Username).Name;
