@@ -57,40 +57,36 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                     string remark = string.Empty;
                     // Pass mark is 60% of the exam total, rounded with decimal Math.Round
                     // (banker's rounding), e.g. 62.5 becomes 62.
-                    decimal goodScore = Math.Round(totleScore * Convert.ToDecimal(0.6));
+                    decimal goodScore = Math.Round(totleScore * 0.6m);
 
                     // Every scorer earns a base 0.5 plus 0.05 for each whole point above the pass
                     // mark. Example: total 100 gives a pass mark of 60, and max 80 earns 0.5 +
                     // 20*0.05 = 1.5.
-                    var banFen = Convert.ToDecimal(0.5);
+                    var banFen = 0.5m;
                     if (goodScore < stu.MaxScore)
                     {
                         banFen += Convert.ToDecimal((Convert.ToInt32(stu.MaxScore) - Convert.ToInt32(goodScore)) * 0.05);
                     }
-                    // fen1 is the user's total for the year as loaded at the start, plus records
+                    // yearScore is the user's total for the year as loaded at the start, plus records
                     // built earlier during this run.
-                    decimal fen1 = fen.Where(a => a.UserName == stu.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.Username).Sum(a => a.Score);
+                    decimal yearScore = fen.Where(a => a.UserName == stu.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.Username).Sum(a => a.Score);
 
 
-                    decimal money = fen1 + banFen;
-                    // Cap example: fen1 28.5 plus 1.5 reaches 30, so only 30 - 28.5 = 1.5 is
-                    // added. fen1 27 plus 4 gives 3.
+                    decimal money = yearScore + banFen;
+                    // Cap example: yearScore 28.5 plus 1.5 reaches 30, so only 30 - 28.5 = 1.5 is
+                    // added. yearScore 27 plus 4 gives 3.
                     if (money >= score)
                     {
-                        if (fen1 >= score)
+                        if (yearScore >= score)
                         {
                             banFen = 0;
                             remark = "已达上限，不再累加";
                         }
-                        else if (fen1 < score)
+                        else if (yearScore < score)
                         {
-                            banFen = score - fen1;
+                            banFen = score - yearScore;
                             remark = $"已达上限，只累加{banFen}分";
                         }
-                    }
-                    else
-                    {
-                        banFen = Convert.ToDecimal(banFen);
                     }
 
                     // Users with no People record get no points record.
@@ -137,7 +133,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                 {
                     string remark = string.Empty;
                     //根据模考分数换算
-                    decimal banFen = Convert.ToDecimal(0.5);
+                    decimal banFen = 0.5m;
                     // Example: max 72 earns 0.5 + 12*0.05 = 1.1. A max at or below 60 earns only
                     // the base 0.5.
                     if (60 < stu.MaxScore)
@@ -145,25 +141,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Integral
                         banFen += Convert.ToDecimal((Convert.ToInt32(stu.MaxScore) - 60) * 0.05);
                     }
                     // Like the first pass, this sums the records loaded at the start and those built during this run.
-                    decimal fen1 = fen.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score);
+                    decimal yearScore = fen.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score) + list.Where(a => a.UserName == stu.User.Username).Sum(a => a.Score);
 
-                    decimal money = fen1 + banFen;
+                    decimal money = yearScore + banFen;
                     if (money >= score)
                     {
-                        if (fen1 >= score)
+                        if (yearScore >= score)
                         {
                             banFen = 0;
                             remark = "已达上限，不再累加";
                         }
-                        else if (fen1 < score)
+                        else if (yearScore < score)
                         {
-                            banFen = score - fen1;
+                            banFen = score - yearScore;
                             remark = $"已达上限，只累加{banFen}分";
                         }
-                    }
-                    else
-                    {
-                        banFen = Convert.ToDecimal(banFen);
                     }
 
                     var people = NetTrmp.Common.BLL.People.GetModelByCache(stu.User.Username);
