@@ -158,20 +158,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
 			if (MTCAssociations != null)
 			{
 				//先看有没有本单位的配置
-				var resultTmps = MTCAssociations.Where(mtc => mtc.SpecialCompanyId.Equals(sCurCompanyID) || (mtc.SpecialCompanyId.Contains(sCurCompanyID + ":")));
+				var ownCompanyMatches = MTCAssociations.Where(mtc => mtc.SpecialCompanyId.Equals(sCurCompanyID) || (mtc.SpecialCompanyId.Contains(sCurCompanyID + ":")));
 				// Rows configured for this company take priority. When there are several, the
 				// first one in search order is used.
-				if (resultTmps != null && resultTmps.Count() > 0)
+				if (ownCompanyMatches != null && ownCompanyMatches.Count() > 0)
 				{
-					result = resultTmps.First();
+					result = ownCompanyMatches.First();
 				}
 				else
 				{
 					//再看有没白名单（判断当前单位对应的单位类型是不是在关联表的白名单单位类型中）												                       
-					var resultTmps2 = MTCAssociations.Where(mtc => mtc.SpecialCompanyId.Equals("-1"));
-					if (resultTmps2.Count() > 0)
+					var whitelistMatches = MTCAssociations.Where(mtc => mtc.SpecialCompanyId.Equals("-1"));
+					if (whitelistMatches.Count() > 0)
 					{
-						result = resultTmps2.First();
+						result = whitelistMatches.First();
 					}
 				}
 			}

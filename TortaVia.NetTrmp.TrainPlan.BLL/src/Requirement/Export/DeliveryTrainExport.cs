@@ -63,11 +63,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
 
         private DataTable GetData()
         {
-            string[] columnCaptions1 = { "序号", "部门", "培训项目名称", "预计培训人数", "参加对象", "培训班类别A(总部）/B（其它机构）", "费用估算", "备注（请注明是否是资质类培训）" };
-            var tableValue1 = new DataTable();
-            foreach (var caption in columnCaptions1)
+            string[] columnCaptions = { "序号", "部门", "培训项目名称", "预计培训人数", "参加对象", "培训班类别A(总部）/B（其它机构）", "费用估算", "备注（请注明是否是资质类培训）" };
+            var table = new DataTable();
+            foreach (var caption in columnCaptions)
             {
-                tableValue1.Columns.Add(caption);
+                table.Columns.Add(caption);
             }
 
             // The search text is wrapped in % for a LIKE match; with an empty or null text it
@@ -94,7 +94,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             var index = 0;
             foreach (var item in lst)
             {
-                var row = tableValue1.NewRow();
+                var row = table.NewRow();
                 index++;
                 row.SetField("序号", index);
                 row.SetField("部门", NetTrmp.Common.BLL.Company.GetCompanyNameByID(item.Company));
@@ -104,9 +104,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                 row.SetField("培训班类别A(总部）/B（其它机构）", item.TrainType);
                 row.SetField("费用估算", item.Cost);
                 row.SetField("备注（请注明是否是资质类培训）", item.Remark);
-                tableValue1.Rows.Add(row);
+                table.Rows.Add(row);
             }
-            return tableValue1;
+            return table;
 
         }
 

@@ -64,11 +64,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
 
         private DataTable GetData()
         {
-            string[] columnCaptions1 = { "序号", "部门", "装置名称", "取证", "复证"};
-            var tableValue1 = new DataTable();
-            foreach (var caption in columnCaptions1)
+            string[] columnCaptions = { "序号", "部门", "装置名称", "取证", "复证"};
+            var table = new DataTable();
+            foreach (var caption in columnCaptions)
             {
-                tableValue1.Columns.Add(caption);
+                table.Columns.Add(caption);
             }
 
             // "%" + SearchText + "%" makes a contains match, and an empty text matches every name.
@@ -95,7 +95,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             
             foreach (var item in lst)
             {
-                var row = tableValue1.NewRow();
+                var row = table.NewRow();
                 index++;
                 row.SetField("序号", index);
                 row.SetField("部门", NetTrmp.Common.BLL.Company.GetCompanyNameByID(item.Company));
@@ -104,9 +104,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
                 // without being totalled.
                 row.SetField("取证", item.GetCardNum);
                 row.SetField("复证", item.ReCardNum);
-                tableValue1.Rows.Add(row);
+                table.Rows.Add(row);
             }
-            return tableValue1;
+            return table;
 
         }
 
