@@ -177,36 +177,36 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 							levelTypeIdInfo = levelinfo[0].LevelTypeId;
 							// This is a per-row database query for the user's records in this
 							// year, unlike the preloaded InnerInfo list.
-							List<InnerModel> data1 = Inner.Search<InnerModel>(this.CustomerToken, null, null, username, null, null, null, null, null, null, null, null, null, null, null, null, this.Year, null, null, null, null, null, 0);
+							List<InnerModel> userInners = Inner.Search<InnerModel>(this.CustomerToken, null, null, username, null, null, null, null, null, null, null, null, null, null, null, null, this.Year, null, null, null, null, null, 0);
 
 							bool nonExistentMark = false;
-							if (data1.Count > 0 && typeIdInfo != Guid.Empty)
+							if (userInners.Count > 0 && typeIdInfo != Guid.Empty)
 							{
-								foreach (var item1 in data1)
+								foreach (var existingInner in userInners)
 								{
 									// With exactly one existing record, it is overwritten with the
 									// sheet's type and level whatever its current type is.
-									if (data1.Count == 1)
+									if (userInners.Count == 1)
 									{
-										InnerModel ieInnernew = this.UpdateInner(item, username, sex, typeIdInfo, companyid, companyName, school, major, jobTitle, statusGrade, job, teachDirection, phone, levelTypeIdInfo, degreeIdInfo, item1);
+										InnerModel ieInnernew = this.UpdateInner(item, username, sex, typeIdInfo, companyid, companyName, school, major, jobTitle, statusGrade, job, teachDirection, phone, levelTypeIdInfo, degreeIdInfo, existingInner);
 
 										addPydetailList.Add(ieInnernew);
 									}
-									else if (data1.Count > 1)
+									else if (userInners.Count > 1)
 									{
-										LevelTypeModel levelinfo1 = LevelType.GetModelByCache(this.CustomerToken, item1.LevelTypeId);
-										if (typeIdInfo == levelinfo1.TypeId)//判断导入Excel中的教师类型是否与数据库中已存在教师的类型一样
+										LevelTypeModel existingLevel = LevelType.GetModelByCache(this.CustomerToken, existingInner.LevelTypeId);
+										if (typeIdInfo == existingLevel.TypeId)//判断导入Excel中的教师类型是否与数据库中已存在教师的类型一样
 										{
-											// Only item1 itself can match, and only when its level
+											// Only existingInner itself can match, and only when its level
 											// is the sheet's level, so it is queued at most once.
-											List<InnerModel> data2 = data1.Where(n => n.InTeacherId == item1.InTeacherId && n.LevelTypeId == levelTypeIdInfo).ToList();
+											List<InnerModel> sameLevelInners = userInners.Where(n => n.InTeacherId == existingInner.InTeacherId && n.LevelTypeId == levelTypeIdInfo).ToList();
 
-											if (data2.Count > 0)
+											if (sameLevelInners.Count > 0)
 											{
 												//更新
-												foreach (var item2 in data2)
+												foreach (var sameLevelInner in sameLevelInners)
 												{
-													InnerModel ieInner = this.UpdateInner(item, username, sex, typeIdInfo, companyid, companyName, school, major, jobTitle, statusGrade, job, teachDirection, phone, levelTypeIdInfo, degreeIdInfo, item1);
+													InnerModel ieInner = this.UpdateInner(item, username, sex, typeIdInfo, companyid, companyName, school, major, jobTitle, statusGrade, job, teachDirection, phone, levelTypeIdInfo, degreeIdInfo, existingInner);
 
 													addPydetailList.Add(ieInner);
 												}
@@ -215,8 +215,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 									}
 									else
 									{
-										LevelTypeModel levelinfo1 = LevelType.GetModelByCache(this.CustomerToken, item1.LevelTypeId);
-										if (typeIdInfo == levelinfo1.TypeId)
+										LevelTypeModel existingLevel = LevelType.GetModelByCache(this.CustomerToken, existingInner.LevelTypeId);
+										if (typeIdInfo == existingLevel.TypeId)
 										{
 											nonExistentMark = true;
 											isTrue = true;
@@ -364,8 +364,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 					// The new id is assigned on the queued object itself, so a second call would
 					// update instead of add.
 					innerDetail.InTeacherId = Guid.NewGuid();
-					InnerModel inner1 = CustomerFormBase.Parse<InnerModel>(innerDetail.ToString());
-					if (Inner.Add(this.CustomerToken, inner1))
+					InnerModel newInner = CustomerFormBase.Parse<InnerModel>(innerDetail.ToString());
+					if (Inner.Add(this.CustomerToken, newInner))
 					{
 						result = result == "失败" ? result : "成功";
 					}
@@ -376,8 +376,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 				}
 				else
 				{
-					InnerModel inner2 = CustomerFormBase.Parse<InnerModel>(innerDetail.ToString());
-					if (Inner.Update(this.CustomerToken, inner2))
+					InnerModel updatedInner = CustomerFormBase.Parse<InnerModel>(innerDetail.ToString());
+					if (Inner.Update(this.CustomerToken, updatedInner))
 					{
 						result = result == "失败" ? result : "成功";
 					}

@@ -57,11 +57,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
             var dtList = dt.AsEnumerable().Select(t => new { HostUnitID = t.Field<string>("HostUnitID"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 
 
-            var dt2One = TortaVia.NetTrmp.Common.BLL.Company.GetActiveSubCompanys(CompanyId);                              // 获取机构下的子机构
-            var dt2 = dt2One.AsEnumerable().Select(t => new { Id = t.ID, Name = t.Name }).ToList();
+            var subCompanies = TortaVia.NetTrmp.Common.BLL.Company.GetActiveSubCompanys(CompanyId);                              // 获取机构下的子机构
+            var subCompanyList = subCompanies.AsEnumerable().Select(t => new { Id = t.ID, Name = t.Name }).ToList();
             var dtCompany = new List<CompanyModel>();
             // With no sub-organisations the export holds only the chosen organisation.
-            if (dt2.Count == 0)
+            if (subCompanyList.Count == 0)
             {
                 CompanyModel cmpmodel = new CompanyModel();
                 cmpmodel.Id = CompanyId;
@@ -70,15 +70,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
             }
             else
             {
-                for (int j = 0; j < dt2.Count; j++)
+                for (int j = 0; j < subCompanyList.Count; j++)
                 {
                     var cmpmodel = new CompanyModel();
                     // The chosen organisation is added once, before the first sub-organisation, so
                     // it is always row 1.
                     if (j == 0) { cmpmodel.Id = CompanyId; cmpmodel.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name; dtCompany.Add(cmpmodel); }
                     cmpmodel = new CompanyModel();
-                    cmpmodel.Id = dt2[j].Id;
-                    cmpmodel.Name = dt2[j].Name;
+                    cmpmodel.Id = subCompanyList[j].Id;
+                    cmpmodel.Name = subCompanyList[j].Name;
                     dtCompany.Add(cmpmodel);
                 }
             }

@@ -41,16 +41,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
                 DataRow row = base.TableValue.Rows[i];
                 row.SetField<string>("员工工号", _periodid_real[i].Username);
                 row.SetField<string>("所在单位", _periodid_real[i].CompanyName);
-                var f2 = _periodid_real[i].GetValueByXmlNodeName("TypeId");
+                var typeId = _periodid_real[i].GetValueByXmlNodeName("TypeId");
                 // TypeId must hold a valid GUID; a missing or malformed value makes new Guid
                 // throw.
-                row.SetField<string>("教师类型", Common.CostType.GetModel(_customerToken, new System.Guid(f2)).Name);
+                row.SetField<string>("教师类型", Common.CostType.GetModel(_customerToken, new System.Guid(typeId)).Name);
                 row.SetField<string>("级别", LevelType.GetModel(_customerToken, _periodid_real[i].LevelTypeId).LevelTypeName);
                 // An empty or missing degree becomes an empty cell instead of a lookup.
                 if (_periodid_real[i].Degree != null && _periodid_real[i].Degree != System.Guid.Empty)
                 {
-                    var f1 = _periodid_real[i].Degree.ToString();
-                    row.SetField<string>("现学历", Common.CostType.GetModel(_customerToken, new System.Guid(f1)).Name);
+                    var degreeId = _periodid_real[i].Degree.ToString();
+                    row.SetField<string>("现学历", Common.CostType.GetModel(_customerToken, new System.Guid(degreeId)).Name);
                 }
                 else
                 {

@@ -144,9 +144,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
                     // Host unit columns stay empty for rows without a plan detail.
                     if (item.PlanDetailId != null)
                     {
-                        var p1 = TortaVia.NetTrmp.TrainPlan.BLL.Plan.PlanDetail.GetModel(CustomerToken, item.PlanDetailId.Value, null, null, null);
-                        row.SetField<string>("主办单位ID", p1.HostUnitId);
-                        row.SetField<string>("主办单位", TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(p1.HostUnitId));
+                        var planDetail = TortaVia.NetTrmp.TrainPlan.BLL.Plan.PlanDetail.GetModel(CustomerToken, item.PlanDetailId.Value, null, null, null);
+                        row.SetField<string>("主办单位ID", planDetail.HostUnitId);
+                        row.SetField<string>("主办单位", TortaVia.NetTrmp.Common.BLL.Company.GetCompanyNameWithParent(planDetail.HostUnitId));
                     }
                     // A GUID teacher ID marks an external teacher, whose account is left blank;
                     // other IDs are internal usernames, shown as the account.

@@ -103,14 +103,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
                 for (int i = 0; i < subCompanyList.Count; i++)
                 {
                     //加是为了把自己加到最前面
-                    var model1 = new CompanyModel();
+                    var currentCompany = new CompanyModel();
                     // Only on the first pass is the current company inserted ahead of its
                     // sub-companies. The result is that it appears exactly once, at the top.
                     if (i == 0)
                     {
-                        model1.Id = CompanyId;
-                        model1.Name = Company.GetModelByCache(CompanyId).Name;
-                        CompanyList.Add(model1);
+                        currentCompany.Id = CompanyId;
+                        currentCompany.Name = Company.GetModelByCache(CompanyId).Name;
+                        CompanyList.Add(currentCompany);
                     }
                     var model = new CompanyModel();
                     model.Id = subCompanyList[i].Id;

@@ -91,28 +91,28 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			this.TableValue.Columns.Add("授课费用");
 			this.TableValue.Columns.Add("授课次数");
 
-			DateTime? time1 = null;
-			DateTime? time2 = null;
-			DateTime dateTime;
-			// A blank or unparsable BeginTime leaves time1 null, so no lower date bound is passed
+			DateTime? beginTime = null;
+			DateTime? endTime = null;
+			DateTime beginValue;
+			// A blank or unparsable BeginTime leaves beginTime null, so no lower date bound is passed
 			// on; EndTime below works the same way.
 			if (!string.IsNullOrWhiteSpace(this.BeginTime))
 			{
-				if (DateTime.TryParse(this.BeginTime, out dateTime))
+				if (DateTime.TryParse(this.BeginTime, out beginValue))
 				{
-					time1 = new DateTime?(dateTime);
+					beginTime = new DateTime?(beginValue);
 				}
 			}
-			DateTime dateTime2;
+			DateTime endValue;
 			if (!string.IsNullOrWhiteSpace(this.EndTime))
 			{
-				if (DateTime.TryParse(this.EndTime, out dateTime2))
+				if (DateTime.TryParse(this.EndTime, out endValue))
 				{
-					time2 = new DateTime?(dateTime2);
+					endTime = new DateTime?(endValue);
 				}
 			}
 
-			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
+			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
 					select new { TeacherId = t.Field<string>("TeacherId"), TeacherName = t.Field<string>("TeacherName"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost"), TeachNum = t.Field<int>("TeachNum") }).ToList();
 
 
@@ -122,7 +122,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				// Same query with the flag set to true; its rows are appended after the first set,
 				// so one teacher can show up twice, numbered separately.
-				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, true, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
+				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, true, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
                                                                               select new { TeacherId = t.Field<string>("TeacherId"), TeacherName = t.Field<string>("TeacherName"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost"), TeachNum = t.Field<int>("TeachNum") }).ToList();
 				list.AddRange(collection);
 			}

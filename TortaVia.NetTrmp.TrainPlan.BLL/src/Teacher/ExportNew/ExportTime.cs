@@ -87,27 +87,27 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			this.TableValue.Columns.Add("授课课时");
 			this.TableValue.Columns.Add("授课费用");
 
-			DateTime? time1 = null;
-			DateTime? time2 = null;
-			DateTime dateTime;
-			// A blank or unparsable BeginTime leaves time1 null, so the range is left open on that
+			DateTime? beginTime = null;
+			DateTime? endTime = null;
+			DateTime beginValue;
+			// A blank or unparsable BeginTime leaves beginTime null, so the range is left open on that
 			// side; EndTime is handled the same way.
 			if (!string.IsNullOrWhiteSpace(this.BeginTime))
 			{
-				if (DateTime.TryParse(this.BeginTime, out dateTime))
+				if (DateTime.TryParse(this.BeginTime, out beginValue))
 				{
-					time1 = new DateTime?(dateTime);
+					beginTime = new DateTime?(beginValue);
 				}
 			}
-			DateTime dateTime2;
+			DateTime endValue;
 			if (!string.IsNullOrWhiteSpace(this.EndTime))
 			{
-				if (DateTime.TryParse(this.EndTime, out dateTime2))
+				if (DateTime.TryParse(this.EndTime, out endValue))
 				{
-					time2 = new DateTime?(dateTime2);
+					endTime = new DateTime?(endValue);
 				}
 			}
-			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
+			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
 					select new { CreateTime = t.Field<string>("CreateTime"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 
 			// This check compares against null, not Guid.Empty, so an empty Guid still runs the
@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				// This second query passes null instead of ThreeMembers, so that filter is not
 				// applied to the rows added here.
-				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, time1, time2, null, this.SelectedLevelId, true, null, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
+				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, true, null, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
                                                                  select new { CreateTime = t.Field<string>("CreateTime"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 				list.AddRange(collection);
 			}

@@ -105,8 +105,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Import.Extemal
         }
         public bool IsEmail(string inputData)
         {
-            System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex(@"^[\w-]+@[\w-]+\.(com|net|org|edu|mil|tv|biz|info)$");//匹配正确的Email地址的正则表达式
-            System.Text.RegularExpressions.Match m = reg1.Match(inputData);
+            System.Text.RegularExpressions.Regex emailRegex = new System.Text.RegularExpressions.Regex(@"^[\w-]+@[\w-]+\.(com|net|org|edu|mil|tv|biz|info)$");//匹配正确的Email地址的正则表达式
+            System.Text.RegularExpressions.Match m = emailRegex.Match(inputData);
             return m.Success;
 
         }
