@@ -137,8 +137,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             }
             // Teachers are added to the same Students list, keyed by TeacherId, so a teacher who
             // is also enrolled appears twice.
-            var list2 = TrainImpCourse.Search<Model.TrainImplement.TrainImpCourse>(customerToken, null, model.ImpId, null, null, null, null, null, 0, null, null, null, DelSign: 0, pageInfo: null);
-            foreach (var item in list2)
+            var courses = TrainImpCourse.Search<Model.TrainImplement.TrainImpCourse>(customerToken, null, model.ImpId, null, null, null, null, null, 0, null, null, null, DelSign: 0, pageInfo: null);
+            foreach (var item in courses)
             {
                 var st = new SyncMessageStudent();
                 st.Username = item.TeacherId;

@@ -134,11 +134,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 decimal classHour = -1;
                 if (!string.IsNullOrWhiteSpace(classHourStr))
                 {
-                    decimal classHour1;
-                    if (decimal.TryParse(classHourStr, out classHour1))
+                    decimal parsedClassHour;
+                    if (decimal.TryParse(classHourStr, out parsedClassHour))
                     {
                         // Rounded to one decimal before the cap check, so 3.46 becomes 3.5.
-                        classHour = Decimal.Round(classHour1, 1);
+                        classHour = Decimal.Round(parsedClassHour, 1);
 
                         // The cap is the plan's own total class hours, read once before the loop.
                         if (classHour > trainImplementModel.CountClassHour)
@@ -159,10 +159,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 {
                     // Substring match, not equality. "Test" also matches "Final Test", which can
                     // make a unique name look ambiguous and force the exam code to be filled in.
-                    List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpExam> listOne = impExamAll.Where(p => p.ExamName.Contains(examName)).ToList();//找到所有考试名称包含该名称的对象
-                    if (listOne.Count > 0)
+                    List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpExam> nameMatches = impExamAll.Where(p => p.ExamName.Contains(examName)).ToList();//找到所有考试名称包含该名称的对象
+                    if (nameMatches.Count > 0)
                     {
-                        if (listOne.Count > 1)
+                        if (nameMatches.Count > 1)
                         {
                             if (!string.IsNullOrWhiteSpace(examUniqKey))
                             {
@@ -173,8 +173,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                                     // The code is only used when the name matches several exams.
                                     // If the name matches exactly one, any code in the row is
                                     // ignored.
-                                    var listOne2 = listOne.Where(p => p.TrainExamId == examIdIng).ToList();//找到考试编码相等的对象
-                                    if (listOne2.Count == 0)
+                                    var codeMatches = nameMatches.Where(p => p.TrainExamId == examIdIng).ToList();//找到考试编码相等的对象
+                                    if (codeMatches.Count == 0)
                                     {
                                         this.ShowError(row - 2, "第" + row + "行【考试编码】未找到，请确认编码是否正确！");
                                     }
@@ -193,7 +193,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                         {
                             // A single name match picks that exam. If no exam name is given,
                             // examIdIng stays Guid.Empty.
-                            examIdIng = listOne[0].TrainExamId;
+                            examIdIng = nameMatches[0].TrainExamId;
                         }
                     }
                     else
@@ -225,15 +225,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
 
                 // -1 marks "no score given". It becomes 0 when a new score row is added and blocks
                 // the update of an existing score.
-                decimal examScore1 = -1;
+                decimal examScoreValue = -1;
                 if (!string.IsNullOrWhiteSpace(examScore))
                 {
                     if (decimal.TryParse(examScore, out var decResult))
                     {
                         // Rounded to one decimal. Only the upper bound of 100 is checked here.
-                        examScore1 = Decimal.Round(decResult, 1);
+                        examScoreValue = Decimal.Round(decResult, 1);
 
-                        if (examScore1 > 100)
+                        if (examScoreValue > 100)
                         {
                             this.ShowError(row - 2, "第" + row + "行【考试成绩】最大分数为100，请您修改考试成绩！");
                         }
@@ -252,7 +252,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 // replace it with an existing student's ID.
                 trainImportExamScore.TrainStudentId = Guid.NewGuid();
                 trainImportExamScore.TrainImpId = ImpId;
-                trainImportExamScore.ExamScore = examScore1;
+                trainImportExamScore.ExamScore = examScoreValue;
                 trainImportExamScore.ExamScoreType = examScoreType;
                 trainImportExamScore.Creator = CurUsername;
                 trainImportExamScore.AddTime = DateTime.Now;
