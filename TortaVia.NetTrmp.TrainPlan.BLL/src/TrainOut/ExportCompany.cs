@@ -107,16 +107,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
                 // Both dates must be in yyyy-MM-dd form, otherwise ParseExact throws; the filter
                 // only runs when both are given.
-                var dt1 = DateTime.ParseExact(BeginTrainingTime, "yyyy-MM-dd",
+                var beginDate = DateTime.ParseExact(BeginTrainingTime, "yyyy-MM-dd",
                 System.Globalization.CultureInfo.CurrentCulture);
 
-                var dt2 = DateTime.ParseExact(EndTrainingTime, "yyyy-MM-dd",
+                var endDate = DateTime.ParseExact(EndTrainingTime, "yyyy-MM-dd",
                 System.Globalization.CultureInfo.CurrentCulture);
 
                 // A training is kept only when it lies wholly inside the range, for example
                 // 2024-01-10 to 2024-01-20 against a range ending 2024-01-15 is dropped.
-                costModel = costModel.Where(p => p.BeginTime >= dt1 && p.EndTime < dt2.AddDays(1)).ToList();
-                costRes = costRes.Where(p => p.BeginTime >= dt1 && p.EndTime < dt2.AddDays(1)).ToList();
+                costModel = costModel.Where(p => p.BeginTime >= beginDate && p.EndTime < endDate.AddDays(1)).ToList();
+                costRes = costRes.Where(p => p.BeginTime >= beginDate && p.EndTime < endDate.AddDays(1)).ToList();
             }
 
             var Companys =

@@ -129,7 +129,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                     {
                         // Only the train-out id is used as a filter; all other criteria are null
                         // and the last argument is 0.
-                        var mL_EmpInfo = TrainOutEmpInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo>(CustomerToken,null, f.TrainOutId, null, null, null, null, null, null, null, null, 0).Select(t => new {
+                        var empInfos = TrainOutEmpInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo>(CustomerToken,null, f.TrainOutId, null, null, null, null, null, null, null, null, 0).Select(t => new {
                             CompanyId = TortaVia.NetTrmp.Common.BLL.People.GetCompanyIDByUsername(t.Username),
                             CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(t.Username),
                             CompanyPath = "",
@@ -141,16 +141,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
 
                         // Trainees with PersonnelStatus 1 are left out of the export.
-                        var cc = mL_EmpInfo.Where(p => p.PersonnelStatus != 1).ToList();
+                        var trainees = empInfos.Where(p => p.PersonnelStatus != 1).ToList();
 
                         // A train-out with no remaining trainees sets control to false. The loop
                         // still continues over the other train-outs.
-                        if (cc.Count > 0)
+                        if (trainees.Count > 0)
                         {
 
 
 
-                            foreach (var f2 in cc)
+                            foreach (var trainee in trainees)
                             {
                                 i++;
 
@@ -165,17 +165,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                                 status = Regex.Replace(status, @"<a (.*?)>", "", RegexOptions.Compiled);
                                 status = Regex.Replace(status, @"</a>", "");
 
-                                string status2 = "";
+                                string completionStatus = "";
                                 // Builds "未完成(done/limit)" unless the graduate count equals the
                                 // people limit exactly, e.g. 3 of 5 gives "未完成(3/5)" and 5 of 5
                                 // gives "已完成(5/5)".
                                 if (f.NumberGraduates != f.PeopleLimitNum)
                                 {
-                                    status2 = "未完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
+                                    completionStatus = "未完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
                                 }
                                 else
                                 {
-                                    status2 = "已完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
+                                    completionStatus = "已完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
                                 }
 
                                 DataRow dataRow = TableValue.NewRow();
@@ -212,12 +212,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                                     }
 
                                     dataRow.SetField<string>("结业状态", sate);
-                                    dataRow.SetField<string>("参培结业人账号", f2.Username);
-                                    dataRow.SetField<string>("参培结业人姓名", f2.Realname);
+                                    dataRow.SetField<string>("参培结业人账号", trainee.Username);
+                                    dataRow.SetField<string>("参培结业人姓名", trainee.Realname);
                                 }
                                 else
                                 {
-                                    dataRow.SetField<string>("结业状态", status2);
+                                    dataRow.SetField<string>("结业状态", completionStatus);
                                     // Each of these calls runs another query and name lookups for
                                     // the same train-out.
                                     dataRow.SetField<string>("已结业人", CompletedUser(CustomerToken,f.TrainOutId));
@@ -260,14 +260,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                         status = Regex.Replace(status, @"<a (.*?)>", "", RegexOptions.Compiled);
                         status = Regex.Replace(status, @"</a>", "");
 
-                        string status2 = "";
+                        string completionStatus = "";
                         if (f.NumberGraduates != f.PeopleLimitNum)
                         {
-                            status2 = "未完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
+                            completionStatus = "未完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
                         }
                         else
                         {
-                            status2 = "已完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
+                            completionStatus = "已完成(" + f.NumberGraduates + "/" + f.PeopleLimitNum + ")";
                         }
 
                         DataRow dataRow = TableValue.NewRow();
@@ -303,9 +303,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
                             dataRow.SetField<string>("结业状态", sate);
 
-                            var status3 = "";
+                            var traineeNames = "";
 
-                            var mL_EmpInfo = TrainOutEmpInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo>(CustomerToken, null, f.TrainOutId, null, null, null, null, null, null, null, null, 0).Select(t => new {
+                            var empInfos = TrainOutEmpInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo>(CustomerToken, null, f.TrainOutId, null, null, null, null, null, null, null, null, 0).Select(t => new {
                                 CompanyId = TortaVia.NetTrmp.Common.BLL.People.GetCompanyIDByUsername(t.Username),
                                 CompanyName = TortaVia.NetTrmp.Common.BLL.People.GetCompanyNameByUsername(t.Username),
                                 CompanyPath = "",
@@ -317,23 +317,23 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
 
                             // Same filter as the first pass: PersonnelStatus 1 is excluded.
-                            var cc = mL_EmpInfo.Where(p => p.PersonnelStatus != 1).ToList();
+                            var trainees = empInfos.Where(p => p.PersonnelStatus != 1).ToList();
 
-                            foreach(var c in cc)
+                            foreach(var trainee in trainees)
                             {
                                 // Each entry is "name[account];", e.g. two trainees give
                                 // "A[a1];B[b2];". The same text goes into both the account and
                                 // name columns.
-                                status3 = status3 + c.Realname + "[" + c.Username + "];";
+                                traineeNames = traineeNames + trainee.Realname + "[" + trainee.Username + "];";
                             }
 
-                            dataRow.SetField<string>("参培结业人账号", status3);
-                            dataRow.SetField<string>("参培结业人姓名", status3);
+                            dataRow.SetField<string>("参培结业人账号", traineeNames);
+                            dataRow.SetField<string>("参培结业人姓名", traineeNames);
                         }
                         else
                         {
                            
-                            dataRow.SetField<string>("结业状态", status2);
+                            dataRow.SetField<string>("结业状态", completionStatus);
                             dataRow.SetField<string>("已结业人", CompletedUser(CustomerToken, f.TrainOutId));
                             dataRow.SetField<string>("未结业人", UnearnedUser(CustomerToken, f.TrainOutId));
                         }

@@ -341,9 +341,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
                 NetTrmpEnvironment.Logger.Error("开始执行7：" + JsonConvert.SerializeObject(outPut) + "人员" + JsonConvert.SerializeObject(outemp));
                 // All records and participants are inserted in one call after the loop, so an
                 // exception anywhere earlier means nothing from this run is saved.
-                var result2 = TrainOut.InsertTrainOutData(customerToken, outPut, outemp);
+                var inserted = TrainOut.InsertTrainOutData(customerToken, outPut, outemp);
 
-                NetTrmpEnvironment.Logger.Error("数据返回结果：" + result2);
+                NetTrmpEnvironment.Logger.Error("数据返回结果：" + inserted);
 
 
             }
