@@ -35,13 +35,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
             base.TableValue.Columns.Add("授课费用");
             // A begin or end time that does not parse is dropped, leaving that bound open instead
             // of failing the export.
-            DateTime? ctime = null, ltime = null;
+            DateTime? beginTime = null, endTime = null;
             if (!string.IsNullOrWhiteSpace(BeginTime))
             {
                 DateTime tempdt;
                 if (DateTime.TryParse(BeginTime, out tempdt))
                 {
-                    ctime = tempdt;
+                    beginTime = tempdt;
                 }
             }
             if (!string.IsNullOrWhiteSpace(EndTime))
@@ -49,10 +49,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
                 DateTime tempdt;
                 if (DateTime.TryParse(EndTime, out tempdt))
                 {
-                    ltime = tempdt;
+                    endTime = tempdt;
                 }
             }
-            var dt = Inner.GetTeacherCompany(CustomerToken, null, StatisticsType, TeacherType, CompanyId, ctime, ltime, null, null);                   // 获取机构老师课时统计
+            var dt = Inner.GetTeacherCompany(CustomerToken, null, StatisticsType, TeacherType, CompanyId, beginTime, endTime, null, null);                   // 获取机构老师课时统计
 
             var dtList = dt.AsEnumerable().Select(t => new { HostUnitID = t.Field<string>("HostUnitID"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 

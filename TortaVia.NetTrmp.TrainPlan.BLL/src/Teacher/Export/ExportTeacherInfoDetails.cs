@@ -74,13 +74,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
             base.TableValue.Columns.Add("授课费用");
             base.TableValue.Columns.Add("填写截止时间");
             // A begin or end time that does not parse is ignored, leaving that bound open.
-            DateTime? ctime = null, ltime = null;
+            DateTime? beginTime = null, endTime = null;
             if (!string.IsNullOrWhiteSpace(BeginTime))
             {
                 DateTime tempdt;
                 if (DateTime.TryParse(BeginTime, out tempdt))
                 {
-                    ctime = tempdt;
+                    beginTime = tempdt;
                 }
             }
             if (!string.IsNullOrWhiteSpace(EndTime))
@@ -88,10 +88,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
                 DateTime tempdt;
                 if (DateTime.TryParse(EndTime, out tempdt))
                 {
-                    ltime = tempdt;
+                    endTime = tempdt;
                 }
             }
-            var dt = Inner.GetTeacherDetails(CustomerToken, TeacherType, CompanyId, ctime, ltime, IncomingType, IncomingValue);        // 获取机构老师授课信息
+            var dt = Inner.GetTeacherDetails(CustomerToken, TeacherType, CompanyId, beginTime, endTime, IncomingType, IncomingValue);        // 获取机构老师授课信息
             var dtList = dt.AsEnumerable().Select(t => new
             {
                 ImpId = t.Field<Guid>("ImpId"),
@@ -159,13 +159,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
                         row.SetField<string>("授课教师账号", item.TeacherId);
                     }
                     row.SetField<string>("授课教师", item.TeacherName);
-                    if (Guid.TryParse(item.TeacherId, out Guid sFlag))
+                    if (Guid.TryParse(item.TeacherId, out Guid externalTeacherId))
                     {
                         // External teachers take their unit from the external teacher record;
                         // internal ones take it from their person record, or blank when none is
                         // found.
-                        var temp = Extemal.GetModel(CustomerToken, sFlag);
-                        row.SetField<string>("授课教师单位", temp.CompanyName);
+                        var externalTeacher = Extemal.GetModel(CustomerToken, externalTeacherId);
+                        row.SetField<string>("授课教师单位", externalTeacher.CompanyName);
                         row.SetField<string>("授课教师类型", "外聘");
                     }
                     else

@@ -95,9 +95,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
             TableValue.Columns.Add("填写时间");
 
             // 转换开始时间 
-            DateTime? bt = null;
+            DateTime? beginTime = null;
             // 转换结束时间
-            DateTime? et = null;
+            DateTime? endTime = null;
             // An empty or unparsable BeginTime or EndTime leaves the bound null, so that side of
             // the period is not filtered.
             DateTime bTimeValue;
@@ -105,7 +105,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
             {
                 if (DateTime.TryParse(BeginTime, out bTimeValue))
                 {
-                    bt = bTimeValue;
+                    beginTime = bTimeValue;
                 }
             }
             DateTime eTimeValue;
@@ -113,11 +113,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
             {
                 if (DateTime.TryParse(EndTime, out eTimeValue))
                 {
-                    et = eTimeValue;
+                    endTime = eTimeValue;
                 }
             }
 
-            var list = Inner.GetTeacherDetailsNew(CustomerToken, TeacherType, CompanyId, bt, et, IncomingType, IncomingValue, SelectedLevelId, false, ThreeMembers, PersonnelLevel, Job, TeacherTypeId, employmentType).AsEnumerable().Select(t => new
+            var list = Inner.GetTeacherDetailsNew(CustomerToken, TeacherType, CompanyId, beginTime, endTime, IncomingType, IncomingValue, SelectedLevelId, false, ThreeMembers, PersonnelLevel, Job, TeacherTypeId, employmentType).AsEnumerable().Select(t => new
             {
                 ImpId = t.Field<Guid>("ImpId"),
                 PlanDetailId = t.Field<Guid?>("PlanDetailId"),
@@ -139,7 +139,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
             // false, and rows from both are appended without removing duplicates.
             if (SelectedLevelId != Guid.Empty)
             {
-                list.AddRange(Inner.GetTeacherDetailsNew(CustomerToken, TeacherType, CompanyId, bt, et, IncomingType, IncomingValue, SelectedLevelId, true, ThreeMembers, PersonnelLevel, Job, TeacherTypeId, employmentType).AsEnumerable().Select(t => new
+                list.AddRange(Inner.GetTeacherDetailsNew(CustomerToken, TeacherType, CompanyId, beginTime, endTime, IncomingType, IncomingValue, SelectedLevelId, true, ThreeMembers, PersonnelLevel, Job, TeacherTypeId, employmentType).AsEnumerable().Select(t => new
                 {
                     ImpId = t.Field<Guid>("ImpId"),
                     PlanDetailId = t.Field<Guid?>("PlanDetailId"),

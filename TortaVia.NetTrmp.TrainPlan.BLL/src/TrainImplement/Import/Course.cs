@@ -117,33 +117,33 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 // Each check records an error but keeps validating, so one pass reports every bad
                 // cell in the file.
                 IsNullResult(courseName, rowIndex, "课程名称");
-                decimal cd = 0;
-                decimal ch = 0;
+                decimal costPerHour = 0;
+                decimal classHours = 0;
                 // For these customers the pay column is not required; cost stays 0 when the column
                 // is blank or absent.
                 if (CustomerToken != "nettrmp.app.customer.braratia" && CustomerToken != "nettrmp.app.customer.lanvivo")
                     if (!IsNullResult(cost, rowIndex, "课酬（每课时）"))
                     {
-                        cd = IsNumResult(cost, rowIndex, "课酬（每课时）");
+                        costPerHour = IsNumResult(cost, rowIndex, "课酬（每课时）");
                     }
                 if (!IsNullResult(countClassHour, rowIndex, "授课课时"))
                 {
-                    ch = IsNumResult(countClassHour, rowIndex, "授课课时");
+                    classHours = IsNumResult(countClassHour, rowIndex, "授课课时");
                 }
-                DateTime bt = DateTime.MinValue;
-                DateTime et = DateTime.MinValue;
+                DateTime beginDate = DateTime.MinValue;
+                DateTime endDate = DateTime.MinValue;
 
                 if (!IsNullResult(beginTime, rowIndex, "开始时间"))
                 {
-                    bt = IsDateResult(beginTime, rowIndex, "开始时间");
+                    beginDate = IsDateResult(beginTime, rowIndex, "开始时间");
                 }
                 if (!IsNullResult(endTime, rowIndex, "结束时间"))
                 {
-                    et = IsDateResult(endTime, rowIndex, "结束时间");
+                    endDate = IsDateResult(endTime, rowIndex, "结束时间");
                 }
                 // Dates that failed to parse stay at DateTime.MinValue, so a bad begin time never
                 // triggers this check but a bad end time does.
-                if (bt > et)
+                if (beginDate > endDate)
                 {
                     // Row numbers are offset by 2: one for the header row and one because rowIndex
                     // starts at 0.
@@ -152,8 +152,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
 
                 if (!IsNullResult(sourceRemuneration, rowIndex, "课酬来源"))
                 {
-                    string[] sc = new string[] { "培训费", "工资" };
-                    if (!sc.Contains(sourceRemuneration))
+                    string[] remunerationSources = new string[] { "培训费", "工资" };
+                    if (!remunerationSources.Contains(sourceRemuneration))
                     {
                         ShowError(1, "第" + (rowIndex + 2).ToString() + "行【课酬来源】列只能为(培训费/工资)！");
                     }
@@ -215,14 +215,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 model.AddTime = DateTime.Now;
                 model.DelSign = 0;
                 model.CourseName = courseName;
-                model.BeginTime = bt;
-                model.EndTime = et;
+                model.BeginTime = beginDate;
+                model.EndTime = endDate;
                 model.TeacherId = teacherId;
                 model.TeacherName = teacherName;
                 model.TeacherType = teacherType;
                 model.SourceRemuneration = sourceRemuneration;
-                model.CountClassHour = ch;
-                model.Cost = cd;
+                model.CountClassHour = classHours;
+                model.Cost = costPerHour;
                 model.Remark = remark;
                 if (!string.IsNullOrEmpty(evaluationScore))
                     model.EvaluationScore = IsNumResult(evaluationScore, rowIndex, "评估分数");
@@ -243,17 +243,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
         /// <returns>成功或失败的状态</returns>
         protected override bool SavaData()
         {
-            bool b = true;
+            bool saved = true;
             // Stops at the first failed insert; rows already added before it stay saved.
             foreach (Model.TrainImplement.TrainImpCourse importStudent in courses)
             {
                 if (!TrainImpCourse.Add(CustomerToken, importStudent))
                 {
-                    b = false;
+                    saved = false;
                     break;
                 }
             }
-            if (b) return true;
+            if (saved) return true;
             ShowError(-2, "数据保存失败！");
             return false;
 
