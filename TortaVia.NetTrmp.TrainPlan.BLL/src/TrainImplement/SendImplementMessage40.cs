@@ -45,12 +45,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             var yearPlan = YearResolve.YearResolveDetail.GetModel(customerToken, model.ResolveDetailId);
             // 100000 is kept as the company value whenever the company's LinkId does not parse as
             // an int, including when it is null or empty.
-            int? 展示绑定 = 100000;
-            if (int.TryParse(company.LinkId, out var bdx) == true)
+            int? linkId = 100000;
+            if (int.TryParse(company.LinkId, out var parsedLinkId) == true)
             {
-                展示绑定 = bdx;
+                linkId = parsedLinkId;
             }
-            message.ProjectCompany = 展示绑定;
+            message.ProjectCompany = linkId;
             message.ProjectCompanyName = company.Name;
             if (PlanDetail != null)
             {
@@ -80,13 +80,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 }
                 // The tag is the text before the first '|' in Remark. For example "Safety|2h"
                 // gives "Safety", and a Remark with no '|' is used whole.
-                var ss = PlanDetail.Remark?.Split('|');
+                var remarkParts = PlanDetail.Remark?.Split('|');
                 // Split never returns an empty array, so this check only guards against a null
                 // Remark.
-                if (ss != null && ss.Length > 0)
+                if (remarkParts != null && remarkParts.Length > 0)
                 {
-                    NetTrmpEnvironment.Logger.Error("aaaa4" + ss[0]);
-                    message.TagName = ss[0];
+                    NetTrmpEnvironment.Logger.Error("aaaa4" + remarkParts[0]);
+                    message.TagName = remarkParts[0];
                 }
                 else
                 {
@@ -175,19 +175,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             var company = NetTrmp.Common.BLL.Company.GetModel(model.CompanyId);
             var PlanDetail = TrainPlan.BLL.Plan.PlanDetail.GetModel(customerToken, model.PlanDetailId, null, null, null, 0);
             var yearPlan = YearResolve.YearResolveDetail.GetModel(customerToken, model.ResolveDetailId);
-            int? 展示绑定 = 100000;
-            if (int.TryParse(company.LinkId, out var bdx) == true)
+            int? linkId = 100000;
+            if (int.TryParse(company.LinkId, out var parsedLinkId) == true)
             {
-                展示绑定 = bdx;
+                linkId = parsedLinkId;
             }
-            message.ProjectCompany = 展示绑定;
+            message.ProjectCompany = linkId;
             message.ProjectCompanyName = company.Name;
             if (PlanDetail != null)
             {
-                var ss = PlanDetail.Remark?.Split('|');
-                if (ss != null && ss.Length > 0)
+                var remarkParts = PlanDetail.Remark?.Split('|');
+                if (remarkParts != null && remarkParts.Length > 0)
                 {
-                    message.TagName = ss[0];
+                    message.TagName = remarkParts[0];
                 }
                 else
                 {

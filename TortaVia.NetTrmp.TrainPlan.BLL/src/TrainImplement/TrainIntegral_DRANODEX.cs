@@ -47,7 +47,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             //待新增的积分
             var integralPeople = new List<IntegralPeople>();
             //判断是否初始化
-            var isTwo = Integral.Integral.SearchNew<IntegralPeople>(cmd, Year: timeNow.Year);
+            var yearIntegrals = Integral.Integral.SearchNew<IntegralPeople>(cmd, Year: timeNow.Year);
 
             foreach (var item in courses)
             {
@@ -67,12 +67,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 //绑定获取的积分数量
                 //校级授课教师积分计算
                 //防止积分超过60
-                var isTwoCategoryAddScore = isTwo.Where(a => a.UserName == item.TeacherId && a.SecondCategoryId == 11).Sum(a => a.Score);
+                var categoryScore = yearIntegrals.Where(a => a.UserName == item.TeacherId && a.SecondCategoryId == 11).Sum(a => a.Score);
 
                 // WorkType 0 earns 1 point, any other value earns 2; the import sets 0 for
                 // in-hours teaching.
                 model.Score = item.WorkType == 0 ? 1 : 2;
-                var nowCountScore = isTwoCategoryAddScore + model.Score;
+                var nowCountScore = categoryScore + model.Score;
 
                 // Unreachable for teachers unless recorded scores are negative, since the new
                 // score is at least 1.
@@ -82,17 +82,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 if (nowCountScore >= 60)
                 {
                     // Already at or past the cap: no record is written for this course.
-                    if (isTwoCategoryAddScore >= 60)
+                    if (categoryScore >= 60)
                     {
                         model.Score = 0;
                         model.Remark = "积分已达上限，不在累加积分";
                         continue;
                     }
-                    if (isTwoCategoryAddScore < 60)
+                    if (categoryScore < 60)
                     {
                         // Trims the award to the remaining headroom, e.g. 59 recorded plus 2 gives
                         // 1.
-                        model.Score = 60 - isTwoCategoryAddScore;
+                        model.Score = 60 - categoryScore;
                         model.Remark = $"积分已达上限，只累加{model.Score}积分";
                     }
                 }
@@ -109,7 +109,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
 
 
             //所有进修班对象(防止重复生学分)
-            var programsprogramId = ImplementProcess.TrainingProgram.Search<TrainingProgram>(
+            var programs = ImplementProcess.TrainingProgram.Search<TrainingProgram>(
                 cmd, programId,
                 null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null,
@@ -118,9 +118,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 0,
                 null, null, null, null);
             //获取在岗班数量
-            var onJobCount = programsprogramId.Where(a => a.GetValueByXmlNodeName("CourseName") == "在岗").Count();
+            var onJobCount = programs.Where(a => a.GetValueByXmlNodeName("CourseName") == "在岗").Count();
             //获取业余班对象
-            var spareCount = programsprogramId.Where(a => a.GetValueByXmlNodeName("CourseName") == "业余").Count();
+            var spareCount = programs.Where(a => a.GetValueByXmlNodeName("CourseName") == "业余").Count();
             // Student points are awarded only when the program has at least one on-the-job or
             // spare-time class.
             if (onJobCount > 0 || spareCount > 0)
@@ -146,26 +146,26 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                         model.Score = 1;
 
                     //防止积分超过30
-                    var isTwoCategoryAddScore = isTwo.Where(a => a.UserName == item.StudentId && a.SecondCategoryId == 12).Sum(a => a.Score);
+                    var categoryScore = yearIntegrals.Where(a => a.UserName == item.StudentId && a.SecondCategoryId == 12).Sum(a => a.Score);
 
-                    var nowCountScore = isTwoCategoryAddScore + model.Score;
+                    var nowCountScore = categoryScore + model.Score;
 
                     if (nowCountScore == 0)
                         continue;
 
                     if (nowCountScore >= 30)
                     {
-                        if (isTwoCategoryAddScore >= 30)
+                        if (categoryScore >= 30)
                         {
                             model.Score = 0;
                             model.Remark = "积分已达上限，不再累加积分";
                             continue;
                         }
-                        if (isTwoCategoryAddScore < 30)
+                        if (categoryScore < 30)
                         {
                             // e.g. 29 recorded plus 1 gives 1; only reached when the sum meets 30
                             // exactly.
-                            model.Score = 30 - isTwoCategoryAddScore;
+                            model.Score = 30 - categoryScore;
                             model.Remark = $"积分已达上限，只累加{model.Score}积分";
                         }
                     }

@@ -129,29 +129,29 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
             // organization itself.
             if (Companys.Count == 0)
             {
-                var cmd = new CompanyModel();
-                cmd.Id = CompanyId;
-                cmd.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
-                Company.Add(cmd);
+                var companyModel = new CompanyModel();
+                companyModel.Id = CompanyId;
+                companyModel.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
+                Company.Add(companyModel);
             }
 
 
             for (int i = 0; i < Companys.Count; i++)
             {
-                var cmd = new CompanyModel();
+                var companyModel = new CompanyModel();
                 // The requested organization is added once, before its first sub-organization, so
                 // it always heads the list.
                 if (i == 0)
                 {
-                    cmd.Id = CompanyId;
-                    cmd.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
-                    Company.Add(cmd);
+                    companyModel.Id = CompanyId;
+                    companyModel.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
+                    Company.Add(companyModel);
                 }
 
-                cmd = new CompanyModel();
-                cmd.Id = Companys[i].Id;
-                cmd.Name = Companys[i].Name;
-                Company.Add(cmd);
+                companyModel = new CompanyModel();
+                companyModel.Id = Companys[i].Id;
+                companyModel.Name = Companys[i].Name;
+                Company.Add(companyModel);
 
             }
 

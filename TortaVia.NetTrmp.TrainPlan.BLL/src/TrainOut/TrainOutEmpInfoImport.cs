@@ -23,7 +23,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         /// <summary>
         /// 系统中已经存在培训人员
         /// </summary>
-        private List<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo> old_pydetail_list;
+        private List<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo> existingEmpInfoList;
         /// <summary>
         /// 待添加的对象集合
         /// </summary>
@@ -53,7 +53,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
  
             // Existing participants of the course are loaded once, so later rows are compared in
             // memory instead of querying per row.
-            old_pydetail_list = TrainOutEmpInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo>(CustomerToken, null, TrainOutId, null, null, null, null, null, null, null, null, null, null, null, null);
+            existingEmpInfoList = TrainOutEmpInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutEmpInfo>(CustomerToken, null, TrainOutId, null, null, null, null, null, null, null, null, null, null, null, null);
             //问题行数
             int errRow = 1;
             //Excel模板中约定的顺序
@@ -114,7 +114,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                 // Matching ignores case, so a staff number already in the course under different
                 // casing is not added again. Rows repeated inside the same file are not compared
                 // with each other, so each copy is queued.
-                var dbmodel = this.old_pydetail_list.FirstOrDefault(p => string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase) && p.TrainOutId == TrainOutId);
+                var dbmodel = this.existingEmpInfoList.FirstOrDefault(p => string.Equals(p.Username, empUserName, StringComparison.OrdinalIgnoreCase) && p.TrainOutId == TrainOutId);
                 var empComapanyId = NetTrmp.Common.BLL.People.GetCompanyIDByUsername(empUserName);
                 if (dbmodel == null)
                 {
@@ -149,7 +149,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
             this.TrainOutId = Guid.Empty;
             // The projection is lazy; company and person names are looked up each time the cached
             // sequence is enumerated, not now.
-            var tmpList = this.addPydetailList
+            var pendingList = this.addPydetailList
                 .Select(c => new
                 {
                     TrainOutEmpInfoId = c.TrainOutEmpInfoId,
@@ -162,11 +162,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                 });
             // The cache key is per operator, so a second import by the same user replaces the
             // first pending list. Nothing is written to the database here.
-            string cookieName = "train_empinfo-" + CurUsername;
-            NetTrmp.NetTrmpEnvironment.InProcessCache.Remove(cookieName);
+            string cacheKey = "train_empinfo-" + CurUsername;
+            NetTrmp.NetTrmpEnvironment.InProcessCache.Remove(cacheKey);
             if (this.TrainOutId == Guid.Empty)
             {
-                NetTrmp.NetTrmpEnvironment.InProcessCache.Insert(cookieName, tmpList);
+                NetTrmp.NetTrmpEnvironment.InProcessCache.Insert(cacheKey, pendingList);
 
             }
             return true;

@@ -145,9 +145,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
                 res.ProjectType = "OutTrain";
                 NetTrmp.Common.Model.Company company = NetTrmp.Common.BLL.Company.GetModel(outModel.CompanyId);
                 int? linkId = 100000;
-                if (int.TryParse(company.LinkId, out int subCompany))
+                if (int.TryParse(company.LinkId, out int parsedLinkId))
                 {
-                    linkId = subCompany;
+                    linkId = parsedLinkId;
                 }
                 res.ProjectCompany = linkId;
                 res.ProjectCompanyName = company.Name;

@@ -14,11 +14,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
 {
     public class SkillLevelExport : ExportFormData<Model.Requirement.RequireSkillLevel>
     {
-        private List<Model.Requirement.RequireSkillLevel> _periodid_real;
+        private List<Model.Requirement.RequireSkillLevel> _data;
         string CustomerToken;
         public SkillLevelExport(string target, string username, string companyId, List<Model.Requirement.RequireSkillLevel> data, string customerToken) : base(target, username, companyId, data)
         {
-            _periodid_real = data;
+            _data = data;
             CustomerToken = customerToken;
         }
         /// <summary>
@@ -37,7 +37,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement.Export
             for (int j = 0; j < this.TableValue.Rows.Count; j++)
             {
                 DataRow dr = this.TableValue.Rows[j];
-                var source = _periodid_real[j];
+                var source = _data[j];
                 var list = RequireSkillPeople.Search<Model.Requirement.RequireSkillPeople>(CustomerToken, SkillID: source.ID);
                 foreach (var type in require)
                 {

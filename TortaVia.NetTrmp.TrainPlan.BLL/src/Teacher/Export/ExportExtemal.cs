@@ -20,11 +20,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
         /// <summary>
         /// Keeps the rows given to the base export for use in WriteExtendData.
         /// </summary>
-        private List<Model.Teacher.Extemal> _periodid_real;
+        private List<Model.Teacher.Extemal> _data;
         private string _customerToken;
         public ExportExtemal(List<Model.Teacher.Extemal> data, string customerToken) : base(null, null, null, data)
         {
-            _periodid_real = data;
+            _data = data;
             _customerToken = customerToken;
         }
 

@@ -22,11 +22,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
         /// Rows here line up by index with the base table rows, so both must keep the same order
         /// and count.
         /// </summary>
-        private List<Model.Teacher.Inner> _periodid_real;
+        private List<Model.Teacher.Inner> _data;
         private string _customerToken;
         public ExportInner(List<Model.Teacher.Inner> data, string customerToken) : base(null, null, null, data)
         {
-            _periodid_real = data;
+            _data = data;
             _customerToken = customerToken;
         }
 
@@ -39,17 +39,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
             for (int i = 0; i < base.TableValue.Rows.Count; i++)
             {
                 DataRow row = base.TableValue.Rows[i];
-                row.SetField<string>("员工工号", _periodid_real[i].Username);
-                row.SetField<string>("所在单位", _periodid_real[i].CompanyName);
-                var typeId = _periodid_real[i].GetValueByXmlNodeName("TypeId");
+                row.SetField<string>("员工工号", _data[i].Username);
+                row.SetField<string>("所在单位", _data[i].CompanyName);
+                var typeId = _data[i].GetValueByXmlNodeName("TypeId");
                 // TypeId must hold a valid GUID; a missing or malformed value makes new Guid
                 // throw.
                 row.SetField<string>("教师类型", Common.CostType.GetModel(_customerToken, new System.Guid(typeId)).Name);
-                row.SetField<string>("级别", LevelType.GetModel(_customerToken, _periodid_real[i].LevelTypeId).LevelTypeName);
+                row.SetField<string>("级别", LevelType.GetModel(_customerToken, _data[i].LevelTypeId).LevelTypeName);
                 // An empty or missing degree becomes an empty cell instead of a lookup.
-                if (_periodid_real[i].Degree != null && _periodid_real[i].Degree != System.Guid.Empty)
+                if (_data[i].Degree != null && _data[i].Degree != System.Guid.Empty)
                 {
-                    var degreeId = _periodid_real[i].Degree.ToString();
+                    var degreeId = _data[i].Degree.ToString();
                     row.SetField<string>("现学历", Common.CostType.GetModel(_customerToken, new System.Guid(degreeId)).Name);
                 }
                 else

@@ -100,20 +100,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
             {
                 // The cast assumes Helper is the NPOI implementation; any other helper gives null
                 // and the next line throws.
-                Office.Excel.NPOI.Helper login = this.Helper as Office.Excel.NPOI.Helper;
+                Office.Excel.NPOI.Helper npoiHelper = this.Helper as Office.Excel.NPOI.Helper;
                 // SetRowHeight takes i + 6 while GetCell takes i + 5, so row indexing differs
                 // between the two calls. For i = 0, the cells read are in zero-based row 5, which
                 // is sheet row 6.
-                login.SetRowHeight(i + 6, 600);
-                ICell aiCell = login.GetCell(i + 5, 0, false);
-                ICell bjCell = login.GetCell(i + 5, 1, false);
-                ICell cjCell = login.GetCell(i + 5, 2, false);
-                ICell djCell = login.GetCell(i + 5, 3, false);
-                ICell ejCell = login.GetCell(i + 5, 4, false);
-                ICell fjCell = login.GetCell(i + 5, 5, false);
+                npoiHelper.SetRowHeight(i + 6, 600);
+                ICell aiCell = npoiHelper.GetCell(i + 5, 0, false);
+                ICell bjCell = npoiHelper.GetCell(i + 5, 1, false);
+                ICell cjCell = npoiHelper.GetCell(i + 5, 2, false);
+                ICell djCell = npoiHelper.GetCell(i + 5, 3, false);
+                ICell ejCell = npoiHelper.GetCell(i + 5, 4, false);
+                ICell fjCell = npoiHelper.GetCell(i + 5, 5, false);
                 // A new style and font are created for every data row, so large lists add that
                 // many styles to the workbook.
-                ICellStyle buttomStyle = login.GetCellStyle();
+                ICellStyle buttomStyle = npoiHelper.GetCellStyle();
                 buttomStyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
                 buttomStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
                 buttomStyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
@@ -121,7 +121,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
                 buttomStyle.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
                 buttomStyle.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;
                 buttomStyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
-                IFont font = login.Workbook.CreateFont();
+                IFont font = npoiHelper.Workbook.CreateFont();
                 font.FontHeightInPoints = 14;
                 font.FontName = "楷体_GB2312";
                 buttomStyle.SetFont(font);
@@ -139,11 +139,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
         /// <returns></returns>
         private DataTable GetData()
         {
-            string[] array = new string[6] { "序号", "员工号", "姓名", "单位", "签到", "备注" };
+            string[] columnCaptions = new string[6] { "序号", "员工号", "姓名", "单位", "签到", "备注" };
             var table = new DataTable();
-            foreach (var temp in array)
+            foreach (var caption in columnCaptions)
             {
-                table.Columns.Add(temp);
+                table.Columns.Add(caption);
             }
             var index = 0;
             // The row number starts at 1 and follows list order. The company name is looked up
