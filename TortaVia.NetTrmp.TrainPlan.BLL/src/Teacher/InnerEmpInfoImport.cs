@@ -295,7 +295,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 							inner.CompanyName = companyName;
 
 							inner.YearInfo = this.Year;
-							inner.MonthInfo = Convert.ToInt32(DateTime.Now.Month.ToString());
+							inner.MonthInfo = DateTime.Now.Month;
 							inner.Creator = this.CurUsername;
 							inner.AddTime = DateTime.Now;
 							inner.UpdatePerson = this.CurUsername;
@@ -335,7 +335,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 			inner.CompanyName = companyName;
 
 			inner.YearInfo = this.Year;
-			inner.MonthInfo = Convert.ToInt32(DateTime.Now.Month.ToString());
+			inner.MonthInfo = DateTime.Now.Month;
 			inner.Creator = this.CurUsername;
 			inner.AddTime = DateTime.Now;
 			inner.UpdatePerson = this.CurUsername;

@@ -82,7 +82,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 // every call.
                 if (objModel != null)
                 {
-                    NetTrmpEnvironment.InProcessCache.Insert(CacheKey, (object)objModel);
+                    NetTrmpEnvironment.InProcessCache.Insert(CacheKey, objModel);
                 }
             }
             return objModel;

@@ -100,7 +100,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				if (DateTime.TryParse(this.BeginTime, out beginValue))
 				{
-					beginTime = new DateTime?(beginValue);
+					beginTime = beginValue;
 				}
 			}
 			DateTime endValue;
@@ -108,11 +108,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				if (DateTime.TryParse(this.EndTime, out endValue))
 				{
-					endTime = new DateTime?(endValue);
+					endTime = endValue;
 				}
 			}
 
-			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
+			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, this.TeacherType, this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
 					select new { TeacherId = t.Field<string>("TeacherId"), TeacherName = t.Field<string>("TeacherName"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost"), TeachNum = t.Field<int>("TeachNum") }).ToList();
 
 
@@ -122,7 +122,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				// Same query with the flag set to true; its rows are appended after the first set,
 				// so one teacher can show up twice, numbered separately.
-				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, true, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
+				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherNameNew(this.CustomerToken, null, this.StatisticsType, this.TeacherType, this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, true, this.ThreeMembers, this.PersonnelLevel, this.Job, this.TeacherTypeId, this.employmentType).AsEnumerable()
                                                                               select new { TeacherId = t.Field<string>("TeacherId"), TeacherName = t.Field<string>("TeacherName"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost"), TeachNum = t.Field<int>("TeachNum") }).ToList();
 				list.AddRange(collection);
 			}

@@ -96,7 +96,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				if (DateTime.TryParse(this.BeginTime, out beginValue))
 				{
-					beginTime = new DateTime?(beginValue);
+					beginTime = beginValue;
 				}
 			}
 			DateTime endValue;
@@ -104,10 +104,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				if (DateTime.TryParse(this.EndTime, out endValue))
 				{
-					endTime = new DateTime?(endValue);
+					endTime = endValue;
 				}
 			}
-			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
+			var list = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, this.TeacherType, this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, false, this.ThreeMembers, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
 					select new { CreateTime = t.Field<string>("CreateTime"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 
 			// This check compares against null, not Guid.Empty, so an empty Guid still runs the
@@ -116,7 +116,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 			{
 				// This second query passes null instead of ThreeMembers, so that filter is not
 				// applied to the rows added here.
-				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, new int?(this.TeacherType), this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, true, null, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
+				var collection = (from t in TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Inner.GetTeacherDataTimeNew(this.CustomerToken, null, this.StatisticsType, this.TeacherType, this.CompanyId, beginTime, endTime, null, this.SelectedLevelId, true, null, this.PersonnelLevel, this.Job,this.teacherTypeId,this.employmentType).AsEnumerable()
                                                                  select new { CreateTime = t.Field<string>("CreateTime"), CountClassHour = t.Field<decimal>("CountClassHour"), Cost = t.Field<decimal>("Cost") }).ToList();
 				list.AddRange(collection);
 			}
