@@ -67,8 +67,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
             // Lookup by RecordId goes through Search, so at most the first match is returned, or
             // null when none.
             var list = Search<Model.Sms.SmsSendRecord>(customerToken, RecordId: RecordId);
-            return (from a in list
-                    select a).FirstOrDefault();
+            return list.FirstOrDefault();
         }
 
         /// <summary>

@@ -33,21 +33,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             // present either threshold can award the point.
             int minHour = 2;
 
-            var cmd = token;
             //获取课程
             var courses = TrainImpCourse.Search<Model.TrainImplement.TrainImpCourse>(
-                cmd,
+                token,
                 TrainImpId: impId);
             //获取学员学时
             var students = TrainImpStudent.Search<Model.TrainImplement.TrainImpStudent>(
-                cmd,
+                token,
                 TrainImpId: impId);
             //当年时间
             var timeNow = DateTime.Now;
             //待新增的积分
             var integralPeople = new List<IntegralPeople>();
             //判断是否初始化
-            var yearIntegrals = Integral.Integral.SearchNew<IntegralPeople>(cmd, Year: timeNow.Year);
+            var yearIntegrals = Integral.Integral.SearchNew<IntegralPeople>(token, Year: timeNow.Year);
 
             foreach (var item in courses)
             {
@@ -110,7 +109,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
 
             //所有进修班对象(防止重复生学分)
             var programs = ImplementProcess.TrainingProgram.Search<TrainingProgram>(
-                cmd, programId,
+                token, programId,
                 null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null,
                 null, null, null, null, null, null, null, null,

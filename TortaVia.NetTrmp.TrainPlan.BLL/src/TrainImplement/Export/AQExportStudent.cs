@@ -41,7 +41,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
         {
             this.TrainingClassName = TrainingClassName;
             this.CustomerToken = CustomerToken;
-            this.CustomerToken = CustomerToken;
             this.TeacherName = TeacherName;
             this.ClassHour = ClassHour;
             this.EndTime = EndTime;

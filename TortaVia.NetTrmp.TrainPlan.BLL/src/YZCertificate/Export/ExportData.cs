@@ -5,7 +5,6 @@ using TortaVia.NetTrmp;
 using TortaVia.Utility;
 using TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate;
 using TortaVia.NetTrmp.TrainPlan.Model.YZCertificate;
-using TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate;
 using TortaVia.Office.Excel;
 using System;
 using System.Data;

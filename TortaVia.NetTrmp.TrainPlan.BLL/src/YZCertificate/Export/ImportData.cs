@@ -79,7 +79,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.YZCertificate.Export
                 item.Creator = this.CurUsername;
                 item.CompanyId = TortaVia.NetTrmp.Common.BLL.People.GetCompanyIDByUsername(CurUsername);
                 item.DeleteSign = 0;
-                item.ExtendData = item.ExtendData;
 
                 // A bad type only records an error; the loop keeps going so every row is checked
                 // in one pass.
