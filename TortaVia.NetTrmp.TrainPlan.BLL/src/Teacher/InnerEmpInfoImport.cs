@@ -117,9 +117,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 		{
 			List<TeacherNew> data = this.GetData<TeacherNew>();
 
-			List<CostTypeModel> typeData = Common.CostType.Search<CostTypeModel>(this.CustomerToken, null, 603611, null, null, null, null,null,false,null,false,null,0)
+			List<CostTypeModel> typeData = Common.CostType.Search<CostTypeModel>(this.CustomerToken, null, (int)Model.Enums.MoudleId.Teacher_Type, null, null, null, null,null,false,null,false,null,0)
 				.OrderBy(p => p.OrderNum).ToList();
-			List<CostTypeModel> degreeData = Common.CostType.Search<CostTypeModel>(this.CustomerToken, null, 603612, null, null, null, null, null, false, null, false, null, 0)
+			List<CostTypeModel> degreeData = Common.CostType.Search<CostTypeModel>(this.CustomerToken, null, (int)Model.Enums.MoudleId.Qualifications_Type, null, null, null, null, null, false, null, false, null, 0)
 				.OrderBy(p => p.OrderNum).ToList();
 			// The second OrderBy replaces the first ordering, so the list ends up sorted by
 			// OrderNum. Rows still pick the first level whose name and type match.

@@ -41,7 +41,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Import.Extemal
             // Replaces any list built earlier, so the rows saved are always the ones enriched
             // here.
             extemalTeachers = GetData<Model.Teacher.Extemal>();
-            var costType = Common.CostType.Search<Model.Common.CostType>(CustomerToken, null, 603612, null, null, null, null, null, false, null, false, null, 0);
+            var costType = Common.CostType.Search<Model.Common.CostType>(CustomerToken, null, (int)Model.Enums.MoudleId.Qualifications_Type, null, null, null, null, null, false, null, false, null, 0);
             extemalTeachers?.ForEach(teacher =>
             {
                 // Age and sex come only from the ID card number; no other column is read for them.
