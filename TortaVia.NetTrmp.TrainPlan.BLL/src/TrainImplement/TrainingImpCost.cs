@@ -27,9 +27,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             var result = dal.Add(customerToken, model);
             if (result)
             {
-                // The change event fires only after a successful save. 602600 is the event code
+                // The change event fires only after a successful save. The TrainImp data type code is
                 // passed with the year and class id.
-                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.TrainImpId, 602600);
+                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.TrainImpId, (int)TortaVia.NetTrmp.Common.Enums.NetTrmpDataTypeEnum.TrainImp);
             }
 
             return result;
@@ -40,7 +40,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
 			var result = dal.Update(customerToken, model);
             if (result)
             {
-                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.TrainImpId, 602600);
+                ClassHourOrCostChangeEvent.OnChange(customerToken, model.Year, model.TrainImpId, (int)TortaVia.NetTrmp.Common.Enums.NetTrmpDataTypeEnum.TrainImp);
             }
             return result;
 		}

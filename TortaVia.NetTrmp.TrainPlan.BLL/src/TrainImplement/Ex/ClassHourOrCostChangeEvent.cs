@@ -52,15 +52,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Ex
         /// <summary>应用程序初始化时被调用,用于对数据缓存和事件的处理代码都都在这里加入</summary>
         public void OnApplicationInit()
         {
-            // Bound only to route key 602600, so only OnChange calls made with that module ID
-            // reach UpdateHour.
+            // Bound only to the TrainImp route key (602600), so only OnChange calls made with that
+            // code reach UpdateHour.
             NetTrmpEnvironment.MessageQueue.SetCustomer<ClassHourOrCostChange>(new MessageQueue.CustomerSetting<ClassHourOrCostChange>()
             {
                 MessageTypeId = ClassHourOrCostChange.MessageTypeId,
                 Action = UpdateHour,
                 CustomerQueueId = InitId,
                 ExchangeType = MessageQueue.ExchangeTypeEnum.Routing,
-                RouteKey = 602600.ToString()
+                RouteKey = ((int)TortaVia.NetTrmp.Common.Enums.NetTrmpDataTypeEnum.TrainImp).ToString()
             });
         }
 
