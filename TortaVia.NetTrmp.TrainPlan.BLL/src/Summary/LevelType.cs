@@ -72,7 +72,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
 		{
 			// The key holds only the id, for example "LevelTypeModel-<guid>", so every customer
 			// token shares one cache entry per id.
-			string key = "LevelTypeModel-" + LevelTypeId.ToString();
+			string key = "LevelTypeModel-" + LevelTypeId;
 			NetTrmpEnvironment.InProcessCache.Remove(key);
 		}
 
@@ -86,7 +86,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Summary
 		{
 			// Must build the same key as DeleteCache; the customerToken used by the loader takes
 			// no part in the key.
-			var key = "LevelTypeModel-" + LevelTypeId.ToString();
+			var key = "LevelTypeModel-" + LevelTypeId;
 			return NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, (p) => GetModel(customerToken, LevelTypeId));
 		}
 		#endregion

@@ -158,11 +158,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 
 				if (sex!="男" && sex != "女")
 				{
-					this.ShowError(j - 2, "第" + j.ToString() + "行【性别】信息只能为男或女！");
+					this.ShowError(j - 2, "第" + j + "行【性别】信息只能为男或女！");
 				}
 				if (string.IsNullOrWhiteSpace(typeName) || string.IsNullOrWhiteSpace(levelTypeName))
 				{
-					this.ShowError(j - 2, "第" + j.ToString() + "行【教师类型】列和【级别】列不能为空！");
+					this.ShowError(j - 2, "第" + j + "行【教师类型】列和【级别】列不能为空！");
 				}
 				else
 				{
@@ -235,17 +235,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 
 							if (nonExistentMark)
 							{
-								this.ShowError(j - 2, "第" + j.ToString() + "行教师数据已存在,不可重复添加！！");
+								this.ShowError(j - 2, "第" + j + "行教师数据已存在,不可重复添加！！");
 							}
 						}
 						else
 						{
-							this.ShowError(j - 2, "第" + j.ToString() + "行【" + typeName + "】类型下未找到级别为【" + levelTypeName + "】的信息！");
+							this.ShowError(j - 2, "第" + j + "行【" + typeName + "】类型下未找到级别为【" + levelTypeName + "】的信息！");
 						}
 					}
 					else
 					{
-						this.ShowError(j - 2, "第" + j.ToString() + "行【" + typeName + "】的教师类型名称未找到！");
+						this.ShowError(j - 2, "第" + j + "行【" + typeName + "】的教师类型名称未找到！");
 					}
 				}
 
@@ -259,7 +259,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
 					}
 					else
 					{
-						this.ShowError(j - 2, "第" + j.ToString() + "行【现学历】信息输入错误！");
+						this.ShowError(j - 2, "第" + j + "行【现学历】信息输入错误！");
 					}
 				}
 

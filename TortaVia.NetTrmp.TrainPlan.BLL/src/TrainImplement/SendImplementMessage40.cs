@@ -54,7 +54,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             message.ProjectCompanyName = company.Name;
             if (PlanDetail != null)
             {
-                NetTrmpEnvironment.Logger.Error("aaa0.5" + model.PlanDetailId.ToString());
+                NetTrmpEnvironment.Logger.Error("aaa0.5" + model.PlanDetailId);
                 // Only this customer token splits plan projects into PlanBM and PlanGS; every
                 // other customer gets the type Plan.
                 if (customerToken != "nettrmp.app.customer.braratia")
@@ -64,7 +64,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 }
                 else
                 {
-                    NetTrmpEnvironment.Logger.Error("aaaa2" + PlanDetail.LevelPlanId.ToString());
+                    NetTrmpEnvironment.Logger.Error("aaaa2" + PlanDetail.LevelPlanId);
                     // The level plan id is compared as a string, so the match depends on
                     // Guid.ToString producing lowercase text with hyphens.
                     if (PlanDetail.LevelPlanId.ToString() == "a9f31acb-ec88-47c1-8568-3b4b4a07e6e9")

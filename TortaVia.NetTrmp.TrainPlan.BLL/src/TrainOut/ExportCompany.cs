@@ -249,7 +249,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                     newrow.SetField<string>("完成率", item.CompletionRate + "%");
                     newrow.SetField<int>("总学员数", item.TotalTrainees);
                     newrow.SetField<int>("结业学员数", item.NumberGraduates);
-                    newrow.SetField<string>("结业率", item.GraduationRate.ToString() + "%");
+                    newrow.SetField<string>("结业率", item.GraduationRate + "%");
                     newrow.SetField<double>("预算费用(元)", item.CostBudgeting);
                     newrow.SetField<decimal>("实际费用(元)", item.ActualCost);
 

@@ -80,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                     var emp = TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(empUserName);
                     if (emp is null)
                     {
-                        this.ShowError(errRow - 2, $"第{errRow.ToString()}行【{empUserName}】的人员信息不存在！");
+                        this.ShowError(errRow - 2, $"第{errRow}行【{empUserName}】的人员信息不存在！");
                     }
                     else
                     {
@@ -88,7 +88,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                         // spaces, counts as a mismatch.
                         if (!string.Equals(empName, emp.Name, StringComparison.OrdinalIgnoreCase))
                         {
-                            this.ShowError(errRow - 2, $"第{errRow.ToString()}行【员工号】和【姓名】不对应，系统中为{empUserName}的编码号对应的姓名为{emp.Name}！");
+                            this.ShowError(errRow - 2, $"第{errRow}行【员工号】和【姓名】不对应，系统中为{empUserName}的编码号对应的姓名为{emp.Name}！");
                         }
 
                     }
@@ -107,7 +107,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                     // and dash, then 7 to 8 digits).
                     if (!mobileregex.IsMatch(phone) && !phoneregex.IsMatch(phone))
                     {
-                        this.ShowError(errRow - 2, $"第{errRow.ToString()}行【联系电话】格式不正确！");
+                        this.ShowError(errRow - 2, $"第{errRow}行【联系电话】格式不正确！");
                     }
                 }
 

@@ -56,7 +56,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
                     dr.SetField("外出结业数", item.ActualCompletionNum);
                     // CompletionRateing is already a percentage value, so only the "%" sign is
                     // added; 75.5 becomes "75.5%".
-                    dr.SetField("实际完成率", item.CompletionRateing.ToString()+"%");
+                    dr.SetField("实际完成率", item.CompletionRateing+"%");
                     dr.SetField("预算费用", item.CostBudgeting);
                     dr.SetField("实际费用", item.ActualCost);
                     dr.SetField("实际培训天数", item.TranOutDay);

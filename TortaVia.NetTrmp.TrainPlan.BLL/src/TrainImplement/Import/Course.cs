@@ -147,7 +147,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                 {
                     // Row numbers are offset by 2: one for the header row and one because rowIndex
                     // starts at 0.
-                    ShowError(1, "第" + (rowIndex + 2).ToString() + "行【开始时间】开始日期不能大于结束日期！！");
+                    ShowError(1, "第" + (rowIndex + 2) + "行【开始时间】开始日期不能大于结束日期！！");
                 }
 
                 if (!IsNullResult(sourceRemuneration, rowIndex, "课酬来源"))
@@ -155,7 +155,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                     string[] remunerationSources = new string[] { "培训费", "工资" };
                     if (!remunerationSources.Contains(sourceRemuneration))
                     {
-                        ShowError(1, "第" + (rowIndex + 2).ToString() + "行【课酬来源】列只能为(培训费/工资)！");
+                        ShowError(1, "第" + (rowIndex + 2) + "行【课酬来源】列只能为(培训费/工资)！");
                     }
                 }
                 var teacherName = "";
@@ -185,7 +185,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Import
                     }
                     else
                     {
-                        ShowError(1, "第" + (rowIndex + 2).ToString() + "行【授课教师（工号/身份证号）】列未找到该教师信息！");
+                        ShowError(1, "第" + (rowIndex + 2) + "行【授课教师（工号/身份证号）】列未找到该教师信息！");
                     }
                 }
                 var model = new Model.TrainImplement.TrainImpCourse();

@@ -124,7 +124,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
 
                             // If the body has no data array, result.data is null and this throws;
                             // the catch below logs it.
-                            NetTrmpEnvironment.Logger.Info("数据：数量" + result.data.Count().ToString());
+                            NetTrmpEnvironment.Logger.Info("数据：数量" + result.data.Count());
 
                             if (result.data.Count() > 0) {
 
@@ -216,7 +216,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
             // remark are skipped.
             var list = result.Where(a => a.REMARK != null && a.REMARK.Contains("出票"));
 
-            NetTrmpEnvironment.Logger.Error("数newcount" + list.Count().ToString());
+            NetTrmpEnvironment.Logger.Error("数newcount" + list.Count());
 
             string customerToken = "nettrmp.app.customer.example";
 
@@ -233,7 +233,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TraveInfoDRANODEX
                 foreach (var item in list)
                 {
                     NetTrmpEnvironment.Logger.Info("item" + item.TRAVEL_BILL_ID);
-                    NetTrmpEnvironment.Logger.Info("oldOutlist" + oldOutlist.Count().ToString());
+                    NetTrmpEnvironment.Logger.Info("oldOutlist" + oldOutlist.Count());
                     // CurrencyId holds the source TRAVEL_BILL_ID, and that is the duplicate key.
                     // Duplicates within one batch are not checked here.
                     if (oldOutlist.Where(a => a.CurrencyId == item.TRAVEL_BILL_ID).Count() > 0)

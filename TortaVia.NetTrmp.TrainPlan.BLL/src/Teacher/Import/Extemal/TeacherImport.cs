@@ -83,7 +83,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Import.Extemal
                 {
                     ErrorCode = -1,
                     IntValue = -2,
-                    ShowMessage = "第" + (line + 2).ToString() + "行【" + lineName + "】列不能为空！"
+                    ShowMessage = "第" + (line + 2) + "行【" + lineName + "】列不能为空！"
                 });
             }
             return string.IsNullOrWhiteSpace(val);
