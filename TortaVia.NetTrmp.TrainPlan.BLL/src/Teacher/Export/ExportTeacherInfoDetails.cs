@@ -115,7 +115,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
 
             // A GUID tree value selects one external teacher; other values are handled by the
             // query alone.
-            if (Guid.TryParse(IncomingValue, out Guid tempf))
+            if (Guid.TryParse(IncomingValue, out _))
             {
                 dtList = dtList.Where(p => p.TeacherId == IncomingValue).ToList();
             }
@@ -150,7 +150,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
                     }
                     // A GUID teacher ID marks an external teacher, whose account is left blank;
                     // other IDs are internal usernames, shown as the account.
-                    if (Guid.TryParse(item.TeacherId, out Guid tempid))
+                    if (Guid.TryParse(item.TeacherId, out _))
                     {
                         row.SetField<string>("授课教师账号", "");
                     }

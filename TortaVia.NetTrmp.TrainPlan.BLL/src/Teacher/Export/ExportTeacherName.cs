@@ -70,10 +70,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Export
                     // numbering stays 1, 2, 3… with no gaps.
                     dr.SetField("序号", i);
                     dr.SetField("教师名称", item.TeacherName);
-                    Guid teacherId;
                     // A TeacherId that parses as a Guid is labelled external (外聘); any other
                     // value, including null, is labelled internal (内聘).
-                    if (Guid.TryParse(item.TeacherId, out teacherId))
+                    if (Guid.TryParse(item.TeacherId, out _))
                     {
                         dr.SetField("教师类型", "外聘");
                     }

@@ -166,7 +166,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 
             // The teacher filter applies only when IncomingValue parses as a Guid, comparing it as
             // a string against TeacherId.
-            if (Guid.TryParse(IncomingValue, out Guid incomingId))
+            if (Guid.TryParse(IncomingValue, out _))
             {
                 list = list.Where(p => p.TeacherId == IncomingValue).ToList();
             }
@@ -233,7 +233,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 
                     // A TeacherId that parses as a Guid marks an external teacher, whose account
                     // column is left blank; any other id is shown as the internal account.
-                    if (Guid.TryParse(item.TeacherId, out Guid outteacherId))
+                    if (Guid.TryParse(item.TeacherId, out _))
                     {
                         // 外聘讲师账号
                         dr.SetField("授课教师账号", "");

@@ -145,10 +145,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.ExportNew
 					// The id is shown in brackets after the name, e.g. "Zhang[1024]", so that
 					// teachers with the same name can be told apart.
 					dataRow.SetField<string>("教师名称", item.TeacherName+"["+ item.TeacherId + "]");
-					Guid guid;
 					// The teacher type is read from the id format alone: an id that parses as a
 					// Guid is marked as external (外聘), and any other id as internal (内聘).
-					if (Guid.TryParse(item.TeacherId, out guid))
+					if (Guid.TryParse(item.TeacherId, out _))
 					{
 						dataRow.SetField<string>("教师类型", "外聘");
 					}
