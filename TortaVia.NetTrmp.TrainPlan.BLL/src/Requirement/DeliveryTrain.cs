@@ -12,7 +12,7 @@ using TortaVia.NetTrmp.TrainPlan.DALFactory;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 {
 	/// <summary>
-	/// 交付列车
+	/// 委派培训
 	/// </summary>
 	public class DeliveryTrain : Audit.Model.IAuditable
 	{
