@@ -50,15 +50,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
             TableValue.Columns.Add("预算费用(元)");
             TableValue.Columns.Add("实际费用(元)"); 
              
-            var customerToken = CustomerToken; 
 
             //获取机构下的培训单及培训费用
 
-            List<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut> costModel = TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TrainOut.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut>(customerToken: customerToken, DelSign: 0).ToList();
+            List<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut> costModel = TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TrainOut.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut>(customerToken: CustomerToken, DelSign: 0).ToList();
 
             // The flag passed to GetResultCost is the only difference between this query and the
             // one below.
-            var costRes = TrainOutResult.GetResultCost(customerToken, true)
+            var costRes = TrainOutResult.GetResultCost(CustomerToken, true)
                 .AsEnumerable().Select(t => new
                 {
                     TrainOutResultId = t.Field<Guid?>("TrainOutResultId"),
@@ -73,11 +72,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
             // For this one customer token the whole result set is replaced with the query that
             // uses the opposite flag.
-            if (customerToken == "nettrmp.app.customer.miralix")
+            if (CustomerToken == "nettrmp.app.customer.miralix")
             {
                 // The projection must stay identical to the one above so that both assignments
                 // have the same anonymous type.
-                costRes = TrainOutResult.GetResultCost(customerToken, false)
+                costRes = TrainOutResult.GetResultCost(CustomerToken, false)
                 .AsEnumerable().Select(t => new
                 {
                     TrainOutResultId = t.Field<Guid?>("TrainOutResultId"),

@@ -30,11 +30,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
 
         protected override bool PrepareData()
         {
-            string customerToken = CustomerToken;
-
             // Exams are sorted by start time, which sets the left-to-right order of the exam
             // columns. A null search result makes the foreach below throw.
-            List<Model.TrainImplement.TrainImpExam> examList = TrainImpExam.Search<Model.TrainImplement.TrainImpExam>(customerToken, TrainImpId: ImpId, DelSign: 0)
+            List<Model.TrainImplement.TrainImpExam> examList = TrainImpExam.Search<Model.TrainImplement.TrainImpExam>(CustomerToken, TrainImpId: ImpId, DelSign: 0)
                                                        ?.OrderBy(p => p.BeginTime)?.ToList();
             TableValue = new DataTable();
             TableValue.Columns.Add("序号");
@@ -55,11 +53,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.Export
             TableValue.Columns.Add("岗位");
             TableValue.Columns.Add("来源");
 
-            customerToken = CustomerToken;
             // Paging is applied at this call, so SearchText below filters only the current page,
             // not all students.
-            List<Model.TrainImplement.TrainImpStudent> trainStudentLists = TrainImpStudent.Search<Model.TrainImplement.TrainImpStudent>(customerToken, TrainImpId: ImpId, DelSign: 0, pageInfo: PageInfo);
-            var trainScoreLists = TrainImpExamScore.Search<Model.TrainImplement.TrainImpExamScore>(customerToken, TrainImpId: ImpId, DelSign: 0);
+            List<Model.TrainImplement.TrainImpStudent> trainStudentLists = TrainImpStudent.Search<Model.TrainImplement.TrainImpStudent>(CustomerToken, TrainImpId: ImpId, DelSign: 0, pageInfo: PageInfo);
+            var trainScoreLists = TrainImpExamScore.Search<Model.TrainImplement.TrainImpExamScore>(CustomerToken, TrainImpId: ImpId, DelSign: 0);
 
             //学员搜索姓名和账号
             if (!string.IsNullOrWhiteSpace(SearchText))
