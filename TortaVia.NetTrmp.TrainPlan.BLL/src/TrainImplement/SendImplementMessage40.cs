@@ -45,16 +45,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             var yearPlan = YearResolve.YearResolveDetail.GetModel(customerToken, model.ResolveDetailId);
             // 100000 is kept as the company value whenever the company's LinkId does not parse as
             // an int, including when it is null or empty.
-            int? 展示绑定 = 100000;
-            if (int.TryParse(company.LinkId, out var bdx) == true)
+            int? linkId = 100000;
+            if (int.TryParse(company.LinkId, out var parsedLinkId) == true)
             {
-                展示绑定 = bdx;
+                linkId = parsedLinkId;
             }
-            message.ProjectCompany = 展示绑定;
+            message.ProjectCompany = linkId;
             message.ProjectCompanyName = company.Name;
             if (PlanDetail != null)
             {
-                NetTrmpEnvironment.Logger.Error("aaa0.5" + model.PlanDetailId.ToString());
+                NetTrmpEnvironment.Logger.Error("aaa0.5" + model.PlanDetailId);
                 // Only this customer token splits plan projects into PlanBM and PlanGS; every
                 // other customer gets the type Plan.
                 if (customerToken != "nettrmp.app.customer.braratia")
@@ -64,7 +64,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 }
                 else
                 {
-                    NetTrmpEnvironment.Logger.Error("aaaa2" + PlanDetail.LevelPlanId.ToString());
+                    NetTrmpEnvironment.Logger.Error("aaaa2" + PlanDetail.LevelPlanId);
                     // The level plan id is compared as a string, so the match depends on
                     // Guid.ToString producing lowercase text with hyphens.
                     if (PlanDetail.LevelPlanId.ToString() == "a9f31acb-ec88-47c1-8568-3b4b4a07e6e9")
@@ -80,13 +80,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
                 }
                 // The tag is the text before the first '|' in Remark. For example "Safety|2h"
                 // gives "Safety", and a Remark with no '|' is used whole.
-                var ss = PlanDetail.Remark?.Split('|');
+                var remarkParts = PlanDetail.Remark?.Split('|');
                 // Split never returns an empty array, so this check only guards against a null
                 // Remark.
-                if (ss != null && ss.Length > 0)
+                if (remarkParts != null && remarkParts.Length > 0)
                 {
-                    NetTrmpEnvironment.Logger.Error("aaaa4" + ss[0]);
-                    message.TagName = ss[0];
+                    NetTrmpEnvironment.Logger.Error("aaaa4" + remarkParts[0]);
+                    message.TagName = remarkParts[0];
                 }
                 else
                 {
@@ -137,8 +137,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             }
             // Teachers are added to the same Students list, keyed by TeacherId, so a teacher who
             // is also enrolled appears twice.
-            var list2 = TrainImpCourse.Search<Model.TrainImplement.TrainImpCourse>(customerToken, null, model.ImpId, null, null, null, null, null, 0, null, null, null, DelSign: 0, pageInfo: null);
-            foreach (var item in list2)
+            var courses = TrainImpCourse.Search<Model.TrainImplement.TrainImpCourse>(customerToken, null, model.ImpId, null, null, null, null, null, 0, null, null, null, DelSign: 0, pageInfo: null);
+            foreach (var item in courses)
             {
                 var st = new SyncMessageStudent();
                 st.Username = item.TeacherId;
@@ -175,19 +175,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement
             var company = NetTrmp.Common.BLL.Company.GetModel(model.CompanyId);
             var PlanDetail = TrainPlan.BLL.Plan.PlanDetail.GetModel(customerToken, model.PlanDetailId, null, null, null, 0);
             var yearPlan = YearResolve.YearResolveDetail.GetModel(customerToken, model.ResolveDetailId);
-            int? 展示绑定 = 100000;
-            if (int.TryParse(company.LinkId, out var bdx) == true)
+            int? linkId = 100000;
+            if (int.TryParse(company.LinkId, out var parsedLinkId) == true)
             {
-                展示绑定 = bdx;
+                linkId = parsedLinkId;
             }
-            message.ProjectCompany = 展示绑定;
+            message.ProjectCompany = linkId;
             message.ProjectCompanyName = company.Name;
             if (PlanDetail != null)
             {
-                var ss = PlanDetail.Remark?.Split('|');
-                if (ss != null && ss.Length > 0)
+                var remarkParts = PlanDetail.Remark?.Split('|');
+                if (remarkParts != null && remarkParts.Length > 0)
                 {
-                    message.TagName = ss[0];
+                    message.TagName = remarkParts[0];
                 }
                 else
                 {

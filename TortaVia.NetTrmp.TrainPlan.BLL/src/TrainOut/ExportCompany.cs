@@ -50,15 +50,14 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
             TableValue.Columns.Add("预算费用(元)");
             TableValue.Columns.Add("实际费用(元)"); 
              
-            var customerToken = CustomerToken; 
 
             //获取机构下的培训单及培训费用
 
-            List<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut> costModel = TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TrainOut.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut>(customerToken: customerToken, DelSign: 0).ToList();
+            List<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut> costModel = TortaVia.NetTrmp.TrainPlan.BLL.TrainOut.TrainOut.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOut>(customerToken: CustomerToken, DelSign: 0).ToList();
 
             // The flag passed to GetResultCost is the only difference between this query and the
             // one below.
-            var costRes = TrainOutResult.GetResultCost(customerToken, true)
+            var costRes = TrainOutResult.GetResultCost(CustomerToken, true)
                 .AsEnumerable().Select(t => new
                 {
                     TrainOutResultId = t.Field<Guid?>("TrainOutResultId"),
@@ -73,11 +72,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
             // For this one customer token the whole result set is replaced with the query that
             // uses the opposite flag.
-            if (customerToken == "nettrmp.app.customer.miralix")
+            if (CustomerToken == "nettrmp.app.customer.miralix")
             {
                 // The projection must stay identical to the one above so that both assignments
                 // have the same anonymous type.
-                costRes = TrainOutResult.GetResultCost(customerToken, false)
+                costRes = TrainOutResult.GetResultCost(CustomerToken, false)
                 .AsEnumerable().Select(t => new
                 {
                     TrainOutResultId = t.Field<Guid?>("TrainOutResultId"),
@@ -107,16 +106,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 
                 // Both dates must be in yyyy-MM-dd form, otherwise ParseExact throws; the filter
                 // only runs when both are given.
-                var dt1 = DateTime.ParseExact(BeginTrainingTime, "yyyy-MM-dd",
+                var beginDate = DateTime.ParseExact(BeginTrainingTime, "yyyy-MM-dd",
                 System.Globalization.CultureInfo.CurrentCulture);
 
-                var dt2 = DateTime.ParseExact(EndTrainingTime, "yyyy-MM-dd",
+                var endDate = DateTime.ParseExact(EndTrainingTime, "yyyy-MM-dd",
                 System.Globalization.CultureInfo.CurrentCulture);
 
                 // A training is kept only when it lies wholly inside the range, for example
                 // 2024-01-10 to 2024-01-20 against a range ending 2024-01-15 is dropped.
-                costModel = costModel.Where(p => p.BeginTime >= dt1 && p.EndTime < dt2.AddDays(1)).ToList();
-                costRes = costRes.Where(p => p.BeginTime >= dt1 && p.EndTime < dt2.AddDays(1)).ToList();
+                costModel = costModel.Where(p => p.BeginTime >= beginDate && p.EndTime < endDate.AddDays(1)).ToList();
+                costRes = costRes.Where(p => p.BeginTime >= beginDate && p.EndTime < endDate.AddDays(1)).ToList();
             }
 
             var Companys =
@@ -129,29 +128,29 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
             // organization itself.
             if (Companys.Count == 0)
             {
-                var cmd = new CompanyModel();
-                cmd.Id = CompanyId;
-                cmd.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
-                Company.Add(cmd);
+                var companyModel = new CompanyModel();
+                companyModel.Id = CompanyId;
+                companyModel.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
+                Company.Add(companyModel);
             }
 
 
             for (int i = 0; i < Companys.Count; i++)
             {
-                var cmd = new CompanyModel();
+                var companyModel = new CompanyModel();
                 // The requested organization is added once, before its first sub-organization, so
                 // it always heads the list.
                 if (i == 0)
                 {
-                    cmd.Id = CompanyId;
-                    cmd.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
-                    Company.Add(cmd);
+                    companyModel.Id = CompanyId;
+                    companyModel.Name = TortaVia.NetTrmp.Common.BLL.Company.GetModelByCache(CompanyId).Name;
+                    Company.Add(companyModel);
                 }
 
-                cmd = new CompanyModel();
-                cmd.Id = Companys[i].Id;
-                cmd.Name = Companys[i].Name;
-                Company.Add(cmd);
+                companyModel = new CompanyModel();
+                companyModel.Id = Companys[i].Id;
+                companyModel.Name = Companys[i].Name;
+                Company.Add(companyModel);
 
             }
 
@@ -249,7 +248,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
                     newrow.SetField<string>("完成率", item.CompletionRate + "%");
                     newrow.SetField<int>("总学员数", item.TotalTrainees);
                     newrow.SetField<int>("结业学员数", item.NumberGraduates);
-                    newrow.SetField<string>("结业率", item.GraduationRate.ToString() + "%");
+                    newrow.SetField<string>("结业率", item.GraduationRate + "%");
                     newrow.SetField<double>("预算费用(元)", item.CostBudgeting);
                     newrow.SetField<decimal>("实际费用(元)", item.ActualCost);
 

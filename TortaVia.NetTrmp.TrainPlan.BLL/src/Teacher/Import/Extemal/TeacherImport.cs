@@ -41,7 +41,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Import.Extemal
             // Replaces any list built earlier, so the rows saved are always the ones enriched
             // here.
             extemalTeachers = GetData<Model.Teacher.Extemal>();
-            var costType = Common.CostType.Search<Model.Common.CostType>(CustomerToken, null, 603612, null, null, null, null, null, false, null, false, null, 0);
+            var costType = Common.CostType.Search<Model.Common.CostType>(CustomerToken, null, (int)Model.Enums.MoudleId.Qualifications_Type, null, null, null, null, null, false, null, false, null, 0);
             extemalTeachers?.ForEach(teacher =>
             {
                 // Age and sex come only from the ID card number; no other column is read for them.
@@ -83,7 +83,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Import.Extemal
                 {
                     ErrorCode = -1,
                     IntValue = -2,
-                    ShowMessage = "第" + (line + 2).ToString() + "行【" + lineName + "】列不能为空！"
+                    ShowMessage = "第" + (line + 2) + "行【" + lineName + "】列不能为空！"
                 });
             }
             return string.IsNullOrWhiteSpace(val);
@@ -105,8 +105,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Import.Extemal
         }
         public bool IsEmail(string inputData)
         {
-            System.Text.RegularExpressions.Regex reg1 = new System.Text.RegularExpressions.Regex(@"^[\w-]+@[\w-]+\.(com|net|org|edu|mil|tv|biz|info)$");//匹配正确的Email地址的正则表达式
-            System.Text.RegularExpressions.Match m = reg1.Match(inputData);
+            System.Text.RegularExpressions.Regex emailRegex = new System.Text.RegularExpressions.Regex(@"^[\w-]+@[\w-]+\.(com|net|org|edu|mil|tv|biz|info)$");//匹配正确的Email地址的正则表达式
+            System.Text.RegularExpressions.Match m = emailRegex.Match(inputData);
             return m.Success;
 
         }
