@@ -346,8 +346,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // DoPageInfo builds the final SQL from the builder and the same parameter array, so
             // the array has to hold exactly the parameters named in the text.
             string sql = DBConnection.GetSqlHelper(customerToken).DoPageInfo(builder, paras, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paras, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paras, CommandType.Text);
         }
         #endregion 销点接口
     }

@@ -647,8 +647,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append(" AND (plans.DelSign = 0 and detail.DelSign =0) ");
             SqlParameter[] parameter = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameter, pageInfo);
-            DataTable res = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
-            return res;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
         }
         #endregion
 
@@ -712,8 +711,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // A null PageInfo is passed, so this grouped count is not paged. The exact effect
             // depends on DoPageInfo.
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameter,null);
-            DataTable res = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
-            return res;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
         }
         #endregion
 
@@ -765,8 +763,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             paraList.Add(parameters);
             paraList.Add(parameters1);
             SqlParameter[] parameter = paraList.ToArray();
-            DataTable tableRes = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb, parameter, CommandType.Text);
-            return tableRes;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb, parameter, CommandType.Text);
         }
         #endregion
 
@@ -791,8 +788,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             paraList.Add(parameters1);
             SqlParameter[] parameter = paraList.ToArray();
             // COUNT(*) always returns one int row, so the cast is safe even when nothing matches.
-            int tableRes = (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb, parameter, CommandType.Text, null);
-            return tableRes;
+            return (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb, parameter, CommandType.Text, null);
         }
         #endregion
 
@@ -1073,8 +1069,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
         }
         public DataTable GetPlanTable(string customerToken, int? AuditState, string CompanyID, int? YearInfo, string ClassName, string MoudleCode, Guid? LevelPlanId, string HostUnitId, int? PlanType, string CourseName, string CoursewareType, string TrainType, string FormType, string BusinessType, bool DelState, string jobTransfers, int? FormTypeProjects, string ProfessionalTypes, string planTime, string remark, string teacherSource, int planTypeEdit, string trainingCategorys)
         {
@@ -1286,8 +1281,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             SqlParameter[] parameters = paraList.ToArray();
 
             // This overload is not paged and returns every matching row.
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         public DataTable GetClearOrModifty(string customerToken, string type, string CompanyType, string CompanyID, int? YearInfo, Guid? LevelPlanId, string CourseName, string TrainType, string BusinessType, bool DelState, string ProfessionalTypes, string planTime, string trainingCategorys, int? PlanType, string jobTransfers)
         {
@@ -1443,8 +1437,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("and detail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1  )");
 
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         public DataTable GetPlanDetails(string customerToken, int? AuditState, string CompanyID, int? YearInfo, string ClassName, string MoudleCode, Guid? LevelPlanId, string HostUnitId, int? PlanType, string CourseName, string CoursewareType, string TrainType, string FormType, string BusinessType,  bool DelState, string jobTransfers, int? FormTypeProjects, string ProfessionalTypes, string planTime, string remark, string teacherSource, int planTypeEdit, PageInfo pageInfo, string professionalTypes, string trainingCategorys)
         {
@@ -1678,8 +1671,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
         }
 
         #endregion
@@ -1823,8 +1815,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         #endregion
 
@@ -1955,8 +1946,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("and detail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1  )");
 
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         public DataTable GetTableAudit(string customerToken, int? AuditState, string CompanyID, int? YearInfo, string ClassName, string MoudleCode, Guid? LevelPlanId, string HostUnitId, int? PlanType, string CourseName, string CoursewareType, string TrainType, string FormType, string BusinessType, bool DelState, string jobTransfers, int? FormTypeProjects, string ProfessionalTypes, string planTime, string remark, string teacherSource, int planTypeEdit)
         {
@@ -2159,8 +2149,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("and detail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1  )");
 
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         #endregion
         #region 计划实施
@@ -2198,8 +2187,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 paraList.Add(parameter);
             }
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         /// <summary>
         /// 根据计划明细Id返回已开课的方案的开课学员数，期数，课程学时和
@@ -2349,8 +2337,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 sb.Append(" AND imp.PlanDetailId in (" + SqlHelper_Extend.GetSqlInValues(DBConnection.GetSqlHelper(customerToken), PlanDetailId) + " )");
             }
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dataTable;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         #endregion
         #region 返回计划明细
@@ -2438,8 +2425,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             }
             SqlParameter[] parameterss = paraList.ToArray();
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameterss, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameterss, CommandType.Text);
         }
         #endregion
 

@@ -120,8 +120,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // Lists only source items, not copies created from them.
             strSql.Append($" and  SrcId='00000000-0000-0000-0000-000000000000'");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         #region 导出excel
@@ -225,8 +224,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 strSql.Append(" ) ");
             }
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         /// <summary>
@@ -308,8 +306,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 sqlParameters.Add(parameter);
             }
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
         #endregion
 
@@ -331,8 +328,7 @@ LEFT JOIN  tdTraMS_TrainImplement implement on student.TrainImpId =implement.Imp
             parameter.Value = PlanDetailId;
             sqlParameters.Add(parameter);
             strSql.Append(" group by implement.ImpId,implement.CompanyId, detail.PlanDetailId ,student.TrainImpId,implement.CountClassHour,detail.CountTerm");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
 
         }
         /// <summary>
@@ -398,8 +394,7 @@ LEFT JOIN  tdTraMS_TrainImplement implement on student.TrainImpId =implement.Imp
 left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement.TrainProgramId
  where Implement.DeleteSign=0 and student.DelSign=0 AND Implement.AuditState=1  ");
             var parameters = sqlParameters.ToArray();
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
 
         }
         /// <summary>
@@ -422,8 +417,7 @@ left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement
                 sqlParameters.Add(parameter);
             }
             strSql.Append(" group by Implement.CompanyId");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
 
         }
         /// <summary>
@@ -468,8 +462,7 @@ left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement
                 sqlParameters.Add(parameter);
             }
             strSql.Append(" group by Implement.CompanyId");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// The right join keeps programs that have no implementation; such a row has a null ImpId
@@ -502,8 +495,7 @@ left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement
                 parameter1.Value = endTime;
                 sqlParameters.Add(parameter1);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// Teachers of approved implementation courses. The unprefixed DelSign and AuditState names
@@ -533,8 +525,7 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
                 parameter1.Value = endTime;
                 sqlParameters.Add(parameter1);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// Per implementation, TotalStudent counts undeleted students and SuessStudent counts those
@@ -566,8 +557,7 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
                 parameter1.Value = endTime;
                 sqlParameters.Add(parameter1);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// One row per plan item. TrainNumber counts distinct trainees and StudentCount counts
@@ -606,8 +596,7 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
                 sqlParameters.Add(parameter1);
             }
             strSql.Append("  group by implement.PlanDetailId,detail.CountTrainee ");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         public DataTable GetTrainPlanStudentNumber(string customerToken, string CompanyID, DateTime? beginTime, DateTime? endTime)
         {
@@ -641,9 +630,7 @@ SELECT  implement.ImpId,implement.Cost,student.StudentId,detail.*   FROM  tdTraM
                 parameter1.Value = endTime;
                 sqlParameters.Add(parameter1);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// Returns distinct trainees of approved implementations as a double.
@@ -712,9 +699,7 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
                 parameter1.Value = endTime;
                 sqlParameters.Add(parameter1);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// One row per approved program. StudentCount is the distinct trainee count taken from the
@@ -750,9 +735,7 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
                 sqlParameters.Add(parameter1);
 
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
 
         /// <summary>
@@ -831,8 +814,7 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
             strSql.Append($@" group by PlanDetails.HostUnitId,Companys.Name 
                             order by PlanDetails.HostUnitId");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         public DataTable GetImplementation(string customerToken, int? YearInfo, Guid? LevelPlanId, string ModelCode, string CompanyId, int? DelSign,
@@ -972,8 +954,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             // lists only B and C.
             strSql.Append($" and  SrcId='00000000-0000-0000-0000-000000000000' and planDetail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1   )");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         public DataTable GetPlanDetails(string customerToken, int? YearInfo, Guid? LevelPlanId, string ModelCode, string CompanyId, int? DelSign,
@@ -1108,8 +1089,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             // item of any plan that has two or more of them.
             strSql.Append($" and  SrcId='00000000-0000-0000-0000-000000000000' and planDetail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1   )");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
 
@@ -1228,10 +1208,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             // Paging wraps the built query, and the same parameter array is passed to the paged
             // command.
             var pageSql = DBConnection.GetSqlHelper(CustomerToken).DoPageInfo(strSql, parameters, pageInfo);
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(pageSql, parameters, CommandType.Text);
-
-
-            return dataset;
+            return DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(pageSql, parameters, CommandType.Text);
         }
 
         public DataTable GetStudentPlan(string CustomerToken, int? YearInfo, string Username, string Company)
@@ -1273,9 +1250,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
                 sqlParameters.Add(parameter);
             }
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         /// <summary>
@@ -1317,9 +1292,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             }
 
             var sqlParameters = parameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
 
     }

@@ -200,8 +200,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
             SqlParameter[] pms = paraList.ToArray();
 
             string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, pms,pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, pms);
-			return dt;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, pms);
         }
         #endregion  BasicMethod
 	}

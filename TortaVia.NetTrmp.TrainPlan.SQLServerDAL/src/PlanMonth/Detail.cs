@@ -1166,9 +1166,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 			}
 			SqlParameter[] ps = parameters.ToArray();
 			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, ps, pageInfo);
-			DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, ps, CommandType.Text);
-
-			return dt;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, ps, CommandType.Text);
 		}
 
 		/// <summary>
@@ -1330,8 +1328,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 			// Paging rewrites the statement built so far. The same parameter array is used for the
 			// paged statement that is then run.
 			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, ps,pageInfo);
-			var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, ps);
-			return dt;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, ps);
 		}
 		#endregion
 
@@ -1427,9 +1424,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 			parameters[0].Value = gPlanMonthID;
 
 			// count(1) returns an int, so the cast from ExecuteScalar holds.
-			int rowsAffected = (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(strSql, parameters);
-			
-			return rowsAffected;
+			return (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(strSql, parameters);
 		}
 		/// <summary>
 		/// 批量计划新增及修改
@@ -1470,9 +1465,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 			// error.
 			string strSql = " select * from tdTraMS_PlanMonthDetail where PlanYearDetailId in ('" + string.Join("','", planYearDetailIds) + "')";
 
-			DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql, null);
-
-			return dt;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql, null);
 
 		}
 		/// <summary>
@@ -1487,9 +1480,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 			};
 			parameters[0].Value = gPlanmonthID;
 
-			int rowsAffected = (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(strSql, parameters);
-
-			return rowsAffected;
+			return (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(strSql, parameters);
 		}
 
 		/// <summary>
@@ -1509,8 +1500,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 			};
 			parameters[0].Value = Begin;
 			parameters[1].Value = End;
-			var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql, parameters);
-			return dt;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql, parameters);
 		}
 	}
 }

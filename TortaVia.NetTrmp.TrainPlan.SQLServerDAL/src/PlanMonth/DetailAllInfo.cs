@@ -1415,8 +1415,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
             // The paging helper rewrites the statement. The returned text and the same parameter
             // array are then executed together.
             var fSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paramArray, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(fSql, paramArray);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(fSql, paramArray);
         }
 
 
@@ -1834,8 +1833,7 @@ DateTime? dateBegin, DateTime? dateEnd, int? isAnalysis,
             strSql.Append(" group by info.AuditState, info.PMID, info.ImpId, detail.HostUnitID,detail.DelSign  ");
             var paramArray = parameters.ToArray();
             var fSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paramArray, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(fSql, paramArray);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(fSql, paramArray);
         }
 
         /// <summary>
@@ -1855,8 +1853,7 @@ DateTime? dateBegin, DateTime? dateEnd, int? isAnalysis,
   tdTraMS_PlanMonthDetail detail on info.ResolveDetailId = detail.PlanMonthDetailId  group by info.AuditState, info.ResolveDetailId, info.ImpId, detail.HostUnitID, detail.DelSign  ");
             var paramArray = parameters.ToArray();
             var fSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paramArray, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(fSql, paramArray);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(fSql, paramArray);
         }
 
         /// <summary>
@@ -1887,8 +1884,7 @@ DateTime? dateBegin, DateTime? dateEnd, int? isAnalysis,
   group by tableNew.MonthInfo,Three_Teams
   ");
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString());
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString());
 
         }
 
@@ -1923,8 +1919,7 @@ DateTime? dateBegin, DateTime? dateEnd, int? isAnalysis,
                 param_Name.Value = Three_Teams;
                 parameters.Add(param_Name);
             }
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters);
 
         }
     }

@@ -308,8 +308,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanMonth
 
             var paraArr = paras.ToArray();
             var sqlPage = DBConnection.GetSqlHelper(customerToken).DoPageInfo(strSql, paraArr, pageInfo);
-            var list = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlPage, paraArr, System.Data.CommandType.Text);
-            return list;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlPage, paraArr, System.Data.CommandType.Text);
         }
         /// <summary>
         /// 新增月计划发布

@@ -310,9 +310,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             string rowSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters, pageInfo);
 
             //查询数据
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(rowSql, parameters);
-
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(rowSql, parameters);
 
         }
     }

@@ -160,8 +160,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             // An empty list yields in (''), which is not a valid uniqueidentifier and can make the
             // query fail, so callers should skip the call when they have no ids.
             var sql = " select PlanYearDetailId from tdTraMS_PlanYearClear where AuditState = 1 and PlanYearDetailId in ('" + String.Join("','", planYearDetailIds) + "')";
-            var searchDt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, null, CommandType.Text);
-            return searchDt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, null, CommandType.Text);
         }
     }
 }

@@ -841,8 +841,7 @@ and py_publish.DelSign=0 where 1=1 ");
                 paras.Add(paraUpdatePerson);
             }
             string querystring = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paras.ToArray(), pageInfo);
-            var result = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(querystring, paras.ToArray(), CommandType.Text);
-            return result;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(querystring, paras.ToArray(), CommandType.Text);
         }
         /// <summary>
 		/// 自动生成编码。
@@ -1122,8 +1121,7 @@ left join tdTraMS_PlanyearClear pyc on pyd.PlanYearDetailId=pyc.PlanYearDetailId
                 case 3: strSql.Append(" And  pyc.PlanYearClearId is not null and pyc.AuditState != 1"); break;
             }
             string querystring = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paras.ToArray(), pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(querystring, paras.ToArray(), CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(querystring, paras.ToArray(), CommandType.Text);
         }
 
         /// <summary>
@@ -1200,8 +1198,7 @@ left join tdTraMS_PlanyearClear pyc on pyd.PlanYearDetailId=pyc.PlanYearDetailId
             strSql.AppendFormat(@"  and pmdetail.PlanYearDetailId = '{0}' ", PlanYearDetailId);
             strSql.Append(@"  group by pmdetail.PlanMonthDetailId,pmdetail.CountTerm,amc.AddModifyCancelType,info.ImpId ");
             SqlParameter[] paramrts = paras.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
         }
         /// <summary>
         /// 根据年ID获取实施数量信息
@@ -1224,8 +1221,7 @@ left join tdTraMS_PlanyearClear pyc on pyd.PlanYearDetailId=pyc.PlanYearDetailId
             strSql.AppendFormat(@"  and pmdetail.PlanYearDetailId = '{0}' ", PlanYearDetailId);
             strSql.Append(@"  group by pmdetail.PlanMonthDetailId,pmdetail.CountTerm,amc.AddModifyCancelType,info.ImpId,info.Cost ");
             SqlParameter[] paramrts = paras.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
         }
         /// <summary>
         /// 根据年ID获取总实施情况信息
@@ -1247,8 +1243,7 @@ OR( [PublishID] IS NULL AND[AddModifyCancelId] IS NOT NULL AND[AddModifyCancelTy
 OR( [PublishID] IS NULL AND[AddModifyCancelId] IS NOT NULL AND[AddModifyCancelType] = 'Cs' AND[AMCAuditState] = 1 )  ) ");
             strSql.AppendFormat(@"  where PlanYearDetailId = '{0}' and  ALLINFO.AuditState = 1 and DelSign=0", PlanYearDetailId);
             SqlParameter[] paramrts = paras.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
         }
 
         /// <summary>
@@ -1321,8 +1316,7 @@ pyd.ExtendData from [tdTraMS_PlanYearDetail] pyd
                 paras.Add(paraSrchText);
             }
             SqlParameter[] paramrts = paras.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
         }
 
         /// <summary>
@@ -1351,8 +1345,7 @@ pyd.ExtendData from [tdTraMS_PlanYearDetail] pyd
                 paras.Add(paraHostUnitID);
             }
             SqlParameter[] paramrts = paras.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paramrts, CommandType.Text);
         }
 
         /// <summary>
