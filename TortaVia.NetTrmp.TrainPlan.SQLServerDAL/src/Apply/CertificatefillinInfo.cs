@@ -195,8 +195,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
                 listParameters[listParameters.Count - 1].Value = DueDate.Value;
             }
 
-            var iCount = SqlHelper_Extend.Exists(DBConnection.GetSqlHelper(customerToken), strSql.ToString(), listParameters.ToArray());
-            return iCount;
+            return SqlHelper_Extend.Exists(DBConnection.GetSqlHelper(customerToken), strSql.ToString(), listParameters.ToArray());
         }
 
 
@@ -563,9 +562,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
 
             string solvedSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterList, pageInfo);
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(solvedSql, parameterList, CommandType.Text);
-
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(solvedSql, parameterList, CommandType.Text);
         }
 
         /// <summary>
@@ -596,10 +593,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             // settings.
             string solvedSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterList, null);
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(solvedSql, parameterList, CommandType.Text);
-
-
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(solvedSql, parameterList, CommandType.Text);
         }
 
         /// <summary>
@@ -621,8 +615,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Apply
             // All inserts run in one transaction, so if one row fails, for example on a duplicate
             // FillinID, none of the rows are saved. The statement list and the parameter list stay
             // the same length and in the same order; the helper pairs them by position.
-            bool ret = SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sql, parametersNew, false, null);
-            return ret;
+            return SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sql, parametersNew, false, null);
         }
         #endregion  基本方法
 

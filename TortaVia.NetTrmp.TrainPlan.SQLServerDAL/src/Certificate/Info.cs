@@ -396,8 +396,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Certificate
             // Paging wraps the filtered query, so the page boundaries depend on every filter added
             // above.
             var sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, sqlpara, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, sqlpara, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, sqlpara, CommandType.Text);
         }
         #endregion
         #region Extend Method

@@ -223,8 +223,7 @@ WHERE GQCertificateImp.DeleteSign=0 ");
             // the paged SQL must keep every @name that the filters added.
             var sql = DBConnection.GetSqlHelper(customerToken).DoPageInfo(strSql, paramters, pageInfo);
 
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paramters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paramters, CommandType.Text);
         }
 
 

@@ -589,8 +589,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
 
             SqlParameter[] paras = paraList.ToArray();
             string pageInfoSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sql, paras, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pageInfoSql, paras, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pageInfoSql, paras, CommandType.Text);
         }
       
         /// <summary>

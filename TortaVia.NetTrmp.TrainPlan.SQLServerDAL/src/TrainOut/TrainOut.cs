@@ -553,8 +553,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
 
         }
 
@@ -683,8 +682,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             strSql.Append(" group by outs.[TrainOutId] ");
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -768,8 +766,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -819,8 +816,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -864,8 +860,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             }
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -913,8 +908,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             strSql.Append(" group by detail.HostUnitID,detail.AddTime,detail.PlanMonthDetailId,info.PMID ");
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -961,8 +955,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             strSql.Append(" group by train.IsInnerOrOut,train.BeginTime,train.EndTime,result.AuditState,result.TrainOutResultId,train.CompanyId,train.CompanyName ");
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -1008,8 +1001,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             }
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -1106,8 +1098,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -1161,8 +1152,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             }
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>

@@ -71,15 +71,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
         {
             var helper = DBConnection.GetSqlHelper(customerToken);
             // Returns true when the insert affected at least one row.
-            var se = helper.ExecuteNonQuery(insertsql, GetModelPara(model)) > 0;
-            return se;
+            return helper.ExecuteNonQuery(insertsql, GetModelPara(model)) > 0;
         }
 
         public bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutCertificate model)
         {
             var helper = DBConnection.GetSqlHelper(customerToken);
-            var se = helper.ExecuteNonQuery(updatesql, GetModelPara(model)) > 0;
-            return se;
+            return helper.ExecuteNonQuery(updatesql, GetModelPara(model)) > 0;
         }
 
 
@@ -116,8 +114,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                 var helper = DBConnection.GetSqlHelper(customerToken);
                 // Returns true when at least one row was removed. Deleting by project can remove
                 // many rows and still just yields true.
-                var se= helper.ExecuteNonQuery(strSql.ToString(), parameters.ToArray()) > 0;
-                return se;
+                return helper.ExecuteNonQuery(strSql.ToString(), parameters.ToArray()) > 0;
 
             }
             return false;

@@ -49,8 +49,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
         public bool Add(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutConversion model)
         {
             var helper = DBConnection.GetSqlHelper(customerToken);
-            var se = helper.ExecuteNonQuery(insertsql, GetModelPara(model)) > 0;
-            return se;
+            return helper.ExecuteNonQuery(insertsql, GetModelPara(model)) > 0;
         }
 
         public bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOut.TrainOutConversion model)
@@ -58,8 +57,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             // Returns false when no row has the given ConversionId, and nothing is inserted in
             // that case.
             var helper = DBConnection.GetSqlHelper(customerToken);
-            var se = helper.ExecuteNonQuery(updatesql, GetModelPara(model)) > 0;
-            return se;
+            return helper.ExecuteNonQuery(updatesql, GetModelPara(model)) > 0;
         }
 
 

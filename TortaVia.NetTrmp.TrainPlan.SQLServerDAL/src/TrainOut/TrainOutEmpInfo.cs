@@ -332,8 +332,7 @@ where emp.DelSign=0  ");
             }
             SqlParameter[] plist = lstpara.ToArray();
             var strSqlList = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, plist, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlList, plist, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlList, plist, CommandType.Text);
         }
 
         /// <summary>
@@ -430,8 +429,7 @@ where emp.DelSign=0  ");
             }
             SqlParameter[] plist = lstpara.ToArray();
             var strSqlList = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, plist, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlList, plist, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlList, plist, CommandType.Text);
         }
         /// <summary>
         /// 获得数据列表

@@ -371,9 +371,7 @@ where 1=1 ");
             stbWhere.Append("  group by train.IsInnerOrOut,train.BeginTime,train.EndTime,result.AuditState,result.TrainOutResultId,train.CompanyId,train.CompanyName ");
             SqlParameter[] paraall = paraList.ToArray();
             string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),stbWhere, paraall, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paraall, CommandType.Text);
-
-            return dt;        
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paraall, CommandType.Text);
         }
         #endregion	
 

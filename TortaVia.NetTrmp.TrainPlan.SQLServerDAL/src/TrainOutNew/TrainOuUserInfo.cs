@@ -62,9 +62,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
 		{
             // True when a row was inserted; a key clash or constraint failure shows up as an
             // exception instead.
-            bool isadd = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), System.Data.CommandType.Text) > 0;
-           
-            return isadd;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), System.Data.CommandType.Text) > 0;
         }
         /// <summary>
         /// 更新一条记录
@@ -74,9 +72,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
 		public bool Update(string customerToken,TrainOuUserInfoModel model)
 		{
             // False when no row has the given TrainOutEmpInfoId.
-            bool isUpdate = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), System.Data.CommandType.Text) > 0;
-
-            return isUpdate;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), System.Data.CommandType.Text) > 0;
         }
         /// <summary>
         /// 根据信息主键删除一条记录

@@ -70,9 +70,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
 		{
             // True only if at least one row was inserted; a duplicate TrainOutResultId or other
             // SQL error surfaces as an exception, not false.
-            bool isadd = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), System.Data.CommandType.Text) > 0;
-           
-            return isadd;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), System.Data.CommandType.Text) > 0;
         }
         /// <summary>
         /// 更新一条记录
@@ -82,9 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOutNew
 		public bool Update(string customerToken,TrainOutResultNewModel model)
 		{
             // Returns false when no row has the given TrainOutResultId, since nothing is updated.
-            bool isUpdate = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), System.Data.CommandType.Text) > 0;
-
-            return isUpdate;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), System.Data.CommandType.Text) > 0;
         }
         /// <summary>
         /// 根据信息主键删除一条记录
