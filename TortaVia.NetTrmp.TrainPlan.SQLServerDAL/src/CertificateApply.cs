@@ -355,8 +355,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             }
             var spv = sqlParameters.ToArray();
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spv, pageInfo);
-            var dt = ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spv, CommandType.Text);
-            return dt;
+            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spv, CommandType.Text);
         }
         /// <summary>
         /// 保存资格申请及申请人员数据
@@ -474,8 +473,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             // parameter name occurs once, even where it is used twice in the SQL text.
             SqlParameter[] spvs = sqlParameters.ToArray();
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spvs, pageInfo);
-            var dt = ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
-            return dt;
+            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
         }
 
         /// <summary>
@@ -531,8 +529,7 @@ from tdTraMS_CertificateApply apply
             #endregion
             SqlParameter[] spvs = sqlParameters.ToArray();
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spvs, pageInfo);
-            var dt = ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
-            return dt;
+            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
         }
         /// <summary>
         /// 查询是否有实施记录
@@ -561,8 +558,7 @@ from tdTraMS_CertificateApply apply
             // A null pageInfo is passed here, so this list has no caller-supplied page or filter
             // and covers every application that has applicants.
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spvs, null);
-            var dt = ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
-            return dt;
+            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
         }
     }
 }

@@ -357,8 +357,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
 		}
 		var sqlParams = parameters.ToArray();
 		string strSqlDo = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, sqlParams, pageInfo);
-		DataTable dtResult = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlDo, sqlParams, CommandType.Text);
-		return dtResult;
+		return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlDo, sqlParams, CommandType.Text);
 		}
         #endregion
 

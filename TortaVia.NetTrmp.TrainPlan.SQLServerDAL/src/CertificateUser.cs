@@ -600,8 +600,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             SqlParameter[] pParams = parameters.ToArray();
             string order = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, pParams, pageInfo);
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(order, pParams, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(order, pParams, CommandType.Text);
         }
         /// <summary>
         /// 获取列表用户
@@ -634,9 +633,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             SqlParameter[] pParams = parameters.ToArray();
             // This query has no paging step, so the full matching set is loaded into one
             // DataTable.
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), pParams, CommandType.Text);
-
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), pParams, CommandType.Text);
         }
         #endregion search
 

@@ -407,8 +407,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
 			}
 			SqlParameter[] parameterArray=parameters.ToArray();
             var pagedCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            System.Data.DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pagedCmd, parameterArray, System.Data.CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pagedCmd, parameterArray, System.Data.CommandType.Text);
         }
 
 

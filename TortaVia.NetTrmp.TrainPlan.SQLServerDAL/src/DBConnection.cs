@@ -33,9 +33,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
                 if (connectionSetting == null) throw new ArgumentNullException($"客户【{key}】数据库设定不存在");
 
                 var connectionString = connectionSetting.GetSettingByMoudle(moudle).GetConnectionString();
-                var helper= new SqlHelper(connectionString);
-
-                return helper;
+                return new SqlHelper(connectionString);
             });
         }
     }

@@ -81,8 +81,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         public bool Add(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobPeople model)
         {
             // True when at least one row was inserted.
-            bool rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) > 0;
-            return   rows;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) > 0;
         }
         /// <summary>
         /// 更新一条数据
@@ -90,8 +89,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         public bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobPeople model)
         {
             // Returns false when no row has this ID; the update never inserts in that case.
-            bool rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) >0;
-            return  rows;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) >0;
         }
 
         /// <summary>
@@ -106,8 +104,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             	listpara.Add(new SqlParameter("@ID",SqlDbType.UniqueIdentifier,16));
                 listpara[listpara.Count - 1].Value = ID;
 				// False when no row had this ID, so deleting twice gives true and then false.
-				bool rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), listpara.ToArray(), CommandType.Text) >0;
-            return  rows;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), listpara.ToArray(), CommandType.Text) >0;
         }
 
         /// <summary>

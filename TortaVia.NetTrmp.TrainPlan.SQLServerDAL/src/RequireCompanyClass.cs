@@ -123,8 +123,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         public bool Add(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireCompanyClass model)
         {
             // True when at least one row was inserted.
-            bool rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) >0;
-            return  rows;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) >0;
         }
         
         /// <summary>
@@ -133,8 +132,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         public bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireCompanyClass model)
         {
             // Returns false when no row has this ID; nothing is inserted in that case.
-            bool rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) >0;
-            return rows;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) >0;
         }
 
         /// <summary>
@@ -149,8 +147,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             	listpara.Add(new SqlParameter("@ID",SqlDbType.UniqueIdentifier,16));
                 listpara[listpara.Count - 1].Value = ID;
 				// This removes the row outright; it does not set DelSign.
-				bool rows = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), listpara.ToArray(), CommandType.Text) >0;
-            return rows;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), listpara.ToArray(), CommandType.Text) >0;
         }
 
         /// <summary>

@@ -304,8 +304,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Common
             // Unlike Search and GetListOrderNum, the StringBuilder itself is passed to DoPageInfo
             // here, not its string.
             string realSql = DBConnection.GetSqlHelper(customerToken).DoPageInfo(strSql, parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(realSql, parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(realSql, parameters, CommandType.Text);
         }
 
         /// <summary>费用项类型 根据TypeID批量更新排序号
@@ -338,8 +337,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Common
             SqlParameter[] parameters = listParameter.ToArray();
 
             string realSql = DBConnection.GetSqlHelper(customerToken).DoPageInfo(strSql.ToString(), parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(realSql, parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(realSql, parameters, CommandType.Text);
         }
 
     }

@@ -335,8 +335,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
             }
 
             var sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sbSql, paramList.ToArray(), pageInfo);
-            DataTable dtResult = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paramList.ToArray(), CommandType.Text);
-            return dtResult;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, paramList.ToArray(), CommandType.Text);
         }
     }
 

@@ -302,8 +302,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
             strSql.Append("  group by newAt.ApplicationNewID,newAt.ApplicationID,newAt.ApplicanttId,newAt.ApplicanttName,newAt.Company,newAt.CompanyName,newAt.Phone,newAt.Creator,newAt.CreateTime,newAt.AuditState  having COUNT(*)>0 ");
             var pa = listPars.ToArray();
             var cmdText = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, pa, pageInfo);
-            var ds = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(cmdText, pa, CommandType.Text);
-            return ds; 
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(cmdText, pa, CommandType.Text);
         }
         /// <summary>
         /// 修改语句

@@ -301,9 +301,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 			strSql.Append(@"  group by applicationNews.Company,roomRecords.Period ");
 			SqlParameter[] parameters1 = parameters.ToArray();
 			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
-
-			return dataTable;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
 		}
 		/// <summary>
 		/// 查询会议室使用情况--教室名称名称
@@ -358,9 +356,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 			strSql.Append(@"  group by roomRecords.RoomID,roomRecords.Period ");
 			SqlParameter[] parameters1 = parameters.ToArray();
 			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
-
-			return dataTable;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
 		}
 
 
@@ -454,9 +450,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 
 			SqlParameter[] parameters1 = parameters.ToArray();
 			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
-
-			return dataTable;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
 		}
 
 
@@ -568,9 +562,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 
 			SqlParameter[] parameters1 = parameters.ToArray();
 			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
-
-			return dataTable;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
 		}
 
 
@@ -682,9 +674,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 			}
 			SqlParameter[] parameters1 = parameters.ToArray();
 			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
-
-			return dataTable;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
 		}
 
 		#endregion

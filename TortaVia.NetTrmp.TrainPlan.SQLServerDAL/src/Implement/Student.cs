@@ -280,8 +280,7 @@ new SqlParameter("@UpdateTime",       SqlDbType.DateTime){ SqlValue=(object)mode
                 sqls.Add(insertsql);
                 sqlParameters.Add(GetModelPara(face));
             }
-            bool result = SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sqls, sqlParameters);
-            return result;
+            return SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sqls, sqlParameters);
         }
 
         public List<(Guid ImpId, Guid PeriodId, Guid SatifyTableId, int PeriodNum, Guid PMID, string Username,bool IsAssess)> GetSatisfactionList(string customerToken,string username,Guid? impId,bool? isAssess,PageInfo pageInfo)
@@ -388,8 +387,7 @@ WHERE 1=1
                     sqlParameters.Add(ExamScore.GetUpdateScoreModelPara(face));
                 }
             }
-            bool result = SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sqls, sqlParameters);
-            return result;
+            return SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sqls, sqlParameters);
         }
         /// <summary>
         /// 保存前端提交新的考试、成绩、学员列表
@@ -453,8 +451,7 @@ WHERE 1=1
             }
             // All statements commit or roll back together. The bool comes straight from
             // ExeMulitSqlWithTrans.
-            bool result = SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sqls, sqlParameters);
-            return result;
+            return SqlHelper_Extend.ExeMulitSqlWithTrans(DBConnection.GetSqlHelper(customerToken), sqls, sqlParameters);
         }
 
 

@@ -341,9 +341,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
 			// A null pageInfo is passed, so the quota rows for the notice come back without
 			// paging; when TrainingNoticeId is null, every quota row is returned.
 			string sqlStr = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parsArr, null);
-			var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlStr, parsArr, CommandType.Text);
-
-			return dt;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlStr, parsArr, CommandType.Text);
 		}
 
 		#endregion

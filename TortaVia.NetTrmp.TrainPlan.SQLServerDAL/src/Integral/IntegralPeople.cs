@@ -472,8 +472,7 @@ left join {NetTrmpEnvironment.Setting.Connection.MainDatabase.DATABASE}.dbo.Peop
             // The same parameter array goes to the paging builder and to the executed query, so
             // the names in both must match what strSql contains.
             var sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, spl, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, spl, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, spl, CommandType.Text);
 
         }
         /// <summary>

@@ -366,8 +366,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanCost
             }
             var spAry = sp.ToArray();
             var strPageSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, spAry, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strPageSql,spAry);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strPageSql,spAry);
         }
         /// <summary>
         /// 根据外部教师id返回数据列表
@@ -398,8 +397,7 @@ where 1 = 1 ");
             var spAry = sp.ToArray();
             var strPageSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, spAry,
                 pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strPageSql, spAry);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strPageSql, spAry);
         }
         #endregion  ExtensionMethod
     }

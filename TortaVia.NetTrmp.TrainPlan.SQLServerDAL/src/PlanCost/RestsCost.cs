@@ -57,9 +57,7 @@
       public bool Add(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.PlanCost.RestsCost model)
       {
                 // Returns true when at least one row was inserted.
-                var result = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) > 0;
-
-                        return result;
+                        return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) > 0;
       }
         #endregion
 
@@ -69,9 +67,7 @@
        public bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.PlanCost.RestsCost model)
         {
                 // Returns false when no row has the given Id, so nothing was changed.
-                var result = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) > 0;
-
-              return result;
+              return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) > 0;
            }
               #endregion
 
@@ -86,9 +82,7 @@
              var sql = new StringBuilder("DELETE FROM [tdTraMS_PlanCost_RestsCost] WHERE " + " [Id]=@Id ");
              SqlParameter[] parameter = new SqlParameter[]{
 					new SqlParameter("@Id", SqlDbType.UniqueIdentifier){SqlValue=Id }};
-              var result = DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameter, CommandType.Text) > 0;
-
-                     return result;
+                     return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(sql.ToString(), parameter, CommandType.Text) > 0;
         }	 
       #endregion
 

@@ -713,8 +713,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Profile
             }
             SqlParameter[] parametersSearchSArr = parameters.ToArray();
             string strSqlPageInfo = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parametersSearchSArr, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlPageInfo, parametersSearchSArr, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlPageInfo, parametersSearchSArr, CommandType.Text);
         }
     }
 }

@@ -323,8 +323,7 @@ having
 			strSql.Append(" and (planDetail.CountTerm-ISNULL(COUNT(yearResolvedetail.PlanResolveId) ,0)  )<@CountTerm AND ISNULL(yearResolvedetail.DelSign,0) =0");
 			parms.Add(countTermPara);
 			var paras = parms.ToArray();
-			var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paras, CommandType.Text);
-			return dt;
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), paras, CommandType.Text);
 		}
 
 
