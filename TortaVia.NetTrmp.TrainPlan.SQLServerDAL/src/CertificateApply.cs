@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using DBHelperSQL = TortaVia.Utility.DataBase.DBHelperBase<System.Data.SqlClient.SqlCommand, System.Data.SqlClient.SqlConnection, System.Data.SqlClient.SqlParameter, System.Data.SqlClient.SqlDataAdapter>;
 
 namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
 {
@@ -46,7 +45,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         public bool Add(string customerToken, Model.CertificateApply model)
         {
             // The result is true when at least one row is inserted.
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text) > 0;
         }
 
         /// <summary>
@@ -134,7 +133,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
         public bool Update(string customerToken, Model.CertificateApply model)
         {
             // The result is false when no row has the model's ApplyID.
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text) > 0;
         }
 
         /// <summary>
@@ -146,7 +145,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             // method returns false when no row has this ApplyID.
             string deletesql = "update [tdTraMS_CertificateApply] set DeleteSign = 1 WHERE  [ApplyID]=@ApplyID ";
             SqlParameter[] spvs = new SqlParameter[1] { new SqlParameter("@ApplyID", SqlDbType.UniqueIdentifier) { SqlValue=ApplyID} };
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteNonQuery(deletesql,spvs, CommandType.Text) > 0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(deletesql,spvs, CommandType.Text) > 0;
         }
 
         /// <summary>
@@ -265,7 +264,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             // The array then goes unchanged to ExecuteDataTable, so every @name in strSql must
             // have a parameter in spv.
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql,spv, pageInfo);
-            var dt = ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spv, CommandType.Text);
+            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(query, spv, CommandType.Text);
             return Model.CertificateApply.DataTableToArray<T>(dt);
         }
         #endregion
@@ -355,7 +354,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             }
             var spv = sqlParameters.ToArray();
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spv, pageInfo);
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spv, CommandType.Text);
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(query, spv, CommandType.Text);
         }
         /// <summary>
         /// 保存资格申请及申请人员数据
@@ -473,7 +472,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             // parameter name occurs once, even where it is used twice in the SQL text.
             SqlParameter[] spvs = sqlParameters.ToArray();
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spvs, pageInfo);
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(query, spvs, CommandType.Text);
         }
 
         /// <summary>
@@ -529,7 +528,7 @@ from tdTraMS_CertificateApply apply
             #endregion
             SqlParameter[] spvs = sqlParameters.ToArray();
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spvs, pageInfo);
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(query, spvs, CommandType.Text);
         }
         /// <summary>
         /// 查询是否有实施记录
@@ -558,7 +557,7 @@ from tdTraMS_CertificateApply apply
             // A null pageInfo is passed here, so this list has no caller-supplied page or filter
             // and covers every application that has applicants.
             string query= SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken),strSql, spvs, null);
-            return ((DBHelperSQL)DBConnection.GetSqlHelper(customerToken)).ExecuteDataTable(query, spvs, CommandType.Text);
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(query, spvs, CommandType.Text);
         }
     }
 }
