@@ -26,7 +26,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             // Insert reports success only when at least one row was written. GetModelPara binds
             // all nine parameters, so their names must keep matching the placeholders in
             // insertsql.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text)>0;
         }
         /// <summary>
         /// 更新一条数据
@@ -36,7 +36,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             // Update reuses the same parameter set as insert. It returns false when no row has the
             // given TrainingEvaluateId, because zero rows were affected. Every column except the
             // key is overwritten, including AddTime and Creator.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text)>0;
         }
         /// <summary>
         /// 删除一条数据
@@ -50,7 +50,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             strSql.Append(" where  [TrainingEvaluateId]=@TrainingEvaluateId ");
             List<SqlParameter> parameters = new List<SqlParameter>();
             parameters.Add(new SqlParameter("@TrainingEvaluateId", SqlDbType.UniqueIdentifier, 16) { Value = TrainingEvaluateId });
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), (IList<SqlParameter>)parameters.ToArray(), CommandType.Text)>0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), parameters.ToArray(), CommandType.Text)>0;
         }
 
         #endregion  BasicMethod
@@ -156,7 +156,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             // DoPageInfo wraps strSql with the sorting and paging described by pageInfo and
             // returns the SQL that is actually run.
             string newsql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, cmd_parameters, pageInfo);
-            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(newsql, (IList<SqlParameter>)cmd_parameters, CommandType.Text);
+            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(newsql, cmd_parameters, CommandType.Text);
             // Rows are mapped to T by the model's DataTableToList. Because the query is "select
             // *", the columns returned follow the table definition.
             return TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingEvaluate.DataTableToList<T>(dataTable);

@@ -25,7 +25,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
         {
             // Insert reports success only when a row was written. The thirteen parameters from
             // GetModelPara must match the placeholders in insertsql by name.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text)>0;
         }
         /// <summary>
         /// 更新一条数据
@@ -34,7 +34,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
         {
             // The full row is rewritten from the model, including Creator and AddTime. The call
             // returns false when no row has the given TrainingExamId.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text)>0;
         }
         /// <summary>
         /// 删除一条数据
@@ -48,7 +48,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             strSql.Append(" where  [TrainingExamId]=@TrainingExamId ");
             List<SqlParameter> parameters = new List<SqlParameter>();
             parameters.Add(new SqlParameter("@TrainingExamId", SqlDbType.UniqueIdentifier, 16) { Value = TrainingExamId });
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), (IList<SqlParameter>)parameters.ToArray(), CommandType.Text)>0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(strSql.ToString(), parameters.ToArray(), CommandType.Text)>0;
         }
 
         #endregion  BasicMethod
@@ -175,7 +175,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ImplementProcess
             // DoPageInfo receives the filtered SQL and returns the SQL with sorting and paging
             // applied for pageInfo. Only the returned text is executed.
             string newsql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, cmd_parameters, pageInfo);
-            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(newsql, (IList<SqlParameter>)cmd_parameters, CommandType.Text);
+            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(newsql, cmd_parameters, CommandType.Text);
             // DataTableToList maps the "select *" rows to T, which must have a parameterless
             // constructor, as the new() constraint requires.
             return TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingExam.DataTableToList<T>(dataTable);

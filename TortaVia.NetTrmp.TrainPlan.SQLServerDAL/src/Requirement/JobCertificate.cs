@@ -80,7 +80,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
         {
 	        // True only when the insert reports at least one affected row; a duplicate ID surfaces
 	        // as an exception from the helper, not as false.
-	        return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+	        return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text)>0;
         }
         #endregion
         
@@ -89,7 +89,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
         public bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate model)
         {
             // False means no row has this ID; the update never inserts a missing row.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text)>0;
         }
 
         #endregion
@@ -233,7 +233,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
             // be in place before this call; the same parameter array is then reused for the paged
             // query.
             var paginfosql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strsql, listPara, pageInfo);
-            var searchDt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(paginfosql, (IList<SqlParameter>)listPara, CommandType.Text);
+            var searchDt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(paginfosql, listPara, CommandType.Text);
             return TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate.DataTableToList<T>(searchDt);
 			
         }

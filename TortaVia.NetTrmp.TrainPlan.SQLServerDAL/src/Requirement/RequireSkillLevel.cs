@@ -146,7 +146,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
         {
 	        // Returns true when at least one row was inserted; a duplicate ID raises an error from
 	        // the database instead of returning false.
-	        return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+	        return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(insertsql, GetModelPara(model), CommandType.Text)>0;
         }
         #endregion
 
@@ -160,7 +160,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
         {
            // Overwrites every column, including Creator and AddDate, from the model; false means
            // no row has this ID.
-           return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, (IList<SqlParameter>)GetModelPara(model), CommandType.Text)>0;
+           return DBConnection.GetSqlHelper(customerToken).ExecuteNonQuery(updatesql, GetModelPara(model), CommandType.Text)>0;
         }
         #endregion
 
@@ -356,7 +356,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Requirement
             // before this point; the same array then supplies the paged query.
             var paginfosql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, listPara, pageInfo);
 
-            var searchDt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(paginfosql, (IList<SqlParameter>)listPara, CommandType.Text);
+            var searchDt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(paginfosql, listPara, CommandType.Text);
             // Returns an array, whereas the job-certificate search returns a List.
             return TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireSkillLevel.DataTableToArray<T>(searchDt);
         }
