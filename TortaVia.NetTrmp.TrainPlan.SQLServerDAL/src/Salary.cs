@@ -74,39 +74,39 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
             // A null nullable value is turned into DBNull.Value so the column is written as SQL
             // NULL rather than left without a value.
             if (!model.Cost.HasValue)
-                parameters[5].Value = (object)DBNull.Value;
+                parameters[5].Value = DBNull.Value;
             else
                 parameters[5].Value = model.Cost;
             // Empty or whitespace-only strings are stored as NULL, not as an empty string. This
             // matches Search, where an empty value with its IsSearch flag set matches "is null".
             if (string.IsNullOrWhiteSpace(model.PeopleType))
-                parameters[6].Value = (object)DBNull.Value;
+                parameters[6].Value = DBNull.Value;
             else
                 parameters[6].Value = model.PeopleType;
             if (string.IsNullOrWhiteSpace(model.ApplyUsername))
-                parameters[7].Value = (object)DBNull.Value;
+                parameters[7].Value = DBNull.Value;
             else
                 parameters[7].Value = model.ApplyUsername;
             if (string.IsNullOrWhiteSpace(model.ApplyName))
-                parameters[8].Value = (object)DBNull.Value;
+                parameters[8].Value = DBNull.Value;
             else
                 parameters[8].Value = model.ApplyName;
             if (string.IsNullOrWhiteSpace(model.Content))
-                parameters[9].Value = (object)DBNull.Value;
+                parameters[9].Value = DBNull.Value;
             else
                 parameters[9].Value = model.Content;
             if (!model.AuditState.HasValue)
-                parameters[10].Value = (object)DBNull.Value;
+                parameters[10].Value = DBNull.Value;
             else
                 parameters[10].Value = model.AuditState;
             parameters[11].Value = model.Creator;
             parameters[12].Value = model.AddTime;
             if (!model.UpdateTime.HasValue)
-                parameters[13].Value = (object)DBNull.Value;
+                parameters[13].Value = DBNull.Value;
             else
                 parameters[13].Value = model.UpdateTime;
             if (string.IsNullOrWhiteSpace(model.UpdatePerson))
-                parameters[14].Value = (object)DBNull.Value;
+                parameters[14].Value = DBNull.Value;
             else
                 parameters[14].Value = model.UpdatePerson;
             parameters[15].Value = model.DelSign;

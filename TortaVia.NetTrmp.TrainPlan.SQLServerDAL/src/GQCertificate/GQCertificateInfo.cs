@@ -57,8 +57,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
                   new SqlParameter("@CertificateID", SqlDbType.VarChar) {SqlValue=(object)model.CertificateID??DBNull.Value},
                   new SqlParameter("@InitialDate", SqlDbType.DateTime) {SqlValue=(object)model.InitialDate??DBNull.Value},
                   new SqlParameter("@DueDate", SqlDbType.DateTime) {SqlValue=(object)model.DueDate??DBNull.Value},
-                  new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier) {SqlValue=(object)model.ViewFormId},
-                  new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier) {SqlValue=(object)model.EditFormId},
+                  new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier) {SqlValue=model.ViewFormId},
+                  new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier) {SqlValue=model.EditFormId},
                   new SqlParameter("@ExtendData", SqlDbType.Xml) {SqlValue=(object)model.ExtendData??DBNull.Value},    
                  
                   new SqlParameter("@Remark", SqlDbType.NVarChar) {SqlValue=(object)model.Remark??DBNull.Value},
