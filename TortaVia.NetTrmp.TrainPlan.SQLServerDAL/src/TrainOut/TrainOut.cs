@@ -604,7 +604,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                 model.ProjId = trainoutModel.TrainOutId;
                 // Certificates are linked through ProjId and ProjType, not a TrainOutId column.
                 // Readers of these rows must filter on the same ProjType value.
-                model.ProjType = 603011;
+                model.ProjType = (int)Model.Enums.MoudleId.TrainOut_Application;
                 model.Creator = trainoutModel.Creator;
                 model.AddTime = DateTime.Now;
                 model.DelSign = 0;
@@ -1033,7 +1033,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             // published rows, and unpublished ones only when they are approved adds (A) or Cs
             // entries.
             strSql.Append(" AND course.ProjType = @ProjType ");
-            SqlParameter parameter = new SqlParameter("@ProjType", SqlDbType.Int, 4) { SqlValue = 602600 };
+            SqlParameter parameter = new SqlParameter("@ProjType", SqlDbType.Int, 4) { SqlValue = (int)Model.Enums.MoudleId.Implement };
             paraList.Add(parameter);
 
             strSql.Append(" AND ImplementInfo.AuditState = @AuditStates ");

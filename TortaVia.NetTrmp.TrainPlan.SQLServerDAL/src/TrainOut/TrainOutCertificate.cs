@@ -108,7 +108,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                     // are not removed.
                     strSql.Append(" And  [ProjType]=@ProjType ");
                     parameters.Add(new SqlParameter("@ProjType", SqlDbType.Int, 4)
-                    { Value = 603011 });
+                    { Value = (int)Model.Enums.MoudleId.TrainOut_Application });
                 }
 
                 var helper = DBConnection.GetSqlHelper(customerToken);
@@ -219,7 +219,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             // statement runs first in the same transaction, so the project's list is replaced as a
             // whole rather than merged. Rows of other project types with the same ProjId are left
             // alone.
-            cmdlist.Add("delete from tdTraMS_TrainOutCertificate where ProjId=@ProjId" + " and ProjType=" + 603011);
+            cmdlist.Add("delete from tdTraMS_TrainOutCertificate where ProjId=@ProjId" + " and ProjType=" + (int)Model.Enums.MoudleId.TrainOut_Application);
             paralist.Add(new[] { new SqlParameter("@ProjId", gProjID) });
 
             // A null or empty list still runs the delete, which leaves the project with no
@@ -233,7 +233,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                     // type, creator, time and DelSign all reflect what was written.
                     certificate.TrainOutCertificateId = Guid.NewGuid();
                     certificate.ProjId = gProjID;
-                    certificate.ProjType = 603011;
+                    certificate.ProjType = (int)Model.Enums.MoudleId.TrainOut_Application;
                     certificate.Creator = sCurUsername;
                     certificate.AddTime = DateTime.Now;
                     certificate.DelSign = 0;

@@ -276,7 +276,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut{
                     // This delete must be queued before the inserts below, or the new certificates
                     // would be removed with the old ones.
                     lstSql.Add(@"delete from tdTraMS_TrainOutCertificate where ProjId=@ProjId and ProjType=@ProjType;");
-                    lstParams.Add(new SqlParameter[] { new SqlParameter("@ProjId", resultModel.TrainOutEmpInfoId), new SqlParameter("@ProjType", (object)603012) });
+                    lstParams.Add(new SqlParameter[] { new SqlParameter("@ProjId", resultModel.TrainOutEmpInfoId), new SqlParameter("@ProjType", (int)Model.Enums.MoudleId.TrainOut_Result) });
                 }
 
                 foreach (TrainOutCertificateModel cert in certificateModelList)
@@ -297,7 +297,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut{
                 if (hasThisResult)
                 {
                     lstSql.Add(@"delete from tdTraMS_TrainOutCertificate where ProjId=@ProjId and ProjType=@ProjType;");
-                    lstParams.Add(new SqlParameter[] { new SqlParameter("@ProjId", resultModel.TrainOutEmpInfoId), new SqlParameter("@ProjType", (object)603012) });
+                    lstParams.Add(new SqlParameter[] { new SqlParameter("@ProjId", resultModel.TrainOutEmpInfoId), new SqlParameter("@ProjType", (int)Model.Enums.MoudleId.TrainOut_Result) });
                 }
             }
 
