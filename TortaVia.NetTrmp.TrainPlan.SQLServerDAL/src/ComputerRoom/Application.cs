@@ -283,11 +283,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
                 paramList.Add(param);
             }
 
-            SqlParameter[] param2 = paramList.ToArray();
-            DataTable dtResult = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sbSql.ToString(), param2, CommandType.Text);
+            SqlParameter[] parameterArray = paramList.ToArray();
+            DataTable dtResult = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sbSql.ToString(), parameterArray, CommandType.Text);
             // The query is sent twice and only this second result is returned; dtResult from the
             // line above is not used.
-            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sbSql.ToString(), param2, CommandType.Text);
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sbSql.ToString(), parameterArray, CommandType.Text);
         }
 
         /// <summary>

@@ -233,9 +233,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 			}
 			// The same parameter array is used both to build the paged SQL and to run it, so names
 			// appended above must stay unique.
-			SqlParameter[] parameters1 = parameters.ToArray();
-			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
+			SqlParameter[] parameterArray = parameters.ToArray();
+			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
+			DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameterArray, CommandType.Text);
 
 			return Model.ComputerRoom.Room.DataTableToList<T>(dataTable);
 		}
@@ -299,9 +299,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 			// Each output row is one unit and one period, so a unit using several periods appears
 			// in several rows.
 			strSql.Append(@"  group by applicationNews.Company,roomRecords.Period ");
-			SqlParameter[] parameters1 = parameters.ToArray();
-			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
+			SqlParameter[] parameterArray = parameters.ToArray();
+			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameterArray, CommandType.Text);
 		}
 		/// <summary>
 		/// 查询会议室使用情况--教室名称名称
@@ -354,9 +354,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 			// Each output row is one room and one period. Rows hold only the RoomID, so room names
 			// must be looked up separately.
 			strSql.Append(@"  group by roomRecords.RoomID,roomRecords.Period ");
-			SqlParameter[] parameters1 = parameters.ToArray();
-			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
+			SqlParameter[] parameterArray = parameters.ToArray();
+			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameterArray, CommandType.Text);
 		}
 
 
@@ -448,9 +448,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 					break;
 			}
 
-			SqlParameter[] parameters1 = parameters.ToArray();
-			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
+			SqlParameter[] parameterArray = parameters.ToArray();
+			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameterArray, CommandType.Text);
 		}
 
 
@@ -560,9 +560,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 					break;
 			}
 
-			SqlParameter[] parameters1 = parameters.ToArray();
-			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
+			SqlParameter[] parameterArray = parameters.ToArray();
+			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameterArray, CommandType.Text);
 		}
 
 
@@ -672,9 +672,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
 				SqlParameter parameter = new SqlParameter("@companyId", SqlDbType.VarChar, 32) { SqlValue = companyId };
 				parameters.Add(parameter);
 			}
-			SqlParameter[] parameters1 = parameters.ToArray();
-			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameters1, pageInfo);
-			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
+			SqlParameter[] parameterArray = parameters.ToArray();
+			string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
+			return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameterArray, CommandType.Text);
 		}
 
 		#endregion

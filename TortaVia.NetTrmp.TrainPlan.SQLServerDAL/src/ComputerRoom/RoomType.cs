@@ -132,60 +132,60 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
                 if (RoomTypeID != null)
                 {
                     strSql.Append(" AND [RoomTypeID] = @RoomTypeID ");
-                    SqlParameter p22 = new SqlParameter("@RoomTypeID", SqlDbType.UniqueIdentifier, 16) { SqlValue = RoomTypeID.Value };
-                    param.Add(p22);
+                    SqlParameter parameter = new SqlParameter("@RoomTypeID", SqlDbType.UniqueIdentifier, 16) { SqlValue = RoomTypeID.Value };
+                    param.Add(parameter);
                 }
                 if (RoomTypeName != null)
                 {
                     // The text match uses LIKE, but no wildcards are added. The caller must
                     // include % to get a partial match; without it this behaves as equality.
                     strSql.Append(" AND [RoomTypeName] like @RoomTypeName ");
-                    SqlParameter p23 = new SqlParameter("@RoomTypeName", SqlDbType.NVarChar, 128) { SqlValue = RoomTypeName };
-                    param.Add(p23);
+                    SqlParameter parameter = new SqlParameter("@RoomTypeName", SqlDbType.NVarChar, 128) { SqlValue = RoomTypeName };
+                    param.Add(parameter);
                 }
                 if (IsEnable != null)
                 {
                     strSql.Append(" AND [IsEnable] = @IsEnable ");
-                    SqlParameter p24 = new SqlParameter("@IsEnable", SqlDbType.Int, 4) { SqlValue = IsEnable.Value };
-                    param.Add(p24);
+                    SqlParameter parameter = new SqlParameter("@IsEnable", SqlDbType.Int, 4) { SqlValue = IsEnable.Value };
+                    param.Add(parameter);
                 }
                 if (OrderNum != null)
                 {
                     strSql.Append(" AND [OrderNum] = @OrderNum ");
-                    SqlParameter p25 = new SqlParameter("@OrderNum", SqlDbType.Int, 4) { SqlValue = OrderNum.Value };
-                    param.Add(p25);
+                    SqlParameter parameter = new SqlParameter("@OrderNum", SqlDbType.Int, 4) { SqlValue = OrderNum.Value };
+                    param.Add(parameter);
                 }
                 if (Creator != null)
                 {
                     strSql.Append(" AND [Creator] like @Creator ");
-                    SqlParameter p26 = new SqlParameter("@Creator", SqlDbType.VarChar, 32) { SqlValue = Creator };
-                    param.Add(p26);
+                    SqlParameter parameter = new SqlParameter("@Creator", SqlDbType.VarChar, 32) { SqlValue = Creator };
+                    param.Add(parameter);
                 }
                 if (CreateTime != null)
                 {
                     // Exact equality on a datetime column, so the value must match to the stored
                     // precision.
                     strSql.Append(" AND [CreateTime] = @CreateTime ");
-                    SqlParameter p27 = new SqlParameter("@CreateTime", SqlDbType.DateTime) { SqlValue = CreateTime.Value };
-                    param.Add(p27);
+                    SqlParameter parameter = new SqlParameter("@CreateTime", SqlDbType.DateTime) { SqlValue = CreateTime.Value };
+                    param.Add(parameter);
                 }
                 if (UpdateUser != null)
                 {
                     strSql.Append(" AND [UpdateUser] like @UpdateUser ");
-                    SqlParameter p28 = new SqlParameter("@UpdateUser", SqlDbType.VarChar, 32) { SqlValue = UpdateUser };
-                    param.Add(p28);
+                    SqlParameter parameter = new SqlParameter("@UpdateUser", SqlDbType.VarChar, 32) { SqlValue = UpdateUser };
+                    param.Add(parameter);
                 }
                 if (UpdateTime != null)
                 {
                     strSql.Append(" AND [UpdateTime] = @UpdateTime ");
-                    SqlParameter p29 = new SqlParameter("@UpdateTime", SqlDbType.DateTime) { SqlValue = UpdateTime.Value };
-                    param.Add(p29);
+                    SqlParameter parameter = new SqlParameter("@UpdateTime", SqlDbType.DateTime) { SqlValue = UpdateTime.Value };
+                    param.Add(parameter);
                 }
                 if (DeleteSign != null)
                 {
                     strSql.Append(" AND [DeleteSign] = @DeleteSign ");
-                    SqlParameter p30 = new SqlParameter("@DeleteSign", SqlDbType.Int, 4) { SqlValue = DeleteSign.Value };
-                    param.Add(p30);
+                    SqlParameter parameter = new SqlParameter("@DeleteSign", SqlDbType.Int, 4) { SqlValue = DeleteSign.Value };
+                    param.Add(parameter);
                 }
 
 

@@ -107,14 +107,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
                 if (SeatID != null)
                 {
                     strSql.Append(" AND [SeatID] = @SeatID ");
-                    SqlParameter p11 = new SqlParameter("@SeatID", SqlDbType.UniqueIdentifier, 16) { SqlValue = SeatID.Value };
-                    param.Add(p11);
+                    SqlParameter parameter = new SqlParameter("@SeatID", SqlDbType.UniqueIdentifier, 16) { SqlValue = SeatID.Value };
+                    param.Add(parameter);
                 }
                 if (RoomID != null)
                 {
                     strSql.Append(" AND [RoomID] = @RoomID ");
-                    SqlParameter p12 = new SqlParameter("@RoomID", SqlDbType.UniqueIdentifier, 16) { SqlValue = RoomID.Value };
-                    param.Add(p12);
+                    SqlParameter parameter = new SqlParameter("@RoomID", SqlDbType.UniqueIdentifier, 16) { SqlValue = RoomID.Value };
+                    param.Add(parameter);
                 }
                 if (SeatName != null)
                 {
@@ -122,50 +122,50 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.ComputerRoom
                     // wildcards for a partial match. The parameter is sized to 64 here, while
                     // inserts and updates leave the size to be inferred.
                     strSql.Append(" AND [SeatName] like @SeatName ");
-                    SqlParameter p13 = new SqlParameter("@SeatName", SqlDbType.NVarChar, 64) { SqlValue = SeatName };
-                    param.Add(p13);
+                    SqlParameter parameter = new SqlParameter("@SeatName", SqlDbType.NVarChar, 64) { SqlValue = SeatName };
+                    param.Add(parameter);
                 }
                 if (SearColumnNum != null)
                 {
                     strSql.Append(" AND [SearColumnNum] = @SearColumnNum ");
-                    SqlParameter p14 = new SqlParameter("@SearColumnNum", SqlDbType.Int, 4) { SqlValue = SearColumnNum.Value };
-                    param.Add(p14);
+                    SqlParameter parameter = new SqlParameter("@SearColumnNum", SqlDbType.Int, 4) { SqlValue = SearColumnNum.Value };
+                    param.Add(parameter);
                 }
                 if (SeatRowNum != null)
                 {
                     strSql.Append(" AND [SeatRowNum] = @SeatRowNum ");
-                    SqlParameter p15 = new SqlParameter("@SeatRowNum", SqlDbType.Int, 4) { SqlValue = SeatRowNum.Value };
-                    param.Add(p15);
+                    SqlParameter parameter = new SqlParameter("@SeatRowNum", SqlDbType.Int, 4) { SqlValue = SeatRowNum.Value };
+                    param.Add(parameter);
                 }
                 if (DeleteSign != null)
                 {
                     strSql.Append(" AND [DeleteSign] = @DeleteSign ");
-                    SqlParameter p16 = new SqlParameter("@DeleteSign", SqlDbType.Int, 4) { SqlValue = DeleteSign.Value };
-                    param.Add(p16);
+                    SqlParameter parameter = new SqlParameter("@DeleteSign", SqlDbType.Int, 4) { SqlValue = DeleteSign.Value };
+                    param.Add(parameter);
                 }
                 if (Creator != null)
                 {
                     strSql.Append(" AND [Creator] like @Creator ");
-                    SqlParameter p17 = new SqlParameter("@Creator", SqlDbType.VarChar, 32) { SqlValue = Creator };
-                    param.Add(p17);
+                    SqlParameter parameter = new SqlParameter("@Creator", SqlDbType.VarChar, 32) { SqlValue = Creator };
+                    param.Add(parameter);
                 }
                 if (CreateTime != null)
                 {
                     strSql.Append(" AND [CreateTime] = @CreateTime ");
-                    SqlParameter p18 = new SqlParameter("@CreateTime", SqlDbType.DateTime) { SqlValue = CreateTime.Value };
-                    param.Add(p18);
+                    SqlParameter parameter = new SqlParameter("@CreateTime", SqlDbType.DateTime) { SqlValue = CreateTime.Value };
+                    param.Add(parameter);
                 }
                 if (UpdateUser != null)
                 {
                     strSql.Append(" AND [UpdateUser] like @UpdateUser ");
-                    SqlParameter p19 = new SqlParameter("@UpdateUser", SqlDbType.VarChar, 32) { SqlValue = UpdateUser };
-                    param.Add(p19);
+                    SqlParameter parameter = new SqlParameter("@UpdateUser", SqlDbType.VarChar, 32) { SqlValue = UpdateUser };
+                    param.Add(parameter);
                 }
                 if (UpdateTime != null)
                 {
                     strSql.Append(" AND [UpdateTime] = @UpdateTime ");
-                    SqlParameter p20 = new SqlParameter("@UpdateTime", SqlDbType.DateTime) { SqlValue = UpdateTime.Value };
-                    param.Add(p20);
+                    SqlParameter parameter = new SqlParameter("@UpdateTime", SqlDbType.DateTime) { SqlValue = UpdateTime.Value };
+                    param.Add(parameter);
                 }
 
 
