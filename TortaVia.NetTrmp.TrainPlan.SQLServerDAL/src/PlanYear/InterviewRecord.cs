@@ -131,68 +131,68 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             if (InterviewId.HasValue)
             {
                 strSql.Append(" AND [InterviewId] = @InterviewId ");
-                SqlParameter p0 = new SqlParameter("@InterviewId", SqlDbType.UniqueIdentifier, 16) {SqlValue = InterviewId.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@InterviewId", SqlDbType.UniqueIdentifier, 16) {SqlValue = InterviewId.Value};
+                    list.Add(parameter);
             }
             // ClassName alone is wrapped in % on both sides and skipped when empty, so "ab"
             // matches any name containing "ab".
             if (!string.IsNullOrEmpty(ClassName))
             {
                 strSql.Append(" AND [ClassName] like '%'+@ClassName+'%' ");
-                SqlParameter p0 = new SqlParameter("@ClassName", SqlDbType.VarChar, 256) {SqlValue = ClassName};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@ClassName", SqlDbType.VarChar, 256) {SqlValue = ClassName};
+                    list.Add(parameter);
             }
             // Remarks, Creator and UpdatePerson go to LIKE as given: callers supply their own
             // wildcards, and an empty string matches only empty values.
             if (Remarks!=null)
             {
                 strSql.Append(" AND [Remarks] like @Remarks ");
-                SqlParameter p0 = new SqlParameter("@Remarks", SqlDbType.VarChar, 1024) {SqlValue = Remarks};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@Remarks", SqlDbType.VarChar, 1024) {SqlValue = Remarks};
+                    list.Add(parameter);
             }
             if (AuditState.HasValue)
             {
                 strSql.Append(" AND [AuditState] = @AuditState ");
-                SqlParameter p0 = new SqlParameter("@AuditState", SqlDbType.Int, 4) {SqlValue = AuditState.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@AuditState", SqlDbType.Int, 4) {SqlValue = AuditState.Value};
+                    list.Add(parameter);
             }
             if (Creator!=null)
             {
                 strSql.Append(" AND [Creator] like @Creator ");
-                SqlParameter p0 = new SqlParameter("@Creator", SqlDbType.VarChar, 32) {SqlValue = Creator};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@Creator", SqlDbType.VarChar, 32) {SqlValue = Creator};
+                    list.Add(parameter);
             }
             // The DateTime filters compare for exact equality, so a date without its time part
             // matches only rows stored at midnight.
             if (AddTime.HasValue)
             {
                 strSql.Append(" AND [AddTime] = @AddTime ");
-                SqlParameter p0 = new SqlParameter("@AddTime", SqlDbType.DateTime) {SqlValue = AddTime.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@AddTime", SqlDbType.DateTime) {SqlValue = AddTime.Value};
+                    list.Add(parameter);
             }
             if (UpdateTime.HasValue)
             {
                 strSql.Append(" AND [UpdateTime] = @UpdateTime ");
-                SqlParameter p0 = new SqlParameter("@UpdateTime", SqlDbType.DateTime) {SqlValue = UpdateTime.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@UpdateTime", SqlDbType.DateTime) {SqlValue = UpdateTime.Value};
+                    list.Add(parameter);
             }
             if (UpdatePerson!=null)
             {
                 strSql.Append(" AND [UpdatePerson] like @UpdatePerson ");
-                SqlParameter p0 = new SqlParameter("@UpdatePerson", SqlDbType.VarChar, 32) {SqlValue = UpdatePerson};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@UpdatePerson", SqlDbType.VarChar, 32) {SqlValue = UpdatePerson};
+                    list.Add(parameter);
             }
             if (DelSign.HasValue)
             {
                 strSql.Append(" AND [DelSign] = @DelSign ");
-                SqlParameter p0 = new SqlParameter("@DelSign", SqlDbType.Int, 4) {SqlValue = DelSign.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@DelSign", SqlDbType.Int, 4) {SqlValue = DelSign.Value};
+                    list.Add(parameter);
             }
             if (PlanYearId.HasValue)
             {
                 strSql.Append(" AND [PlanYearId] = @PlanYearId ");
-                SqlParameter p0 = new SqlParameter("@PlanYearId", SqlDbType.UniqueIdentifier, 16) {SqlValue = PlanYearId.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@PlanYearId", SqlDbType.UniqueIdentifier, 16) {SqlValue = PlanYearId.Value};
+                    list.Add(parameter);
             }
 
 		    SqlParameter[] parameters = list.ToArray();

@@ -110,20 +110,20 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
             if (PlanSchemeId.HasValue)
             {
                 strSql.Append(" AND [PlanSchemeId] = @PlanSchemeId ");
-                SqlParameter p0 = new SqlParameter("@PlanSchemeId", SqlDbType.UniqueIdentifier, 16) {SqlValue = PlanSchemeId.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@PlanSchemeId", SqlDbType.UniqueIdentifier, 16) {SqlValue = PlanSchemeId.Value};
+                    list.Add(parameter);
             }
             if (LevelFlowId.HasValue)
             {
                 strSql.Append(" AND [LevelFlowId] = @LevelFlowId ");
-                SqlParameter p0 = new SqlParameter("@LevelFlowId", SqlDbType.UniqueIdentifier, 16) {SqlValue = LevelFlowId.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@LevelFlowId", SqlDbType.UniqueIdentifier, 16) {SqlValue = LevelFlowId.Value};
+                    list.Add(parameter);
             }
             if (LevelPlanId.HasValue)
             {
                 strSql.Append(" AND [LevelPlanId] = @LevelPlanId ");
-                SqlParameter p0 = new SqlParameter("@LevelPlanId", SqlDbType.UniqueIdentifier, 16) {SqlValue = LevelPlanId.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@LevelPlanId", SqlDbType.UniqueIdentifier, 16) {SqlValue = LevelPlanId.Value};
+                    list.Add(parameter);
             }
             // LevelPlan, MoudleCode, CompanyID, Creator and UpdatePerson use LIKE without added
             // wildcards, so callers add % themselves; an empty string is still applied and matches
@@ -133,65 +133,65 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.PlanYear
                 strSql.Append(" AND [LevelPlan] like @LevelPlan ");
                 // The parameter size is inferred from the LevelPlan filter, so the whole value is
                 // compared.
-                SqlParameter p0 = new SqlParameter("@LevelPlan", SqlDbType.VarChar) {SqlValue = LevelPlan};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@LevelPlan", SqlDbType.VarChar) {SqlValue = LevelPlan};
+                    list.Add(parameter);
             }
             if (MoudleCode!=null)
             {
                 strSql.Append(" AND [MoudleCode] like @MoudleCode ");
-                SqlParameter p0 = new SqlParameter("@MoudleCode", SqlDbType.VarChar, 32) {SqlValue = MoudleCode};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@MoudleCode", SqlDbType.VarChar, 32) {SqlValue = MoudleCode};
+                    list.Add(parameter);
             }
             if (YearInfo.HasValue)
             {
                 strSql.Append(" AND [YearInfo] = @YearInfo ");
-                SqlParameter p0 = new SqlParameter("@YearInfo", SqlDbType.Int, 4) {SqlValue = YearInfo.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@YearInfo", SqlDbType.Int, 4) {SqlValue = YearInfo.Value};
+                    list.Add(parameter);
             }
             // CompanyID is matched with LIKE rather than equality, so a value holding % or _ can
             // match other companies.
             if (CompanyID!=null)
             {
                 strSql.Append(" AND [CompanyID] like @CompanyID ");
-                SqlParameter p0 = new SqlParameter("@CompanyID", SqlDbType.VarChar, 32) {SqlValue = CompanyID};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@CompanyID", SqlDbType.VarChar, 32) {SqlValue = CompanyID};
+                    list.Add(parameter);
             }
             if (AuditState.HasValue)
             {
                 strSql.Append(" AND [AuditState] = @AuditState ");
-                SqlParameter p0 = new SqlParameter("@AuditState", SqlDbType.Int, 4) {SqlValue = AuditState.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@AuditState", SqlDbType.Int, 4) {SqlValue = AuditState.Value};
+                    list.Add(parameter);
             }
             if (Creator!=null)
             {
                 strSql.Append(" AND [Creator] like @Creator ");
-                SqlParameter p0 = new SqlParameter("@Creator", SqlDbType.VarChar, 32) {SqlValue = Creator};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@Creator", SqlDbType.VarChar, 32) {SqlValue = Creator};
+                    list.Add(parameter);
             }
             // AddTime and UpdateTime filters need the exact stored DateTime to match.
             if (AddTime.HasValue)
             {
                 strSql.Append(" AND [AddTime] = @AddTime ");
-                SqlParameter p0 = new SqlParameter("@AddTime", SqlDbType.DateTime) {SqlValue = AddTime.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@AddTime", SqlDbType.DateTime) {SqlValue = AddTime.Value};
+                    list.Add(parameter);
             }
             if (DelSign.HasValue)
             {
                 strSql.Append(" AND [DelSign] = @DelSign ");
-                SqlParameter p0 = new SqlParameter("@DelSign", SqlDbType.Int, 4) {SqlValue = DelSign.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@DelSign", SqlDbType.Int, 4) {SqlValue = DelSign.Value};
+                    list.Add(parameter);
             }
             if (UpdateTime.HasValue)
             {
                 strSql.Append(" AND [UpdateTime] = @UpdateTime ");
-                SqlParameter p0 = new SqlParameter("@UpdateTime", SqlDbType.DateTime) {SqlValue = UpdateTime.Value};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@UpdateTime", SqlDbType.DateTime) {SqlValue = UpdateTime.Value};
+                    list.Add(parameter);
             }
             if (UpdatePerson!=null)
             {
                 strSql.Append(" AND [UpdatePerson] like @UpdatePerson ");
-                SqlParameter p0 = new SqlParameter("@UpdatePerson", SqlDbType.VarChar, 32) {SqlValue = UpdatePerson};
-                    list.Add(p0);
+                SqlParameter parameter = new SqlParameter("@UpdatePerson", SqlDbType.VarChar, 32) {SqlValue = UpdatePerson};
+                    list.Add(parameter);
             }
 
 		    SqlParameter[] parameters = list.ToArray();

@@ -234,9 +234,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
             }
             // The same array goes to DoPageInfo and to ExecuteDataTable, so the parameter names in
             // the returned SQL text are bound to these values.
-            SqlParameter[] parameters1 = parameters.ToArray();
-            string sql = DBConnection.GetSqlHelper(customerToken).DoPageInfo(sqlBuild, parameters1, pageInfo);
-            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameters1, CommandType.Text);
+            SqlParameter[] parameterArray = parameters.ToArray();
+            string sql = DBConnection.GetSqlHelper(customerToken).DoPageInfo(sqlBuild, parameterArray, pageInfo);
+            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parameterArray, CommandType.Text);
             // Rows are mapped onto T, which can be LevelType or a subclass with a parameterless
             // constructor.
             return TortaVia.NetTrmp.TrainPlan.Model.Summary.LevelType.DataTableToList<T>(dataTable);

@@ -83,50 +83,50 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
             if (SummaryCompanyId != null)
             {
                 strSql.Append(" AND [SummaryCompanyId] = @SummaryCompanyId ");
-                SqlParameter p1 = new SqlParameter("@SummaryCompanyId", SqlDbType.UniqueIdentifier, 16) { SqlValue = SummaryCompanyId.Value };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@SummaryCompanyId", SqlDbType.UniqueIdentifier, 16) { SqlValue = SummaryCompanyId.Value };
+                paramList.Add(parameter);
             }
             if (SummaryNodeId != null)
             {
                 strSql.Append(" AND [SummaryNodeId] = @SummaryNodeId ");
-                SqlParameter p1 = new SqlParameter("@SummaryNodeId", SqlDbType.UniqueIdentifier, 16) { SqlValue = SummaryNodeId.Value };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@SummaryNodeId", SqlDbType.UniqueIdentifier, 16) { SqlValue = SummaryNodeId.Value };
+                paramList.Add(parameter);
             }
             if (CompanyId != null)
             {
                 strSql.Append(" AND [CompanyId] like @CompanyId ");
-                SqlParameter p1 = new SqlParameter("@CompanyId", SqlDbType.VarChar, 256) { SqlValue = CompanyId };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@CompanyId", SqlDbType.VarChar, 256) { SqlValue = CompanyId };
+                paramList.Add(parameter);
             }
             if (AddTime != null)
             {
                 strSql.Append(" AND [AddTime] = @AddTime ");
-                SqlParameter p1 = new SqlParameter("@AddTime", SqlDbType.DateTime) { SqlValue = AddTime.Value };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@AddTime", SqlDbType.DateTime) { SqlValue = AddTime.Value };
+                paramList.Add(parameter);
             }
             if (Creator != null)
             {
                 strSql.Append(" AND [Creator] like @Creator ");
-                SqlParameter p1 = new SqlParameter("@Creator", SqlDbType.VarChar, 64) { SqlValue = Creator };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@Creator", SqlDbType.VarChar, 64) { SqlValue = Creator };
+                paramList.Add(parameter);
             }
             if (UpdateTime != null)
             {
                 strSql.Append(" AND [UpdateTime] = @UpdateTime ");
-                SqlParameter p1 = new SqlParameter("@UpdateTime", SqlDbType.DateTime) { SqlValue = UpdateTime.Value };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@UpdateTime", SqlDbType.DateTime) { SqlValue = UpdateTime.Value };
+                paramList.Add(parameter);
             }
             if (UpdatePerson != null)
             {
                 strSql.Append(" AND [UpdatePerson] like @UpdatePerson ");
-                SqlParameter p1 = new SqlParameter("@UpdatePerson", SqlDbType.VarChar, 64) { SqlValue = UpdatePerson };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@UpdatePerson", SqlDbType.VarChar, 64) { SqlValue = UpdatePerson };
+                paramList.Add(parameter);
             }
             if (DelSign != null)
             {
                 strSql.Append(" AND [DelSign] = @DelSign ");
-                SqlParameter p1 = new SqlParameter("@DelSign", SqlDbType.Int, 4) { SqlValue = DelSign.Value };
-                paramList.Add(p1);
+                SqlParameter parameter = new SqlParameter("@DelSign", SqlDbType.Int, 4) { SqlValue = DelSign.Value };
+                paramList.Add(parameter);
             }
             var parameters = paramList.ToArray();
 
