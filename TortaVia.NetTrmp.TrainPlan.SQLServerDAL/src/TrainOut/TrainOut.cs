@@ -676,8 +676,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             if (TrainOutId != Guid.Empty)
             {
                 strSql.Append(" AND outs.TrainOutId=@TrainOutId ");
-                SqlParameter parameter2 = new SqlParameter("@TrainOutId", SqlDbType.UniqueIdentifier, 16) { SqlValue = TrainOutId };
-                paraList.Add(parameter2);
+                SqlParameter parameterTrainOutId = new SqlParameter("@TrainOutId", SqlDbType.UniqueIdentifier, 16) { SqlValue = TrainOutId };
+                paraList.Add(parameterTrainOutId);
             }
             strSql.Append(" group by outs.[TrainOutId] ");
             SqlParameter[] parameterArray = paraList.ToArray();
@@ -1037,8 +1037,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             paraList.Add(parameter);
 
             strSql.Append(" AND ImplementInfo.AuditState = @AuditStates ");
-            SqlParameter parameterOne = new SqlParameter("@AuditStates", SqlDbType.Int, 4) { SqlValue = 1 };
-            paraList.Add(parameterOne);
+            SqlParameter parameterAuditState = new SqlParameter("@AuditStates", SqlDbType.Int, 4) { SqlValue = 1 };
+            paraList.Add(parameterAuditState);
 
             // null and -1 both mean every teacher type. Any other value is matched against
             // ISExternal as given.
@@ -1049,14 +1049,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                     if (teacherType == 0)
                     {
                         strSql.Append(" AND teacher.ISExternal = @teacherType ");
-                        SqlParameter parameterTwo = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
-                        paraList.Add(parameterTwo);
+                        SqlParameter parameterTeacherType = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
+                        paraList.Add(parameterTeacherType);
                     }
                     else
                     {
                         strSql.Append(" AND teacher.ISExternal = @teacherType ");
-                        SqlParameter parameterTwo = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
-                        paraList.Add(parameterTwo);
+                        SqlParameter parameterTeacherType = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
+                        paraList.Add(parameterTeacherType);
                     }
                 }
             }
@@ -1064,8 +1064,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             if (!string.IsNullOrWhiteSpace(companyId))
             {
                 strSql.Append(" AND ([ALLINFO].[HostUnitID]=@HostUnitID or [ALLINFO].[HostUnitID] like @HostUnitID+':%') ");
-                SqlParameter parameter2 = new SqlParameter("@HostUnitID", SqlDbType.VarChar, 32) { SqlValue = companyId };
-                paraList.Add(parameter2);
+                SqlParameter parameterHostUnitId = new SqlParameter("@HostUnitID", SqlDbType.VarChar, 32) { SqlValue = companyId };
+                paraList.Add(parameterHostUnitId);
             }
 
             // Each date bound limits both the course year and the implementation's creation time.
@@ -1139,9 +1139,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             {
                 strSql.Append(" AND  outInfo.BeginTime>=@BeginTime AND  outInfo.EndTime<=@EndTime ");
                 SqlParameter sqlParameter = new SqlParameter("@BeginTime", SqlDbType.DateTime) { SqlValue = beginTime };
-                SqlParameter sqlParameterOne = new SqlParameter("@EndTime", SqlDbType.DateTime) { SqlValue = endTime };
+                SqlParameter sqlParameterEndTime = new SqlParameter("@EndTime", SqlDbType.DateTime) { SqlValue = endTime };
                 paraList.Add(sqlParameter);
-                paraList.Add(sqlParameterOne);
+                paraList.Add(sqlParameterEndTime);
             }
 
             if (!string.IsNullOrEmpty(companyId))
