@@ -432,9 +432,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
                 // colon, so "A01" matches "A01" and "A01:07" but not "A010". The filter is dropped
                 // when cardType is "3", so that category is searched across all companies.
                 sql.Append(" AND  (CompanyID=@companyID or CompanyID like @companyID+':%')  ");               
-                SqlParameter para1 = new SqlParameter("@companyID", SqlDbType.VarChar, 32);
-                para1.Value = CompanyID;
-                paraList.Add(para1);             
+                SqlParameter para = new SqlParameter("@companyID", SqlDbType.VarChar, 32);
+                para.Value = CompanyID;
+                paraList.Add(para);             
 
             }
             // A cardType of "-1", null or whitespace means all categories. Any other value is
@@ -442,9 +442,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             if (!string.IsNullOrWhiteSpace(cardType)&& cardType!="-1")
             {
                 sql.Append(" AND [Category] =@Category ");             
-                SqlParameter para1 = new SqlParameter("@Category", SqlDbType.NVarChar, 64);
-                para1.Value = cardType;
-                paraList.Add(para1);
+                SqlParameter para = new SqlParameter("@Category", SqlDbType.NVarChar, 64);
+                para.Value = cardType;
+                paraList.Add(para);
 
             }
             if (!string.IsNullOrWhiteSpace(searchText))

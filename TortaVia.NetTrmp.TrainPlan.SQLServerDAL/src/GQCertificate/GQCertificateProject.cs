@@ -384,8 +384,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             if (auditState != -1)
             {
                 sql.Append(" AND tdTraMS_GQCertificateProject.[AuditState] = @AuditState ");
-                SqlParameter pAuditState1 = new SqlParameter("@AuditState", SqlDbType.Int) { SqlValue = auditState };
-                p.Add(pAuditState1);
+                SqlParameter pAuditState = new SqlParameter("@AuditState", SqlDbType.Int) { SqlValue = auditState };
+                p.Add(pAuditState);
             }
 
             //非管理员，查看自己项目或者自己创建的项目
@@ -460,8 +460,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             if (auditState != -1)
             {
                 sql.Append(" AND tdTraMS_GQCertificateProject.[AuditState] = @AuditState ");
-                SqlParameter pAuditState1 = new SqlParameter("@AuditState", SqlDbType.Int) { SqlValue = auditState };
-                p.Add(pAuditState1);
+                SqlParameter pAuditState = new SqlParameter("@AuditState", SqlDbType.Int) { SqlValue = auditState };
+                p.Add(pAuditState);
             }
 
             // Filtering on the joined Imp column drops projects that have no Imp row, because NULL
@@ -469,8 +469,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             if (graduateState != -1)
             {
                 sql.Append(" AND tdTraMS_GQCertificateImp.AuditState = @GraduateAuditState ");
-                SqlParameter pAuditState1 = new SqlParameter("@GraduateAuditState", SqlDbType.Int) { SqlValue = graduateState };
-                p.Add(pAuditState1);
+                SqlParameter pGraduateAuditState = new SqlParameter("@GraduateAuditState", SqlDbType.Int) { SqlValue = graduateState };
+                p.Add(pGraduateAuditState);
             }
 
             // Both the paging helper and the query use this one array.
