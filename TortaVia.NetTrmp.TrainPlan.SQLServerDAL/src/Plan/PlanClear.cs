@@ -247,9 +247,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 var beginTime = AddTime + "-1-1 00:00:00";
                 var endTime = AddTime + "-12-31 23:59:59";
                 var para = new SqlParameter("@StateTime", SqlDbType.VarChar, 32) { SqlValue = beginTime };
-                var para2 = new SqlParameter("@EndTime", SqlDbType.VarChar, 32) { SqlValue = endTime };
+                var endTimePara = new SqlParameter("@EndTime", SqlDbType.VarChar, 32) { SqlValue = endTime };
                 paraList.Add(para);
-                paraList.Add(para2);
+                paraList.Add(endTimePara);
             }
             if (DelSign != null)
             {

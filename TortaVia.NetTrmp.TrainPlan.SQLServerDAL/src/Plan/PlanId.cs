@@ -165,11 +165,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 ,PageInfo pageInfo
 			) where T : TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanId, new()
         {
-            StringBuilder sqlStr2 = new StringBuilder();
+            StringBuilder sqlStr = new StringBuilder();
             List<SqlParameter> parameters = new List<SqlParameter>();
             // The "where 1=1" lets every optional filter below begin with AND, whichever of them
             // are present.
-            sqlStr2.Append("select * FROM tdTraMS_PlanId where 1=1 ");
+            sqlStr.Append("select * FROM tdTraMS_PlanId where 1=1 ");
 
 
             #region sqlwhere
@@ -177,7 +177,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // Guid and numeric filters compare with equality. Only the string filters use LIKE.
             if (PlanYearId.HasValue)
             {
-                sqlStr2.Append(" AND [PlanYearId] = @PlanYearId ");
+                sqlStr.Append(" AND [PlanYearId] = @PlanYearId ");
                 SqlParameter parameter = new SqlParameter("@PlanYearId", SqlDbType.UniqueIdentifier,16) {SqlValue = PlanYearId.Value };
                 parameters.Add(parameter);
             }
@@ -190,28 +190,28 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 // LIKE gets the value exactly as passed, with no wildcards added, so callers must
                 // include % themselves for a partial match; without one it behaves as an exact
                 // match.
-                sqlStr2.Append(" AND [MoudleCode] like @MoudleCode ");
+                sqlStr.Append(" AND [MoudleCode] like @MoudleCode ");
                 SqlParameter parameter = new SqlParameter("@MoudleCode", SqlDbType.VarChar,32) {SqlValue = MoudleCode };
                 parameters.Add(parameter);
             }
 
             if (YearInfo.HasValue)
             {
-                sqlStr2.Append(" AND [YearInfo] = @YearInfo ");
+                sqlStr.Append(" AND [YearInfo] = @YearInfo ");
                 SqlParameter parameter = new SqlParameter("@YearInfo", SqlDbType.Int,4) {SqlValue = YearInfo.Value };
                 parameters.Add(parameter);
             }
 
             if (CompanyID != null)
             {
-                sqlStr2.Append(" AND [CompanyID] like @CompanyID ");
+                sqlStr.Append(" AND [CompanyID] like @CompanyID ");
                 SqlParameter parameter = new SqlParameter("@CompanyID", SqlDbType.VarChar,32) {SqlValue = CompanyID };
                 parameters.Add(parameter);
             }
 
             if (Creator != null)
             {
-                sqlStr2.Append(" AND [Creator] like @Creator ");
+                sqlStr.Append(" AND [Creator] like @Creator ");
                 SqlParameter parameter = new SqlParameter("@Creator", SqlDbType.VarChar,32) {SqlValue = Creator };
                 parameters.Add(parameter);
             }
@@ -220,55 +220,55 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // same DateTime value, down to the stored fraction of a second.
             if (AddTime.HasValue)
             {
-                sqlStr2.Append(" AND [AddTime] = @AddTime ");
+                sqlStr.Append(" AND [AddTime] = @AddTime ");
                 SqlParameter parameter = new SqlParameter("@AddTime", SqlDbType.DateTime) {SqlValue = AddTime.Value };
                 parameters.Add(parameter);
             }
 
             if (UpdateTime.HasValue)
             {
-                sqlStr2.Append(" AND [UpdateTime] = @UpdateTime ");
+                sqlStr.Append(" AND [UpdateTime] = @UpdateTime ");
                 SqlParameter parameter = new SqlParameter("@UpdateTime", SqlDbType.DateTime) {SqlValue = UpdateTime.Value };
                 parameters.Add(parameter);
             }
 
             if (UpdatePerson != null)
             {
-                sqlStr2.Append(" AND [UpdatePerson] like @UpdatePerson ");
+                sqlStr.Append(" AND [UpdatePerson] like @UpdatePerson ");
                 SqlParameter parameter = new SqlParameter("@UpdatePerson", SqlDbType.VarChar,32) {SqlValue = UpdatePerson };
                 parameters.Add(parameter);
             }
 
             if (DelSign.HasValue)
             {
-                sqlStr2.Append(" AND [DelSign] = @DelSign ");
+                sqlStr.Append(" AND [DelSign] = @DelSign ");
                 SqlParameter parameter = new SqlParameter("@DelSign", SqlDbType.Int,4) {SqlValue = DelSign.Value };
                 parameters.Add(parameter);
             }
 
             if (LevelPlan != null)
             {
-                sqlStr2.Append(" AND [LevelPlan] like @LevelPlan ");
+                sqlStr.Append(" AND [LevelPlan] like @LevelPlan ");
                 SqlParameter parameter = new SqlParameter("@LevelPlan", SqlDbType.VarChar,16) {SqlValue = LevelPlan };
                 parameters.Add(parameter);
             }
 
             if (LevelPlanId.HasValue)
             {
-                sqlStr2.Append(" AND [LevelPlanId] = @LevelPlanId ");
+                sqlStr.Append(" AND [LevelPlanId] = @LevelPlanId ");
                 SqlParameter parameter = new SqlParameter("@LevelPlanId", SqlDbType.UniqueIdentifier,16) {SqlValue = LevelPlanId.Value };
                 parameters.Add(parameter);
             }
 
             if (LevelFlowId.HasValue)
             {
-                sqlStr2.Append(" AND [LevelFlowId] = @LevelFlowId ");
+                sqlStr.Append(" AND [LevelFlowId] = @LevelFlowId ");
                 SqlParameter parameter = new SqlParameter("@LevelFlowId", SqlDbType.UniqueIdentifier,16) {SqlValue = LevelFlowId.Value };
                 parameters.Add(parameter);
             }
             if (AuditState.HasValue)
             {
-                sqlStr2.Append(" AND [AuditState] = @AuditState ");
+                sqlStr.Append(" AND [AuditState] = @AuditState ");
                 SqlParameter parameter = new SqlParameter("@AuditState", SqlDbType.Int, 16) { SqlValue = AuditState.Value };
                 parameters.Add(parameter);
             }
@@ -277,7 +277,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // that DoPageInfo returns must use only these parameter names.
             SqlParameter[] parametersArray = parameters.ToArray();
 
-            string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sqlStr2, parametersArray, pageInfo);
+            string sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sqlStr, parametersArray, pageInfo);
 
             DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, parametersArray, CommandType.Text);
 

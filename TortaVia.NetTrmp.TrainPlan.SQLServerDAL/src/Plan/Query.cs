@@ -1099,13 +1099,13 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
         {
             StringBuilder strSql = new StringBuilder();
             List<SqlParameter> sqlParameters = new List<SqlParameter>();
-            StringBuilder srq = new StringBuilder();
+            StringBuilder implementTimeFilter = new StringBuilder();
             // An empty value, "全部" or "0月" means no month filter.
             if (!string.IsNullOrEmpty(planTime) && planTime != "全部" && planTime != "0月")
             {
                 // "全部" entries are dropped, so a list like "全部,3月" still filters by March.
                 List<string> planYear = planTime.Split(',').Where(n => n != "全部").ToList(); ;
-                srq.Append(" and (");
+                implementTimeFilter.Append(" and (");
                 for (int i = 0; i < planYear.Count; i++)
                 {
                     // The month number is the text before "月". Example: YeatInfo 2024 and "3月"
@@ -1120,36 +1120,36 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
                     var endTime = lastDayOfMonth;
                     // Both bounds are compared as dates at midnight, so the upper bound is the
                     // start of the last day.
-                    srq.Append(" [tdTraMS_TrainImplement].BeginTime>= @BeginTime" + i + " and [tdTraMS_TrainImplement].BeginTime<=@endTime" + i + "");
+                    implementTimeFilter.Append(" [tdTraMS_TrainImplement].BeginTime>= @BeginTime" + i + " and [tdTraMS_TrainImplement].BeginTime<=@endTime" + i + "");
                     if (i < planYear.Count - 1)
                     {
-                        srq.Append(" OR ");
+                        implementTimeFilter.Append(" OR ");
                     }
                     // BeginTime and endTime are suffixed by index, so several months can share one
                     // parameter list with the PlanTime parameters.
                     sqlParameters.Add(new SqlParameter("@BeginTime" + i, SqlDbType.VarChar, 32) { SqlValue = BeginTime });
                     sqlParameters.Add(new SqlParameter("@endTime" + i, SqlDbType.VarChar, 32) { SqlValue = endTime });
                 }
-                srq.Append(" ) ");
+                implementTimeFilter.Append(" ) ");
             }
-            StringBuilder srq2 = new StringBuilder();
-            // srq filters implementations by start date; srq2 filters plan items by a substring
-            // match on PlanTime. Each set of parameters has its own names, so both fit in the one
-            // list.
+            StringBuilder planTimeFilter = new StringBuilder();
+            // implementTimeFilter filters implementations by start date; planTimeFilter filters
+            // plan items by a substring match on PlanTime. Each set of parameters has its own
+            // names, so both fit in the one list.
             if (!string.IsNullOrEmpty(planTime) && planTime != "全部" && planTime != "0月")
             {
                 string[] times = planTime.Split(',');
-                srq2.Append(" and (");
+                planTimeFilter.Append(" and (");
                 for (int i = 0; i < times.Length; i++)
                 {
-                    srq2.Append(" PlanTime like '%'+@PlanTime" + i + "+'%'");
+                    planTimeFilter.Append(" PlanTime like '%'+@PlanTime" + i + "+'%'");
                     if (i < times.Length - 1)
                     {
-                        srq2.Append(" OR ");
+                        planTimeFilter.Append(" OR ");
                     }
                     sqlParameters.Add(new SqlParameter("@PlanTime" + i, SqlDbType.VarChar, 32) { SqlValue = times[i] });
                 }
-                srq2.Append(" ) ");
+                planTimeFilter.Append(" ) ");
             }
             // {0} receives the PlanTime filter. Each count is tied to the outer People row by
             // Username, so every person gets their own figures.
@@ -1163,7 +1163,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
 						  and plans.[AuditState] = 1
 						  AND detail.[DelSign] = 0
 						  and plans.DelSign = 0
-						  AND detail.[SrcId] = '00000000-0000-0000-0000-000000000000') AS tbPlan  JOIN ( SELECT * FROM  tdTraMS_Plan_TrainingStudent WHERE [Year] = @YearInfo ) AS tbTrainStudent ON tbPlan.PlanDetailId = tbTrainStudent.PlanId and Username=People.Username {0}) as PlanCount,", srq2);
+						  AND detail.[SrcId] = '00000000-0000-0000-0000-000000000000') AS tbPlan  JOIN ( SELECT * FROM  tdTraMS_Plan_TrainingStudent WHERE [Year] = @YearInfo ) AS tbTrainStudent ON tbPlan.PlanDetailId = tbTrainStudent.PlanId and Username=People.Username {0}) as PlanCount,", planTimeFilter);
 
             // Counts this person's implementations that are not yet audited as passed (AuditState
             // != 1) and fall in the year, narrowed by the start-date months in {0}.
@@ -1171,7 +1171,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
 		             left Join tdTraMS_TrainingProgram on tdTraMS_TrainingProgram.TrainingProgramId=tdtraMS_TrainImplement.TrainProgramId 
 		             left join tdTraMS_TrainingStudent on tdTraMS_TrainingProgram.TrainingProgramId=tdTraMS_TrainingStudent.TrainingProgramId 
 		             left Join tdTraMS_PlanDetail on tdTraMS_PlanDetail.PlanDetailId=tdTraMS_TrainingProgram.PlanDetailId 
-	                 WHERE 1=1 and tdTraMS_TrainingStudent.StudentId=People.Username And tdTraMS_TrainImplement.AuditState!=1 and tdTraMS_TrainingProgram.DelSign=0 and tdTraMS_PlanDetail.YearInfo=@YearInfo {0} ) ToBeTrained ", srq);
+	                 WHERE 1=1 and tdTraMS_TrainingStudent.StudentId=People.Username And tdTraMS_TrainImplement.AuditState!=1 and tdTraMS_TrainingProgram.DelSign=0 and tdTraMS_PlanDetail.YearInfo=@YearInfo {0} ) ToBeTrained ", implementTimeFilter);
             // The same count restricted to AuditState = 1. The outer People table is read from the
             // main database named in the connection settings.
             strSql.AppendFormat(@" ,(SELECT Count(*) FROM [tdTraMS_TrainImplement]
@@ -1182,7 +1182,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
 					 Username,
 					 Name,
 					 Company
-					  from {1}.dbo.People where 1=1 ", srq, NetTrmpEnvironment.Setting.Connection.MainDatabase.DATABASE);
+					  from {1}.dbo.People where 1=1 ", implementTimeFilter, NetTrmpEnvironment.Setting.Connection.MainDatabase.DATABASE);
             // Every subquery references @YearInfo, so the parameter is needed for the command to
             // run; when YeatInfo is null it is not added.
             if (YeatInfo != null)
