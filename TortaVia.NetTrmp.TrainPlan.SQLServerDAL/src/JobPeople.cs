@@ -171,8 +171,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
              listpara.Add(Paraeter);
 			 }
             var paras = listpara.ToArray();
-            var strSql2 = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paras, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql2, paras, CommandType.Text);
+            var pagedSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paras, pageInfo);
+            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pagedSql, paras, CommandType.Text);
             return TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobPeople.DataTableToArray<T>(dt);
         }
 

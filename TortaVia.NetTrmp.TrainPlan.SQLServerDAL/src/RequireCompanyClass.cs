@@ -332,8 +332,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL
 			 }
 			}
             var paras = listpara.ToArray();
-            var strSql2 = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paras, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql2, paras, CommandType.Text);
+            var pagedSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, paras, pageInfo);
+            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pagedSql, paras, CommandType.Text);
             return TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireCompanyClass.DataTableToArray<T>(dt);
         }
 
