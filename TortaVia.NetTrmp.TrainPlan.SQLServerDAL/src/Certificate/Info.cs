@@ -365,12 +365,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Certificate
                 if (startData != DateTime.MinValue && endDate != DateTime.MinValue)
                 {
                     strSql.Append(" AND ([DueDate] >= @startTime and [DueDate] <= @endTime) ");
-                    SqlParameter parameter = new SqlParameter("@startTime", System.Data.SqlDbType.DateTime);
-                    parameter.Value = startData;
-                    listPara.Add(parameter);
-                    SqlParameter parameter1 = new SqlParameter("@endTime", System.Data.SqlDbType.DateTime);
-                    parameter1.Value = endDate;
-                    listPara.Add(parameter1);
+                    SqlParameter startTimeParameter = new SqlParameter("@startTime", System.Data.SqlDbType.DateTime);
+                    startTimeParameter.Value = startData;
+                    listPara.Add(startTimeParameter);
+                    SqlParameter endTimeParameter = new SqlParameter("@endTime", System.Data.SqlDbType.DateTime);
+                    endTimeParameter.Value = endDate;
+                    listPara.Add(endTimeParameter);
                 }
                 else
                 {

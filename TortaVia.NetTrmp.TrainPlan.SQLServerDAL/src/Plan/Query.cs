@@ -83,12 +83,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -192,12 +192,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -291,12 +291,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -488,12 +488,12 @@ left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND program.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
@@ -518,12 +518,12 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND course.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
@@ -550,12 +550,12 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND CreateTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
@@ -588,12 +588,12 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND plans.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             strSql.Append("  group by implement.PlanDetailId,detail.CountTrainee ");
             return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
@@ -623,12 +623,12 @@ SELECT  implement.ImpId,implement.Cost,student.StudentId,detail.*   FROM  tdTraM
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND plans.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
@@ -655,12 +655,12 @@ on implement.ImpId=student.TrainImpId where DelSign=0 and AuditState=1
                 // An implementation counts when its start or its end lies in the range. One that
                 // starts before the range and ends after it is not counted.
                 strSql.Append(" AND ((implement.BeginTime >=@beginTime and implement.BeginTime<=@endTime) or (implement.EndTime >= @beginTime  and implement.EndTime<=@endTime))");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             // COUNT always returns a row, so the "?? 0" only guards a null scalar result.
             var result = DBConnection.GetSqlHelper(customerToken).ExecuteScalar(strSql.ToString(), sqlParameters, CommandType.Text, null) ?? 0;
@@ -692,12 +692,12 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND plans.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
@@ -727,12 +727,12 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
             {
                 // Same overlap rule as above, applied to program begin and end times.
                 strSql.Append(" AND ((program.BeginTime >=@beginTime and program.BeginTime<=@endTime) or (program.EndTime >= @beginTime  and program.EndTime<=@endTime))");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
 
             }
             return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
@@ -933,12 +933,12 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -1071,12 +1071,12 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
