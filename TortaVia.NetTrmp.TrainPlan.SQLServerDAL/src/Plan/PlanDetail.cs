@@ -175,13 +175,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sqlList.Add(sb.ToString());
 
             #region 删除相关计划
-            SqlParameter[] parameters1 = {
+            SqlParameter[] planParameters = {
                                             new SqlParameter("@PlanId", SqlDbType.UniqueIdentifier,16)
                                         };
-            parameters1[0].Value = PlanId;
+            planParameters[0].Value = PlanId;
             // The parent plan row is soft-deleted in the same batch as its details.
             sqlList.Add("update  [tdTraMS_Plan] set DelSign=1 where [PlanId] = @PlanId");
-            paraList.Add(parameters1);
+            paraList.Add(planParameters);
             #endregion
 
             // Both statements run in one transaction. The plan row and its details are either
@@ -758,12 +758,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 "( select PlanDetailId from  tdTraMS_PlanClear where AuditState=1 ) and\r\n"+
 "(resolveDetail.DelSign=0 and yearResolve.DelSign=0 and detail.DelSign=0 and plans.DelSign=0) and (resolveDetail.StartDate>=@Begindate and resolveDetail.StartDate<=@Enddate)\r\n"+
 " GROUP BY plans.CompanyID";
-            SqlParameter parameters = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
-            SqlParameter parameters1 = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
-            paraList.Add(parameters);
-            paraList.Add(parameters1);
-            SqlParameter[] parameter = paraList.ToArray();
-            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb, parameter, CommandType.Text);
+            SqlParameter beginDateParameter = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
+            SqlParameter endDateParameter = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
+            paraList.Add(beginDateParameter);
+            paraList.Add(endDateParameter);
+            SqlParameter[] parameterArray = paraList.ToArray();
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb, parameterArray, CommandType.Text);
         }
         #endregion
 
@@ -782,13 +782,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // day.
             sb = "\r\n" +
 "select count(*) from  tdTraMS_YearResolveDetail where DelSign=0   and (StartDate>=@Begindate and StartDate<=@Enddate)";
-            SqlParameter parameters = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
-            SqlParameter parameters1 = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
-            paraList.Add(parameters);
-            paraList.Add(parameters1);
-            SqlParameter[] parameter = paraList.ToArray();
+            SqlParameter beginDateParameter = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
+            SqlParameter endDateParameter = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
+            paraList.Add(beginDateParameter);
+            paraList.Add(endDateParameter);
+            SqlParameter[] parameterArray = paraList.ToArray();
             // COUNT(*) always returns one int row, so the cast is safe even when nothing matches.
-            return (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb, parameter, CommandType.Text, null);
+            return (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb, parameterArray, CommandType.Text, null);
         }
         #endregion
 
