@@ -263,10 +263,10 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
             // companies is a '|'-separated list of company ids; empty entries are dropped, so
             // "A||B|" yields two inserts, A and B. Duplicate ids are kept and each produces its
             // own row.
-            var array = companies.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+            var companyIds = companies.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             // A string made only of separators, such as "||", splits to nothing; returning false
             // here also keeps the delete from running without any inserts after it.
-            if (array.Length < 1)
+            if (companyIds.Length < 1)
             {
                 return false;
             }
@@ -283,7 +283,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Summary
                 new SqlParameter {ParameterName = "@SummaryLevelId",SqlDbType = SqlDbType.UniqueIdentifier,SqlValue = summary_level_id },
                 new SqlParameter {ParameterName = "@Creator",SqlDbType = SqlDbType.NVarChar,SqlValue = emp_id}
             });
-            foreach (var item in array)
+            foreach (var item in companyIds)
             {
                 // Only the id, level, creator, company and user name are written; AddTime,
                 // UpdateTime, UpdatePerson and DelSign get whatever the table supplies for omitted
