@@ -175,13 +175,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sqlList.Add(sb.ToString());
 
             #region 删除相关计划
-            SqlParameter[] parameters1 = {
+            SqlParameter[] planParameters = {
                                             new SqlParameter("@PlanId", SqlDbType.UniqueIdentifier,16)
                                         };
-            parameters1[0].Value = PlanId;
+            planParameters[0].Value = PlanId;
             // The parent plan row is soft-deleted in the same batch as its details.
             sqlList.Add("update  [tdTraMS_Plan] set DelSign=1 where [PlanId] = @PlanId");
-            paraList.Add(parameters1);
+            paraList.Add(planParameters);
             #endregion
 
             // Both statements run in one transaction. The plan row and its details are either
@@ -647,8 +647,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append(" AND (plans.DelSign = 0 and detail.DelSign =0) ");
             SqlParameter[] parameter = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameter, pageInfo);
-            DataTable res = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
-            return res;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
         }
         #endregion
 
@@ -712,8 +711,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // A null PageInfo is passed, so this grouped count is not paged. The exact effect
             // depends on DoPageInfo.
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameter,null);
-            DataTable res = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
-            return res;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameter, CommandType.Text);
         }
         #endregion
 
@@ -760,13 +758,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 "( select PlanDetailId from  tdTraMS_PlanClear where AuditState=1 ) and\r\n"+
 "(resolveDetail.DelSign=0 and yearResolve.DelSign=0 and detail.DelSign=0 and plans.DelSign=0) and (resolveDetail.StartDate>=@Begindate and resolveDetail.StartDate<=@Enddate)\r\n"+
 " GROUP BY plans.CompanyID";
-            SqlParameter parameters = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
-            SqlParameter parameters1 = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
-            paraList.Add(parameters);
-            paraList.Add(parameters1);
-            SqlParameter[] parameter = paraList.ToArray();
-            DataTable tableRes = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb, parameter, CommandType.Text);
-            return tableRes;
+            SqlParameter beginDateParameter = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
+            SqlParameter endDateParameter = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
+            paraList.Add(beginDateParameter);
+            paraList.Add(endDateParameter);
+            SqlParameter[] parameterArray = paraList.ToArray();
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb, parameterArray, CommandType.Text);
         }
         #endregion
 
@@ -785,14 +782,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // day.
             sb = "\r\n" +
 "select count(*) from  tdTraMS_YearResolveDetail where DelSign=0   and (StartDate>=@Begindate and StartDate<=@Enddate)";
-            SqlParameter parameters = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
-            SqlParameter parameters1 = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
-            paraList.Add(parameters);
-            paraList.Add(parameters1);
-            SqlParameter[] parameter = paraList.ToArray();
+            SqlParameter beginDateParameter = new SqlParameter("@Begindate", SqlDbType.DateTime) { SqlValue = Begindate };
+            SqlParameter endDateParameter = new SqlParameter("@Enddate", SqlDbType.DateTime) { SqlValue = Enddate };
+            paraList.Add(beginDateParameter);
+            paraList.Add(endDateParameter);
+            SqlParameter[] parameterArray = paraList.ToArray();
             // COUNT(*) always returns one int row, so the cast is safe even when nothing matches.
-            int tableRes = (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb, parameter, CommandType.Text, null);
-            return tableRes;
+            return (int)DBConnection.GetSqlHelper(customerToken).ExecuteScalar(sb, parameterArray, CommandType.Text, null);
         }
         #endregion
 
@@ -1073,8 +1069,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
         }
         public DataTable GetPlanTable(string customerToken, int? AuditState, string CompanyID, int? YearInfo, string ClassName, string MoudleCode, Guid? LevelPlanId, string HostUnitId, int? PlanType, string CourseName, string CoursewareType, string TrainType, string FormType, string BusinessType, bool DelState, string jobTransfers, int? FormTypeProjects, string ProfessionalTypes, string planTime, string remark, string teacherSource, int planTypeEdit, string trainingCategorys)
         {
@@ -1286,8 +1281,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             SqlParameter[] parameters = paraList.ToArray();
 
             // This overload is not paged and returns every matching row.
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         public DataTable GetClearOrModifty(string customerToken, string type, string CompanyType, string CompanyID, int? YearInfo, Guid? LevelPlanId, string CourseName, string TrainType, string BusinessType, bool DelState, string ProfessionalTypes, string planTime, string trainingCategorys, int? PlanType, string jobTransfers)
         {
@@ -1443,8 +1437,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("and detail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1  )");
 
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         public DataTable GetPlanDetails(string customerToken, int? AuditState, string CompanyID, int? YearInfo, string ClassName, string MoudleCode, Guid? LevelPlanId, string HostUnitId, int? PlanType, string CourseName, string CoursewareType, string TrainType, string FormType, string BusinessType,  bool DelState, string jobTransfers, int? FormTypeProjects, string ProfessionalTypes, string planTime, string remark, string teacherSource, int planTypeEdit, PageInfo pageInfo, string professionalTypes, string trainingCategorys)
         {
@@ -1678,8 +1671,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
             string sqlWithPage = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sb, parameters, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sqlWithPage, parameters, CommandType.Text);
         }
 
         #endregion
@@ -1823,8 +1815,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
 
             SqlParameter[] parameters = paraList.ToArray();
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         #endregion
 
@@ -1955,8 +1946,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("and detail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1  )");
 
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         public DataTable GetTableAudit(string customerToken, int? AuditState, string CompanyID, int? YearInfo, string ClassName, string MoudleCode, Guid? LevelPlanId, string HostUnitId, int? PlanType, string CourseName, string CoursewareType, string TrainType, string FormType, string BusinessType, bool DelState, string jobTransfers, int? FormTypeProjects, string ProfessionalTypes, string planTime, string remark, string teacherSource, int planTypeEdit)
         {
@@ -2159,8 +2149,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             sb.Append("and detail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1  )");
 
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         #endregion
         #region 计划实施
@@ -2198,8 +2187,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 paraList.Add(parameter);
             }
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         /// <summary>
         /// 根据计划明细Id返回已开课的方案的开课学员数，期数，课程学时和
@@ -2349,8 +2337,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 sb.Append(" AND imp.PlanDetailId in (" + SqlHelper_Extend.GetSqlInValues(DBConnection.GetSqlHelper(customerToken), PlanDetailId) + " )");
             }
             SqlParameter[] parameters = paraList.ToArray();
-            DataTable dataTable = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
-            return dataTable;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameters, CommandType.Text);
         }
         #endregion
         #region 返回计划明细
@@ -2438,8 +2425,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             }
             SqlParameter[] parameterss = paraList.ToArray();
 
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameterss, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sb.ToString(), parameterss, CommandType.Text);
         }
         #endregion
 

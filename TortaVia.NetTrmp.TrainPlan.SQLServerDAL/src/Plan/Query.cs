@@ -83,12 +83,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -120,8 +120,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             // Lists only source items, not copies created from them.
             strSql.Append($" and  SrcId='00000000-0000-0000-0000-000000000000'");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         #region 导出excel
@@ -193,12 +192,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -225,8 +224,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 strSql.Append(" ) ");
             }
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         /// <summary>
@@ -293,12 +291,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -308,8 +306,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Plan
                 sqlParameters.Add(parameter);
             }
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
         #endregion
 
@@ -331,8 +328,7 @@ LEFT JOIN  tdTraMS_TrainImplement implement on student.TrainImpId =implement.Imp
             parameter.Value = PlanDetailId;
             sqlParameters.Add(parameter);
             strSql.Append(" group by implement.ImpId,implement.CompanyId, detail.PlanDetailId ,student.TrainImpId,implement.CountClassHour,detail.CountTerm");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
 
         }
         /// <summary>
@@ -398,8 +394,7 @@ LEFT JOIN  tdTraMS_TrainImplement implement on student.TrainImpId =implement.Imp
 left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement.TrainProgramId
  where Implement.DeleteSign=0 and student.DelSign=0 AND Implement.AuditState=1  ");
             var parameters = sqlParameters.ToArray();
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
 
         }
         /// <summary>
@@ -422,8 +417,7 @@ left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement
                 sqlParameters.Add(parameter);
             }
             strSql.Append(" group by Implement.CompanyId");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
 
         }
         /// <summary>
@@ -468,8 +462,7 @@ left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement
                 sqlParameters.Add(parameter);
             }
             strSql.Append(" group by Implement.CompanyId");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// The right join keeps programs that have no implementation; such a row has a null ImpId
@@ -495,15 +488,14 @@ left join tdTraMS_TrainingProgram program on program.TrainingProgramId=implement
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND program.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// Teachers of approved implementation courses. The unprefixed DelSign and AuditState names
@@ -526,15 +518,14 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND course.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// Per implementation, TotalStudent counts undeleted students and SuessStudent counts those
@@ -559,15 +550,14 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND CreateTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// One row per plan item. TrainNumber counts distinct trainees and StudentCount counts
@@ -598,16 +588,15 @@ on course.TrainImpId=implenet.ImpId where DelSign=0 and AuditState=1");
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND plans.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             strSql.Append("  group by implement.PlanDetailId,detail.CountTrainee ");
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         public DataTable GetTrainPlanStudentNumber(string customerToken, string CompanyID, DateTime? beginTime, DateTime? endTime)
         {
@@ -634,16 +623,14 @@ SELECT  implement.ImpId,implement.Cost,student.StudentId,detail.*   FROM  tdTraM
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND plans.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// Returns distinct trainees of approved implementations as a double.
@@ -668,12 +655,12 @@ on implement.ImpId=student.TrainImpId where DelSign=0 and AuditState=1
                 // An implementation counts when its start or its end lies in the range. One that
                 // starts before the range and ends after it is not counted.
                 strSql.Append(" AND ((implement.BeginTime >=@beginTime and implement.BeginTime<=@endTime) or (implement.EndTime >= @beginTime  and implement.EndTime<=@endTime))");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
             // COUNT always returns a row, so the "?? 0" only guards a null scalar result.
             var result = DBConnection.GetSqlHelper(customerToken).ExecuteScalar(strSql.ToString(), sqlParameters, CommandType.Text, null) ?? 0;
@@ -705,16 +692,14 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
             if (beginTime.HasValue && endTime.HasValue)
             {
                 strSql.Append(" AND plans.AddTime  BETWEEN @beginTime AND @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
         /// <summary>
         /// One row per approved program. StudentCount is the distinct trainee count taken from the
@@ -742,17 +727,15 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
             {
                 // Same overlap rule as above, applied to program begin and end times.
                 strSql.Append(" AND ((program.BeginTime >=@beginTime and program.BeginTime<=@endTime) or (program.EndTime >= @beginTime  and program.EndTime<=@endTime))");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                sqlParameters.Add(parameter);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                sqlParameters.Add(beginTimeParameter);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(endTimeParameter);
 
             }
-            DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
 
         /// <summary>
@@ -831,8 +814,7 @@ SELECT *,ISNULL(detail.ExtendData.value(' (/root/BudgetCost)[1] ', ' nvarchar(10
             strSql.Append($@" group by PlanDetails.HostUnitId,Companys.Name 
                             order by PlanDetails.HostUnitId");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         public DataTable GetImplementation(string customerToken, int? YearInfo, Guid? LevelPlanId, string ModelCode, string CompanyId, int? DelSign,
@@ -951,12 +933,12 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -972,8 +954,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             // lists only B and C.
             strSql.Append($" and  SrcId='00000000-0000-0000-0000-000000000000' and planDetail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1   )");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         public DataTable GetPlanDetails(string customerToken, int? YearInfo, Guid? LevelPlanId, string ModelCode, string CompanyId, int? DelSign,
@@ -1090,12 +1071,12 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             if (beginTime.HasValue && endTime.HasValue && beginTime.Value != DateTime.MaxValue && endTime.Value != DateTime.MaxValue)
             {
                 strSql.Append(" AND  planDetail.AddTime   between  @beginTime    and @endTime  ");
-                SqlParameter parameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
-                SqlParameter parameter1 = new SqlParameter("@endTime", SqlDbType.DateTime);
-                parameter.Value = beginTime;
-                parameter1.Value = endTime;
-                sqlParameters.Add(parameter);
-                sqlParameters.Add(parameter1);
+                SqlParameter beginTimeParameter = new SqlParameter("@beginTime", SqlDbType.DateTime);
+                SqlParameter endTimeParameter = new SqlParameter("@endTime", SqlDbType.DateTime);
+                beginTimeParameter.Value = beginTime;
+                endTimeParameter.Value = endTime;
+                sqlParameters.Add(beginTimeParameter);
+                sqlParameters.Add(endTimeParameter);
             }
             if (!string.IsNullOrEmpty(userName))
             {
@@ -1108,8 +1089,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             // item of any plan that has two or more of them.
             strSql.Append($" and  SrcId='00000000-0000-0000-0000-000000000000' and planDetail.PlanDetailId not in (select min(PlanDetailId)  from tdTraMS_PlanDetail where  SrcId='00000000-0000-0000-0000-000000000000' and DelSign=0 group by PlanId having count(PlanId)>1   )");
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-            return dataset;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
 
@@ -1119,13 +1099,13 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
         {
             StringBuilder strSql = new StringBuilder();
             List<SqlParameter> sqlParameters = new List<SqlParameter>();
-            StringBuilder srq = new StringBuilder();
+            StringBuilder implementTimeFilter = new StringBuilder();
             // An empty value, "全部" or "0月" means no month filter.
             if (!string.IsNullOrEmpty(planTime) && planTime != "全部" && planTime != "0月")
             {
                 // "全部" entries are dropped, so a list like "全部,3月" still filters by March.
                 List<string> planYear = planTime.Split(',').Where(n => n != "全部").ToList(); ;
-                srq.Append(" and (");
+                implementTimeFilter.Append(" and (");
                 for (int i = 0; i < planYear.Count; i++)
                 {
                     // The month number is the text before "月". Example: YeatInfo 2024 and "3月"
@@ -1140,36 +1120,36 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
                     var endTime = lastDayOfMonth;
                     // Both bounds are compared as dates at midnight, so the upper bound is the
                     // start of the last day.
-                    srq.Append(" [tdTraMS_TrainImplement].BeginTime>= @BeginTime" + i + " and [tdTraMS_TrainImplement].BeginTime<=@endTime" + i + "");
+                    implementTimeFilter.Append(" [tdTraMS_TrainImplement].BeginTime>= @BeginTime" + i + " and [tdTraMS_TrainImplement].BeginTime<=@endTime" + i + "");
                     if (i < planYear.Count - 1)
                     {
-                        srq.Append(" OR ");
+                        implementTimeFilter.Append(" OR ");
                     }
                     // BeginTime and endTime are suffixed by index, so several months can share one
                     // parameter list with the PlanTime parameters.
                     sqlParameters.Add(new SqlParameter("@BeginTime" + i, SqlDbType.VarChar, 32) { SqlValue = BeginTime });
                     sqlParameters.Add(new SqlParameter("@endTime" + i, SqlDbType.VarChar, 32) { SqlValue = endTime });
                 }
-                srq.Append(" ) ");
+                implementTimeFilter.Append(" ) ");
             }
-            StringBuilder srq2 = new StringBuilder();
-            // srq filters implementations by start date; srq2 filters plan items by a substring
-            // match on PlanTime. Each set of parameters has its own names, so both fit in the one
-            // list.
+            StringBuilder planTimeFilter = new StringBuilder();
+            // implementTimeFilter filters implementations by start date; planTimeFilter filters
+            // plan items by a substring match on PlanTime. Each set of parameters has its own
+            // names, so both fit in the one list.
             if (!string.IsNullOrEmpty(planTime) && planTime != "全部" && planTime != "0月")
             {
                 string[] times = planTime.Split(',');
-                srq2.Append(" and (");
+                planTimeFilter.Append(" and (");
                 for (int i = 0; i < times.Length; i++)
                 {
-                    srq2.Append(" PlanTime like '%'+@PlanTime" + i + "+'%'");
+                    planTimeFilter.Append(" PlanTime like '%'+@PlanTime" + i + "+'%'");
                     if (i < times.Length - 1)
                     {
-                        srq2.Append(" OR ");
+                        planTimeFilter.Append(" OR ");
                     }
                     sqlParameters.Add(new SqlParameter("@PlanTime" + i, SqlDbType.VarChar, 32) { SqlValue = times[i] });
                 }
-                srq2.Append(" ) ");
+                planTimeFilter.Append(" ) ");
             }
             // {0} receives the PlanTime filter. Each count is tied to the outer People row by
             // Username, so every person gets their own figures.
@@ -1183,7 +1163,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
 						  and plans.[AuditState] = 1
 						  AND detail.[DelSign] = 0
 						  and plans.DelSign = 0
-						  AND detail.[SrcId] = '00000000-0000-0000-0000-000000000000') AS tbPlan  JOIN ( SELECT * FROM  tdTraMS_Plan_TrainingStudent WHERE [Year] = @YearInfo ) AS tbTrainStudent ON tbPlan.PlanDetailId = tbTrainStudent.PlanId and Username=People.Username {0}) as PlanCount,", srq2);
+						  AND detail.[SrcId] = '00000000-0000-0000-0000-000000000000') AS tbPlan  JOIN ( SELECT * FROM  tdTraMS_Plan_TrainingStudent WHERE [Year] = @YearInfo ) AS tbTrainStudent ON tbPlan.PlanDetailId = tbTrainStudent.PlanId and Username=People.Username {0}) as PlanCount,", planTimeFilter);
 
             // Counts this person's implementations that are not yet audited as passed (AuditState
             // != 1) and fall in the year, narrowed by the start-date months in {0}.
@@ -1191,7 +1171,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
 		             left Join tdTraMS_TrainingProgram on tdTraMS_TrainingProgram.TrainingProgramId=tdtraMS_TrainImplement.TrainProgramId 
 		             left join tdTraMS_TrainingStudent on tdTraMS_TrainingProgram.TrainingProgramId=tdTraMS_TrainingStudent.TrainingProgramId 
 		             left Join tdTraMS_PlanDetail on tdTraMS_PlanDetail.PlanDetailId=tdTraMS_TrainingProgram.PlanDetailId 
-	                 WHERE 1=1 and tdTraMS_TrainingStudent.StudentId=People.Username And tdTraMS_TrainImplement.AuditState!=1 and tdTraMS_TrainingProgram.DelSign=0 and tdTraMS_PlanDetail.YearInfo=@YearInfo {0} ) ToBeTrained ", srq);
+	                 WHERE 1=1 and tdTraMS_TrainingStudent.StudentId=People.Username And tdTraMS_TrainImplement.AuditState!=1 and tdTraMS_TrainingProgram.DelSign=0 and tdTraMS_PlanDetail.YearInfo=@YearInfo {0} ) ToBeTrained ", implementTimeFilter);
             // The same count restricted to AuditState = 1. The outer People table is read from the
             // main database named in the connection settings.
             strSql.AppendFormat(@" ,(SELECT Count(*) FROM [tdTraMS_TrainImplement]
@@ -1202,7 +1182,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
 					 Username,
 					 Name,
 					 Company
-					  from {1}.dbo.People where 1=1 ", srq, NetTrmpEnvironment.Setting.Connection.MainDatabase.DATABASE);
+					  from {1}.dbo.People where 1=1 ", implementTimeFilter, NetTrmpEnvironment.Setting.Connection.MainDatabase.DATABASE);
             // Every subquery references @YearInfo, so the parameter is needed for the command to
             // run; when YeatInfo is null it is not added.
             if (YeatInfo != null)
@@ -1228,10 +1208,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             // Paging wraps the built query, and the same parameter array is passed to the paged
             // command.
             var pageSql = DBConnection.GetSqlHelper(CustomerToken).DoPageInfo(strSql, parameters, pageInfo);
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(pageSql, parameters, CommandType.Text);
-
-
-            return dataset;
+            return DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(pageSql, parameters, CommandType.Text);
         }
 
         public DataTable GetStudentPlan(string CustomerToken, int? YearInfo, string Username, string Company)
@@ -1273,9 +1250,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
                 sqlParameters.Add(parameter);
             }
             var parameters = sqlParameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), parameters, CommandType.Text);
         }
 
         /// <summary>
@@ -1317,9 +1292,7 @@ ISNULL(planClear.AuditState,0)  as ClearState,ISNULL(yearResolve.PlanResolveId,'
             }
 
             var sqlParameters = parameters.ToArray();
-            System.Data.DataTable dataset = DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
-
-            return dataset;
+            return DBConnection.GetSqlHelper(CustomerToken).ExecuteDataTable(strSql.ToString(), sqlParameters, CommandType.Text);
         }
 
     }
