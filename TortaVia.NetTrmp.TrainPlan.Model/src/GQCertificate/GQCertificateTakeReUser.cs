@@ -154,44 +154,44 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
         {
             // The new() constraint lets a derived type be built here, but only the base columns
             // listed below are copied into it.
-            T t2 = new T();
+            T model = new T();
             // Every column named below must exist in the row's table, or Field throws
             // ArgumentException. A query that omits even one column cannot use this method.
-            t2.ID = row.Field<Guid>("ID");
-            t2.ProjectID = row.Field<Guid?>("ProjectID");
-            t2.ApplyId = row.Field<Guid?>("ApplyId");
-            t2.ProjID = row.Field<Guid?>("ProjID");
-            t2.Username = row.Field<string>("Username");
-            t2.RealName = row.Field<string>("RealName");
-            t2.Gender = row.Field<string>("Gender");
-            t2.IDCard = row.Field<string>("IDCard");
-            t2.EquipId = row.Field<Guid?>("EquipId");
-            t2.ApplyEquipId = row.Field<Guid?>("ApplyEquipId");
-            t2.TakeType = row.Field<string>("TakeType");
-            t2.TakeExamDate = row.Field<DateTime?>("TakeExamDate");
-            t2.ReEquipId = row.Field<Guid?>("ReEquipId");
-            t2.ReExamDate = row.Field<DateTime?>("ReExamDate");
-            t2.Remark = row.Field<string>("Remark");
+            model.ID = row.Field<Guid>("ID");
+            model.ProjectID = row.Field<Guid?>("ProjectID");
+            model.ApplyId = row.Field<Guid?>("ApplyId");
+            model.ProjID = row.Field<Guid?>("ProjID");
+            model.Username = row.Field<string>("Username");
+            model.RealName = row.Field<string>("RealName");
+            model.Gender = row.Field<string>("Gender");
+            model.IDCard = row.Field<string>("IDCard");
+            model.EquipId = row.Field<Guid?>("EquipId");
+            model.ApplyEquipId = row.Field<Guid?>("ApplyEquipId");
+            model.TakeType = row.Field<string>("TakeType");
+            model.TakeExamDate = row.Field<DateTime?>("TakeExamDate");
+            model.ReEquipId = row.Field<Guid?>("ReEquipId");
+            model.ReExamDate = row.Field<DateTime?>("ReExamDate");
+            model.Remark = row.Field<string>("Remark");
             // DeleteSign and CreateTime are read as non-nullable types, so DBNull in either column
             // throws InvalidCastException.
-            t2.DeleteSign = row.Field<int>("DeleteSign");
-            t2.Creator = row.Field<string>("Creator");
-            t2.CreateTime = row.Field<DateTime>("CreateTime");
-            t2.UpdateUser = row.Field<string>("UpdateUser");
-            t2.UpdateTime = row.Field<DateTime?>("UpdateTime");
-            t2.ExamOne = row.Field<decimal?>("ExamOne");
-            t2.ExamTwo = row.Field<decimal?>("ExamTwo");
-            t2.ExamThree = row.Field<decimal?>("ExamThree");
-            t2.CertificateNo = row.Field<string>("CertificateNo");
-            t2.Authority = row.Field<string>("Authority");
-            t2.Credit = row.Field<decimal?>("Credit");
-            t2.CreditType = row.Field<string>("CreditType");
-            t2.YearInfo = row.Field<int?>("YearInfo");
-            t2.ValidDate = row.Field<DateTime?>("ValidDate");
-            t2.CardGetDate = row.Field<DateTime?>("CardGetDate");
-            t2.ExamStatu = row.Field<string>("ExamStatu");
-            t2.AuditState = row.Field<int?>("AuditState");
-            return t2;
+            model.DeleteSign = row.Field<int>("DeleteSign");
+            model.Creator = row.Field<string>("Creator");
+            model.CreateTime = row.Field<DateTime>("CreateTime");
+            model.UpdateUser = row.Field<string>("UpdateUser");
+            model.UpdateTime = row.Field<DateTime?>("UpdateTime");
+            model.ExamOne = row.Field<decimal?>("ExamOne");
+            model.ExamTwo = row.Field<decimal?>("ExamTwo");
+            model.ExamThree = row.Field<decimal?>("ExamThree");
+            model.CertificateNo = row.Field<string>("CertificateNo");
+            model.Authority = row.Field<string>("Authority");
+            model.Credit = row.Field<decimal?>("Credit");
+            model.CreditType = row.Field<string>("CreditType");
+            model.YearInfo = row.Field<int?>("YearInfo");
+            model.ValidDate = row.Field<DateTime?>("ValidDate");
+            model.CardGetDate = row.Field<DateTime?>("CardGetDate");
+            model.ExamStatu = row.Field<string>("ExamStatu");
+            model.AuditState = row.Field<int?>("AuditState");
+            return model;
         }
         /// <summary>
         /// 将DataTable装换成对应的List`1

@@ -42,17 +42,17 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
         public static T DataRowToModel<T>(DataRow row) where T : GQCertificateType, new()
         {
             // The row must have all seven columns named below, or Field throws ArgumentException.
-            T t2 = new T();
+            T model = new T();
             // TypeId, CreateTime and DeleteSign are read as non-nullable types, so DBNull in any
             // of them throws InvalidCastException.
-            t2.TypeId = row.Field<Guid>("TypeId");
-            t2.TypeName = row.Field<string>("TypeName");
-            t2.Creator = row.Field<string>("Creator");
-            t2.CreateTime = row.Field<DateTime>("CreateTime");
-            t2.UpdateUser = row.Field<string>("UpdateUser");
-            t2.UpdateTime = row.Field<DateTime?>("UpdateTime");
-            t2.DeleteSign = row.Field<int>("DeleteSign");
-            return t2;
+            model.TypeId = row.Field<Guid>("TypeId");
+            model.TypeName = row.Field<string>("TypeName");
+            model.Creator = row.Field<string>("Creator");
+            model.CreateTime = row.Field<DateTime>("CreateTime");
+            model.UpdateUser = row.Field<string>("UpdateUser");
+            model.UpdateTime = row.Field<DateTime?>("UpdateTime");
+            model.DeleteSign = row.Field<int>("DeleteSign");
+            return model;
         }
         /// <summary>
         /// 将DataTable装换成对应的List`1
