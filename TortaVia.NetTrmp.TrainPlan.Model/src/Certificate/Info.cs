@@ -149,9 +149,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Certificate
             model.Remark = row.Field<string>("Remark");
             model.DeleteSign = row.Field<int>("DeleteSign");
             model.Creator = row.Field<string>("Creator");
-            // Field<DateTime> already returns a DateTime, so Convert.ToDateTime does not change
-            // the value.
-            model.CreateTime = Convert.ToDateTime(row.Field<DateTime>("CreateTime"));
+            model.CreateTime = row.Field<DateTime>("CreateTime");
             model.UpdateUser = row.Field<string>("UpdateUser");
             model.UpdateTime = row.Field<DateTime?>("UpdateTime");
             return model;
