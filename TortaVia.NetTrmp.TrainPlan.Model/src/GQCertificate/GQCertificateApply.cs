@@ -116,14 +116,13 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
         /// </summary>
         public object GetViewData()
         {
-            var parm = new
+            return new
             {
                 ApplyId,
                 ApplyType,
                 ProjectId,
                 Func = '1'
             };
-            return parm;
 
         }
 

@@ -125,14 +125,13 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.GQCertificate
         public object GetViewData()
         {
 
-            var parm = new
+            return new
             {
                 ImpId,
                 ApplyType,
                 ProjectName,
                 ProjectID
             };
-            return parm;
 
         }
 
