@@ -102,24 +102,24 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew {
             table.Columns.Add("ExtendData", typeof(string));
             // Columns set here must keep the same names and types as those read in DataRowToModel
             // so the table round-trips.
-            foreach (T row in list)
+            foreach (T model in list)
             {
-                var content = table.NewRow();
-                content.SetField("TrainOutEmpInfoId", row.TrainOutEmpInfoId);
-                content.SetField("ProgrammeId", row.ProgrammeId);
-                content.SetField("Username", row.Username);
-                content.SetField("CompanyId", row.CompanyId);
-                content.SetField("JobTitle", row.JobTitle);
-                content.SetField("Phone", row.Phone);
-                content.SetField("Creator", row.Creator);
-                content.SetField("AddTime", row.AddTime);
-                content.SetField("UpdatePerson", row.UpdatePerson);
-                content.SetField("UpdateTime", row.UpdateTime);
-                content.SetField("DelSign", row.DelSign);
-                content.SetField("ViewFormId", row.ViewFormId);
-                content.SetField("EditFormId", row.EditFormId);
-                content.SetField("ExtendData", row.ExtendData);
-                table.Rows.Add(content);
+                var row = table.NewRow();
+                row.SetField("TrainOutEmpInfoId", model.TrainOutEmpInfoId);
+                row.SetField("ProgrammeId", model.ProgrammeId);
+                row.SetField("Username", model.Username);
+                row.SetField("CompanyId", model.CompanyId);
+                row.SetField("JobTitle", model.JobTitle);
+                row.SetField("Phone", model.Phone);
+                row.SetField("Creator", model.Creator);
+                row.SetField("AddTime", model.AddTime);
+                row.SetField("UpdatePerson", model.UpdatePerson);
+                row.SetField("UpdateTime", model.UpdateTime);
+                row.SetField("DelSign", model.DelSign);
+                row.SetField("ViewFormId", model.ViewFormId);
+                row.SetField("EditFormId", model.EditFormId);
+                row.SetField("ExtendData", model.ExtendData);
+                table.Rows.Add(row);
             }
             return table;
         }

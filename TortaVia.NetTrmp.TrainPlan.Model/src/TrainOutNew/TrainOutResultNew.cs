@@ -192,31 +192,31 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew {
             table.Columns.Add("CountClassHour", typeof(decimal));
             // Column names and types here must match those read in DataRowToModel, or a table
             // written by this method cannot be read back by it.
-            foreach (T row in list) {
-                DataRow content = table.NewRow();
-                content.SetField("TrainOutResultId", row.TrainOutResultId);
-                content.SetField("TrainOutId", row.TrainOutId);
-                content.SetField("ProjCompany", row.ProjCompany);
-                content.SetField("Treaty", row.Treaty);
-                content.SetField("TrainDay", row.TrainDay);
-                content.SetField("TrainType", row.TrainType);
-                content.SetField("AuditState", row.AuditState);
-                content.SetField("Creator", row.Creator);
-                content.SetField("AddTime", row.AddTime);
-                content.SetField("UpdatePerson", row.UpdatePerson);
-                content.SetField("UpdateTime", row.UpdateTime);
-                content.SetField("DelSign", row.DelSign);
-                content.SetField("ViewFormId", row.ViewFormId);
-                content.SetField("EditFormId", row.EditFormId);
-                content.SetField("ExtendData", row.ExtendData);
-                content.SetField("UserType", row.UserType);
-                content.SetField("BeginTime", row.BeginTime);
-                content.SetField("EndTime", row.EndTime);
-                content.SetField("ActualCost", row.ActualCost);
-                content.SetField("CountClassHour", row.CountClassHour);
+            foreach (T model in list) {
+                DataRow row = table.NewRow();
+                row.SetField("TrainOutResultId", model.TrainOutResultId);
+                row.SetField("TrainOutId", model.TrainOutId);
+                row.SetField("ProjCompany", model.ProjCompany);
+                row.SetField("Treaty", model.Treaty);
+                row.SetField("TrainDay", model.TrainDay);
+                row.SetField("TrainType", model.TrainType);
+                row.SetField("AuditState", model.AuditState);
+                row.SetField("Creator", model.Creator);
+                row.SetField("AddTime", model.AddTime);
+                row.SetField("UpdatePerson", model.UpdatePerson);
+                row.SetField("UpdateTime", model.UpdateTime);
+                row.SetField("DelSign", model.DelSign);
+                row.SetField("ViewFormId", model.ViewFormId);
+                row.SetField("EditFormId", model.EditFormId);
+                row.SetField("ExtendData", model.ExtendData);
+                row.SetField("UserType", model.UserType);
+                row.SetField("BeginTime", model.BeginTime);
+                row.SetField("EndTime", model.EndTime);
+                row.SetField("ActualCost", model.ActualCost);
+                row.SetField("CountClassHour", model.CountClassHour);
                 // The row is added only after every field is set, so a failing SetField leaves no
                 // half-filled row in the table.
-                table.Rows.Add(content);
+                table.Rows.Add(row);
             }
             return table;
         }

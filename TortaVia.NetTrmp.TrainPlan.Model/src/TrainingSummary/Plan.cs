@@ -128,23 +128,23 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainingSummary
 			table.Columns.Add("ExtendData", typeof(string));													
 			// Column names must stay in step with those read in DataRowToModel, or a table built
 			// here cannot be read back.
-			foreach (T row in list)
+			foreach (T model in list)
 			{
-				var content = table.NewRow();																
-				content.SetField("PlanId", row.PlanId);																
-				content.SetField("PlanSourceType", row.PlanSourceType);																
-				content.SetField("PlanTypeId", row.PlanTypeId);																
-				content.SetField("Remark", row.Remark);																
-				content.SetField("YearInfo", row.YearInfo);																
-				content.SetField("Creator", row.Creator);																
-				content.SetField("AddTime", row.AddTime);																
-				content.SetField("UpdatePerson", row.UpdatePerson);																
-				content.SetField("UpdateTime", row.UpdateTime);																
-				content.SetField("DelSign", row.DelSign);																
-				content.SetField("ViewFormId", row.ViewFormId);																
-				content.SetField("EditFormId", row.EditFormId);																
-				content.SetField("ExtendData", row.ExtendData);																	
-				table.Rows.Add(content);
+				var row = table.NewRow();																
+				row.SetField("PlanId", model.PlanId);																
+				row.SetField("PlanSourceType", model.PlanSourceType);																
+				row.SetField("PlanTypeId", model.PlanTypeId);																
+				row.SetField("Remark", model.Remark);																
+				row.SetField("YearInfo", model.YearInfo);																
+				row.SetField("Creator", model.Creator);																
+				row.SetField("AddTime", model.AddTime);																
+				row.SetField("UpdatePerson", model.UpdatePerson);																
+				row.SetField("UpdateTime", model.UpdateTime);																
+				row.SetField("DelSign", model.DelSign);																
+				row.SetField("ViewFormId", model.ViewFormId);																
+				row.SetField("EditFormId", model.EditFormId);																
+				row.SetField("ExtendData", model.ExtendData);																	
+				table.Rows.Add(row);
 			}
 			return table;
         }		

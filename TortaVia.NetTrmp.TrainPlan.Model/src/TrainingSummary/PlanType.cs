@@ -113,19 +113,19 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainingSummary
 			table.Columns.Add("UpdateTime", typeof(DateTime));													
 			table.Columns.Add("DelSign", typeof(int));													
 			// The column set must match the one read in DataRowToModel for a round trip to work.
-			foreach (T row in list)
+			foreach (T model in list)
 			{
-				var content = table.NewRow();																
-				content.SetField("PlanTypeId", row.PlanTypeId);																
-				content.SetField("PlanTypeName", row.PlanTypeName);																
-				content.SetField("OrderNum", row.OrderNum);																
-				content.SetField("YearInfo", row.YearInfo);																
-				content.SetField("Creator", row.Creator);																
-				content.SetField("AddTime", row.AddTime);																
-				content.SetField("UpdatePerson", row.UpdatePerson);																
-				content.SetField("UpdateTime", row.UpdateTime);																
-				content.SetField("DelSign", row.DelSign);																						
-				table.Rows.Add(content);
+				var row = table.NewRow();																
+				row.SetField("PlanTypeId", model.PlanTypeId);																
+				row.SetField("PlanTypeName", model.PlanTypeName);																
+				row.SetField("OrderNum", model.OrderNum);																
+				row.SetField("YearInfo", model.YearInfo);																
+				row.SetField("Creator", model.Creator);																
+				row.SetField("AddTime", model.AddTime);																
+				row.SetField("UpdatePerson", model.UpdatePerson);																
+				row.SetField("UpdateTime", model.UpdateTime);																
+				row.SetField("DelSign", model.DelSign);																						
+				table.Rows.Add(row);
 			}
 			return table;
         }		

@@ -128,21 +128,21 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.TrainingSummary
 			table.Columns.Add("DelSign", typeof(int));													
 			// Column names and types must match those read in DataRowToModel so the table
 			// round-trips.
-			foreach (T row in list)
+			foreach (T model in list)
 			{
-				var content = table.NewRow();																
-				content.SetField("TypeTeacherId", row.TypeTeacherId);																
-				content.SetField("PlanTypeId", row.PlanTypeId);																
-				content.SetField("TeacherId", row.TeacherId);																
-				content.SetField("TeacherName", row.TeacherName);																
-				content.SetField("OrderNum", row.OrderNum);																
-				content.SetField("YearInfo", row.YearInfo);																
-				content.SetField("Creator", row.Creator);																
-				content.SetField("AddTime", row.AddTime);																
-				content.SetField("UpdatePerson", row.UpdatePerson);																
-				content.SetField("UpdateTime", row.UpdateTime);																
-				content.SetField("DelSign", row.DelSign);																						
-				table.Rows.Add(content);
+				var row = table.NewRow();																
+				row.SetField("TypeTeacherId", model.TypeTeacherId);																
+				row.SetField("PlanTypeId", model.PlanTypeId);																
+				row.SetField("TeacherId", model.TeacherId);																
+				row.SetField("TeacherName", model.TeacherName);																
+				row.SetField("OrderNum", model.OrderNum);																
+				row.SetField("YearInfo", model.YearInfo);																
+				row.SetField("Creator", model.Creator);																
+				row.SetField("AddTime", model.AddTime);																
+				row.SetField("UpdatePerson", model.UpdatePerson);																
+				row.SetField("UpdateTime", model.UpdateTime);																
+				row.SetField("DelSign", model.DelSign);																						
+				table.Rows.Add(row);
 			}
 			return table;
         }		
