@@ -13,7 +13,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Common
         /// <summary>
         /// DelSign starts at 0, so a new record is not marked deleted unless it is set explicitly.
         /// </summary>
-        public OperationRecord() { DelSign = 0; }
+        public OperationRecord() { DelSign = (int)Model.Enums.DelSignValue.Normal; }
 
         #region Property
         /// <summary>

@@ -13,7 +13,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Common
         /// <summary>
         /// DelSign starts at 0, so a new notice is not marked deleted by default.
         /// </summary>
-        public Rectification() { DelSign = 0; }
+        public Rectification() { DelSign = (int)Model.Enums.DelSignValue.Normal; }
 
         #region Property
         /// <summary>

@@ -21,7 +21,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Cost
         public CostInfo()
         {
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
         #region Model
 

@@ -22,7 +22,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Cost
 		public Salary()
 		{
 			AddTime = DateTime.Now;
-			DelSign = 0;
+			DelSign = (int)Model.Enums.DelSignValue.Normal;
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess
             // The creation time defaults to local machine time at construction. DataRowToModel
             // overwrites it with the stored value, so only new records keep it.
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
         /// <summary>
         /// ID

@@ -19,7 +19,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess
             // This default is only kept for new records, because DataRowToModel replaces it with
             // the stored value.
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
         /// <summary>
         /// ID

@@ -21,7 +21,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess
         public StuForm()
         {
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
         /// <summary>
         /// 主键

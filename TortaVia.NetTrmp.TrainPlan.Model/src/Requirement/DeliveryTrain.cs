@@ -20,7 +20,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Requirement
         {
             Cost = 0;
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
         /// <summary>
         /// 任务Id

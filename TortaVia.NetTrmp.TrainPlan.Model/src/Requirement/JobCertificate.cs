@@ -22,7 +22,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Requirement
             GetCardNum = 0;
             ReCardNum = 0;
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
         /// <summary>
         /// 任务Id

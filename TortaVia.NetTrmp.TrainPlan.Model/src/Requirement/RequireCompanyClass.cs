@@ -22,7 +22,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Requirement
         {
             YearInfo = 2021;
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
 
         #region Model

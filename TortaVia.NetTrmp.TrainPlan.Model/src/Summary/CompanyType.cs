@@ -15,7 +15,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Summary
 		public CompanyType()
 		{
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
 		}
         #region 属性
         /// <summary>

@@ -16,7 +16,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Summary
 		{
             IsNeedCompanyType = 0;
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
 		}
         #region 属性
         /// <summary>

@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Summary
 		public SummaryManager()
 		{
             AddTime = DateTime.Now;
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
 		}
         #region 属性
         /// <summary>

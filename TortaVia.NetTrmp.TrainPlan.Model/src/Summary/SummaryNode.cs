@@ -16,7 +16,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Summary
         public SummaryNode()
         {
             this.AddTime = DateTime.Now;
-            this.DelSign = 0;
+            this.DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
         public System.Guid SummaryNodeId { get; set; }
         public string SummaryNodeName { get; set; }

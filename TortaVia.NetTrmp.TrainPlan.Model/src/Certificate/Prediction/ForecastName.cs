@@ -20,7 +20,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Certificate.Prediction
             AddTime = DateTime.Now;
             // DelSign 0 means deleted according to the property's own comment, so a newly built
             // record counts as deleted until a caller sets it to 1.
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
 
         public Guid ID { get; set; }

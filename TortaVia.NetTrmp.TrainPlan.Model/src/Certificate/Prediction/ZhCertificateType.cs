@@ -15,7 +15,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Certificate.Prediction
         {
             // DelSign 0 marks deleted per the property's comment, so a new category counts as
             // deleted until set to 1.
-            DelSign = 0;
+            DelSign = (int)Model.Enums.DelSignValue.Normal;
         }
 
         /// <summary>
