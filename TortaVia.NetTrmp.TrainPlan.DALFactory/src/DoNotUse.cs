@@ -7,6 +7,6 @@ namespace TortaVia.NetTrmp.TrainPlan.DALFactory
         /// <summary>
         /// This field is never read here; it only refers to a SQLServerDAL type.
         /// </summary>
-        static Salary uti;
+        static Salary salary;
     }
 }
