@@ -90,7 +90,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Integral
             model.State = row.Field<int?>("State");
             model.DataSources = row.Field<string>("DataSources");
 
-            return model as T;
+            return model;
         }
 
         /// <summary>

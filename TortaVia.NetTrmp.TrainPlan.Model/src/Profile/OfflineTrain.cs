@@ -111,7 +111,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Profile
             T[] reValue = new T[dt.Rows.Count];
             for (int i = 0; i < reValue.Length; ++i)
             {
-                reValue[i] = DataRowToModel<T>(dt.Rows[i] as DataRow);
+                reValue[i] = DataRowToModel<T>(dt.Rows[i]);
             }
             return reValue;
         }

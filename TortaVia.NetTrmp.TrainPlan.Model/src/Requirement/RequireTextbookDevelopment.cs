@@ -154,7 +154,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Requirement
             var list = new List<T>(dt.Rows.Count);
             for (int i = 0; i < dt.Rows.Count; ++i)
             {
-                list.Add(RequireTextbookDevelopment.DataRowToModel<T>(dt.Rows[i] as DataRow));
+                list.Add(RequireTextbookDevelopment.DataRowToModel<T>(dt.Rows[i]));
             }
             return list;
         }
