@@ -23,7 +23,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Plan
 			CountClassHour = 0;
 			SumPublishState =0;
 			RecitifyState =0;
-			PlanLife =0;
+			PlanLife = (int)Model.Enums.PlanLifeType.Normal;
         }
 
         #region 表元素
