@@ -20,8 +20,8 @@ namespace TortaVia.Resource.ICCProfiles
             // The name keeps only the first 8 lowercase hex digits of the SHA-1, so changed
             // content gets a new file name. For example, "AdobeRGB1998.icc" becomes
             // "AdobeRGB1998.<8 hex digits>.icc".
-            var sha1 = BitConverter.ToString(hash).Replace("-", string.Empty).Remove(8).ToLower();
-            return Path.ChangeExtension(oldname, "." + sha1 + Path.GetExtension(oldname));
+            var hashName = BitConverter.ToString(hash).Replace("-", string.Empty).Remove(8).ToLower();
+            return Path.ChangeExtension(oldname, "." + hashName + Path.GetExtension(oldname));
         }
 
         private static ConcurrentDictionary<string, string> FilePathCollection = new ConcurrentDictionary<string, string>();
@@ -54,10 +54,10 @@ namespace TortaVia.Resource.ICCProfiles
                         // the iccprofiles folder under the base directory instead.
                         try
                         {
-                            var fs2 = File.OpenWrite(tmpPath);
-                            s.CopyTo(fs2);
-                            fs2.Flush();
-                            fs2.Close();
+                            var tmpStream = File.OpenWrite(tmpPath);
+                            s.CopyTo(tmpStream);
+                            tmpStream.Flush();
+                            tmpStream.Close();
                             return tmpPath;
                         }
                         catch

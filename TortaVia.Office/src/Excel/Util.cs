@@ -101,13 +101,13 @@ namespace TortaVia.Office.Excel {
 		private static string ColIndexToNameFun(int index) {
 			index = index + 1;
 			string result = "";
-			int temp = 0;
+			int remainder = 0;
 			while (index != 0) {
-				temp = index % 26;
+				remainder = index % 26;
 				char letter = ' ';
 				// When the remainder is 0, the digit is Z and one is borrowed from the next place.
 				// For example, index 25 becomes 26 and gives "Z".
-				if (temp == 0) { letter = 'Z'; index = (index / 26) - 1; } else { letter = (char)((temp - 1) + 65); index = index / 26; }
+				if (remainder == 0) { letter = 'Z'; index = (index / 26) - 1; } else { letter = (char)((remainder - 1) + 65); index = index / 26; }
 				result = letter.ToString() + result;
 			}
 			return result;

@@ -52,10 +52,10 @@ namespace TortaVia.Office.PDF {
 		protected override bool WriteData() {
 			// When a subclass leaves AlignType null, each column gets CENTER, with one entry per
 			// column of DataValue.
-			Align[] titleRowAligns = AlignType ?? GetAllCenterAlignArray();
+			Align[] cellAligns = AlignType ?? GetAllCenterAlignArray();
 			// The fourth-from-last argument is always all-centre, so header cells are centred;
 			// AlignType only reaches the body-cell alignment argument.
-			Helper.WriteDataTable(DataValue, 100, TitleSize, ColumnWidth, ContentSize, GetAllCenterAlignArray(), titleRowAligns);
+			Helper.WriteDataTable(DataValue, 100, TitleSize, ColumnWidth, ContentSize, GetAllCenterAlignArray(), cellAligns);
 			return true;
 		}
 

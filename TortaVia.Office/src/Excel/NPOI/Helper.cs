@@ -558,10 +558,10 @@ namespace TortaVia.Office.Excel.NPOI
             }
             // Any of these number types is written as a double; large 64-bit and decimal values
             // can lose precision.
-            var rawTypes1 = new Type[] { typeof(byte), typeof(int), typeof(decimal), typeof(double), typeof(Int16), typeof(int), typeof(long),
+            var numberTypes = new Type[] { typeof(byte), typeof(int), typeof(decimal), typeof(double), typeof(Int16), typeof(int), typeof(long),
                 typeof(sbyte), typeof(float), typeof(UInt16), typeof(UInt32), typeof(UInt64) };
-            var rawTypes2 = new Type[] { typeof(bool) };
-            var rawTypes3 = new Type[] { typeof(DateTime) };
+            var boolTypes = new Type[] { typeof(bool) };
+            var dateTimeTypes = new Type[] { typeof(DateTime) };
             for (int i = 0; i < dtdata.Rows.Count; i++)
             {
                 for (int j = 0; j < dtdata.Columns.Count; j++)
@@ -575,17 +575,17 @@ namespace TortaVia.Office.Excel.NPOI
                         // The exact runtime type is matched; unlisted types such as string and
                         // Guid go to the text path.
                         var dataType = dataObj.GetType();
-                        if (rawTypes2.Any(t => t == dataType))
+                        if (boolTypes.Any(t => t == dataType))
                         {
                             bool value = Convert.ToBoolean(dataObj);
                             WriteData(targetcell, value);
                         }
-                        else if (rawTypes3.Any(t => t == dataType))
+                        else if (dateTimeTypes.Any(t => t == dataType))
                         {
                             DateTime value = Convert.ToDateTime(dataObj);
                             WriteData(targetcell, value);
                         }
-                        else if (rawTypes1.Any(t => t == dataType))
+                        else if (numberTypes.Any(t => t == dataType))
                         {
                             double value = Convert.ToDouble(dataObj);
                             WriteData(targetcell, value);

@@ -46,12 +46,12 @@ namespace TortaVia.Office.PDF.IText {
 			// IDENTITY_H encoding lets the font show CJK text. A single-byte encoding would lose
 			// those characters.
 			BaseFont = PdfFontFactory.CreateFont(FontFiles.Normal, PdfEncodings.IDENTITY_H, false);
-			PdfOutputIntent intent1 = new PdfOutputIntent(null, null, null, null, File.OpenRead(TortaVia.Resource.ICCProfiles.RGB.FilePath.AdobeRGB1998));
+			PdfOutputIntent outputIntent = new PdfOutputIntent(null, null, null, null, File.OpenRead(TortaVia.Resource.ICCProfiles.RGB.FilePath.AdobeRGB1998));
 
 			PdfWriter = new PdfWriter(filePath);
 			// The page size is not set until the Document is built on the next line; PageSize
 			// values outside the four handled cases throw first.
-			this.PdfDocument = new PdfADocument(PdfWriter, PdfAConformanceLevel.PDF_A_3U, intent1);
+			this.PdfDocument = new PdfADocument(PdfWriter, PdfAConformanceLevel.PDF_A_3U, outputIntent);
 			CurrentDocument = new Document(PdfDocument, documentPageSize);
 		}
 
