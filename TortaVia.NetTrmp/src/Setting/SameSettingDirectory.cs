@@ -14,7 +14,7 @@ namespace TortaVia.NetTrmp.Setting
         /// <summary>
         /// 存储缓存列表
         /// </summary>
-        private ConcurrentDictionary<string, T> TaskDictionary { get; }
+        private ConcurrentDictionary<string, T> SettingDictionary { get; }
 
         /// <summary>
         /// 设置文件存储目录
@@ -102,7 +102,7 @@ namespace TortaVia.NetTrmp.Setting
             // become ".json".
             Extension = "." + extension.Trim().TrimStart('.');
             // Case-insensitive keys, so "Abc" and "abc" share one cached setting.
-            TaskDictionary=new ConcurrentDictionary<string, T>(StringComparer.OrdinalIgnoreCase);
+            SettingDictionary=new ConcurrentDictionary<string, T>(StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace TortaVia.NetTrmp.Setting
             }
             key = key.Trim();
             //如果已经加载，则返回
-            if (TaskDictionary.TryGetValue(key, out setting)) return setting;
+            if (SettingDictionary.TryGetValue(key, out setting)) return setting;
             //加载配置文件信息
             List<string> files = new List<string>();
             // In tier mode file existence is not checked here; the default file is required and
@@ -172,7 +172,7 @@ namespace TortaVia.NetTrmp.Setting
             setting = new T();
             setting.Bind(files.ToArray());
             //添加到缓存
-            TaskDictionary.AddOrUpdate(key, k => setting, (k, v) => setting);
+            SettingDictionary.AddOrUpdate(key, k => setting, (k, v) => setting);
             return setting;
         }
 

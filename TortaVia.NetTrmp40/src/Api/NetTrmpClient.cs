@@ -129,9 +129,9 @@ namespace TortaVia.NetTrmp40.Api
 
         private static string Decrypt(Aes aes, string value)
         {
-            var encryptor = aes.CreateDecryptor();
+            var decryptor = aes.CreateDecryptor();
             var data = FromHexString(value);
-            data = encryptor.TransformFinalBlock(data, 0, data.Length);
+            data = decryptor.TransformFinalBlock(data, 0, data.Length);
             return Encoding.UTF8.GetString(data);
         }
 

@@ -21,13 +21,13 @@ namespace TortaVia.NetTrmp.Setting.Connection
         {
             get
             {
-                var select = Configuration.GetSection("MessageQueue");
+                var section = Configuration.GetSection("MessageQueue");
                 return new RabbitSetting(
-                    select.GetValue<string>("HostName"),
-                    select.GetValue<int>("Port"),
-                    select.GetValue<string>("UserName"),
-                    select.GetValue<string>("Password"),
-                    select.GetValue<string>("VirtualHost")
+                    section.GetValue<string>("HostName"),
+                    section.GetValue<int>("Port"),
+                    section.GetValue<string>("UserName"),
+                    section.GetValue<string>("Password"),
+                    section.GetValue<string>("VirtualHost")
                     );
             }
         }

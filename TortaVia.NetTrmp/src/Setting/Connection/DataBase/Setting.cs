@@ -26,16 +26,16 @@ namespace TortaVia.NetTrmp.Setting.Connection.DataBase
         public IClassicSQLConnection GetByPeriod(int value)
         {
             if (PeriodDB == null) return this;
-            var moudle = PeriodDB.Find(a => a.Id == value);
-            if (moudle == null) return this;
+            var period = PeriodDB.Find(a => a.Id == value);
+            if (period == null) return this;
 
             // The blank fields of the period entry are filled in place from the module. Those
             // writes land on the object that was bound for this call.
-            moudle.DS = string.IsNullOrWhiteSpace(moudle.DS) ? DS : moudle.DS;
-            moudle.UID = string.IsNullOrWhiteSpace(moudle.UID) ? UID : moudle.UID;
-            moudle.PWD = string.IsNullOrWhiteSpace(moudle.PWD) ? PWD : moudle.PWD;
-            moudle.DATABASE = string.IsNullOrWhiteSpace(moudle.DATABASE) ? DATABASE : moudle.DATABASE;
-            return moudle;
+            period.DS = string.IsNullOrWhiteSpace(period.DS) ? DS : period.DS;
+            period.UID = string.IsNullOrWhiteSpace(period.UID) ? UID : period.UID;
+            period.PWD = string.IsNullOrWhiteSpace(period.PWD) ? PWD : period.PWD;
+            period.DATABASE = string.IsNullOrWhiteSpace(period.DATABASE) ? DATABASE : period.DATABASE;
+            return period;
         }
     }
 
@@ -81,28 +81,28 @@ namespace TortaVia.NetTrmp.Setting.Connection.DataBase
         /// </summary>
         public IClassicSQLConnection GetSettingByMoudle(string moudle)
         {
-            var index = FindMoudle(moudle);
-            if (index == null) return this;
-            index.DS = string.IsNullOrWhiteSpace(index.DS) ? DS : index.DS;
-            index.UID = string.IsNullOrWhiteSpace(index.UID) ? UID : index.UID;
-            index.PWD = string.IsNullOrWhiteSpace(index.PWD) ? PWD : index.PWD;
-            index.DATABASE = string.IsNullOrWhiteSpace(index.DATABASE) ? DATABASE : index.DATABASE;
-            return index;
+            var moudleSetting = FindMoudle(moudle);
+            if (moudleSetting == null) return this;
+            moudleSetting.DS = string.IsNullOrWhiteSpace(moudleSetting.DS) ? DS : moudleSetting.DS;
+            moudleSetting.UID = string.IsNullOrWhiteSpace(moudleSetting.UID) ? UID : moudleSetting.UID;
+            moudleSetting.PWD = string.IsNullOrWhiteSpace(moudleSetting.PWD) ? PWD : moudleSetting.PWD;
+            moudleSetting.DATABASE = string.IsNullOrWhiteSpace(moudleSetting.DATABASE) ? DATABASE : moudleSetting.DATABASE;
+            return moudleSetting;
         }
 
         public IClassicSQLConnection GetSettingByMoudleAndPeriod(string moudle, int? period)
         {
             // Without a period the lookup is the same as the module-only lookup.
             if (!period.HasValue) return GetSettingByMoudle(moudle);
-            var index = FindMoudle(moudle);
-            if (index == null) return this;
-            index.DS = string.IsNullOrWhiteSpace(index.DS) ? DS : index.DS;
-            index.UID = string.IsNullOrWhiteSpace(index.UID) ? UID : index.UID;
-            index.PWD = string.IsNullOrWhiteSpace(index.PWD) ? PWD : index.PWD;
-            index.DATABASE = string.IsNullOrWhiteSpace(index.DATABASE) ? DATABASE : index.DATABASE;
+            var moudleSetting = FindMoudle(moudle);
+            if (moudleSetting == null) return this;
+            moudleSetting.DS = string.IsNullOrWhiteSpace(moudleSetting.DS) ? DS : moudleSetting.DS;
+            moudleSetting.UID = string.IsNullOrWhiteSpace(moudleSetting.UID) ? UID : moudleSetting.UID;
+            moudleSetting.PWD = string.IsNullOrWhiteSpace(moudleSetting.PWD) ? PWD : moudleSetting.PWD;
+            moudleSetting.DATABASE = string.IsNullOrWhiteSpace(moudleSetting.DATABASE) ? DATABASE : moudleSetting.DATABASE;
             // The period entry inherits from the module after the module has been filled from the
             // customer, so the fallback order is period, then module, then customer.
-            return index.GetByPeriod(period.Value);
+            return moudleSetting.GetByPeriod(period.Value);
         }
 
         private MoudleSetting FindMoudle(string moudle)
@@ -110,9 +110,9 @@ namespace TortaVia.NetTrmp.Setting.Connection.DataBase
             var connections = MoudleConnection;
             if (connections == null || moudle == null) return null;
             // Module names are looked up with the dictionary's default comparer. A key that is not
-            // found leaves index null.
-            connections.TryGetValue(moudle, out MoudleSetting index);
-            return index;
+            // found leaves moudleSetting null.
+            connections.TryGetValue(moudle, out MoudleSetting moudleSetting);
+            return moudleSetting;
         }
     }
 }
