@@ -60,7 +60,7 @@ namespace TortaVia.Logger.Log4Net
                 // With StaticLogFileName false and date rolling, the file in use carries the date
                 // in its name. PreserveLogFileNameExtension keeps ".log" at the end, so the
                 // "*.log" search in ClearBefore still finds every rolled file.
-                var ra = new RollingFileAppender()
+                var debugAppender = new RollingFileAppender()
                 {
                     AppendToFile = true,
                     File = Path.Combine(path, "Logs", "Debug", "Debug.log"),
@@ -71,16 +71,16 @@ namespace TortaVia.Logger.Log4Net
                 };
                 // Minimum and maximum are equal, so only exactly Debug passes. Trace, Warn and
                 // Fatal match none of the three filters and reach no file.
-                ra.AddFilter(new LevelRangeFilter()
+                debugAppender.AddFilter(new LevelRangeFilter()
                 {
                     LevelMin = Level.Debug,
                     LevelMax = Level.Debug
                 });
-                ra.ActivateOptions();
-                rep.Root.AddAppender(ra);
+                debugAppender.ActivateOptions();
+                rep.Root.AddAppender(debugAppender);
             }
 
-            var rai = new RollingFileAppender()
+            var infoAppender = new RollingFileAppender()
             {
                 AppendToFile = true,
                 File = Path.Combine(path, "Logs", "Info", "Info.log"),
@@ -89,15 +89,15 @@ namespace TortaVia.Logger.Log4Net
                 RollingStyle = RollingFileAppender.RollingMode.Date,
                 Layout = pl
             };
-            rai.AddFilter(new LevelRangeFilter()
+            infoAppender.AddFilter(new LevelRangeFilter()
             {
                 LevelMin = Level.Info,
                 LevelMax = Level.Info
             });
-            rai.ActivateOptions();
-            rep.Root.AddAppender(rai);
+            infoAppender.ActivateOptions();
+            rep.Root.AddAppender(infoAppender);
 
-            var rae = new RollingFileAppender()
+            var errorAppender = new RollingFileAppender()
             {
                 AppendToFile = true,
                 File = Path.Combine(path, "Logs", "Error", "Error.log"),
@@ -106,13 +106,13 @@ namespace TortaVia.Logger.Log4Net
                 RollingStyle = RollingFileAppender.RollingMode.Date,
                 Layout = pl
             };
-            rae.AddFilter(new LevelRangeFilter()
+            errorAppender.AddFilter(new LevelRangeFilter()
             {
                 LevelMin = Level.Error,
                 LevelMax = Level.Error
             });
-            rae.ActivateOptions();
-            rep.Root.AddAppender(rae);
+            errorAppender.ActivateOptions();
+            rep.Root.AddAppender(errorAppender);
 
             // The root is opened to every level, which leaves selection entirely to the appender
             // filters.

@@ -41,7 +41,7 @@ namespace TortaVia.MessageQueue.RabbitMessageQueue
                     throw new ArgumentNullException(nameof(Setting.CustomerQueueId));
                 customerQueueId = Setting.CustomerQueueId;
             }
-            var customQueueKey = Setting.RouteKey?.Trim() ?? string.Empty;
+            var bindingKey = Setting.RouteKey?.Trim() ?? string.Empty;
             var arguments = new System.Collections.Generic.Dictionary<string, object>();
             // Message TTL in milliseconds: 3 * 24 * 60 * 60 * 1000 = 259,200,000, which is three
             // days.
@@ -49,7 +49,7 @@ namespace TortaVia.MessageQueue.RabbitMessageQueue
             // Redeclaring an existing queue with different durability or arguments fails on the
             // broker, so these must match any earlier declaration.
             var q = Channel.QueueDeclare(customerQueueId, !Setting.TempCustomer, exclusive: false, autoDelete: Setting.TempCustomer, arguments: arguments);
-            Channel.QueueBind(q.QueueName, Setting.MessageTypeId, customQueueKey);
+            Channel.QueueBind(q.QueueName, Setting.MessageTypeId, bindingKey);
             // A prefetch of 1 means the broker sends the next message only after this one is acked
             // or rejected.
             Channel.BasicQos(0, 1, false);

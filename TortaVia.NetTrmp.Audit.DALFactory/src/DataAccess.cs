@@ -33,26 +33,26 @@ namespace TortaVia.NetTrmp.Audit.DALFactory
         public static T CreatDalInstace<T>() where T : class
         {
             string dalName = typeof(T).FullName;
-            string[] temparray = dalName.Split('.');
+            string[] nameSegments = dalName.Split('.');
 
-            for (int i = 0; i < temparray.Length; i++)
+            for (int i = 0; i < nameSegments.Length; i++)
             {
-                string s = temparray[i];
+                string s = nameSegments[i];
                 // The interface name loses its leading 'I' and the IDAL namespace segment becomes
                 // the configured library name. For example, with DAL set to "SQLServerDAL",
                 // "TortaVia.NetTrmp.Audit.IDAL.IAudit" maps to
                 // "TortaVia.NetTrmp.Audit.SQLServerDAL.Audit".
-                if (i == temparray.Length - 1 && s[0] == 'I')
+                if (i == nameSegments.Length - 1 && s[0] == 'I')
                 {
-                    temparray[i] = s.Substring(1);
+                    nameSegments[i] = s.Substring(1);
                 }
                 else if (s == "IDAL")
                 {
-                    temparray[i] = DALName;
+                    nameSegments[i] = DALName;
                 }
             }
 
-            string ClassName = string.Join(".", temparray);
+            string ClassName = string.Join(".", nameSegments);
             // The lookup ignores case. The result is null when no class matches or it does not
             // implement T, and then the assembly is searched instead.
             T t = DALAssembly.CreateInstance(ClassName, true) as T;

@@ -41,8 +41,8 @@ namespace TortaVia.NetTrmp.CustomerForm.Model
             List<T> result = new List<T>();
             // The input must be a JSON array of strings, each string itself a JSON object; an
             // empty array gives an empty list.
-            List<string> newLists = JsonConvert.DeserializeObject<List<string>>(vs);
-            foreach (var item in newLists)
+            List<string> itemJsons = JsonConvert.DeserializeObject<List<string>>(vs);
+            foreach (var item in itemJsons)
             {
                 result.Add(Parse<T>(item));
             }

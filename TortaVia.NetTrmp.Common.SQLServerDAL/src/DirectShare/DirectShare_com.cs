@@ -155,10 +155,10 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
         {
             #region 查询机构
 
-            StringBuilder studctListSql = new StringBuilder();
-            studctListSql.Append("\r\nselect \r\n    DirectShare_com.[ID],\r\n    DirectShare_com.[Company] as 'CompanyId',\r\n    Company.[Name] as 'CompanyName'\r\nfrom DirectShare_com\r\n    left join Company on Replace(DirectShare_com.[Company], '.', '') = Company.[ID]\r\nwhere DirectShare_com.[ID]=@DirectId\r\n");
+            StringBuilder companyListSql = new StringBuilder();
+            companyListSql.Append("\r\nselect \r\n    DirectShare_com.[ID],\r\n    DirectShare_com.[Company] as 'CompanyId',\r\n    Company.[Name] as 'CompanyName'\r\nfrom DirectShare_com\r\n    left join Company on Replace(DirectShare_com.[Company], '.', '') = Company.[ID]\r\nwhere DirectShare_com.[ID]=@DirectId\r\n");
             SqlParameter[] par = { new SqlParameter("@DirectId", directId) };
-            DataTable table = SqlHelper.ExecuteDataTable(studctListSql.ToString(), par);
+            DataTable table = SqlHelper.ExecuteDataTable(companyListSql.ToString(), par);
             if (table != null && table.Rows.Count > 0)
             {
                 foreach (DataRow dr in table.Rows)
