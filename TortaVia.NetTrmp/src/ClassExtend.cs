@@ -21,9 +21,7 @@ namespace TortaVia.NetTrmp
             var p = obj.GetType().GetProperty(property);
             // Only public instance properties are found by name; a missing property also yields
             // null, so null cannot tell absence from a null value.
-            var o = p != null ? p.GetValue(obj, null) : null;
-            if (o == null) o = null; //强制转换对象为空
-            return o;
+            return p != null ? p.GetValue(obj, null) : null;
         }
 
 

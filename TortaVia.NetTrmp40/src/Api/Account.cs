@@ -57,14 +57,13 @@ namespace TortaVia.NetTrmp40.Api
         public static LoginInfo LoginNoPassword(string Username)
         {
             var key = $"{typeof(Account).FullName}.{nameof(Login)}" + Username;
-            var result = NetTrmpClient.Cache.GetOrAddCache(key, k =>
+            return NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var data = new sendDataNoPassword();
                 data.UserId = Username;
                 return NetTrmpClient.SendRequest<LoginInfo>(Guid.Empty, "Api/Common/Login/LoginNoPassword", data).Result;
 
             }, DateTime.Now.AddMinutes(3));
-            return result;
         }
 
         public static List<int> GetManageRange(Guid token)
@@ -91,12 +90,11 @@ namespace TortaVia.NetTrmp40.Api
         public static List<AssessmentStuTrackResponse> GetComapnyAssessStuDetail(Guid token, AssessementTrackRequest Detail)
         {
             var key = $"{typeof(Account).FullName}.{nameof(GetComapnyAssessStuDetail)}" + Detail.ProjId.ToString();
-            var result = NetTrmpClient.Cache.GetOrAddCache(key, k =>
+            return NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var response = NetTrmpClient.SendRequest<ListResponse<AssessmentStuTrackResponse>>(token, "Api/TrainingAssess/AssessmentManage/GetComapnyAssessStuDetail", Detail).Result;
                 return response?.List;
             }, DateTime.Now.AddMinutes(3));
-            return result;
         }
 
         public static List<SearchPeoplesByExAttributeResponse> SearchPeoplesByExAttribute(Guid token, SearchPeoplesByExAttributeRequest Detail)

@@ -27,7 +27,7 @@ namespace TortaVia.NetTrmp40.Api
         {
             var baseAddress = NetTrmpEnvironment.Setting.Connection.NetTrmp40.ApiUrl;
             var key = $"{typeof(NetTrmpClient).FullName}.{nameof(GetHttpClient)}.{baseAddress}";
-            var result = Cache.GetOrAddCache(key, k =>
+            return Cache.GetOrAddCache(key, k =>
             {
                 var client = new HttpClient(new HttpClientHandler()
                 {
@@ -42,7 +42,6 @@ namespace TortaVia.NetTrmp40.Api
                 client.DefaultRequestHeaders.Add("Accept", "application/json");
                 return client;
             });
-            return result;
         }
 
         public static Task<T> SendRequest<T>(Guid token, string url, object request)

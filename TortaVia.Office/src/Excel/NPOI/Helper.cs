@@ -722,8 +722,7 @@ namespace TortaVia.Office.Excel.NPOI
         public static List<PicturesInfo> GetPictures(string file)
         {
             // The static form opens the file itself and reads only its first sheet.
-            Helper exportE = new Helper(file);
-            return exportE.GetPictures();
+            return new Helper(file).GetPictures();
         }
     }
 }

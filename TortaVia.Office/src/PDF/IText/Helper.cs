@@ -139,8 +139,7 @@ namespace TortaVia.Office.PDF.IText {
 		}
 
 		public void WriteString(string value, Align align, int size) {
-			Paragraph p =new Paragraph(value).SetFont(this.BaseFont).SetFontSize(size).SetTextAlignment(this.TextAlign(align));
-			CurrentDocument.Add(p);
+			CurrentDocument.Add(new Paragraph(value).SetFont(this.BaseFont).SetFontSize(size).SetTextAlignment(this.TextAlign(align)));
 		}
 	}
 }
