@@ -179,7 +179,7 @@ namespace TortaVia.Logger.Log4Net
 
         private string DefaultFormat<TState>(EventId eventId, TState state)
         {
-            return eventId.ToString() + " - " + state?.ToString() + string.Empty;
+            return eventId.ToString() + " - " + state?.ToString();
         }
         public bool IsEnabled(Microsoft.Extensions.Logging.LogLevel logLevel)
         {

@@ -485,7 +485,7 @@ where DeleteSign=0");
             {
                 // Creator must equal creatorId exactly; no wildcards are added.
                 commandText.Append(" and tdcom_ExtendedProperties.Creator = @creatorId ");
-                parameters.Add(new SqlParameter() { ParameterName = "@creatorId", SqlDbType = SqlDbType.NVarChar, SqlValue = $"{creatorId}" });
+                parameters.Add(new SqlParameter() { ParameterName = "@creatorId", SqlDbType = SqlDbType.NVarChar, SqlValue = creatorId });
             }
             if (!string.IsNullOrEmpty(creatorName))
             {
@@ -542,7 +542,7 @@ where DeleteSign=0");
             if (!string.IsNullOrEmpty(creatorId))
             {
                 commandText.Append(" and tdcom_ExtendedProperties.Creator = @creatorId ");
-                parameters.Add(new SqlParameter() { ParameterName = "@creatorId", SqlDbType = SqlDbType.NVarChar, SqlValue = $"{creatorId}" });
+                parameters.Add(new SqlParameter() { ParameterName = "@creatorId", SqlDbType = SqlDbType.NVarChar, SqlValue = creatorId });
             }
             if (!string.IsNullOrEmpty(creatorName))
             {

@@ -379,10 +379,10 @@ insert into PeopleAddBackup(
 		,[LastTime]
 		,[CurrentTime]
 	from People_add where [Username] = @Username");
-            strSql.Add(string.Format("update tdcom_GroupUser set [DeleteSign]=1 where [UserId]=@Username", Username));
-            strSql.Add(string.Format("delete from [tdcom_UserPermission] where [Username]=@Username", Username));
-            strSql.Add(string.Format("delete from [People_Add] where [Username]=@Username", Username));
-            strSql.Add(string.Format("delete from [People] where [Username]=@Username", Username));
+            strSql.Add("update tdcom_GroupUser set [DeleteSign]=1 where [UserId]=@Username");
+            strSql.Add("delete from [tdcom_UserPermission] where [Username]=@Username");
+            strSql.Add("delete from [People_Add] where [Username]=@Username");
+            strSql.Add("delete from [People] where [Username]=@Username");
 
             return SqlHelper.ExeMulitSqlWithTrans(strSql, new SqlParameter[][] { delpars, delpars, delpars, delpars, delpars, delpars });
         }

@@ -433,7 +433,7 @@ end; ", ppxRelated.Key, pxValue);
             parameters[1].Value = resourceId;
             // A null user id is stored as an empty string, so Creator is never NULL on rows
             // inserted here.
-            parameters[2].Value = (object)userId ?? string.Empty;
+            parameters[2].Value = userId ?? string.Empty;
             parameterList.Add(parameters);
             SqlHelper.ExeMulitSqlWithTrans(sqlList, parameterList);
         }

@@ -301,7 +301,7 @@ namespace TortaVia.NetTrmp.Common.SQLServerDAL.DirectShare
         /// </summary>
         public int GetUserCount(Guid gDirectionID)
         {
-            string sqlText = string.Format("select dbo.DirectionalGetCount(@DirectionID)");
+            string sqlText = "select dbo.DirectionalGetCount(@DirectionID)";
             SqlParameter[] parameters = new SqlParameter[] { new SqlParameter("@DirectionID", gDirectionID) };
             
             object val= SqlHelper.ExecuteScalar(sqlText, parameters);

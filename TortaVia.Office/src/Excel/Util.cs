@@ -88,7 +88,7 @@ namespace TortaVia.Office.Excel {
 			for (int i = 0; i < ColName.Length; i++) {
 				// Bijective base 26. For example, "AA" gives 1*26 + 1 = 27, and subtracting 1
 				// gives 26. Very long names overflow int.
-				result = result * 26 + ((int)ColName[i] - 65) + 1;
+				result = result * 26 + (ColName[i] - 65) + 1;
 			}
 			return result - 1;
 		}

@@ -97,7 +97,7 @@ namespace TortaVia.Office.PDF.IText {
 		public void WriteDataTable(DataTable table, int tableWidth, int tableTitleFontSize,
 			int[] columnWidth, int cellFontSize, Align[] titleRowAligns, Align[] cellAlign) {
 			if (string.IsNullOrWhiteSpace(table.TableName) == false) {
-				Paragraph tableTitle = new Paragraph(table.TableName.Trim() ?? string.Empty).SetTextAlignment(TextAlignment.CENTER).SetFont(this.BaseFont).SetFontSize(tableTitleFontSize);
+				Paragraph tableTitle = new Paragraph(table.TableName.Trim()).SetTextAlignment(TextAlignment.CENTER).SetFont(this.BaseFont).SetFontSize(tableTitleFontSize);
 				CurrentDocument.Add(tableTitle);
 				CurrentDocument.Add(new Paragraph("  "));
 			}
