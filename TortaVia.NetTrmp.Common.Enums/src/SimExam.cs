@@ -83,23 +83,23 @@ namespace TortaVia.NetTrmp.Common.Enums
             // others.
             Dictionary<int, string> studentAuthorizations = new Dictionary<int, string>();
 
-            // Keys are written in hex but equal the Authorization values (0x000010 = 16 =
-            // SendMessage). Keep the two lists in step when a right is added.
-            studentAuthorizations.Add(0x000001, "模型运行管理对考生可见");
-            studentAuthorizations.Add(0x000002, "允许考生重演快门");
-            studentAuthorizations.Add(0x000004, "允许考生保存快门");
-            studentAuthorizations.Add(0x000008, "允许考生重新设置培训项目");
-            studentAuthorizations.Add(0x000010, "允许考生给教师发送消息");
-            studentAuthorizations.Add(0x000020, "允许考生冻结解冻模型");
-            studentAuthorizations.Add(0x000040, "允许考生设置时标");
-            studentAuthorizations.Add(0x000080, "允许考生修改自动快门策略");
-            studentAuthorizations.Add(0x000100, "评分系统对考生可见");
-            studentAuthorizations.Add(0x000200, "考生可退出系统");
-            studentAuthorizations.Add(0x000400, "考生可以查看工艺帮助和操作帮助");
-            studentAuthorizations.Add(0x000800, "考生可查看在线指导");
-            studentAuthorizations.Add(0x001000, "角色标签对学员可见");
-            // 0x002000 = 8192 is the highest bit in use; the next right would take 0x004000.
-            studentAuthorizations.Add(0x002000, "学员可以提前交卷");
+            // Each key is the Authorization member whose summary is the caption. Keep the two
+            // lists in step when a right is added.
+            studentAuthorizations.Add((int)Authorization.ModelRunningManagement, "模型运行管理对考生可见");
+            studentAuthorizations.Add((int)Authorization.ReplayShutter, "允许考生重演快门");
+            studentAuthorizations.Add((int)Authorization.SaveShutter, "允许考生保存快门");
+            studentAuthorizations.Add((int)Authorization.ResetTrainItem, "允许考生重新设置培训项目");
+            studentAuthorizations.Add((int)Authorization.SendMessage, "允许考生给教师发送消息");
+            studentAuthorizations.Add((int)Authorization.FreezeAndUnfreezeMode, "允许考生冻结解冻模型");
+            studentAuthorizations.Add((int)Authorization.SetTimeMark, "允许考生设置时标");
+            studentAuthorizations.Add((int)Authorization.AlterShutterStrategy, "允许考生修改自动快门策略");
+            studentAuthorizations.Add((int)Authorization.ScoringSystemVisible, "评分系统对考生可见");
+            studentAuthorizations.Add((int)Authorization.ExitSystem, "考生可退出系统");
+            studentAuthorizations.Add((int)Authorization.ViewHelp, "考生可以查看工艺帮助和操作帮助");
+            studentAuthorizations.Add((int)Authorization.ViewOnlineGuide, "考生可查看在线指导");
+            studentAuthorizations.Add((int)Authorization.RoleLabelVisible, "角色标签对学员可见");
+            // AdvanceAssignment (8192) is the highest bit in use; the next right would take 16384.
+            studentAuthorizations.Add((int)Authorization.AdvanceAssignment, "学员可以提前交卷");
 
             return studentAuthorizations;
         }
