@@ -395,9 +395,9 @@ where tdcom_ResourcePropertyContextRelation.DeleteSign=0 ");
             // The keys are Guids written into the text as quoted literals; keys A and B give
             // in('A','B'). The dictionary holds at least one key here, so the list is never empty.
             strSql.AppendFormat(@"update [tdcom_ResourcePropertyContextRelation] set [DeleteSign]=1 where [ResourceCategory]=@ResourceCategory and [ResourceId]=@ResourceId and PropertyId in('{0}'); ", string.Join("','", relatedPropertyContext.Keys));
-            foreach (KeyValuePair<Guid, List<Guid>> ppxRelated in relatedPropertyContext)
+            foreach (KeyValuePair<Guid, List<Guid>> propertyContexts in relatedPropertyContext)
             {
-                foreach (Guid pxValue in ppxRelated.Value)
+                foreach (Guid contextId in propertyContexts.Value)
                 {
                     // The existence test matches on resource and context only, not on PropertyId.
                     // A context already linked under another property is revived with its old
@@ -414,7 +414,7 @@ else
 begin
 	insert into tdcom_ResourcePropertyContextRelation([RelationId], [ResourceCategory], [ResourceId], [PropertyId], [PropertyContext], [Creator]) values
 	(newid(), @ResourceCategory, @ResourceId, '{0}', '{1}', @Creator)
-end; ", ppxRelated.Key, pxValue);
+end; ", propertyContexts.Key, contextId);
                 }
             }
 
