@@ -30,8 +30,8 @@ namespace TortaVia.NetTrmp.WindowsService
             {
                 //启动服务，重命名OnStart为Start，用于控制台测试
                 new MainService().Start();
-                // Keeps the console process alive in test mode, because the platform is presumably
-                // running on background threads; end it with Ctrl+C.
+                // Keeps the console process alive in test mode, because the platform runs on
+                // background threads; end it with Ctrl+C.
                 while (true)
                 {
                     System.Threading.Thread.Sleep(100000);
