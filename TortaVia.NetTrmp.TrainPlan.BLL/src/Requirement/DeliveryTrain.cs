@@ -12,7 +12,7 @@ using TortaVia.NetTrmp.TrainPlan.DALFactory;
 namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
 {
 	/// <summary>
-	/// 委派培训
+	/// 交付列车
 	/// </summary>
 	public class DeliveryTrain : Audit.Model.IAuditable
 	{
