@@ -244,7 +244,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
                     track.ProjId = info.ImpId;
                     // The audit type for implementation registration is looked up with this fixed
                     // module code rather than the plan's own module code.
-                    var auditTypeId = TortaVia.NetTrmp.TrainPlan.BLL.Summary.MTC_Association.GetAuditTypeIDAndIsSummary(customerToken, publishPlanMonthDetail.LevelPlanId, 602600, companyId, out _, publishPlanMonthDetail.CompanyType);
+                    var auditTypeId = TortaVia.NetTrmp.TrainPlan.BLL.Summary.MTC_Association.GetAuditTypeIDAndIsSummary(customerToken, publishPlanMonthDetail.LevelPlanId, (int)Model.Enums.MoudleId.Implement, companyId, out _, publishPlanMonthDetail.CompanyType);
                     if (auditTypeId != Guid.Empty)
                     {
                         track.SubTracks = GetAuditTrackData(customerToken, auditTypeId, publishPlanMonthDetail.YearInfo, info.ImpId, null);
@@ -389,21 +389,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
 
                     // Sub-step numbers restart at 0 for each summary node. The audit steps
                     // continue from the operation-record count, so they sort after those records.
-                    int orderNumber2 = 0;
+                    int subOrderNumber = 0;
                     if (operationRecords != null)
                     {
-                        var auditTypeId2 = operationRecords.Where(m => m.StepId == node.SummaryNodeId);
-                        foreach (var item in auditTypeId2)
+                        var nodeRecords = operationRecords.Where(m => m.StepId == node.SummaryNodeId);
+                        foreach (var item in nodeRecords)
                         {
                             track.SubTracks.Add(new PlanTrackModel
                             {
-                                OrderNumber = orderNumber2,
+                                OrderNumber = subOrderNumber,
                                 StepName = item.Msg,
                                 IsFinish = true,
                                 FinishTime = item.AddTime,
                                 People = GetPeopleBaseInfo(TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(item.Creator))
                             });
-                            orderNumber2++;
+                            subOrderNumber++;
                         }
                     }
 
@@ -413,7 +413,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
                     var auditTypeId = BLL.Summary.SummaryLevel.GetAuditTypeID(customerToken, node.SummaryNodeId, levelTypeId);
                     if (auditTypeId != Guid.Empty)//有设置审核，则查询配置的审核步骤和当前情况
                     {
-                        track.SubTracks.AddRange(GetAuditTrackData(customerToken, auditTypeId, yearInfo, firstPlan?.PlanId, operationRecords, orderNumber2));
+                        track.SubTracks.AddRange(GetAuditTrackData(customerToken, auditTypeId, yearInfo, firstPlan?.PlanId, operationRecords, subOrderNumber));
                     }
                     listPlanTracks.Add(track);
                     orderNumber = orderNumber + 1;
@@ -520,11 +520,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Common
                 {
                     // The permission id depends on the plan type. Any value other than "year" is
                     // treated as month.
-                    functionId = 60221102;
+                    functionId = (int)Model.Enums.PermissionTraMS.PlanYearPublish;
                 }
                 else
                 {
-                    functionId = 60241102;
+                    functionId = (int)Model.Enums.PermissionTraMS.PlanMonthPublish;
                 }
                 var companyCode = TortaVia.NetTrmp.Common.BLL.Customer.Search<TortaVia.NetTrmp.Common.Model.Customer>(customerToken: customerToken).FirstOrDefault().CustomerCompanyId;
                 // Permission lookups are keyed by the customer's company code followed by a colon.

@@ -67,14 +67,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             this.TableValue.Columns.Add("额外培训费用(元)");
             this.TableValue.Columns.Add("费用总计(元)");
 
-            var sortField1s = SortField1s;
-
             // This query is deferred; the date filter runs again each time it is enumerated, once
             // per organisation below.
-            var CostList = TortaVia.NetTrmp.TrainPlan.BLL.Cost.CostInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(this.CustomerToken, DelSign: 0, IsSearchAuditState: true, AuditState: 1)
+            var CostList = TortaVia.NetTrmp.TrainPlan.BLL.Cost.CostInfo.Search<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(this.CustomerToken, DelSign: 0, IsSearchAuditState: true, AuditState: (int)Model.Enums.AuditState.AuditStateAlready)
            .Where(a => a.RegistTime >= this.BeginTrainingTime && a.RegistTime <= this.EndTrainingTime);
 
-            var newTrainOutResultList = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutResultNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>(this.CustomerToken, DelSign: 0, AuditState: 1).ToList();
+            var newTrainOutResultList = TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew.TrainOutResultNew.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainOutNew.TrainOutResultNew>(this.CustomerToken, DelSign: 0, AuditState: (int)Model.Enums.AuditState.AuditStateAlready).ToList();
 
             // Deferred projection over the materialised list; passes the IDs of every live result
             // with state 1.
@@ -87,7 +85,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 || b.Field<DateTime>("EndTime") <= this.EndTrainingTime && b.Field<DateTime>("EndTime") >= this.BeginTrainingTime);
 
             // Same begin-or-end overlap rule as off-site trainings, applied to central training.
-            List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement> TrainImplementEntityLista = BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(this.CustomerToken, DeleteSign: 0, AuditState: 1)
+            List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement> TrainImplementEntityLista = BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(this.CustomerToken, DeleteSign: 0, AuditState: (int)Model.Enums.AuditState.AuditStateAlready)
                  .Where(a => { return ((a.BeginTime >= this.BeginTrainingTime && a.BeginTime <= this.EndTrainingTime) || (a.EndTime >= this.BeginTrainingTime && a.EndTime <= this.EndTrainingTime)); }).ToList();
 
             var companyList = TortaVia.NetTrmp.Common.BLL.Company.GetActiveSubCompanys(this.CompanyId).Select(t => new { Id = t.ID, Name = t.Name }).ToList();
@@ -128,17 +126,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 companys = companys.Where(p => p.Name.Contains(SrchText)).ToList();
             }
 
-            List<CostModel> dataTable = new List<CostModel>();
+            List<CostModel> companyCosts = new List<CostModel>();
 
             foreach (var company in companys)
             {
-                var dr = new CostModel();
-                dr.CompanyName = company.Name;
-                dr.CompanyID = company.Id;
+                var companyCost = new CostModel();
+                companyCost.CompanyName = company.Name;
+                companyCost.CompanyID = company.Id;
 
                 // Matches the organisation itself or any ID under it with a colon separator. For
                 // example, with Id "A", both "A" and "A:B" count, but "AB" does not.
-                dr.InnerTraining = TrainImplementEntityLista.Where(a => a.CompanyId == company.Id || a.CompanyId.StartsWith(company.Id + ":")).Sum(a => a.Cost);
+                companyCost.InnerTraining = TrainImplementEntityLista.Where(a => a.CompanyId == company.Id || a.CompanyId.StartsWith(company.Id + ":")).Sum(a => a.Cost);
 
                 // Type 0 is booked as same-equipment off-site training and type 1, below, as
                 // notice training.
@@ -155,7 +153,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 
                     }
                 }
-                dr.SameEquipment = trainOutNewCostA;
+                companyCost.SameEquipment = trainOutNewCostA;
 
                 var trainOutNewB = TrainOutNew.Where(a => a.Field<Int32>("OutTrainType") == 1 && (a.Field<string>("CompanyId").StartsWith(company.Id + ":") || a.Field<string>("CompanyId") == company.Id));
                 decimal trainOutNewCostB = 0;
@@ -168,24 +166,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                         trainOutNewCostB += result.ActualCost;
                     }
                 }
-                dr.NoticeTrain = trainOutNewCostB;
+                companyCost.NoticeTrain = trainOutNewCostB;
 
-                // det and dr are the same object, so ExtraCost is set on dr.
-                var det = dr;
                 // Sum over nullable decimals skips nulls and gives 0 for no matches, so Value does
                 // not throw here.
-                det.ExtraCost = CostList.Where(a => a.Company == company.Id || a.Company.StartsWith(company.Id + ":")).Sum(a => a.Cost).Value;
+                companyCost.ExtraCost = CostList.Where(a => a.Company == company.Id || a.Company.StartsWith(company.Id + ":")).Sum(a => a.Cost).Value;
 
                 // The total is the sum of the four categories, so each cost is counted once per
                 // organisation row, though parent rows also include sub-organisation costs.
-                dr.TotalCost = dr.InnerTraining + dr.SameEquipment + dr.NoticeTrain + dr.ExtraCost;
-                dataTable.Add(dr);
+                companyCost.TotalCost = companyCost.InnerTraining + companyCost.SameEquipment + companyCost.NoticeTrain + companyCost.ExtraCost;
+                companyCosts.Add(companyCost);
             }
 
-            if (dataTable != null)
+            if (companyCosts != null)
                 {
                     int num = 0;
-                    foreach (var model in dataTable)
+                    foreach (var model in companyCosts)
                     {
                         DataRow dr = this.TableValue.NewRow();
                         // Row numbers start at 1 and follow the organisation order above.

@@ -365,12 +365,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Certificate
                 if (startData != DateTime.MinValue && endDate != DateTime.MinValue)
                 {
                     strSql.Append(" AND ([DueDate] >= @startTime and [DueDate] <= @endTime) ");
-                    SqlParameter parameter = new SqlParameter("@startTime", System.Data.SqlDbType.DateTime);
-                    parameter.Value = startData;
-                    listPara.Add(parameter);
-                    SqlParameter parameter1 = new SqlParameter("@endTime", System.Data.SqlDbType.DateTime);
-                    parameter1.Value = endDate;
-                    listPara.Add(parameter1);
+                    SqlParameter startTimeParameter = new SqlParameter("@startTime", System.Data.SqlDbType.DateTime);
+                    startTimeParameter.Value = startData;
+                    listPara.Add(startTimeParameter);
+                    SqlParameter endTimeParameter = new SqlParameter("@endTime", System.Data.SqlDbType.DateTime);
+                    endTimeParameter.Value = endDate;
+                    listPara.Add(endTimeParameter);
                 }
                 else
                 {
@@ -396,8 +396,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Certificate
             // Paging wraps the filtered query, so the page boundaries depend on every filter added
             // above.
             var sql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, sqlpara, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, sqlpara, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(sql, sqlpara, CommandType.Text);
         }
         #endregion
         #region Extend Method

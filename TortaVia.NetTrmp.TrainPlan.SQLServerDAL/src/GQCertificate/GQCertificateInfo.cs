@@ -57,8 +57,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
                   new SqlParameter("@CertificateID", SqlDbType.VarChar) {SqlValue=(object)model.CertificateID??DBNull.Value},
                   new SqlParameter("@InitialDate", SqlDbType.DateTime) {SqlValue=(object)model.InitialDate??DBNull.Value},
                   new SqlParameter("@DueDate", SqlDbType.DateTime) {SqlValue=(object)model.DueDate??DBNull.Value},
-                  new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier) {SqlValue=(object)model.ViewFormId},
-                  new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier) {SqlValue=(object)model.EditFormId},
+                  new SqlParameter("@ViewFormId", SqlDbType.UniqueIdentifier) {SqlValue=model.ViewFormId},
+                  new SqlParameter("@EditFormId", SqlDbType.UniqueIdentifier) {SqlValue=model.EditFormId},
                   new SqlParameter("@ExtendData", SqlDbType.Xml) {SqlValue=(object)model.ExtendData??DBNull.Value},    
                  
                   new SqlParameter("@Remark", SqlDbType.NVarChar) {SqlValue=(object)model.Remark??DBNull.Value},
@@ -432,9 +432,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
                 // colon, so "A01" matches "A01" and "A01:07" but not "A010". The filter is dropped
                 // when cardType is "3", so that category is searched across all companies.
                 sql.Append(" AND  (CompanyID=@companyID or CompanyID like @companyID+':%')  ");               
-                SqlParameter para1 = new SqlParameter("@companyID", SqlDbType.VarChar, 32);
-                para1.Value = CompanyID;
-                paraList.Add(para1);             
+                SqlParameter para = new SqlParameter("@companyID", SqlDbType.VarChar, 32);
+                para.Value = CompanyID;
+                paraList.Add(para);             
 
             }
             // A cardType of "-1", null or whitespace means all categories. Any other value is
@@ -442,9 +442,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
             if (!string.IsNullOrWhiteSpace(cardType)&& cardType!="-1")
             {
                 sql.Append(" AND [Category] =@Category ");             
-                SqlParameter para1 = new SqlParameter("@Category", SqlDbType.NVarChar, 64);
-                para1.Value = cardType;
-                paraList.Add(para1);
+                SqlParameter para = new SqlParameter("@Category", SqlDbType.NVarChar, 64);
+                para.Value = cardType;
+                paraList.Add(para);
 
             }
             if (!string.IsNullOrWhiteSpace(searchText))
@@ -589,8 +589,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.GQCertificate
 
             SqlParameter[] paras = paraList.ToArray();
             string pageInfoSql = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), sql, paras, pageInfo);
-            DataTable dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pageInfoSql, paras, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(pageInfoSql, paras, CommandType.Text);
         }
       
         /// <summary>

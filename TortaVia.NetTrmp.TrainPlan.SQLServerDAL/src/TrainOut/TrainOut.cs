@@ -553,8 +553,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
 
         }
 
@@ -605,7 +604,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                 model.ProjId = trainoutModel.TrainOutId;
                 // Certificates are linked through ProjId and ProjType, not a TrainOutId column.
                 // Readers of these rows must filter on the same ProjType value.
-                model.ProjType = 603011;
+                model.ProjType = (int)Model.Enums.MoudleId.TrainOut_Application;
                 model.Creator = trainoutModel.Creator;
                 model.AddTime = DateTime.Now;
                 model.DelSign = 0;
@@ -677,14 +676,13 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             if (TrainOutId != Guid.Empty)
             {
                 strSql.Append(" AND outs.TrainOutId=@TrainOutId ");
-                SqlParameter parameter2 = new SqlParameter("@TrainOutId", SqlDbType.UniqueIdentifier, 16) { SqlValue = TrainOutId };
-                paraList.Add(parameter2);
+                SqlParameter parameterTrainOutId = new SqlParameter("@TrainOutId", SqlDbType.UniqueIdentifier, 16) { SqlValue = TrainOutId };
+                paraList.Add(parameterTrainOutId);
             }
             strSql.Append(" group by outs.[TrainOutId] ");
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -768,8 +766,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -819,8 +816,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -864,8 +860,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             }
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -913,8 +908,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             strSql.Append(" group by detail.HostUnitID,detail.AddTime,detail.PlanMonthDetailId,info.PMID ");
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -961,8 +955,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             strSql.Append(" group by train.IsInnerOrOut,train.BeginTime,train.EndTime,result.AuditState,result.TrainOutResultId,train.CompanyId,train.CompanyName ");
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -1008,8 +1001,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             }
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -1041,12 +1033,12 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             // published rows, and unpublished ones only when they are approved adds (A) or Cs
             // entries.
             strSql.Append(" AND course.ProjType = @ProjType ");
-            SqlParameter parameter = new SqlParameter("@ProjType", SqlDbType.Int, 4) { SqlValue = 602600 };
+            SqlParameter parameter = new SqlParameter("@ProjType", SqlDbType.Int, 4) { SqlValue = (int)Model.Enums.MoudleId.Implement };
             paraList.Add(parameter);
 
             strSql.Append(" AND ImplementInfo.AuditState = @AuditStates ");
-            SqlParameter parameterOne = new SqlParameter("@AuditStates", SqlDbType.Int, 4) { SqlValue = 1 };
-            paraList.Add(parameterOne);
+            SqlParameter parameterAuditState = new SqlParameter("@AuditStates", SqlDbType.Int, 4) { SqlValue = 1 };
+            paraList.Add(parameterAuditState);
 
             // null and -1 both mean every teacher type. Any other value is matched against
             // ISExternal as given.
@@ -1057,14 +1049,14 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
                     if (teacherType == 0)
                     {
                         strSql.Append(" AND teacher.ISExternal = @teacherType ");
-                        SqlParameter parameterTwo = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
-                        paraList.Add(parameterTwo);
+                        SqlParameter parameterTeacherType = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
+                        paraList.Add(parameterTeacherType);
                     }
                     else
                     {
                         strSql.Append(" AND teacher.ISExternal = @teacherType ");
-                        SqlParameter parameterTwo = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
-                        paraList.Add(parameterTwo);
+                        SqlParameter parameterTeacherType = new SqlParameter("@teacherType", SqlDbType.Int, 4) { SqlValue = teacherType };
+                        paraList.Add(parameterTeacherType);
                     }
                 }
             }
@@ -1072,8 +1064,8 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             if (!string.IsNullOrWhiteSpace(companyId))
             {
                 strSql.Append(" AND ([ALLINFO].[HostUnitID]=@HostUnitID or [ALLINFO].[HostUnitID] like @HostUnitID+':%') ");
-                SqlParameter parameter2 = new SqlParameter("@HostUnitID", SqlDbType.VarChar, 32) { SqlValue = companyId };
-                paraList.Add(parameter2);
+                SqlParameter parameterHostUnitId = new SqlParameter("@HostUnitID", SqlDbType.VarChar, 32) { SqlValue = companyId };
+                paraList.Add(parameterHostUnitId);
             }
 
             // Each date bound limits both the course year and the implementation's creation time.
@@ -1106,8 +1098,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
 
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>
@@ -1148,9 +1139,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             {
                 strSql.Append(" AND  outInfo.BeginTime>=@BeginTime AND  outInfo.EndTime<=@EndTime ");
                 SqlParameter sqlParameter = new SqlParameter("@BeginTime", SqlDbType.DateTime) { SqlValue = beginTime };
-                SqlParameter sqlParameterOne = new SqlParameter("@EndTime", SqlDbType.DateTime) { SqlValue = endTime };
+                SqlParameter sqlParameterEndTime = new SqlParameter("@EndTime", SqlDbType.DateTime) { SqlValue = endTime };
                 paraList.Add(sqlParameter);
-                paraList.Add(sqlParameterOne);
+                paraList.Add(sqlParameterEndTime);
             }
 
             if (!string.IsNullOrEmpty(companyId))
@@ -1161,8 +1152,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
             }
             SqlParameter[] parameterArray = paraList.ToArray();
             var strSqlCmd = SqlHelper_Extend.DoPageInfo(DBConnection.GetSqlHelper(customerToken), strSql, parameterArray, pageInfo);
-            var dt = DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
-            return dt;
+            return DBConnection.GetSqlHelper(customerToken).ExecuteDataTable(strSqlCmd, parameterArray, CommandType.Text);
         }
 
         /// <summary>

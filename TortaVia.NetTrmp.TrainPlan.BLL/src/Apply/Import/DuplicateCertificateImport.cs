@@ -82,20 +82,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
             foreach (DataRow row in DataInExcel.Rows)
             {
                 i++;
-                var trainOutEmpInfo = new TrainOutEmpInfo();
                 string userName = row["员工号"].ToString().Trim();
                 string name = row["姓名"].ToString().Trim();
                 string level = row["证书等级"].ToString().Trim();
-                string date1 = row["取证时间"].ToString().Trim();
-                string date2 = row["到期时间"].ToString().Trim();
+                string initialDateText = row["取证时间"].ToString().Trim();
+                string dueDateText = row["到期时间"].ToString().Trim();
                 string authority = row["发证机关"].ToString().Trim();
                 string score = row["考核成绩"].ToString().Trim();
                 string category = row["类别"].ToString().Trim();
                 string noName = row["证书编号"].ToString().Trim();
                 string certificateName = row["证书名称"].ToString().Trim();
-                DateTime? date3 = null;
-                DateTime? date4 = null;
-                double? score1 = null;
+                DateTime? initialDate = null;
+                DateTime? dueDate = null;
+                double? scoreValue = null;
                 #region 核对
                 // When the number or name is blank, the person lookup is skipped, but the other
                 // columns are still checked.
@@ -123,7 +122,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 {
                     this.ShowError(i - 2, "第" + i + "行【证书等级】列不能为空！");
                 }
-                if (string.IsNullOrWhiteSpace(date1))
+                if (string.IsNullOrWhiteSpace(initialDateText))
                 {
                     this.ShowError(i - 2, "第" + i + "行【取证时间】列不能为空！");
                 }
@@ -131,24 +130,24 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 {
                     // DateTime.TryParse follows the current culture, so the yyyy-MM-dd in the
                     // message is the safe form but not the only one accepted.
-                    if (DateTime.TryParse(date1, out var d))
+                    if (DateTime.TryParse(initialDateText, out var d))
                     {
-                        date3 = d;
+                        initialDate = d;
                     }
                     else
                     {
                         this.ShowError(i - 2, "第" + i + "行【取证时间】时间格式错误,格式：yyyy-MM-dd,例如：2022-01-01！");
                     }
                 }
-                if (string.IsNullOrWhiteSpace(date2))
+                if (string.IsNullOrWhiteSpace(dueDateText))
                 {
                     this.ShowError(i - 2, "第" + i + "行【到期时间】列不能为空！");
                 }
                 else
                 {
-                    if (DateTime.TryParse(date2, out var dd))
+                    if (DateTime.TryParse(dueDateText, out var dd))
                     {
-                        date4 = dd;
+                        dueDate = dd;
                     }
                     else
                     {
@@ -167,7 +166,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 {
                     if (Double.TryParse(score, out var ddd))
                     {
-                        score1 = ddd;
+                        scoreValue = ddd;
                     }
                     else
                     {
@@ -201,10 +200,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                 // A row is matched only to a pending application (AuditState 0) of the same user.
                 // A row with no match is skipped without an error and is not saved. With several
                 // matches, only the first is used.
-                var dr = dataList.Where(p => p.Username == userName && p.AuditState == 0).ToList();
-                if (dr.Count > 0)
+                var pendingApplies = dataList.Where(p => p.Username == userName && p.AuditState == 0).ToList();
+                if (pendingApplies.Count > 0)
                 {
-                    var modelSet = dr[0];
+                    var modelSet = pendingApplies[0];
                     // The category in the sheet must equal the type of the pending application.
                     if (modelSet.ApplyType != category)
                     {
@@ -230,10 +229,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                         ObtainType = category,   //变更类型为取证或复证
                         Level = level,
                         Category = "1", //默认为资质
-                        Score = score1,
+                        Score = scoreValue,
                         CertificateID = null,
-                        InitialDate = date3,
-                        DueDate = date4.GetValueOrDefault(),
+                        InitialDate = initialDate,
+                        DueDate = dueDate.GetValueOrDefault(),
                         ImpChargerID = model.ImpChargerID,
                         ImpChargerPhone = model.ImpChargerPhone,
                         PlanChargerID = model.PlanChargerID,
@@ -295,16 +294,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
             foreach (var item in certificateFillinInfo)
             {
                 //判断是不是填报表是否已填报
-                var dr = dataList.Where(p => p.Username == item.UserName && p.AuditState == 0).ToList();
-                if (dr.Count > 0)
+                var pendingApplies = dataList.Where(p => p.Username == item.UserName && p.AuditState == 0).ToList();
+                if (pendingApplies.Count > 0)
                 {
-                    var modelSet = dr[0];
+                    var modelSet = pendingApplies[0];
                     //判断正式表是否填报过,最新的填报表
-                    var modelSet2 = dataUpdate.Where(p => p.ID == modelSet.ID).ToList();
-                    if (modelSet2.Count > 0)
+                    var certificateUsers = dataUpdate.Where(p => p.ID == modelSet.ID).ToList();
+                    if (certificateUsers.Count > 0)
                     {
                         //用于添加或修改的model
-                        var model = modelSet2[0];
+                        var model = certificateUsers[0];
                         //修改正式表
                         model.FillinID = item.FillinID;
                         if (!CertificateUser.Update(CustomerToken, model))
@@ -313,8 +312,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apply.Import
                             break;
                         }
                     }
-                    // The choice between add and update mirrors line 201: a null or empty FillinID
-                    // means the Guid was newly made, so the record is added.
+                    // The choice between add and update mirrors the FillinID set in CheckData: a null or
+                    // empty FillinID means the Guid was newly made, so the record is added.
                     if (modelSet.FillinID == null || modelSet.FillinID == Guid.Empty)
                     {
                         if (!CertificateFillin_Info.Add(CustomerToken, item))

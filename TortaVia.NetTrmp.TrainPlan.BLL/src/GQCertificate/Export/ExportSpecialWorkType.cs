@@ -60,11 +60,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                     // Replaces the creator ID with the person's name, or null when no person is
                     // found, so the column may be empty.
                     info.Creator = TortaVia.NetTrmp.Common.BLL.People.GetModel(info.Creator)?.Name;
-                    string customerToken1 = this.CustomerToken;
                     Guid? specialWorkTypeId = info.ID;
 
                     // One query per entry, so an export of N entries makes N + 1 searches.
-                    projectList = CerficateSpecialWorkType.Search<Model.GQCertificate.CerficateSpecialWorkType>(customerToken1, null, specialWorkTypeId, null, null, null, null, null);
+                    projectList = CerficateSpecialWorkType.Search<Model.GQCertificate.CerficateSpecialWorkType>(customerToken, null, specialWorkTypeId, null, null, null, null, null);
 
                     // Rows of one entry are added together, which keeps equal names adjacent for
                     // the merge in WriteData.
@@ -146,8 +145,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
                 int end = 0;
                 for (int i = 0; i < base.TableValue.Rows.Count; i++)
                 {
-                    string name1 = base.TableValue.Rows[i]["特种作业名称"].ToString();
-                    if (name1 == name)
+                    string rowName = base.TableValue.Rows[i]["特种作业名称"].ToString();
+                    if (rowName == name)
                     {
                         end++;
                     }

@@ -46,12 +46,12 @@ namespace TortaVia.Office.PDF.IText {
 			// IDENTITY_H encoding lets the font show CJK text. A single-byte encoding would lose
 			// those characters.
 			BaseFont = PdfFontFactory.CreateFont(FontFiles.Normal, PdfEncodings.IDENTITY_H, false);
-			PdfOutputIntent intent1 = new PdfOutputIntent(null, null, null, null, File.OpenRead(TortaVia.Resource.ICCProfiles.RGB.FilePath.AdobeRGB1998));
+			PdfOutputIntent outputIntent = new PdfOutputIntent(null, null, null, null, File.OpenRead(TortaVia.Resource.ICCProfiles.RGB.FilePath.AdobeRGB1998));
 
 			PdfWriter = new PdfWriter(filePath);
 			// The page size is not set until the Document is built on the next line; PageSize
 			// values outside the four handled cases throw first.
-			this.PdfDocument = new PdfADocument(PdfWriter, PdfAConformanceLevel.PDF_A_3U, intent1);
+			this.PdfDocument = new PdfADocument(PdfWriter, PdfAConformanceLevel.PDF_A_3U, outputIntent);
 			CurrentDocument = new Document(PdfDocument, documentPageSize);
 		}
 
@@ -97,7 +97,7 @@ namespace TortaVia.Office.PDF.IText {
 		public void WriteDataTable(DataTable table, int tableWidth, int tableTitleFontSize,
 			int[] columnWidth, int cellFontSize, Align[] titleRowAligns, Align[] cellAlign) {
 			if (string.IsNullOrWhiteSpace(table.TableName) == false) {
-				Paragraph tableTitle = new Paragraph(table.TableName.Trim() ?? string.Empty).SetTextAlignment(TextAlignment.CENTER).SetFont(this.BaseFont).SetFontSize(tableTitleFontSize);
+				Paragraph tableTitle = new Paragraph(table.TableName.Trim()).SetTextAlignment(TextAlignment.CENTER).SetFont(this.BaseFont).SetFontSize(tableTitleFontSize);
 				CurrentDocument.Add(tableTitle);
 				CurrentDocument.Add(new Paragraph("  "));
 			}
@@ -139,8 +139,7 @@ namespace TortaVia.Office.PDF.IText {
 		}
 
 		public void WriteString(string value, Align align, int size) {
-			Paragraph p =new Paragraph(value).SetFont(this.BaseFont).SetFontSize(size).SetTextAlignment(this.TextAlign(align));
-			CurrentDocument.Add(p);
+			CurrentDocument.Add(new Paragraph(value).SetFont(this.BaseFont).SetFontSize(size).SetTextAlignment(this.TextAlign(align)));
 		}
 	}
 }
