@@ -15,6 +15,7 @@ using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Apply.Import;
 using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Export;
 using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.Import;
 using TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess.SignIn;
+using TortaVia.Stubs.SmtpLoopback;
 using Xunit;
 using M = TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess;
 using PeopleModel = TortaVia.NetTrmp.Common.Model.People;
@@ -294,6 +295,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal("-1", TrainingProgram.TrainingCompanyRange(C, program.TrainingProgramId, "OTH", 0)); // open, nobody applied
             StuApply.Add(C, new M.StuApply { ID = Guid.NewGuid(), ProjID = program.TrainingProgramId, State = 2, AddTime = DateTime.Now });
             Assert.Equal("4", TrainingProgram.TrainingCompanyRange(C, program.TrainingProgramId, "OTH", 0)); // application passed
+        }
+
+        [Fact]
+        public void StartedProgramIsMailedToItsStudentsWithALinkThatNamesNoUser()
+        {
+            if (NetTrmp.Common.BLL.People.GetModel("ipmail") == null) NetTrmp.Common.BLL.People.Add(new PeopleModel { Username = "ipmail", Name = "Mail", Email = "ipmail@test.local", Company = "IPC", RegTime = DateTime.Now });
+            var program = Program(Guid.NewGuid(), Guid.NewGuid(), "IPC");
+            TrainingProgram.Add(C, program);
+            TrainingStudent.Add(C, Student(program.TrainingProgramId, "ipmail", 0));
+            using (var server = new SmtpLoopbackServer(int.Parse(NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting["Smtp:Port"])))
+            {
+                new TrainingProgram().SendEmail(C, program);
+                string data = server.Mails.Single(m => m.To.Contains("ipmail@test.local")).Data;
+                Assert.Contains("LoginNoPass.aspx?type=audit\"", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(data.Substring(data.IndexOf("base64") + 6))));
+            }
         }
 
         [Fact]

@@ -468,7 +468,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                 else
                 {
                     var recipient = NetTrmp.Common.BLL.People.GetModel(student.StudentId);
-                    string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + recipient.Username + "\"";
+                    string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit" + "\"";
                     string strContent = string.Format("{0},您好，您参加的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
                     NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                 }
@@ -529,7 +529,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                         {
                             string strSubject = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
                             var recipient = NetTrmp.Common.BLL.People.GetModel(program.ApplyId);
-                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + recipient.Username + "\"";
+                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit" + "\"";
                             string strContent = string.Format("{0},负责人您好，您创建的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
                             NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                         }
@@ -537,7 +537,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
                         {
                             string strSubject = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime);
                             var recipient = NetTrmp.Common.BLL.People.GetModel(program.ClassManagerId);
-                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + recipient.Username + "\"";
+                            string url = "\"" + "http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit" + "\"";
                             string strContent = string.Format("{0},班主任您好，您需教学的培训方案【{1}】已正式启动，培训起止时间：{2} 至 {3}，请查看。" + "<br>" + "点击以下链接查看详细信息,{4}，培训方案正式启动（请不要回复此邮件）", DateTime.Now, programModel.TrainingProgramName, programModel.BeginTime, programModel.EndTime, "<a href=" + url + " target='_blank'>点击查看....</a>" + "<br>");
                             NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(recipient.Email, strSubject, strContent, false);
                         }
