@@ -98,7 +98,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             using (var server = new SmtpLoopbackServer(int.Parse(NetTrmpEnvironment.Setting.Connection.EmailUrlSetting.Setting["Smtp:Port"])))
             {
                 new TrainOutResultNew().SendEmail(trip.TrainOutId, C);
-                Assert.Contains(server.Mails, m => m.To.Contains("finance@test.local"));
+                string data = server.Mails.First(m => m.To.Contains("finance@test.local")).Data;
+                Assert.Contains("LoginNoPass.aspx?type=audit\"", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(data.Substring(data.IndexOf("base64") + 6)))); // the link names no user
             }
         }
 

@@ -104,7 +104,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOutNew
             foreach (var item in setting.FinanceInfo)
             {
                 NetTrmp.Common.Model.People people = NetTrmp.Common.BLL.People.GetModel(item.Username);
-                string loginUrl = "\"http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit&username=" + people.Username + "\"";
+                string loginUrl = "\"http://203.0.113.10:8520/Common/Login/LoginNoPass.aspx?type=audit\"";
                 string emailBody = String.Format("您好，<br> {0}，{1}{2}外出结业完成，请查看。<br>点击以下链接查看详细信息,{3}，结业完成（请不要回复此邮件）", DateTime.Now, NetTrmp.Common.BLL.Company.GetCompanyNameByID(model.CompanyId), NetTrmp.Common.BLL.People.GetPeopleNames(model.Creator), "<a href=" + loginUrl + " target='_blank'>点击查看....</a><br>");
                 NetTrmp.Common.BLL.Email.SendEmail.SendEmailResult(people.Email, title, emailBody);
             }
