@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using TortaVia.NetTrmp.Common.BLL;
 using TortaVia.NetTrmp.Common.Model;
 using TortaVia.NetTrmp.TrainPlan.Model.Sms;
@@ -43,7 +44,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
         /// <summary>
         /// 发送短信
         /// </summary>
-        public async void Send()
+        public async Task Send()
         {
 
             // The message is built before any early return, so Message is set even when no text
@@ -95,8 +96,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
             catch (Exception e)
             {
 
-                // The error is logged and rethrown; since Send is async void, the rethrown
-                // exception cannot be awaited by the caller.
+                // The error is logged and rethrown into the task Send returns, where the caller
+                // can await or observe it.
                 NetTrmpEnvironment.Logger.Error("短信错误信息结果返回：" + e.Message);
                 throw;
             }
