@@ -276,5 +276,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(ProblemRecord.Delete(C, seen.ID));
             Assert.Null(ProblemRecord.GetModel(C, seen.ID));
         }
+
+        [Fact]
+        public void CachedProblemRecordFollowsUpdateAndDelete()
+        {
+            var record = new M.ProblemRecord { ID = Guid.NewGuid(), RoomID = Guid.NewGuid(), RoomName = "Lab", Info = "Fan noisy", CreateTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(ProblemRecord.Add(C, record));
+            Assert.Equal("Fan noisy", ProblemRecord.GetModelByCache(C, record.ID).Info);
+            record.Info = "Fan fixed";
+            Assert.True(ProblemRecord.Update(C, record));
+            Assert.Equal("Fan fixed", ProblemRecord.GetModelByCache(C, record.ID).Info);
+            Assert.True(ProblemRecord.Delete(C, record.ID));
+            Assert.Null(ProblemRecord.GetModelByCache(C, record.ID));
+        }
     }
 }

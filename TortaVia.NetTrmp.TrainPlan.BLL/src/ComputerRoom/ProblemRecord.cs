@@ -47,9 +47,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// </summary>
 		public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.ComputerRoom.ProblemRecord model)
 		{
-			// No cache clearing here, so GetModelByCache can keep serving the version from before
-			// the update.
-			return dal.Update(customerToken, model);
+			bool result = dal.Update(customerToken, model);
+			NetTrmpEnvironment.InProcessCache.Remove("ProblemRecordModel-" + customerToken + "-" + model.ID);
+			return result;
 		}
 
 		/// <summary>
@@ -59,8 +59,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		/// <returns></returns>
 		public static bool Delete(string customerToken, Guid ID)
 		{
-			// The cached entry under this ID is not removed and can outlive the deletion.
-			return dal.Delete(customerToken, ID);
+			bool result = dal.Delete(customerToken, ID);
+			NetTrmpEnvironment.InProcessCache.Remove("ProblemRecordModel-" + customerToken + "-" + ID);
+			return result;
 		}
 
 		#endregion
@@ -93,8 +94,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ComputerRoom
 		{
 			// The key holds both the customer token and the ID.
 			string CacheKey = "ProblemRecordModel-" + customerToken + "-" + ID;
-			// Nothing in this class ever removes this key, so entries stay until the cache itself
-			// evicts them.
 			return NetTrmpEnvironment.InProcessCache.GetOrAddCache(CacheKey, key => GetModel(customerToken, ID));
 
 		}
