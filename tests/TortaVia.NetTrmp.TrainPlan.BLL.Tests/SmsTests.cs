@@ -41,6 +41,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void CachedRecordFollowsUpdateAndDelete()
+        {
+            var record = new RecordModel { RecordId = Guid.NewGuid(), ModelsId = Guid.NewGuid(), Username = "smsuser", Content = "class", IsSuccess = 1, CreateTime = DateTime.Now };
+            Assert.True(SmsSendRecord.Add(C, record));
+            Assert.Equal(1, SmsSendRecord.GetModelByCache(C, record.RecordId).IsSuccess);
+            record.IsSuccess = 2;
+            Assert.True(SmsSendRecord.Update(C, record));
+            Assert.Equal(2, SmsSendRecord.GetModelByCache(C, record.RecordId).IsSuccess);
+            Assert.True(SmsSendRecord.Delete(C, record.RecordId));
+            Assert.Null(SmsSendRecord.GetModelByCache(C, record.RecordId));
+        }
+
+        [Fact]
         public void UnknownUserGetsNoText()
         {
             var send = new SendSms(C, "nobody", new RecordModel { ModelsId = Guid.NewGuid() }, "x", "y");

@@ -46,7 +46,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
         public static bool Update(string customerToken, Model.Sms.SmsSendRecord model)
         {
 
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("SmsSendRecordModel-" + customerToken + "-" + model.RecordId);
+            return result;
         }
 
         ///<summary>
@@ -55,7 +57,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
         ///<param name="customerToken">Customer Token</param>
         public static bool Delete(string customerToken, Guid RecordId)
         {
-            return dal.Delete(customerToken, RecordId);
+            bool result = dal.Delete(customerToken, RecordId);
+            NetTrmpEnvironment.InProcessCache.Remove("SmsSendRecordModel-" + customerToken + "-" + RecordId);
+            return result;
         }
 
         ///<summary>
@@ -86,8 +90,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Sms
                 // Misses are not cached, so a missing record is queried again on every call.
                 if (objModel != null) NetTrmpEnvironment.InProcessCache.Insert(CacheKey, objModel);
             }
-            // Cached entries are never refreshed here; after Update or Delete the old copy stays
-            // until the cache evicts it.
             return objModel;
         }
 
