@@ -95,6 +95,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void CachedInnerTeacherFollowsUpdateAndDelete()
+        {
+            var t = In("tk07", "TU7");
+            Assert.Null(Inner.GetModelByCache(C, t.InTeacherId).Job);
+            t.Job = "讲师";
+            Assert.True(Inner.Update(C, t));
+            Assert.Equal("讲师", Inner.GetModelByCache(C, t.InTeacherId).Job);
+            Assert.True(Inner.Delete(C, t.InTeacherId));
+            Assert.Null(Inner.GetModelByCache(C, t.InTeacherId));
+        }
+
+        [Fact]
         public void InnerTeacherWithLevelAndTypeIsKept()
         {
             var t = In("tk01", "TU3");

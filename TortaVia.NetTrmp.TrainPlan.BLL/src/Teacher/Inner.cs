@@ -30,21 +30,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Teacher
         {
             return dal.Add(customerToken, model);
         }
-        /// <summary>
-        /// Writes straight to the data layer. An entry already held by GetModelByCache for the same
-        /// id is not touched here.
-        /// </summary>
         public static bool Update(string customerToken, Model.Teacher.Inner model)
         {
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove($"InnerModel-{model.InTeacherId}");
+            return result;
         }
-        /// <summary>
-        /// Deletes through the data layer only. A model cached by GetModelByCache for this id is
-        /// left in place by this method.
-        /// </summary>
         public static bool Delete(string customerToken, Guid InTeacherId)
         {
-            return dal.Delete(customerToken, InTeacherId);
+            bool result = dal.Delete(customerToken, InTeacherId);
+            NetTrmpEnvironment.InProcessCache.Remove($"InnerModel-{InTeacherId}");
+            return result;
         }
         public static Model.Teacher.Inner GetModel(string customerToken, Guid InTeacherId)
         {
