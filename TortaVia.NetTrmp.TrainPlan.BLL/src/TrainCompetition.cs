@@ -48,9 +48,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>操作是否成功</returns>
         public static bool Update(string customerToken, TrainCompetitionModel model)
         {
-            // Leaves any cached copy under "TrainCompetitionModel-" plus the token and ID in place, so
-            // GetModelByCache can return the pre-update record.
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainCompetitionModel-" + customerToken + "-" + model.ID);
+            return result;
         }
 
         /// <summary>
@@ -61,9 +61,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>操作是否成功</returns>
         public static bool Delete(string customerToken, Guid ID)
         {
-            // The cache entry for this ID is not removed here, so a deleted record can still be
-            // served from GetModelByCache.
-            return dal.Delete(customerToken, ID);
+            bool result = dal.Delete(customerToken, ID);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainCompetitionModel-" + customerToken + "-" + ID);
+            return result;
         }
 
         /// <summary>

@@ -29,5 +29,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(TrainCompetition.Delete(C, early.ID));
             Assert.Null(TrainCompetition.GetModel(C, early.ID));
         }
+
+        [Fact]
+        public void CachedCompetitionFollowsUpdateAndDelete()
+        {
+            var match = new CompetitionModel { ID = Guid.NewGuid(), Username = "racer2", MatchName = "Milling", MatchTime = new DateTime(2024, 5, 1), AddTime = DateTime.Now };
+            Assert.True(TrainCompetition.Add(C, match));
+            Assert.Null(TrainCompetition.GetModelByCache(C, match.ID).Result);
+            match.Result = "second prize";
+            Assert.True(TrainCompetition.Update(C, match));
+            Assert.Equal("second prize", TrainCompetition.GetModelByCache(C, match.ID).Result);
+            Assert.True(TrainCompetition.Delete(C, match.ID));
+            Assert.Null(TrainCompetition.GetModelByCache(C, match.ID));
+        }
     }
 }
