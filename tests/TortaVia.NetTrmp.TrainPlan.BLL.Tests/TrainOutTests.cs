@@ -45,6 +45,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Empty(StudentInfo.Search<M.StudentInfo>(C, TrainOutId: trip, DelSign: 0));
         }
 
+        [Fact]
+        public void CachedOutsideTrainingFollowsUpdateAndDelete()
+        {
+            var training = new M.Outsidetraining { ID = Guid.NewGuid(), TrainDays = 2, TrainHours = 16, TotalCost = 500, AddTime = DateTime.Now, TrainOutId = Guid.NewGuid(), DelSign = 0 };
+            Assert.True(Outsidetraining.Add(C, training));
+            Assert.Equal(500, Outsidetraining.GetModel(C, training.ID).TotalCost);
+            training.TotalCost = 700;
+            Assert.True(Outsidetraining.Update(C, training));
+            Assert.Equal(700, Outsidetraining.GetModel(C, training.ID).TotalCost);
+            Assert.True(Outsidetraining.Delete(C, training.ID));
+            Assert.Equal(1, Outsidetraining.GetModel(C, training.ID).DelSign);
+        }
+
         private static M.TrainOut Trip(string company, string name) => new M.TrainOut
         {
             TrainOutId = Guid.NewGuid(), CompanyId = company, CompanyName = "Plant TO", ProjName = name, BeginTime = new DateTime(2031, 3, 1), EndTime = new DateTime(2031, 3, 4), TrainingLocation = "Beijing", CostBudgeting = 500,

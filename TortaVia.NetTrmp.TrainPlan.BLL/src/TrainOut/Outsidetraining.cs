@@ -28,17 +28,20 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         }
         public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOut.Outsidetraining model)
         {
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.OutProcessCache.Remove(String.Format("{0}-{1}", typeof(TortaVia.NetTrmp.TrainPlan.Model.TrainOut.Outsidetraining).FullName, model.ID));
+            return result;
         }
         public static bool Delete(string customerToken, Guid ID)
         {
-            return dal.Delete(customerToken, ID);
+            bool result = dal.Delete(customerToken, ID);
+            NetTrmpEnvironment.OutProcessCache.Remove(String.Format("{0}-{1}", typeof(TortaVia.NetTrmp.TrainPlan.Model.TrainOut.Outsidetraining).FullName, ID));
+            return result;
         }
         /// <summary>
         /// Cached in the out-of-process cache under "&lt;model type full name&gt;-&lt;ID&gt;". The
         /// key does not include customerToken, so the first customer to load an ID fills the entry.
-        /// Add, Update and Delete do not touch this cache entry, so a cached model can outlive
-        /// changes made through them.
+        /// Update and Delete remove this cache entry.
         /// </summary>
         public static TortaVia.NetTrmp.TrainPlan.Model.TrainOut.Outsidetraining GetModel(string customerToken, Guid ID)
         {
