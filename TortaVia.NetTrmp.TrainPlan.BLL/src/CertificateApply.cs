@@ -36,12 +36,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
 
         public static bool Update(string customerToken,TortaVia.NetTrmp.TrainPlan.Model.CertificateApply model)
         {
-            return dal.Update(customerToken,model);
+            bool result = dal.Update(customerToken,model);
+            NetTrmpEnvironment.InProcessCache.Remove("CertificateApplyModel-" + model.ApplyID);
+            return result;
         }
 
         public static bool Delete(string customerToken,System.Guid ApplyID)
         {
-            return dal.Delete(customerToken,ApplyID);
+            bool result = dal.Delete(customerToken,ApplyID);
+            NetTrmpEnvironment.InProcessCache.Remove("CertificateApplyModel-" + ApplyID);
+            return result;
         }
 
         public static TortaVia.NetTrmp.TrainPlan.Model.CertificateApply GetModel(string customerToken,System.Guid ApplyID)

@@ -86,6 +86,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(new[] { "孙", "男", "91", "Z-01", "焊工证" }, new[] { 1, 2, 11, 16, 17 }.Select(c => row.GetCell(c).StringCellValue));
         }
 
+        [Fact]
+        public void CachedCertificateApplicationFollowsUpdateAndDelete()
+        {
+            var apply = new Model.CertificateApply { ApplyID = Guid.NewGuid(), CompanyId = "CCA", CompanyName = "Cache Co", AuditState = 0, DeleteSign = 0, TypeID = Guid.NewGuid(), CreateTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+            Assert.True(CertificateApply.Add(C, apply));
+            Assert.Equal(0, CertificateApply.GetModelByCache(C, apply.ApplyID).AuditState);
+            apply.AuditState = 1;
+            Assert.True(CertificateApply.Update(C, apply));
+            Assert.Equal(1, CertificateApply.GetModelByCache(C, apply.ApplyID).AuditState);
+            Assert.True(CertificateApply.Delete(C, apply.ApplyID));
+            Assert.Equal(1, CertificateApply.GetModelByCache(C, apply.ApplyID).DeleteSign);
+        }
+
         /// <summary>An approved renewal application (type 电工) of company CDC with one applicant "Sun(user)" waiting for its certificate.</summary>
         private static Model.CertificateUser Renewal(string user)
         {
