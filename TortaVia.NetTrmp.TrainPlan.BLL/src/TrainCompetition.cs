@@ -35,8 +35,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>操作是否成功</returns>
         public static bool Add(string customerToken, TrainCompetitionModel model)
         {
-            // Passes straight through with no cache handling, unlike the certificate application
-            // class, so a record already cached by GetModelByCache keeps its old value after this.
             return dal.Add(customerToken, model);
         }
 
