@@ -138,6 +138,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void ScoreImportWhoseScoresCannotBeWrittenFails()
+        {
+            ExamSetup("emp5");
+            var import = new ImportEmployeeScore(C, "mgr", "EMP") { OpenFilePath = ScoreWorkbook(new[] { "emp5", "Zhao", "Emp Co", "EMP", "NaN", "" }) };
+            Assert.False(import.BeginWorkSynchronization());
+            Assert.Empty(EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp5"));
+        }
+
+        [Fact]
         public void CompanyExportCountsAgreementsOfTheCompanyAndItsChildren()
         {
             NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "APC", Name = "Top", Parent = "0", State = 1, LinkId = "3101" });

@@ -181,6 +181,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                         }
                     }
                 }
+                else
+                    return false;
             }
             return true;
         }
