@@ -260,5 +260,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         {
             new ApplicationInfo().OnAuditCompleted(Guid.NewGuid(), Guid.Empty, EnvironmentFixture.DemoCompany());
         }
+
+        [Fact]
+        public void AuditCompletionMarksTheApprenticesEmployeeRecord()
+        {
+            Guid app = Agreement("APA", "apa1", 1, new DateTime(2024, 2, 1));
+            Assert.True(EmployeeInfo.Add(C, new M.EmployeeInfo { EmployeeId = Guid.NewGuid(), Username = "apa1a", RealName = "Pupil", CompanyId = "APA", YearInfo = 2024, MonthInfo = 2, AddTime = DateTime.Now }));
+            new ApplicationInfo().OnAuditCompleted(app, Guid.Empty, EnvironmentFixture.DemoCompany());
+            var employee = EmployeeInfo.GetModel(C, "apa1a");
+            Assert.Equal((1, (Guid?)app), (employee.IsApprenticed, employee.ApprenticeId));
+        }
     }
 }

@@ -314,10 +314,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                 var lookList = EmployeeInfo.Search<Model.Apprentice.EmployeeInfo>(customerToken, Username: curApprentice.UserName).FirstOrDefault();
                 if (lookList != null)
                 {
-                    // These two values are set only on the loaded object; nothing here writes them
-                    // back.
                     lookList.IsApprenticed = 1;
                     lookList.ApprenticeId = curModel.ApplicationID;
+                    EmployeeInfo.Update(customerToken, lookList);
                 }
             }
 
