@@ -138,6 +138,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void ScoreImportMarksOnlyEmployeesWithAllTheirOwnScores()
+        {
+            ExamSetup("emp6");
+            ExamSetup("emp7");
+            var import = new ImportEmployeeScore(C, "mgr", "EMP") { OpenFilePath = ScoreWorkbook(new[] { "emp6", "Zhao", "Emp Co", "EMP", "70", "" }, new[] { "emp7", "Zhao", "Emp Co", "EMP", "", "75" }) };
+            Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
+            Assert.Equal((0, 0), (EmployeeInfo.GetModel(C, "emp6").IsExam, EmployeeInfo.GetModel(C, "emp7").IsExam));
+        }
+
+        [Fact]
         public void ScoreImportWhoseScoresCannotBeWrittenFails()
         {
             ExamSetup("emp5");

@@ -157,23 +157,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                 if(EmployeeScore.InsertWithTrans(_customerToken,addScores, updateScores))
                 {
                     var types= examTypes.Select(m => m.Id).ToList();
-                    // userTypes collects exam types across all added scores in this import, not
-                    // per user.
-                    var userTypes = addScores.Select(m => m.ExamTypeId).ToList();
+                    var userTypes = addScores.ToLookup(m => m.Username, m => m.ExamTypeId);
                     foreach(var score in addScores)
                     {
                         var user = EmployeeInfo.GetModel(_customerToken,score.Username);
                         var flag = true;
                         foreach (var type in types)
                         {
-                            if (!userTypes.Contains(type))
+                            if (!userTypes[score.Username].Contains(type))
                             {
                                 flag=false;
                                 break;
                             }
                         }
-                        // IsExam is set once every configured exam type appears among the added
-                        // scores.
+                        // IsExam is set once every configured exam type appears among the user's
+                        // added scores.
                         if (flag)
                         {
                             user.IsExam = 1;
