@@ -55,6 +55,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Tests
         {
             Assert.Equal(85.5, Back(Certificate.Info.ListToTable(new[] { new Certificate.Info { Score = 85.5 } }), Certificate.Info.DataRowToModel<Certificate.Info>).Score);
             Assert.Equal(85.5, Back(GQCertificate.GQCertificateInfo.ListToTable(new[] { new GQCertificate.GQCertificateInfo { Score = 85.5 } }), GQCertificate.GQCertificateInfo.DataRowToModel<GQCertificate.GQCertificateInfo>).Score);
+            Assert.Equal(85.5, Back(Apprentice.EmployeeScore.ListToTable(new[] { new Apprentice.EmployeeScore { Score = 85.5 } }), Apprentice.EmployeeScore.DataRowToModel<Apprentice.EmployeeScore>).Score);
             Assert.Equal(2, Back(CertificateUser.ListToTable(new[] { new CertificateUser { AuditState = 2 } }), CertificateUser.DataRowToModel<CertificateUser>).AuditState);
             Assert.Equal(2024, Back(FileEvaluate.FileEvaluate.ListToTable(new[] { new FileEvaluate.FileEvaluate { Year = 2024 } }), FileEvaluate.FileEvaluate.DataRowToModel<FileEvaluate.FileEvaluate>).Year);
             Assert.Equal("B", Back(GQCertificate.GQPosition.ListToTable(new[] { new GQCertificate.GQPosition { PositionType = "B" } }), GQCertificate.GQPosition.DataRowToModel<GQCertificate.GQPosition>).PositionType);

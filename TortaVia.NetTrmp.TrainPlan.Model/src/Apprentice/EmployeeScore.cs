@@ -88,8 +88,6 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Apprentice
             model.ScoreId = row.Field<Guid>("ScoreId");
             model.Username = row.Field<string>("Username");
             model.ExamTypeId = row.Field<Guid>("ExamTypeId");
-            // Score is read as double, so the row's Score column must hold double values. Field<T>
-            // casts and does not convert, so a decimal column here throws InvalidCastException.
             model.Score = row.Field<double>("Score");
             model.Creator = row.Field<string>("Creator");
             model.AddTime = row.Field<DateTime>("AddTime");
@@ -123,10 +121,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Apprentice
             dt.Columns.Add("ScoreId", typeof(Guid));
             dt.Columns.Add("Username", typeof(string));
             dt.Columns.Add("ExamTypeId", typeof(Guid));
-            // This column is typed decimal while the property is double. SetField converts the
-            // double on assignment. Such a row read back through DataRowToModel fails the double
-            // read above, so this table is for writing out, not for round-tripping.
-            dt.Columns.Add("Score", typeof(decimal));
+            dt.Columns.Add("Score", typeof(double));
             dt.Columns.Add("Creator", typeof(string));
             dt.Columns.Add("AddTime", typeof(DateTime));
             dt.Columns.Add("UpdateTime", typeof(DateTime));
