@@ -109,7 +109,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             for (int r = 0; r < all.Length; r++)
             {
                 var row = sheet.GetRow(r) ?? sheet.CreateRow(r);
-                for (int c = 0; c < all[r].Length; c++) row.CreateCell(c).SetCellValue(all[r][c]);
+                for (int c = 0; c < all[r].Length; c++) if (all[r][c] != null) row.CreateCell(c).SetCellValue(all[r][c]);
             }
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
             using (var f = File.Create(path)) book.Write(f);
@@ -124,6 +124,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
             Assert.Equal(new[] { 81d, 92d }, EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp2").Select(s => s.Score).OrderBy(s => s));
             Assert.Equal(1, EmployeeInfo.GetModel(C, "emp2").IsExam);
+        }
+
+        [Fact]
+        public void ScoreImportTakesRowsWithNoNameAndSkipsEmptyRows()
+        {
+            ExamSetup("emp8");
+            var import = new ImportEmployeeScore(C, "mgr", "EMP") { OpenFilePath = ScoreWorkbook(new[] { "emp8", null, "Emp Co", "EMP", "66", "" }, new string[6]) };
+            Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
+            Assert.Equal(66d, EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp8").Single().Score);
         }
 
         [Fact]

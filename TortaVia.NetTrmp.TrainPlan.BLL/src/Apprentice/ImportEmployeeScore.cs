@@ -70,11 +70,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             examTypes = BLL.Common.CostType.Search<CostType>(_customerToken, ProjType: (int)Model.Enums.MoudleId.TrainApperntice, del_sign: 0).OrderBy(p => p.OrderNum).ToList();
             foreach (DataRow dr in this.DataInExcel.Rows)
             {
-                var username = dr.Field<string>("用户名").Trim();
+                var username = dr.Field<string>("用户名")?.Trim();
                 // Blank usernames skip the row without advancing Number.
                 if (string.IsNullOrWhiteSpace(username))
                     continue;
-                var realName = dr.Field<string>("姓名").Trim();
+                var realName = dr.Field<string>("姓名")?.Trim();
                 var companyId = dr.Field<string>("机构编码").Trim();
                 var companyName = dr.Field<string>("所属机构").Trim();
                 
