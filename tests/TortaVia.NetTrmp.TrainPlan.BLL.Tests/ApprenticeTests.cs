@@ -109,7 +109,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             for (int r = 0; r < all.Length; r++)
             {
                 var row = sheet.GetRow(r) ?? sheet.CreateRow(r);
-                for (int c = 0; c < all[r].Length; c++) row.CreateCell(c).SetCellValue(all[r][c]);
+                for (int c = 0; c < all[r].Length; c++) if (all[r][c] != null) row.CreateCell(c).SetCellValue(all[r][c]);
             }
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
             using (var f = File.Create(path)) book.Write(f);
@@ -127,6 +127,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void ScoreImportTakesRowsWithNoNameAndSkipsEmptyRows()
+        {
+            ExamSetup("emp8");
+            var import = new ImportEmployeeScore(C, "mgr", "EMP") { OpenFilePath = ScoreWorkbook(new[] { "emp8", null, "Emp Co", "EMP", "66", "" }, new string[6]) };
+            Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
+            Assert.Equal(66d, EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp8").Single().Score);
+        }
+
+        [Fact]
         public void ScoreImportWithAnUnknownEmployeeSavesNothing()
         {
             ExamSetup("emp3");
@@ -135,6 +144,25 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Contains(import.Errors, e => e.IntValue == 3 && e.ShowMessage == "未找到ghost的新员工数据");
             Assert.Contains(import.Errors, e => e.ShowMessage == "ghost的Safety数据错误");
             Assert.Empty(EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp3"));
+        }
+
+        [Fact]
+        public void ScoreImportMarksOnlyEmployeesWithAllTheirOwnScores()
+        {
+            ExamSetup("emp6");
+            ExamSetup("emp7");
+            var import = new ImportEmployeeScore(C, "mgr", "EMP") { OpenFilePath = ScoreWorkbook(new[] { "emp6", "Zhao", "Emp Co", "EMP", "70", "" }, new[] { "emp7", "Zhao", "Emp Co", "EMP", "", "75" }) };
+            Assert.True(import.BeginWorkSynchronization(), string.Join(";", import.Errors.Select(e => e.ShowMessage)));
+            Assert.Equal((0, 0), (EmployeeInfo.GetModel(C, "emp6").IsExam, EmployeeInfo.GetModel(C, "emp7").IsExam));
+        }
+
+        [Fact]
+        public void ScoreImportWhoseScoresCannotBeWrittenFails()
+        {
+            ExamSetup("emp5");
+            var import = new ImportEmployeeScore(C, "mgr", "EMP") { OpenFilePath = ScoreWorkbook(new[] { "emp5", "Zhao", "Emp Co", "EMP", "NaN", "" }) };
+            Assert.False(import.BeginWorkSynchronization());
+            Assert.Empty(EmployeeScore.Search<M.EmployeeScore>(C, Username: "emp5"));
         }
 
         [Fact]
@@ -250,6 +278,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         public void AuditCompletionOfAMissingAgreementIsIgnored()
         {
             new ApplicationInfo().OnAuditCompleted(Guid.NewGuid(), Guid.Empty, EnvironmentFixture.DemoCompany());
+        }
+
+        [Fact]
+        public void AuditCompletionMarksTheApprenticesEmployeeRecord()
+        {
+            Guid app = Agreement("APA", "apa1", 1, new DateTime(2024, 2, 1));
+            Assert.True(EmployeeInfo.Add(C, new M.EmployeeInfo { EmployeeId = Guid.NewGuid(), Username = "apa1a", RealName = "Pupil", CompanyId = "APA", YearInfo = 2024, MonthInfo = 2, AddTime = DateTime.Now }));
+            new ApplicationInfo().OnAuditCompleted(app, Guid.Empty, EnvironmentFixture.DemoCompany());
+            var employee = EmployeeInfo.GetModel(C, "apa1a");
+            Assert.Equal((1, (Guid?)app), (employee.IsApprenticed, employee.ApprenticeId));
         }
     }
 }

@@ -70,11 +70,11 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
             examTypes = BLL.Common.CostType.Search<CostType>(_customerToken, ProjType: (int)Model.Enums.MoudleId.TrainApperntice, del_sign: 0).OrderBy(p => p.OrderNum).ToList();
             foreach (DataRow dr in this.DataInExcel.Rows)
             {
-                var username = dr.Field<string>("用户名").Trim();
+                var username = dr.Field<string>("用户名")?.Trim();
                 // Blank usernames skip the row without advancing Number.
                 if (string.IsNullOrWhiteSpace(username))
                     continue;
-                var realName = dr.Field<string>("姓名").Trim();
+                var realName = dr.Field<string>("姓名")?.Trim();
                 var companyId = dr.Field<string>("机构编码").Trim();
                 var companyName = dr.Field<string>("所属机构").Trim();
                 
@@ -157,23 +157,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                 if(EmployeeScore.InsertWithTrans(_customerToken,addScores, updateScores))
                 {
                     var types= examTypes.Select(m => m.Id).ToList();
-                    // userTypes collects exam types across all added scores in this import, not
-                    // per user.
-                    var userTypes = addScores.Select(m => m.ExamTypeId).ToList();
+                    var userTypes = addScores.ToLookup(m => m.Username, m => m.ExamTypeId);
                     foreach(var score in addScores)
                     {
                         var user = EmployeeInfo.GetModel(_customerToken,score.Username);
                         var flag = true;
                         foreach (var type in types)
                         {
-                            if (!userTypes.Contains(type))
+                            if (!userTypes[score.Username].Contains(type))
                             {
                                 flag=false;
                                 break;
                             }
                         }
-                        // IsExam is set once every configured exam type appears among the added
-                        // scores.
+                        // IsExam is set once every configured exam type appears among the user's
+                        // added scores.
                         if (flag)
                         {
                             user.IsExam = 1;
@@ -181,6 +179,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Apprentice
                         }
                     }
                 }
+                else
+                    return false;
             }
             return true;
         }
