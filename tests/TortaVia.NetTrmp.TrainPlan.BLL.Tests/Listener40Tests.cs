@@ -111,6 +111,15 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void AttributeForAUserIdWithoutAPersonIsSkipped()
+        {
+            NetTrmp.Common.BLL.UserIdRelation.Add(new Relation { Username = "mq40g", UserId = 40106 });
+            var receive = typeof(AttributeListener).GetMethod("OnMessageReceive", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.True((bool)receive.Invoke(new AttributeListener(), new object[] { "update", new AttributeModel { UserId = 40106, AttributeType = 7, AttributeValue = "W-18" }, null }));
+            Assert.Null(NetTrmp.Common.BLL.People.GetModel("mq40g"));
+        }
+
+        [Fact]
         public void RangeUpdatedOnThePlatformReplacesTheUsersRange()
         {
             NetTrmp.Common.BLL.Company.Add(new CompanyModel { ID = "4031", Name = "Managed", Parent = "0", State = 1 });

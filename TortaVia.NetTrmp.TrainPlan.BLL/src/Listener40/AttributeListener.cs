@@ -81,10 +81,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Listener40
                         NetTrmpEnvironment.Logger.Info("人员信息：4");
                         modeinfo.PositionLevel = people.AttributeValue;
                     }
+                    // Logs the whole record as JSON before saving it.
+                    NetTrmpEnvironment.Logger.Info("人员信息：" + JsonConvert.SerializeObject(modeinfo));
+                    res = TortaVia.NetTrmp.Common.BLL.People.Update(modeinfo);
                 }
-                // Logs the whole record as JSON before saving it.
-                NetTrmpEnvironment.Logger.Info("人员信息：" + JsonConvert.SerializeObject(modeinfo));
-                res = TortaVia.NetTrmp.Common.BLL.People.Update(modeinfo);
             }
             #endregion
 
