@@ -294,12 +294,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
-        public void ApprovedJobCertificateRequestIsPublishedUnderTheSkillLevelType()
+        public void ApprovedJobCertificateRequestIsPublishedUnderItsOwnType()
         {
             string company = EnvironmentFixture.DemoCompany();
             var request = new M.JobCertificate { ID = Guid.NewGuid(), YearInfo = 2053, Company = company, DeviceName = "Crane", GetCardNum = 2, AuditState = 3, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
             Assert.True(JobCertificate.Add(C, request));
-            var (key, message) = Published<M.JobCertificate>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new JobCertificate().OnAuditCompleted(request.ID, Guid.Empty, company));
+            var (key, message) = Published<M.JobCertificate>(M.JobCertificate.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == request.ID, () => new JobCertificate().OnAuditCompleted(request.ID, Guid.Empty, company));
             Assert.Equal((request.ID + ".veto", "Crane"), (key, message.DeviceName));
         }
 

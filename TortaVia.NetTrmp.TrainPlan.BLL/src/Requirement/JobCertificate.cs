@@ -110,12 +110,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Requirement
             TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate certificate = GetModel(customerToken, proj_id);
             // The result of this repeat search is discarded.
             Search<TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate>(customerToken, ID: certificate.ID).FirstOrDefault();
-            // The message type id comes from RequireSkillLevel, not JobCertificate, so consumers
-            // see that type id on these messages; topic, as RequireSkillLevel declares that exchange.
             IPublisher<TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate> publish = NetTrmpEnvironment.MessageQueue.CreatPublisher<TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate>(new PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate>()
             {
                 ExchangeType = ExchangeTypeEnum.Topic,
-                MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireSkillLevel.MessageTypeId
+                MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.Requirement.JobCertificate.MessageTypeId
             });
             // Routing key is "<ID>.<StepResult>"; AuditState must have a value or .Value throws.
             string routingKey = string.Format("{0}.{1}", certificate.ID, (Constants.StepResult)certificate.AuditState.Value);
