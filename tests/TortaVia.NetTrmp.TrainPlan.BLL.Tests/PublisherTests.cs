@@ -84,6 +84,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         public void AdjustmentIsPublishedAfterAYearPlanApproval()
         {
             var message = Listen(M.Plan.PlanId.MessageTypeId);
+            var change = Listen(M.Plan.PlanModify.MessageTypeId);
             var year = new M.Plan.PlanId { PlanYearId = Guid.NewGuid(), MoudleCode = "1", YearInfo = 2049, CompanyID = company, LevelPlan = "GS", LevelPlanId = Guid.NewGuid(), AuditState = 1, AddTime = DateTime.Now };
             Assert.True(PlanId.Add(C, year));
             var detail = Detail();
@@ -95,7 +96,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             new PlanModify().OnAuditCompleted(modify.PlanModifyId, Guid.Empty, company);
 
             Assert.NotNull(message("PlanYearId", year.PlanYearId));
-            Assert.NotNull(message("PlanModifyId", modify.PlanModifyId));
+            Assert.NotNull(change("PlanModifyId", modify.PlanModifyId));
+            Assert.Null(message("PlanModifyId", modify.PlanModifyId)); // not taken for a plan-year approval
         }
 
         [Fact]

@@ -156,11 +156,7 @@ namespace TortaVia.NetTrmp.TrainPlan.Model.Plan
             PlanModifyId = PlanModifyId
         };
 
-        /// <summary>
-        /// This uses typeof(PlanId), not PlanModify, so change requests share their message type id
-        /// with plan headers.
-        /// </summary>
-        public static string MessageTypeId { get; } = typeof(PlanId).FullName;
+        public static string MessageTypeId { get; } = typeof(PlanModify).FullName;
         public string WarningUrl => "";
     }
 }
