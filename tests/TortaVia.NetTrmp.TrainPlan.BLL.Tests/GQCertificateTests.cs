@@ -222,5 +222,31 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
             Assert.Equal((project.ProjectId, latest), ((Guid)row["ProjectId"], Convert.ToDateTime(row["AuditTime"])));
         }
+
+        /// <summary>A special-work application's results import and its graduation export (audit mode, by application id)
+        /// take the category from the project that the application names (低压电工 gives 电工).</summary>
+        [Fact]
+        public void SpecialWorkApplicationResultsTakeTheCategoryOfItsProject()
+        {
+            NetTrmp.Common.BLL.Company.Add(new NetTrmp.Common.Model.Company { ID = "GQG", Name = "GQ Grid", Parent = "0", State = 1 });
+            NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "gqg1", Name = "Wang", Company = "GQG", RegTime = DateTime.Now });
+            var project = new M.GQCertificateProject { ProjectId = Guid.NewGuid(), CompanyId = "GQG", TrainName = "Electric", SpecialProjectName = "低压电工", ApplyType = 2, AuditState = 1, DeleteSign = 0,
+                ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid(), CreateTime = DateTime.Now };
+            Assert.True(GQCertificateProject.Add(C, project));
+            var apply = new M.GQCertificateApply { ApplyId = Guid.NewGuid(), ProjectId = project.ProjectId, ApplyType = 2, AuditState = 1, DeleteSign = 0, CompanyId = "GQG", CreateTime = DateTime.Now };
+            Assert.True(GQCertificateApply.Add(C, apply));
+            var user = new M.GQCertificateSpecialUser { ID = Guid.NewGuid(), ApplyId = apply.ApplyId, Username = "gqg1", Realname = "Wang", DeleteSign = 0, CreateTime = DateTime.Now };
+            Assert.True(GQCertificateSpecialUser.Add(C, user));
+
+            Assert.True(new SpecialApplyImport { ApplyId = apply.ApplyId, CustomerToken = C, UserName = "admin", PeopleRange = "GQG", OpenFilePath = Sheet(
+                new[] { "工号", "姓名", "合格/不合格/未上课", "取复证日期", "有效日期", "证书编号", "发证单位", "学分性质", "年份" },
+                new[] { "gqg1", "Wang", "合格", "2031-01-01", "2035-01-01", "DG-1", "Bureau", "无", "2031" }) }.BeginWorkSynchronization());
+            var saved = GQCertificateSpecialUser.GetModel(C, user.ID);
+            Assert.Equal(("DG-1", "电工"), (saved.CertificateNo, saved.CardType));
+            string path = Temp(".xlsx");
+            Assert.True(new GQCertificate.Export.Graduation.ExportSpecialWorkGraduatePeople { CustomerToken = C, FormId = apply.ApplyId, OperateType = 1, SaveFilePath = path }.BeginWorkSynchronization());
+            var row = Open(path).GetSheetAt(0).GetRow(1);
+            Assert.Equal(("DG-1", "电工"), (row.GetCell(9).StringCellValue, row.GetCell(8).StringCellValue));
+        }
     }
 }

@@ -207,8 +207,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Import
                                 }
                             }
                             string CardType = "";
-                            // The project record is fetched again for every accepted row.
-                            TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateProject project = GQCertificateProject.GetModel(CustomerToken, ApplyId);
+                            // The project record (the one the application names) is fetched
+                            // again for every accepted row.
+                            TortaVia.NetTrmp.TrainPlan.Model.GQCertificate.GQCertificateProject project = GQCertificateProject.GetModel(CustomerToken, GQCertificateApply.GetModel(CustomerToken, ApplyId)?.ProjectId ?? Guid.Empty);
                             // The card type is the last two characters of the project's special
                             // name. For example, a six-character name gives characters 5–6. Names
                             // shorter than two characters leave it empty.

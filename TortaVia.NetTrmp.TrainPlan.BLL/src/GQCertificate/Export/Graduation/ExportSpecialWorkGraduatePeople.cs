@@ -56,9 +56,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export.Graduation
 
             if (users != null)
             {
-                // The project is looked up by FormId in both modes, including the audit mode where
-                // the users were found by audit form id.
-                var model = GQCertificateProject.GetModel(customerToken, FormId);
+                // In the audit mode FormId is the audit form id, so the project is the one that
+                // form names.
+                var model = GQCertificateProject.GetModel(customerToken, OperateType == 0 ? FormId : GQCertificateApply.GetModel(customerToken, FormId)?.ProjectId ?? Guid.Empty);
                 string type = "";
                 if (model != null)
                 {
