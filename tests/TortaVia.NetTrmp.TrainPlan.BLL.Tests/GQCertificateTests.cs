@@ -223,6 +223,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal((project.ProjectId, latest), ((Guid)row["ProjectId"], Convert.ToDateTime(row["AuditTime"])));
         }
 
+        /// <summary>Of two special works of a year, the list export keeps to the one named.</summary>
+        [Fact]
+        public void SpecialWorkListExportKeepsToTheGivenName()
+        {
+            foreach (var name in new[] { "电工作业", "焊接作业" })
+            {
+                var work = new M.CerticateSpecialWork { ID = Guid.NewGuid(), Name = name, Year = 2047, DeleteSign = 0, Creator = "admin", CreateTime = DateTime.Now };
+                Assert.True(CerticateSpecialWork.Add(C, work));
+                Assert.True(CerficateSpecialWorkType.Add(C, new M.CerficateSpecialWorkType { ID = Guid.NewGuid(), OperationID = work.ID, Name = name + "项目", Category = "A" }));
+            }
+            string path = Temp(".xlsx");
+            Assert.True(new ExportSpecialWorkType { CustomerToken = C, Year = 2047, Name = "焊接作业", SaveFilePath = path }.BeginWorkSynchronization());
+            var sheet = Open(path).GetSheetAt(0);
+            Assert.Equal(("焊接作业", 1), (sheet.GetRow(1).GetCell(0).StringCellValue, sheet.LastRowNum));
+        }
+
         /// <summary>A special-work application's results import and its graduation export (audit mode, by application id)
         /// take the category from the project that the application names (低压电工 gives 电工).</summary>
         [Fact]

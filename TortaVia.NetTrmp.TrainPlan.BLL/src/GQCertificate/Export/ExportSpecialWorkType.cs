@@ -48,8 +48,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.GQCertificate.Export
             TableValue.Columns.Add("添加时间");
 
             string customerToken = this.CustomerToken;
-            // Filters by start-of-training year; the 0 argument is passed as given.
-            List<Model.GQCertificate.CerticateSpecialWork> list = CerticateSpecialWork.Search<Model.GQCertificate.CerticateSpecialWork>(customerToken, null, null, null, Year, 0, null, null, null, null, PageInfo);
+            // Filters by name (a blank name filters nothing) and by start-of-training year; the 0
+            // argument is passed as given.
+            List<Model.GQCertificate.CerticateSpecialWork> list = CerticateSpecialWork.Search<Model.GQCertificate.CerticateSpecialWork>(customerToken, null, string.IsNullOrWhiteSpace(Name) ? null : Name, null, Year, 0, null, null, null, null, PageInfo);
 
             List<Model.GQCertificate.CerficateSpecialWorkType> projectList;
 
