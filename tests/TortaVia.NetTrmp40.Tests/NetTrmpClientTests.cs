@@ -52,5 +52,15 @@ namespace TortaVia.NetTrmp40.Tests
             Assert.Equal(7, Account.GetUserInfo(token).UserId);
             Assert.Single(env.Api.Requests, r => r.Token == token && r.Path.EndsWith("GetMyInfo"));
         }
+
+        [Fact]
+        public void AssessStuDetailOfAnotherCompanyIsNotServedFromTheCache()
+        {
+            env.Api.Answer("Api/TrainingAssess/AssessmentManage/GetComapnyAssessStuDetail", r => new { List = new[] { new { UserName = "u" + (int)r.Data["CompanyId"] } } });
+            var project = Guid.NewGuid();
+
+            Assert.Equal("u1", Account.GetComapnyAssessStuDetail(Guid.NewGuid(), new AssessementTrackRequest { ProjId = project, CompanyId = 1 }).Single().UserName);
+            Assert.Equal("u2", Account.GetComapnyAssessStuDetail(Guid.NewGuid(), new AssessementTrackRequest { ProjId = project, CompanyId = 2 }).Single().UserName);
+        }
     }
 }

@@ -89,7 +89,7 @@ namespace TortaVia.NetTrmp40.Api
         }
         public static List<AssessmentStuTrackResponse> GetComapnyAssessStuDetail(Guid token, AssessementTrackRequest Detail)
         {
-            var key = $"{typeof(Account).FullName}.{nameof(GetComapnyAssessStuDetail)}" + Detail.ProjId.ToString();
+            var key = $"{typeof(Account).FullName}.{nameof(GetComapnyAssessStuDetail)}.{token}.{Detail.CompanyId}.{Detail.AssessmentId}.{Detail.QuestionId}." + Detail.ProjId.ToString();
             return NetTrmpClient.Cache.GetOrAddCache(key, k =>
             {
                 var response = NetTrmpClient.SendRequest<ListResponse<AssessmentStuTrackResponse>>(token, "Api/TrainingAssess/AssessmentManage/GetComapnyAssessStuDetail", Detail).Result;
