@@ -82,6 +82,18 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Tests
         }
 
         [Fact]
+        public void ForecastSearchNarrowsByCertificateType()
+        {
+            var dal = DataAccess.CreatDalInstace<IDAL.Certificate.Prediction.IForecastName>();
+            Guid[] types = { Guid.NewGuid(), Guid.NewGuid() };
+            foreach (Guid type in types)
+                Assert.True(dal.Add(C, new Model.Certificate.Prediction.ForecastName { ID = Guid.NewGuid(), Name = "Forecast " + type, Type = type, StartTme = DateTime.Today, EndTime = DateTime.Today, AddTime = DateTime.Today }));
+
+            var found = dal.Search<Model.Certificate.Prediction.ForecastName>(C, null, null, null, types[1], null, null, null, null, null, null, null, null, null, null);
+            Assert.Equal(types[1], Assert.Single(found).Type);
+        }
+
+        [Fact]
         public void SignUpWithSeveralQuotasIsListedOnce()
         {
             var apply = new Model.ImplementProcess.StuApply { ID = Guid.NewGuid(), ProjID = Guid.NewGuid(), Name = "Welding", AddTime = DateTime.Today };

@@ -154,7 +154,7 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Prediction
 				Guid? ID,
 				string Name,
 				int? Number,
-				int? Type,
+				Guid? Type,
 				DateTime? EndTime,
 				DateTime? StartTme,
 				string LeadShift,
@@ -195,11 +195,11 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.Prediction
                 SqlParameter dmpara = new SqlParameter("@Number", SqlDbType.Int, 4) { SqlValue = Number.Value };
                 plist.Add(dmpara);
             }
-            // A Type of 0 is treated like null and means no filter.
-            if (Type != null && Type !=0)
+            // A Type of Guid.Empty is treated like null and means no filter.
+            if (Type != null && Type !=Guid.Empty)
             {
                 srcSql.Append(" AND [Type] = @Type ");
-                SqlParameter dmpara = new SqlParameter("@Type", SqlDbType.Int, 4) { SqlValue = Type.Value };
+                SqlParameter dmpara = new SqlParameter("@Type", SqlDbType.UniqueIdentifier, 16) { SqlValue = Type.Value };
                 plist.Add(dmpara);
             }
             // Applied only when both dates are given and neither is DateTime.MinValue, so a single

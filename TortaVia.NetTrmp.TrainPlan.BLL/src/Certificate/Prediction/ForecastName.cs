@@ -143,7 +143,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Certificate.Prediction
         /// <param name="ID">ID</param>
         /// <param name="Name">预案名称</param>
         /// <param name="Number">期号</param>
-        /// <param name="Type">预案类型1.演练  2.考试</param>
+        /// <param name="Type">预测类型</param>
         /// <param name="EndTime">截止时间</param>
         /// <param name="StartTme">开始时间</param>
         /// <param name="LeadShift">主导员工(字符串数组)</param>
@@ -155,7 +155,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Certificate.Prediction
         /// <param name="DelSign">删除标识</param>
         /// <param name="pageInfo"></param>
         /// <returns>数据列表</returns>
-        public static List<T> Search<T>(string customerToken, Guid? ID = null,string Name=null,int? Number=null,int? Type=null,DateTime? EndTime=null,DateTime? StartTme=null,string LeadShift=null,string Teacher=null,string Creator=null,DateTime? AddTime=null,DateTime? UpdateTime=null,string UpdatePerson=null,int? DelSign=null, PageInfo pageInfo = null) where T : TrainPlan.Model.Certificate.Prediction.ForecastName, new()
+        public static List<T> Search<T>(string customerToken, Guid? ID = null,string Name=null,int? Number=null,Guid? Type=null,DateTime? EndTime=null,DateTime? StartTme=null,string LeadShift=null,string Teacher=null,string Creator=null,DateTime? AddTime=null,DateTime? UpdateTime=null,string UpdatePerson=null,int? DelSign=null, PageInfo pageInfo = null) where T : TrainPlan.Model.Certificate.Prediction.ForecastName, new()
         {
             // Arguments are passed in the same order as the parameter list, so a new filter must
             // be added in the same place in both lists.

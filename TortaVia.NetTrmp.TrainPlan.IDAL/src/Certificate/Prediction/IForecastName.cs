@@ -15,6 +15,6 @@ namespace TortaVia.NetTrmp.TrainPlan.IDAL.Certificate.Prediction
         bool Add(string customerToken,Model.Certificate.Prediction.ForecastName model);
         bool Update(string customerToken,Model.Certificate.Prediction.ForecastName model);
         bool Delete(string customerToken,Guid ID);
-        List<T> Search<T>(string customerToken, Guid? ID, string Name, int? Number, int? Type, DateTime? EndTime, DateTime? StartTme, string LeadShift, string Teacher, string Creator, DateTime? AddTime, DateTime? UpdateTime, string UpdatePerson, int? DelSign,PageInfo pageInfo) where T : Model.Certificate.Prediction.ForecastName, new();
+        List<T> Search<T>(string customerToken, Guid? ID, string Name, int? Number, Guid? Type, DateTime? EndTime, DateTime? StartTme, string LeadShift, string Teacher, string Creator, DateTime? AddTime, DateTime? UpdateTime, string UpdatePerson, int? DelSign,PageInfo pageInfo) where T : Model.Certificate.Prediction.ForecastName, new();
     }
 }
