@@ -35,8 +35,6 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>操作是否成功</returns>
         public static bool Add(string customerToken, TrainCompetitionModel model)
         {
-            // Passes straight through with no cache handling, unlike the certificate application
-            // class, so a record already cached by GetModelByCache keeps its old value after this.
             return dal.Add(customerToken, model);
         }
 
@@ -48,9 +46,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>操作是否成功</returns>
         public static bool Update(string customerToken, TrainCompetitionModel model)
         {
-            // Leaves any cached copy under "TrainCompetitionModel-" plus the token and ID in place, so
-            // GetModelByCache can return the pre-update record.
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainCompetitionModel-" + customerToken + "-" + model.ID);
+            return result;
         }
 
         /// <summary>
@@ -61,9 +59,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL
         /// <returns>操作是否成功</returns>
         public static bool Delete(string customerToken, Guid ID)
         {
-            // The cache entry for this ID is not removed here, so a deleted record can still be
-            // served from GetModelByCache.
-            return dal.Delete(customerToken, ID);
+            bool result = dal.Delete(customerToken, ID);
+            NetTrmpEnvironment.InProcessCache.Remove("TrainCompetitionModel-" + customerToken + "-" + ID);
+            return result;
         }
 
         /// <summary>
