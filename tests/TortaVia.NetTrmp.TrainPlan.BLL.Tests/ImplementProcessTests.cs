@@ -118,6 +118,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void CachedNoticeQuotaIsGoneAfterDeleteByIdOrByNotice()
+        {
+            Guid notice = Guid.NewGuid();
+            var quotas = new[] { "A", "B" }.Select(company => new M.TrainingNoticeQuota { NoticeQuotaId = Guid.NewGuid(), TrainingNoticeId = notice, Company = company, QuotaNum = 3, AddTime = DateTime.Now }).ToList();
+            foreach (var quota in quotas)
+            {
+                Assert.True(TrainingNoticeQuota.Add(C, quota));
+                Assert.Equal(3, TrainingNoticeQuota.GetModelByCache(C, quota.NoticeQuotaId).QuotaNum);
+            }
+            Assert.True(TrainingNoticeQuota.Delete(C, quotas[0].NoticeQuotaId));
+            Assert.Null(TrainingNoticeQuota.GetModelByCache(C, quotas[0].NoticeQuotaId));
+            Assert.True(TrainingNoticeQuota.Delete(C, TrainingNoticeId: notice));
+            Assert.Null(TrainingNoticeQuota.GetModelByCache(C, quotas[1].NoticeQuotaId));
+        }
+
+        [Fact]
         public void ApplicantsBecomeStudentsAndAreRemovedBySource()
         {
             Guid program = Guid.NewGuid(), apply = Guid.NewGuid();

@@ -133,6 +133,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void CachedAttachmentFollowsUpdateAndDelete()
+        {
+            var file = new M.AMCFile { AddModifyCancelFileId = Guid.NewGuid(), AddModifyCancelId = Guid.NewGuid(), FileName = "approval.pdf", FilePath = Guid.NewGuid() };
+            Assert.True(AMCFile.Add(C, file));
+            Assert.Equal("approval.pdf", AMCFile.GetModelByCache(C, file.AddModifyCancelFileId).FileName);
+            file.FileName = "revised.pdf";
+            Assert.True(AMCFile.Update(C, file));
+            Assert.Equal("revised.pdf", AMCFile.GetModelByCache(C, file.AddModifyCancelFileId).FileName);
+            Assert.True(AMCFile.Delete(C, file.AddModifyCancelFileId));
+            Assert.Null(AMCFile.GetModelByCache(C, file.AddModifyCancelFileId));
+        }
+
+        [Fact]
         public void PublishedEntriesAreFound()
         {
             Guid published = Guid.NewGuid();

@@ -60,5 +60,21 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.NotNull(Resolve.GetModelByCache(C, resolve.PlanResolveId, resolve.PlanDetailId));
             Assert.Null(Resolve.GetModelByCache(C, resolve.PlanResolveId, Guid.NewGuid()));
         }
+
+        [Fact]
+        public void CachedBreakdownFollowsUpdateAndDelete()
+        {
+            var resolve = new ResolveModel { PlanResolveId = Guid.NewGuid(), PlanDetailId = Guid.NewGuid(), AddTime = DateTime.Now, PeriodNum = 4 };
+            Assert.True(Resolve.Add(C, resolve));
+            Assert.Equal(4, Resolve.GetModelByCache(C, resolve.PlanResolveId).PeriodNum);
+            Assert.Equal(4, Resolve.GetModelByCache(C, resolve.PlanResolveId, resolve.PlanDetailId).PeriodNum);
+            resolve.PeriodNum = 6;
+            Assert.True(Resolve.Update(C, resolve));
+            Assert.Equal(6, Resolve.GetModelByCache(C, resolve.PlanResolveId).PeriodNum);
+            Assert.Equal(6, Resolve.GetModelByCache(C, resolve.PlanResolveId, resolve.PlanDetailId).PeriodNum);
+            Assert.True(Resolve.Delete(C, resolve.PlanResolveId));
+            Assert.Null(Resolve.GetModelByCache(C, resolve.PlanResolveId));
+            Assert.Null(Resolve.GetModelByCache(C, resolve.PlanResolveId, resolve.PlanDetailId));
+        }
     }
 }

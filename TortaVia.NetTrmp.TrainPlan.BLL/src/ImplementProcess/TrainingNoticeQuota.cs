@@ -59,8 +59,13 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.ImplementProcess
             // never reaches the data layer, so a call like this cannot act on every row.
             if (NoticeQuotaId == null && TrainingNoticeId == null) return false;
             // When only TrainingNoticeId is given, every quota row of that notice is targeted.
-            // That is how one call removes several records.
-            return dal.Delete(customerToken, NoticeQuotaId, TrainingNoticeId);
+            // That is how one call removes several records. The rows are read first so that the
+            // cache entry of each one can be removed after the delete.
+            var quotas = Search<TortaVia.NetTrmp.TrainPlan.Model.ImplementProcess.TrainingNoticeQuota>(customerToken, NoticeQuotaId: NoticeQuotaId, TrainingNoticeId: TrainingNoticeId);
+            bool deleted = dal.Delete(customerToken, NoticeQuotaId, TrainingNoticeId);
+            foreach (var quota in quotas)
+                NetTrmpEnvironment.InProcessCache.Remove("TrainingNoticeQuotaModel-" + quota.NoticeQuotaId);
+            return deleted;
         }
 
         /// <summary>

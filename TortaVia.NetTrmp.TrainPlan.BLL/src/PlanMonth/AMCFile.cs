@@ -50,9 +50,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
         /// <param name="model">AMCFile实体对象</param>
         public static bool Update(string customerToken, TrainPlan.Model.PlanMonth.AMCFile model)
         {
-            // Update does not clear the cache, so an entry loaded by GetModelByCache keeps its
-            // earlier value in this process until it is removed elsewhere.
-            return dal.Update(customerToken, model);
+            // The GetModelByCache entry of this file id is removed after the write.
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("PlanMonthAddModifyCancelFileModel-" + model.AddModifyCancelFileId);
+            return result;
         }
 
         /// <summary>
@@ -63,9 +64,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanMonth
         /// <param name="AddModifyCancelId">（增、删、改）待发送ID</param>
         public static bool Delete(string customerToken, Guid AddModifyCancelFileId, Guid? AddModifyCancelId = null)
         {
-            // Delete does not clear the cache either. An entry cached earlier for this id can
-            // still be returned by GetModelByCache.
-            return dal.Delete(customerToken, AddModifyCancelFileId, AddModifyCancelId);
+            // The GetModelByCache entry of this file id is removed after the delete as well.
+            bool result = dal.Delete(customerToken, AddModifyCancelFileId, AddModifyCancelId);
+            NetTrmpEnvironment.InProcessCache.Remove("PlanMonthAddModifyCancelFileModel-" + AddModifyCancelFileId);
+            return result;
         }
 
         /// <summary>

@@ -29,13 +29,22 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.YearResolve
         }
         public static bool Update(string customerToken,TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolve model)
         {
-            // Nothing is cached for update or delete here, so a GetModelByCache entry can stay
-            // stale after a write.
-            return dal.Update(customerToken,model);
+            // The row is read first, so that its GetModelByCache entries, by PlanResolveId alone
+            // and with its former PlanDetailId, are removed after the write.
+            var row = GetModel(customerToken, model.PlanResolveId);
+            bool result = dal.Update(customerToken,model);
+            NetTrmpEnvironment.InProcessCache.Remove("YearResolveModel-" + model.PlanResolveId);
+            if (row != null) NetTrmpEnvironment.InProcessCache.Remove("YearResolveModel-" + row.PlanResolveId + "-" + row.PlanDetailId);
+            return result;
         }
         public static bool Delete(string customerToken,Guid PlanResolveId,Guid? PlanDetailId = null)
         {
-            return dal.Delete(customerToken,PlanResolveId,PlanDetailId);
+            // As in Update, both GetModelByCache entries of the row are removed after the delete.
+            var row = GetModel(customerToken, PlanResolveId, PlanDetailId);
+            bool result = dal.Delete(customerToken,PlanResolveId,PlanDetailId);
+            NetTrmpEnvironment.InProcessCache.Remove("YearResolveModel-" + PlanResolveId);
+            if (row != null) NetTrmpEnvironment.InProcessCache.Remove("YearResolveModel-" + row.PlanResolveId + "-" + row.PlanDetailId);
+            return result;
         }
         public static TortaVia.NetTrmp.TrainPlan.Model.YearResolve.YearResolve GetModel(string customerToken,Guid? PlanResolveId =null,Guid? PlanDetailId = null)
         {
