@@ -12,6 +12,7 @@ namespace TortaVia.NetTrmp.CustomerForm.Model
     /// Base for form data whose typed properties come from JSON, while every field of that JSON,
     /// known or not, is kept as XML in ExtendData.
     /// </summary>
+    [Serializable]
     public abstract class CustomerFormBase
     {
         #region Properties
