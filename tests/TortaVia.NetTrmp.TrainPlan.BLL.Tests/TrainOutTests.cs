@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using NPOI.SS.UserModel;
@@ -58,6 +59,45 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(1, Outsidetraining.GetModel(C, training.ID).DelSign);
         }
 
+        [Fact]
+        public void CachedStudentFollowsUpdateAndDelete()
+        {
+            var student = new M.StudentInfo { ID = Guid.NewGuid(), HRCode = "H2", Name = "Li", isContract = 1, TrainOutId = Guid.NewGuid(), AddTime = DateTime.Now, DelSign = 0 };
+            Assert.True(StudentInfo.Add(C, student));
+            Assert.Equal("Li", StudentInfo.GetModel(C, student.ID).Name);
+            student.Name = "Liu";
+            Assert.True(StudentInfo.Update(C, student));
+            Assert.Equal("Liu", StudentInfo.GetModel(C, student.ID).Name);
+            Assert.True(StudentInfo.Delete(C, student.ID));
+            Assert.Equal(1, StudentInfo.GetModel(C, student.ID).DelSign);
+        }
+
+        [Fact]
+        public void CachedCostFollowsUpdateAndDelete()
+        {
+            var cost = new M.TrainOutCost { TrainOutCostId = Guid.NewGuid(), TrainOutEmpInfoId = Guid.NewGuid(), Cost = 80m, AddTime = DateTime.Now, DelSign = 0 };
+            Assert.True(TrainOutCost.Add(C, cost));
+            Assert.Equal(80m, TrainOutCost.GetModelByCache(C, cost.TrainOutCostId).Cost);
+            cost.Cost = 95m;
+            Assert.True(TrainOutCost.Update(C, cost));
+            Assert.Equal(95m, TrainOutCost.GetModelByCache(C, cost.TrainOutCostId).Cost);
+            Assert.True(TrainOutCost.Delete(C, cost.TrainOutCostId));
+            Assert.Equal(1, TrainOutCost.GetModelByCache(C, cost.TrainOutCostId).DelSign);
+        }
+
+        [Fact]
+        public void CachedCourseFollowsUpdateAndDelete()
+        {
+            var course = new M.TrainOutCourse { TrainOutCourseId = Guid.NewGuid(), TrainOutEmpInfoId = Guid.NewGuid(), CourseName = "Welding", ClassHour = 4, AddTime = DateTime.Now, DelSign = 0 };
+            Assert.True(TrainOutCourse.Add(C, course));
+            Assert.Equal(4m, TrainOutCourse.GetModelByCache(C, course.TrainOutCourseId).ClassHour);
+            course.ClassHour = 10;
+            Assert.True(TrainOutCourse.Update(C, course));
+            Assert.Equal(10m, TrainOutCourse.GetModelByCache(C, course.TrainOutCourseId).ClassHour);
+            Assert.True(TrainOutCourse.Delete(C, course.TrainOutCourseId));
+            Assert.Equal(1, TrainOutCourse.GetModelByCache(C, course.TrainOutCourseId).DelSign);
+        }
+
         private static M.TrainOut Trip(string company, string name) => new M.TrainOut
         {
             TrainOutId = Guid.NewGuid(), CompanyId = company, CompanyName = "Plant TO", ProjName = name, BeginTime = new DateTime(2031, 3, 1), EndTime = new DateTime(2031, 3, 4), TrainingLocation = "Beijing", CostBudgeting = 500,
@@ -76,6 +116,17 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal("Safety trip", TrainOut.TrainOut.GetModel(C, trip.TrainOutId).ProjName);
             Assert.Equal(new[] { "to1", "to2" }, TrainOutEmpInfo.Search<M.TrainOutEmpInfo>(C, TrainOutId: trip.TrainOutId).Select(e => e.Username).OrderBy(x => x));
             Assert.Equal(new[] { "焊工证", "电工证" }, TrainOutCertificate.Search<M.TrainOutCertificate>(C, ProjId: trip.TrainOutId, ProjType: 603011, DelSign: 0).Select(c => c.CertificateName).OrderBy(x => x, StringComparer.Ordinal));
+        }
+
+        [Fact]
+        public void ValidTrainsIncludeTripsSpanningOrTouchingTheWindow()
+        {
+            var trip = Trip("TOV", "Trip V");
+            Assert.True(TrainOut.TrainOut.InsertTrainOutData(C, trip, new[] { Trainee("to8") }.ToList(), new System.Collections.Generic.List<M.TrainOutCertificate>()));
+
+            foreach (var (begin, end) in new[] { (new DateTime(2031, 3, 2), new DateTime(2031, 3, 3)), (new DateTime(2031, 3, 4), new DateTime(2031, 3, 9)), (new DateTime(2031, 2, 20), new DateTime(2031, 3, 1)) })
+                Assert.Contains(trip.TrainOutId, TrainOut.TrainOut.GetValidTrainByDate(C, begin, end).AsEnumerable().Select(r => r.Field<Guid>("TrainOutId")));
+            Assert.DoesNotContain(trip.TrainOutId, TrainOut.TrainOut.GetValidTrainByDate(C, new DateTime(2031, 3, 5), new DateTime(2031, 3, 9)).AsEnumerable().Select(r => r.Field<Guid>("TrainOutId")));
         }
 
         [Fact]

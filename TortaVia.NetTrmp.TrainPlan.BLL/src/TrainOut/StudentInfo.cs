@@ -24,16 +24,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         }
         public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.TrainOut.StudentInfo model)
         {
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.OutProcessCache.Remove(String.Format("{0}-{1}", typeof(TortaVia.NetTrmp.TrainPlan.Model.TrainOut.StudentInfo).FullName, model.ID));
+            return result;
         }
         public static bool Delete(string customerToken, Guid ID)
         {
-            return dal.Delete(customerToken, ID);
+            bool result = dal.Delete(customerToken, ID);
+            NetTrmpEnvironment.OutProcessCache.Remove(String.Format("{0}-{1}", typeof(TortaVia.NetTrmp.TrainPlan.Model.TrainOut.StudentInfo).FullName, ID));
+            return result;
         }
         /// <summary>
         /// Cached under "&lt;model type full name&gt;-&lt;ID&gt;" in the out-of-process cache,
-        /// without customerToken in the key. Add, Update and Delete here never invalidate this
-        /// entry.
+        /// without customerToken in the key. Update and Delete remove this entry.
         /// </summary>
         public static TortaVia.NetTrmp.TrainPlan.Model.TrainOut.StudentInfo GetModel(string customerToken, Guid ID)
         {

@@ -40,7 +40,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 		///</summary>
         public static bool Update(string customerToken, Model.TrainOut.TrainOutCost model)
 		{
-			return dal.Update(customerToken, model);
+			bool result = dal.Update(customerToken, model);
+			NetTrmpEnvironment.InProcessCache.Remove("TrainOutCostModel-" + model.TrainOutCostId);
+			return result;
 		}
 
 		///<summary>
@@ -48,7 +50,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 		///</summary>
         public static bool Delete(string customerToken, Guid TrainOutCostId)
 		{
-			return dal.Delete(customerToken, TrainOutCostId);
+			bool result = dal.Delete(customerToken, TrainOutCostId);
+			NetTrmpEnvironment.InProcessCache.Remove("TrainOutCostModel-" + TrainOutCostId);
+			return result;
 		}
         /// <summary>
         /// 得到一个对象实体
@@ -67,8 +71,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         public static Model.TrainOut.TrainOutCost GetModelByCache(string customerToken, Guid TrainOutCostId)
         {
 
-            // The key holds only the cost id, so customers share entries, and nothing in this
-            // class clears it after Update or Delete.
+            // The key holds only the cost id, so customers share entries; Update and Delete clear
+            // it.
             string cacheKey = "TrainOutCostModel-" + TrainOutCostId;
             // This is the same extension call as InProcessCache.GetOrAddCache(...), written in
             // static form.

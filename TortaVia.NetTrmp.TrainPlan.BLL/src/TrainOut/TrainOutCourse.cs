@@ -40,7 +40,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 		///</summary>
         public static bool Update(string customerToken, Model.TrainOut.TrainOutCourse model)
 		{
-			return dal.Update(customerToken, model);
+			bool result = dal.Update(customerToken, model);
+			NetTrmpEnvironment.InProcessCache.Remove("TrainOutCourseModel-" + model.TrainOutCourseId);
+			return result;
 		}
 
 		///<summary>
@@ -48,7 +50,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
 		///</summary>
         public static bool Delete(string customerToken, Guid TrainOutCourseId)
 		{
-			return dal.Delete(customerToken, TrainOutCourseId);
+			bool result = dal.Delete(customerToken, TrainOutCourseId);
+			NetTrmpEnvironment.InProcessCache.Remove("TrainOutCourseModel-" + TrainOutCourseId);
+			return result;
 		}
         /// <summary>
         /// 得到一个对象实体
@@ -67,8 +71,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.TrainOut
         public static Model.TrainOut.TrainOutCourse GetModelByCache(string customerToken, Guid TrainOutCourseId)
         {
 
-            // The key holds only the course id, so customers share entries, and Update and Delete
-            // here never clear it.
+            // The key holds only the course id, so customers share entries; Update and Delete
+            // clear it.
             string cacheKey = "TrainOutCourseModel-" + TrainOutCourseId;
             return TortaVia.Cache.ICacheExtend.GetOrAddCache(NetTrmpEnvironment.InProcessCache , cacheKey, key => GetModel(customerToken,TrainOutCourseId));
 

@@ -694,11 +694,9 @@ namespace TortaVia.NetTrmp.TrainPlan.SQLServerDAL.TrainOut
         /// <returns></returns>
         public DataTable GetValidTrainByDate(string customerToken, DateTime Begin, DateTime End)
         {
-            // The bounds are strict. A training is returned when its end or its start falls
-            // strictly between Begin and End. For example, with window 10th to 20th, a training
-            // from the 5th to the 25th has neither date inside, so it is not returned, and one
-            // ending exactly on the 20th is not either.
-            string sql = "select * from tdTraMS_TrainOut where ((EndTime>@Begin and EndTime<@End) Or (BeginTime<@End and BeginTime>@Begin)) and DelSign=0";
+            // A training is returned when it overlaps the window, bounds included: it begins no
+            // later than End and ends no earlier than Begin.
+            string sql = "select * from tdTraMS_TrainOut where BeginTime<=@End and EndTime>=@Begin and DelSign=0";
             SqlParameter[] parameters = { new SqlParameter("@Begin", SqlDbType.DateTime), new SqlParameter("@End", SqlDbType.DateTime) };
             parameters[0].Value = Begin;
             parameters[1].Value = End;
