@@ -42,6 +42,19 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.False(CostInfo.Exists(C, fee.ID));
         }
 
+        [Fact]
+        public void CachedCostItemFollowsUpdateAndDelete()
+        {
+            var fee = Fee("耗材配置", 60, 0);
+            Assert.True(CostInfo.Add(C, fee));
+            Assert.Equal(60m, CostInfo.GetModelByCache(C, fee.ID).Cost);
+            fee.Cost = 90;
+            Assert.True(CostInfo.Update(C, fee));
+            Assert.Equal(90m, CostInfo.GetModelByCache(C, fee.ID).Cost);
+            Assert.True(CostInfo.Delete(C, fee.ID));
+            Assert.Equal(1, CostInfo.GetModelByCache(C, fee.ID).DelSign);
+        }
+
         /// <summary>Approved fees, course pay and class costs of the company's people are summed per person.</summary>
         [Fact]
         public void CostsArePooledPerPerson()
@@ -72,6 +85,50 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             var empty = new DataTable();
             var row = CostInfo.GetCostInfo(C, new List<TeachModel>(), empty, empty, empty, new List<Model.FileEvaluate.FileEvaluate> { file }, "CO", "所有", null, empty, 1, null, "admin", null, false).Single();
             Assert.Equal((40m, 40m), (row.FileFee, row.ConfirmCost));
+        }
+
+        [Fact]
+        public void AnUnconfirmedFileFeeIsOnlyListedWhenUnconfirmedItemsAreAsked()
+        {
+            var files = new List<Model.FileEvaluate.FileEvaluate> { new Model.FileEvaluate.FileEvaluate { Id = Guid.NewGuid(), Payee = "co01", Cost = 40 } };
+            var empty = new DataTable();
+            Assert.Empty(CostInfo.GetCostInfo(C, new List<TeachModel>(), empty, empty, empty, files, "CO", "所有", null, empty, 1, null, "admin", null, false));
+            Assert.Equal(40m, CostInfo.GetCostInfo(C, new List<TeachModel>(), empty, empty, empty, files, "CO", "所有", null, empty, 0, null, "admin", null, false).Single().FileFee);
+        }
+
+        /// <summary>File fees carry no creator, so a declarer filter keeps only the course pay of that declarer.</summary>
+        [Fact]
+        public void TheDeclarerFilterPassesOverItemsWithoutACreator()
+        {
+            var teaches = new List<TeachModel> { new TeachModel { ID = Guid.NewGuid(), TeacherId = "co01", TeacherName = "费用人", TeacherType = 0, CompayId = "CO", Cost = 20, Creator = "co01" } };
+            var files = new List<Model.FileEvaluate.FileEvaluate> { new Model.FileEvaluate.FileEvaluate { Id = Guid.NewGuid(), Payee = "co01", Cost = 40 } };
+            var empty = new DataTable();
+            var row = CostInfo.GetCostInfo(C, teaches, empty, empty, empty, files, "CO", "所有", null, empty, -1, null, "admin", "co01", false).Single();
+            Assert.Equal((20m, 0m), (row.TeachingFee, row.FileFee));
+        }
+
+        [Fact]
+        public void AnExternalTeacherWithoutARecordIsLeftOutOfEveryCompany()
+        {
+            var teaches = new List<TeachModel> { new TeachModel { ID = Guid.NewGuid(), TeacherId = Guid.NewGuid().ToString(), TeacherName = "外聘人", TeacherType = 1, CompayId = null, Cost = 20 } };
+            var empty = new DataTable();
+            Assert.Empty(CostInfo.GetCostInfo(C, teaches, empty, empty, empty, new List<Model.FileEvaluate.FileEvaluate>(), "CO", "所有", null, empty, -1, null, "admin", null, false));
+        }
+
+        [Fact]
+        public void ConversionRewardsOfACompanyThatOnlySharesThePrefixAreLeftOut()
+        {
+            var convert = new DataTable();
+            convert.Columns.Add("ConversionId", typeof(Guid));
+            convert.Columns.Add("Evaluation", typeof(int));
+            convert.Columns.Add("Username", typeof(string));
+            convert.Columns.Add("CompanyId", typeof(string));
+            convert.Columns.Add("RecordId", typeof(Guid));
+            convert.Rows.Add(Guid.NewGuid(), 1, "co01", "CO", DBNull.Value);
+            convert.Rows.Add(Guid.NewGuid(), 2, "co01", "CO2", DBNull.Value);
+            var empty = new DataTable();
+            var row = CostInfo.GetCostInfo(C, new List<TeachModel>(), empty, empty, convert, new List<Model.FileEvaluate.FileEvaluate>(), "CO", "所有", null, empty, -1, null, "admin", null, false).Single();
+            Assert.Equal(150m, row.OutEvaluate);
         }
 
         [Fact]

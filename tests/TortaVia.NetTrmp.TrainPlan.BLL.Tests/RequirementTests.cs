@@ -305,12 +305,12 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
 
         /// <summary>The cost approval looks up the skill-level request of the same id (tdTraMS_RequireSkillLevel) before it publishes.</summary>
         [Fact]
-        public void ApprovedCostItemIsPublishedUnderTheSkillLevelType()
+        public void ApprovedCostItemIsPublishedUnderItsOwnType()
         {
             string company = EnvironmentFixture.DemoCompany();
             var fee = new TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo { ID = Guid.NewGuid(), ProjType = "考务费", Company = company, ApplyUsername = "rq01", Cost = 300m, AuditState = 1, RegistTime = DateTime.Today, Year = 2053 };
             Assert.True(Cost.CostInfo.Add(C, fee));
-            var (key, message) = Published<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(M.RequireSkillLevel.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == fee.ID,
+            var (key, message) = Published<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo.MessageTypeId, ExchangeTypeEnum.Topic, m => m.ID == fee.ID,
                 () => new Cost.CostInfo().OnAuditCompleted(fee.ID, Guid.Empty, company));
             Assert.Equal((fee.ID + ".Pass", (decimal?)300m), (key, message.Cost));
         }

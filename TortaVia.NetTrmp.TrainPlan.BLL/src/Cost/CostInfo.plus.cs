@@ -35,12 +35,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
 
         public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo model)
         {
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("CostInfoModel-" + model.ID.ToString());
+            return result;
         }
 
         public static bool Delete(string customerToken, Guid ID)
         {
-            return dal.Delete(customerToken, ID);
+            bool result = dal.Delete(customerToken, ID);
+            NetTrmpEnvironment.InProcessCache.Remove("CostInfoModel-" + ID.ToString());
+            return result;
         }
 
         public static TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo GetModel(string customerToken,Guid ID)
@@ -147,8 +151,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 // An internal teacher (type 0) takes its person's company, or "0" when the person
                 // is not found. Any other type is looked up as an external teacher, and TeacherId
                 // must then parse as a Guid or the constructor throws. An external teacher that is
-                // not found leaves CompayId null, which later makes the StartsWith filter in
-                // GetCostInfo throw.
+                // not found leaves CompayId null, which matches no company in GetCostInfo.
                 tm.CompayId = x.TeacherType == (int)Model.Enums.TrainTeacherType.公司内教师 ? TortaVia.NetTrmp.Common.BLL.People.GetModelByCache(tm.TeacherId)?.Company ?? "0" : TortaVia.NetTrmp.TrainPlan.BLL.Teacher.Extemal.GetModelByCache(customerToken, new Guid(tm.TeacherId))?.TeCompayId;
                 tm.TeacherType = x.TeacherType;
                 tm.TrainingProgramName = x.TrainingProgramName;
@@ -228,7 +231,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             }
             // The company test keeps an exact id match or any id under it followed by ":", so
             // sub-units of companyId are included while ids that only share the prefix are not.
-            teaches = teaches.Where(a => a.CompayId.StartsWith($"{companyId}:") || a.CompayId == companyId).ToList();
+            teaches = teaches.Where(a => (a.CompayId != null && a.CompayId.StartsWith($"{companyId}:")) || a.CompayId == companyId).ToList();
             foreach (var x in teaches)
             {
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
@@ -316,10 +319,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                 }
                 all.Add(data);
             }
-            // Only here the company match uses a bare prefix with no ":" separator, so an id that
-            // merely begins with companyId (for example "12" matching "123") is also kept, unlike
-            // the other sources.
-            var convertRows = convert.AsEnumerable().Where(a => a.Field<string>("CompanyId").StartsWith(companyId) || a.Field<string>("CompanyId") == companyId);
+            var convertRows = convert.AsEnumerable().Where(a => a.Field<string>("CompanyId").StartsWith($"{companyId}:") || a.Field<string>("CompanyId") == companyId);
             foreach (var x in convertRows)
             {
                 TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo data = new TortaVia.NetTrmp.TrainPlan.Model.Cost.QueryInfo();
@@ -371,9 +371,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                         data.ConfirmCost = f.Cost;
                     }
 
-                    // All three branches add the item, so recordState never filters file fees
-                    // here. The other sources rely on recordState having been applied when their
-                    // tables were loaded.
+                    // recordState 0 keeps only unconfirmed file fees, 1 only confirmed ones, and any
+                    // other value keeps all, as the data layer does for the other sources.
                     if (recordState == 0 && data.RecordId == null)
                     {
                         all.Add(data);
@@ -382,7 +381,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                     {
                         all.Add(data);
                     }
-                    else {
+                    else if (recordState != 0 && recordState != 1) {
                         all.Add(data);
                     }
                 }
@@ -420,11 +419,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
                     CollectionRecord.ImportMuliDataTran(customerToken, listCollectionRecord);
             }
             // The declarer filter runs after record logging, so items logged on export may still
-            // be dropped from the returned list. Creator must be non-null here, or Contains
-            // throws.
+            // be dropped from the returned list. Items without a creator never match.
             if (!string.IsNullOrEmpty(declarer))
             {
-                all = all.Where(a => (a.CreatorName != null && a.CreatorName.Contains(declarer)) || a.Creator.Contains(declarer)).ToList();
+                all = all.Where(a => (a.CreatorName != null && a.CreatorName.Contains(declarer)) || (a.Creator != null && a.Creator.Contains(declarer))).ToList();
             }
             // Rows are merged per (Name, UserName) pair. An external teacher keyed by TeacherName
             // can therefore merge with an internal person whose username equals that name only if
@@ -611,7 +609,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Cost
             var publisher = TortaVia.NetTrmp.NetTrmpEnvironment.MessageQueue.CreatPublisher<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>(new TortaVia.MessageQueue.PublishSetting<TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo>()
             {
                 ExchangeType = MessageQueue.ExchangeTypeEnum.Topic,
-                MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.Requirement.RequireSkillLevel.MessageTypeId
+                MessageTypeId = TortaVia.NetTrmp.TrainPlan.Model.Cost.CostInfo.MessageTypeId
             });
             string routingKey = string.Format("{0}.{1}", model.ID, (TortaVia.NetTrmp.Audit.Model.Constants.StepResult)model.AuditState.Value);
             publisher.MessagePublish(model, routingKey);
