@@ -315,6 +315,30 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void CachedCancellationFollowsUpdateAndDelete()
+        {
+            var clear = new ClearModel { PlanClearId = Guid.NewGuid(), PlanDetailId = Guid.NewGuid(), Reason = "停办", AuditState = 3, Creator = "admin", AddTime = DateTime.Now };
+            Assert.True(PlanClear.Add(C, clear));
+            Assert.Equal(3, PlanClear.GetModelByCache(C, clear.PlanClearId).AuditState);
+            clear.AuditState = 1;
+            Assert.True(PlanClear.Update(C, clear));
+            Assert.Equal(1, PlanClear.GetModelByCache(C, clear.PlanClearId).AuditState);
+            Assert.True(PlanClear.Delete(C, clear.PlanClearId));
+            Assert.Null(PlanClear.GetModelByCache(C, clear.PlanClearId));
+        }
+
+        [Fact]
+        public void EditNotesKeepTheCachedUsernameAcrossLookups()
+        {
+            Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "pm01", Name = "调整人", RegTime = DateTime.Now }));
+            var detail = Guid.NewGuid();
+            Assert.True(PlanModify.Add(C, new ModifyModel { PlanModifyId = Guid.NewGuid(), PlanDetailId = detail, AuditState = 1, UpdatePerson = "pm01", AddTime = DateTime.Now }));
+            NetTrmpEnvironment.InProcessCache.Remove("planModifyKey-" + C); // the notes are cached once per customer
+            Assert.Equal("调整人", Assert.Single(PlanClear.GetPlanEditMsg(C, detail)).UpdatePerson);
+            Assert.Equal("调整人", Assert.Single(PlanClear.GetPlanEditMsg(C, detail)).UpdatePerson);
+        }
+
+        [Fact]
         public void YearStatisticCountsStaffByWorkTypeAndTripDays()
         {
             Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "ys01", Name = "统计人", WorkType = "管理", LaborCategory = 0, RegTime = DateTime.Now }));
@@ -363,6 +387,29 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
                 var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
                 var manage = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r.GetCell(1)?.ToString() == "管理人员");
                 Assert.True(int.Parse(manage.GetCell(3).ToString()) >= 1);
+            }
+        }
+
+        [Fact]
+        public void DranodexYearStatisticCountsOnlyImplementationsOfItsYear()
+        {
+            Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "yd02", Name = "统计人四", WorkType = "经营管理", LaborCategory = 1, Audited = "1", RegTime = DateTime.Now }));
+            foreach (int year in new[] { 2036, 2037 })
+            {
+                var program = new Model.ImplementProcess.TrainingProgram { TrainingProgramId = Guid.NewGuid(), YearInfo = year, AuditState = 1, AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+                Assert.True(ImplementProcess.TrainingProgram.Add(C, program));
+                var imp = new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = program.TrainingProgramId, CompanyId = company, AuditState = 1, CreateTime = DateTime.Now };
+                Assert.True(TrainImplement.TrainImplement.Add(C, imp));
+                Assert.True(TrainImplement.TrainImpStudent.Add(C, new Model.TrainImplement.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = "yd02", AddTime = DateTime.Now }));
+            }
+            string path = Path.Combine(env.Root, "year-statistic-dranodex-2037.xlsx");
+            Assert.True(new ExportYearStatisticDranodex { CustomerToken = C, SaveFilePath = path, YearInfo = 2037 }.BeginWorkSynchronization());
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                var manage = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r.GetCell(1)?.ToString() == "管理人员");
+                // other training, staff implemented, implementations: only the 2037 program's
+                Assert.Equal(new[] { "1", "1", "1" }, new[] { 11, 13, 14 }.Select(i => manage.GetCell(i).ToString()));
             }
         }
 
@@ -416,6 +463,41 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Equal(2049, message().YearInfo);
             Assert.Equal(2, PlanDetail.GetPlanData(C, null, null, null, null, false, planYearId: record.PlanYearId).Rows.Count);
             Assert.All(details, d => Assert.False(string.IsNullOrEmpty(PlanDetail.GetModel(C, d.PlanDetailId).ClassCode)));
+        }
+
+        [Fact]
+        public void CachedPlanYearFollowsUpdateAndDelete()
+        {
+            var record = new PlanIdModel { PlanYearId = Guid.NewGuid(), MoudleCode = "1", YearInfo = 2038, CompanyID = company, LevelPlan = "GA", LevelPlanId = Guid.NewGuid(), AuditState = 0, AddTime = DateTime.Now };
+            Assert.True(PlanId.Add(C, record));
+            Assert.Equal(0, PlanId.GetModelByCache(C, record.PlanYearId).AuditState);
+            record.AuditState = 1;
+            Assert.True(PlanId.Update(C, record));
+            Assert.Equal(1, PlanId.GetModelByCache(C, record.PlanYearId).AuditState);
+            Assert.True(PlanId.Delete(C, record.PlanYearId));
+            Assert.Null(PlanId.GetModelByCache(C, record.PlanYearId));
+        }
+
+        [Fact]
+        public void ApprovedPlanYearCodesItsDetailsByTheirOrderNumbers()
+        {
+            var record = new PlanIdModel { PlanYearId = Guid.NewGuid(), MoudleCode = "1", YearInfo = 2038, CompanyID = company, LevelPlan = "GA", LevelPlanId = Guid.NewGuid(), AuditState = 1, AddTime = DateTime.Now };
+            Assert.True(PlanId.Add(C, record));
+            var details = new DetailModel[2];
+            for (int i = 0; i < details.Length; i++)
+            {
+                var plan = NewPlan(2038); // one detail per plan, as the import makes them
+                plan.PlanYearId = record.PlanYearId;
+                Assert.True(PlanBll.Add(C, plan));
+                details[i] = NewDetail(plan.PlanId, "detail" + i);
+                details[i].BusinessType = "专业技术"; details[i].YearInfo = 2038; details[i].OrderNum = i + 1;
+                Assert.True(PlanDetail.Add(C, details[i]));
+            }
+
+            new PlanId().OnAuditCompleted(record.PlanYearId, Guid.Empty, company);
+
+            // the greatest order number is coded first
+            Assert.Equal(new[] { "3812002", "3812001" }, details.Select(d => PlanDetail.GetModel(C, d.PlanDetailId).ClassCode));
         }
 
         [Fact]

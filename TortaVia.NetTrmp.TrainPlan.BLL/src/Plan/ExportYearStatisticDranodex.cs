@@ -143,7 +143,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var impStuLis = TrainImplement.TrainImpStudent.Search<TrainImpStudentModel>(CustomerToken, null, null, null, null, null, null, null, null, null, null, null, 0, null);
 
 
-            var impLis = TrainImplement.TrainImplement.Search<TrainImplementModel>(CustomerToken, null, null, null, null, null, null, null, null, null, 1, 0, null, null, null, null, null, null, null, null, null);
+            // Only implementations of the year's programs are kept, so the in-house figures below
+            // cover the report year alone.
+            var impLis = TrainImplement.TrainImplement.Search<TrainImplementModel>(CustomerToken, null, null, null, null, null, null, null, null, null, 1, 0, null, null, null, null, null, null, null, null, null).Where(t => programs.Exists(p => p.TrainingProgramId == t.TrainProgramId)).ToList();
             // The next two lists split the implementations by program membership. Every
             // implementation lands in exactly one of them.
             List<TrainImplementModel> impProjects = impLis.Where(t=>outPrograms.Exists(o=>o.TrainingProgramId==t.TrainProgramId)).ToList();

@@ -56,12 +56,16 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
         /// </summary>
         public static bool Update(string customerToken, TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanId model)
         {
-            return dal.Update(customerToken, model);
+            bool result = dal.Update(customerToken, model);
+            NetTrmpEnvironment.InProcessCache.Remove("PlanIdModel-" + model.PlanYearId);
+            return result;
         }
 
         public static bool Delete(string customerToken, Guid PlanYearId, string MoudleCode = null, int? YearInfo = null, string CompanyID = null)
         {
-            return dal.Delete(customerToken, PlanYearId, MoudleCode, YearInfo, CompanyID);
+            bool result = dal.Delete(customerToken, PlanYearId, MoudleCode, YearInfo, CompanyID);
+            NetTrmpEnvironment.InProcessCache.Remove("PlanIdModel-" + PlanYearId);
+            return result;
         }
 
 
@@ -258,8 +262,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
 
         #region 施工代码
         /// <summary>
-        /// Only the id, year, business type and audit state are copied. All other PlanDetail fields
-        /// keep their defaults.
+        /// Only the id, year, business type, order number and audit state are copied. All other
+        /// PlanDetail fields keep their defaults.
         /// </summary>
         public List<TortaVia.NetTrmp.TrainPlan.Model.Plan.PlanDetail> ToTableList(System.Data.DataTable data, string customerToken)
         {
@@ -271,6 +275,7 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
                 model.PlanDetailId = dr.Field<Guid>("PlanDetailId");
                 model.YearInfo = dr.Field<int>("YearInfo");
                 model.BusinessType = dr.Field<string>("BusinessType");
+                model.OrderNum = dr.Field<int?>("OrderNum");
                 model.AuditState = dr.Field<int>("AuditState");
 
                 modelList.Add(model);

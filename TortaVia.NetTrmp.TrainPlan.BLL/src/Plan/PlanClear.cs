@@ -41,12 +41,16 @@ public class PlanClear : IAuditable
 
 	public static bool Update(string customerToken, PlanClearModel model)
 	{
-		return dal.Update(customerToken, model);
+		bool result = dal.Update(customerToken, model);
+		NetTrmpEnvironment.InProcessCache.Remove("PlanClearModel-" + model.PlanClearId.ToString());
+		return result;
 	}
 
 	public static bool Delete(string customerToken, Guid PlanClearId, Guid? PlanDetailId = null)
 	{
-		return dal.Delete(customerToken, PlanClearId, PlanDetailId);
+		bool result = dal.Delete(customerToken, PlanClearId, PlanDetailId);
+		NetTrmpEnvironment.InProcessCache.Remove("PlanClearModel-" + PlanClearId.ToString());
+		return result;
 	}
 
 	public static PlanClearModel GetModel(string customerToken, Guid PlanClearId, Guid? PlanDetailId = null)
@@ -128,11 +132,11 @@ public class PlanClear : IAuditable
 		string key = "planModifyKey-" + customerToken;
 		// Like the deletion notes, this cache key is per customer and shared by all plan details.
 		List<PlanModifyModel> list = NetTrmpEnvironment.InProcessCache.GetOrAddCache(key, ((string _) => PlanModify.Search<PlanModifyModel>(customerToken, null, null, null, 1)));
-		IEnumerable<PlanModifyModel> source = list.Where((PlanModifyModel a) => a.PlanDetailId == PlanDetailId);
+		// Copies of the cached objects, so the cached UpdatePerson keeps the username.
+		IEnumerable<PlanModifyModel> source = PlanModifyModel.DataTableToList<PlanModifyModel>(PlanModifyModel.ListToTable(list.Where((PlanModifyModel a) => a.PlanDetailId == PlanDetailId)));
 		foreach (PlanModifyModel item in source)
 		{
-			// Replaces the username with the display name on the cached objects, so the stored
-			// UpdatePerson changes too.
+			// Replaces the username with the display name on the copies.
 			item.UpdatePerson = People.GetPeopleNameByUsername(item.UpdatePerson);
 		}
 		return source.ToList();
