@@ -241,6 +241,29 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
             Assert.Contains("AQ-01|安全班", b);
         }
 
+        /// <summary>Plan 预算班 carried out under a program whose only budget is a 评审 cost of 40, so the course budget (item 1) is 0.</summary>
+        [Fact]
+        public void CostSheetKeepsTheCourseBudgetAndPutsTheTotalBelowTheItems()
+        {
+            Guid plan = Guid.NewGuid(), program = Guid.NewGuid(), type = Guid.NewGuid();
+            Sql("insert into tdTraMS_Plan(PlanId,LevelFlowId,LevelPlanId,YearInfo,AuditState,SumPublishState,AddTime,DelSign,CompanyID) values (@p0,@p0,@p0,2031,1,0,getdate(),0,'TCS')", plan);
+            Sql("insert into tdTraMS_PlanDetail(PlanDetailId,PlanDetailOriginId,PlanId,YearInfo,LevelPlanId,ClassCode,ClassName,CourseName,PlanTime,CountTrainee,CountTerm,CountClassHour,SumPublishState,RecitifyState,PlanLife,AddTime,DelSign,ViewFormId,EditFormId) values (@p0,@p0,@p0,2031,@p0,'YS-01','预算班','预算','2031-06',10,1,8,0,0,0,getdate(),0,@p0,@p0)", plan);
+            Sql("insert into tdTraMS_TrainingProgram(TrainingProgramId,ResolveDetailId,PlanDetailId,LevelPlanId,PlanType,AuditState,IsSignUp,IsApplyNum,ApplyNum,IsTrainingClass,IsOnlineLocation,CountClassHour,YearInfo,AddTime,DelSign,ViewFormId,EditFormId) values (@p0,@p1,@p1,@p1,0,1,0,0,0,0,0,8,2031,getdate(),0,@p1,@p1)", program, plan);
+            Sql("insert into tdTraMS_Common_CostType(TypeID,ProjType,TypeName,Mulit,OrderNum,add_time,del_sign) values (@p0,1,'评审',0,0,getdate(),0)", type);
+            Sql("insert into tdTraMS_TrainingBudget(TrainingBudgetId,TrainingProgramId,CostTypeId,Cost,AddTime,DelSign) values (@p0,@p1,@p2,40,getdate(),0)", Guid.NewGuid(), program, type);
+            Assert.True(new SQLServerDAL.TrainImplement.TrainImplement().Add(C, new Imp.TrainImplement { ImpId = Guid.NewGuid(), PlanDetailId = plan, TrainProgramId = program, CompanyId = "TCW", AuditState = 1, CreateTime = DateTime.Now }));
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+
+            Assert.True(new Implement.Ex.ExportExcelCostA { CustomerToken = C, PlanId = plan, SaveFilePath = path }.BeginWorkSynchronization());
+
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                Assert.Equal(0m, decimal.Parse(sheet.GetRow(28).GetCell(3).StringCellValue));
+                Assert.Equal(40m, decimal.Parse(sheet.GetRow(37).GetCell(3).StringCellValue));
+            }
+        }
+
         /// <summary>The saved Word file (under the application folder) as text; table cells joined by "|".</summary>
         private static string Word(string relative)
         {

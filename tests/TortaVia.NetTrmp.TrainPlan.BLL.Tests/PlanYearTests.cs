@@ -243,6 +243,34 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void YearInfoPagesByYearPlanWithAllItsMonths()
+        {
+            var items = TwoItems(Guid.NewGuid(), "PYP", "LP");
+            Assert.True(PlanYearPublish.InsertBatch(C, items.Select(i => i.PlanYearDetailId).ToList(), "u1"));
+            foreach (int m in new[] { 3, 4 })
+                Assert.True(PlanMonth.Detail.Add(C, new Model.PlanMonth.Detail { PlanMonthDetailId = Guid.NewGuid(), PlanMonthId = Guid.NewGuid(), PlanYearDetailId = items[0].PlanYearDetailId, YearInfo = 2031, MonthInfo = m, CountTerm = 1, CountClassHour = 4, ClassName = "Safety", AddTime = DateTime.Now }));
+            var page = new NetTrmp.Common.Model.PageInfo { IsPage = true, PageSize = 1, SortField1 = "ClassName" };
+
+            var info = ComplementInfo.GetYearInfo(C, 2031, "PYP", page).Single();
+
+            Assert.Equal(("Safety", 2), (info.ClassName, info.MonthList.Count));
+            Assert.Equal(2, page.RecordCount);
+        }
+
+        [Fact]
+        public void UnpublishedItemWithoutMaxTraineeCountIsListed()
+        {
+            var item = NewItem(Guid.NewGuid(), "Rigging", "PYN", "LN");
+            item.MaxCountTrainee = null;
+            item.SumPublishState = 2;
+            Assert.True(PlanYearDetail.Add(C, item));
+
+            var info = ComplementInfo.GetNoPublishYear(C, 2031, "PYN").Single();
+
+            Assert.Equal(("Rigging", (int?)null), (info.ClassName, info.PYTraineeCount));
+        }
+
+        [Fact]
         public void FillInPlanYearIsCreatedOnceAndThenReused()
         {
             var level = new Model.Summary.LevelType { LevelTypeId = Guid.NewGuid(), LevelTypeName = "Level G" };

@@ -66,12 +66,18 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
         public static List<ComplementEx> GetYearInfo(string customerToken, int Year, string Company, PageInfo pageInfo)
         {
             List<ComplementEx> retList = new List<ComplementEx>();
-            // Paging applies to the flat joined rows, not to year plans, so one year plan's month
-            // rows can be split across pages and show up partly on each.
-            var yearlist = Search<Model.PlanYear.ComplementInfo>(customerToken, YearInfo: Year, HostUnitID: Company, pageInfo: pageInfo);
+            // The flat joined rows are read unpaged (only sorted) and paging applies to the year
+            // plans below, so each year plan comes whole on one page.
+            var yearlist = Search<Model.PlanYear.ComplementInfo>(customerToken, YearInfo: Year, HostUnitID: Company, pageInfo: pageInfo == null ? null : new PageInfo { SortField1 = pageInfo.SortField1, SortType1 = pageInfo.SortType1 });
             // Rows are grouped by PlanYearDetailId. A year plan with three monthly plans arrives
             // as three rows and becomes one entry holding three months.
             var grolist = yearlist.GroupBy(item => item.PlanYearDetailId).Select(gro => gro);
+            if (pageInfo != null && pageInfo.IsPage)
+            {
+                pageInfo.RecordCount = grolist.Count();
+                int size = Math.Max(pageInfo.PageSize, 1);
+                grolist = grolist.Skip(Math.Max(pageInfo.CurrentPageIndex, 0) * size).Take(size);
+            }
             foreach (var gro in grolist)
             {
                 ComplementEx temp = new ComplementEx();
@@ -142,9 +148,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.PlanYear
                 temp.ClassCode = row.Field<string>("ClassCode");
                 temp.Trainee = row.Field<string>("Trainee");
                 temp.ExtendData = row.Field<string>("ExtendData");
-                // Field<int> and Field<decimal> throw on a DBNull value, so these columns must be
-                // non-null in the returned table.
-                temp.PYTraineeCount = row.Field<int>("MaxCountTrainee");
+                // MaxCountTrainee may be null and is read as such; the other Field<int> and
+                // Field<decimal> reads are of non-null columns.
+                temp.PYTraineeCount = row.Field<int?>("MaxCountTrainee");
                 temp.PMTraineeCount = 0;
                 temp.ClassName = row.Field<string>("ClassName");
                 // -10 is never 1, so these rows are never reported as cancelled.

@@ -147,9 +147,9 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Implement.Ex
                         break;
                 }
             }
-            // This runs after the loop and overwrites D29, so that cell shows the planned total
-            // instead of the planned course cost of item 1.
-            helper.WriteData("D29", string.Format("{0}", programWordData.TotalBudget));
+            // The planned total goes in row 38, below item 9, as the total follows the nine items
+            // on the A cost form.
+            helper.WriteData("D38", string.Format("{0}", programWordData.TotalBudget));
         }
         /// <summary>
         /// 获取计划详情
