@@ -377,6 +377,28 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Tests
         }
 
         [Fact]
+        public void YearStatisticCountsOnlyProjectsOfItsYear()
+        {
+            Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "ys04", Name = "统计人五", WorkType = "管理", LaborCategory = 0, RegTime = DateTime.Now }));
+            foreach (int year in new[] { 2038, 2039 })
+            {
+                var program = new Model.ImplementProcess.TrainingProgram { TrainingProgramId = Guid.NewGuid(), YearInfo = year, BeginTime = new DateTime(year, 4, 1), EndTime = new DateTime(year, 4, 4), AddTime = DateTime.Now, ViewFormId = Guid.NewGuid(), EditFormId = Guid.NewGuid() };
+                Assert.True(ImplementProcess.TrainingProgram.Add(C, program));
+                var imp = new Model.TrainImplement.TrainImplement { ImpId = Guid.NewGuid(), TrainProgramId = program.TrainingProgramId, CompanyId = company, AuditState = 1, CreateTime = DateTime.Now };
+                Assert.True(TrainImplement.TrainImplement.Add(C, imp));
+                Assert.True(TrainImplement.TrainImpStudent.Add(C, new Model.TrainImplement.TrainImpStudent { TrainStudentId = Guid.NewGuid(), TrainImpId = imp.ImpId, StudentId = "ys04", AddTime = DateTime.Now }));
+            }
+            string path = Path.Combine(env.Root, "year-statistic-2039.xlsx");
+            Assert.True(new ExportYearStatistic { CustomerToken = C, SaveFilePath = path, YearInfo = 2039 }.BeginWorkSynchronization());
+            using (var s = File.OpenRead(path))
+            {
+                var sheet = WorkbookFactory.Create(s).GetSheetAt(0);
+                var manage = Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).First(r => r.GetCell(1)?.ToString() == "管理人员");
+                Assert.Equal("3", manage.GetCell(12).ToString());  // 非脱岗总培训量: the 2039 project's 3 days only
+            }
+        }
+
+        [Fact]
         public void DranodexYearStatisticCountsAuditedContractStaff()
         {
             Assert.True(NetTrmp.Common.BLL.People.Add(new NetTrmp.Common.Model.People { Username = "yd01", Name = "统计人二", WorkType = "经营管理", LaborCategory = 1, Audited = "1", RegTime = DateTime.Now }));

@@ -109,9 +109,10 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
             var tempImpProjects = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(CustomerToken);
             var tempOtherProjects = TortaVia.NetTrmp.TrainPlan.BLL.TrainImplement.TrainImplement.Search<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImplement>(CustomerToken);
 
-            // Implemented projects are split by whether their program is in the full-time list.
+            // Implemented projects are split by whether their program is in the full-time list;
+            // the others count only when their program is of the report year.
             var impProjects = tempImpProjects.Where(t => outPrograms.Exists(o => o.TrainingProgramId == t.TrainProgramId)).ToList();
-            var otherProjects = tempOtherProjects.Where(t => !outPrograms.Exists(o => o.TrainingProgramId == t.TrainProgramId)).ToList();
+            var otherProjects = tempOtherProjects.Where(t => !outPrograms.Exists(o => o.TrainingProgramId == t.TrainProgramId) && programs.Exists(p => p.TrainingProgramId == t.TrainProgramId)).ToList();
             var fullDayStudents = new List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent>();
             var impStudents = tempStudents.Where(s => impProjects.Exists(o => o.ImpId == s.TrainImpId)).ToList();
             var impOtherStudents = new List<TortaVia.NetTrmp.TrainPlan.Model.TrainImplement.TrainImpStudent>();
@@ -531,7 +532,8 @@ namespace TortaVia.NetTrmp.TrainPlan.BLL.Plan
         }
 
         /// <summary>
-        /// The year filters training programs only; the other searches take no year.
+        /// The year filters training programs, and through them the implementations; the other
+        /// searches take no year.
         /// </summary>
         public int YearInfo { get; set; } = 2022;
 
